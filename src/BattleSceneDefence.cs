@@ -1,0 +1,14 @@
+using UnityEngine;
+using CodeStage.AntiCheat.ObscuredTypes;
+using SimpleJson;
+
+/// <summary>
+/// A battle scene that uses all of BattleScene's behavior without change.
+/// </summary>
+public class BattleSceneDefence : BattleScene
+{
+    public BattleSceneDefence():base()
+    {
+            
+    }
+}

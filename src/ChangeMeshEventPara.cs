@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChangeMeshEventPara
+{
+	public GameObject Obj;
+	public ClientDefine.S_Role roleData;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChangeMeshOverEventPara 
+{
+	public GameObject Obj;
+	public ClientDefine.S_Role roleData;
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using GameDefine;
+using ClientDefine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Fight result reply. All three fields are read so the offset stays correct, but Execute acts on
+/// none of them.
+/// </summary>
+public class XCMjlmGuildFightResult : UnityNetwork.MessageStruct
+{
+    public int Result;
+    public int m_IsWin;
+    public int m_FightInstance;
+
+    public XCMjlmGuildFightResult()
+    {
+    }
+
+    public override void Recv(byte[] bytes, uint offset)
+    {
+        uint initOffset = offset;
+        uint readlen = 0;
+        ReadInt(bytes, initOffset, ref Result, out readlen); 
+        initOffset += readlen;
+        ReadInt(bytes, initOffset, ref m_IsWin, out readlen); 
+        initOffset += readlen;
+        ReadInt(bytes, initOffset, ref m_FightInstance, out readlen); 
+        initOffset += readlen;
+
+        Debug.Log("XCMjlmGuildFightResult message");
+    }
+
+    public override void Execute(byte[] bytes, uint offset)
+    {
+        Recv(bytes, offset);
+
+        if (Result == 0)
+        {
+        }
+    }
+
+    public static UnityNetwork.MessageStruct Clone()
+    {
+        return new XCMjlmGuildFightResult();
+    }
+}
