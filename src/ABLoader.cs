@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Utility;
+using static Utility;
 using System.Collections.Generic;
 
 /// <summary>

@@ -239,7 +239,8 @@ public class Achievement : BasePanel
         Unfinished,
         Finished,
         Taken,
-        Close
+        Close,
+        Undone = Unfinished,
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using SOLLELIN;
-using ClientDefine;
+using static ClientDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
@@ -11,6 +11,14 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class Actor : MonoBehaviour
 {
+    /// <summary>
+    /// Attribute indices as GetAttribute takes them.
+    /// </summary>
+    public static class AttrType
+    {
+        public const int HP = (int)ActorAttribute.MAX_HP;
+    }
+
     /// <summary>
     /// Values index m_roleData.m_attrList by their int cast, so the order of the members must match
     /// the order of that list.

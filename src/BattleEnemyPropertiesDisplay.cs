@@ -1,5 +1,5 @@
 using System;
-using ClientDefine;
+using static ClientDefine;
 using System.Text;
 using UnityEngine;
 

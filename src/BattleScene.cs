@@ -1170,11 +1170,11 @@ public class BattleScene : MonoBehaviour
 		// enemyGroupData is used here even when the lookup above returned null.
 		if (enemyGroupData.m_BossPos == -1)
 		{
-			GlobalFunction.GetSoundManager().PlayBGM("MJLM_Battle_Base", 1f, 0.5f, loop: true);
+			GlobalFunction.GetSoundManager().PlayBGM("MJLM_Battle_Base", 1f, 0.5f, isLoop: true);
 		}
 		else
 		{
-			GlobalFunction.GetSoundManager().PlayBGM("MJLM_Battle_Boss", 1f, 0.5f, loop: true);
+			GlobalFunction.GetSoundManager().PlayBGM("MJLM_Battle_Boss", 1f, 0.5f, isLoop: true);
 		}
 	}
 
@@ -1378,11 +1378,11 @@ public class BattleScene : MonoBehaviour
 		case Status.Result:
 			if (m_result == Result.Win)
 			{
-				GlobalFunction.GetSoundManager().PlayBGM("BattleSceneBG_Win", 1f, 0.5f, loop: false);
+				GlobalFunction.GetSoundManager().PlayBGM("BattleSceneBG_Win", 1f, 0.5f, isLoop: false);
 			}
 			else
 			{
-				GlobalFunction.GetSoundManager().PlayBGM("BattleSceneBG_Lost", 1f, 0.5f, loop: false);
+				GlobalFunction.GetSoundManager().PlayBGM("BattleSceneBG_Lost", 1f, 0.5f, isLoop: false);
 			}
 			break;
 		case Status.CameraMove:
@@ -2057,7 +2057,7 @@ public class BattleScene : MonoBehaviour
 			Actor actor2 = m_myselfActorList[i];
 			if (actor != actor2)
 			{
-				actor2.FreezeActor(freeze: true, FreezeTime);
+				actor2.FreezeActor(bulletFreeze: true, FreezeTime);
 			}
 		}
 		for (int j = 0; j < m_enemyActorList.Count; j++)
@@ -2065,7 +2065,7 @@ public class BattleScene : MonoBehaviour
 			Actor actor3 = m_enemyActorList[j];
 			if (actor != actor3)
 			{
-				actor3.FreezeActor(freeze: true, FreezeTime);
+				actor3.FreezeActor(bulletFreeze: true, FreezeTime);
 			}
 		}
 		GlobalFunction.ShurikenSystemsPause(base.gameObject, FreezeTime);

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Procedure;
 using DataCenter;
-using ClientDefine;
+using static ClientDefine;
 
 public class GoblinInfo
 {

@@ -34,7 +34,7 @@ public class BattleSceneTutorial : BattleScene
         GameObject obj = GetMyselfModleObjInPreload((int)roleData.m_tableID);
 
         //执行移动时候的刷新
-        if (BattleScene.SelfEnterScence)
+        if (SelfEnterScence)
         {
             obj.transform.position = m_battleSelfPosList[index].transform.position;
             obj.GetComponent<NavMeshAgent>().Warp(new Vector3(obj.transform.position.x, obj.transform.position.y, obj.transform.position.z - m_runDistance));
@@ -311,7 +311,7 @@ public class BattleSceneTutorial : BattleScene
             obj.name = obj.name + "_Enemy";
             obj.GetComponent<NavMeshAgent>().Warp(m_battleEnemyPosList[i].transform.position);
             // The run offset is applied only when enemies walk in.
-            if (BattleScene.EnemyEnterScence)
+            if (EnemyEnterScence)
                 obj.GetComponent<NavMeshAgent>().Warp(new Vector3(obj.transform.position.x + m_runDistance, obj.transform.position.y, obj.transform.position.z));
 
             obj.transform.rotation = m_battleEnemyPosList[i].transform.rotation;

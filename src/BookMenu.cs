@@ -22,6 +22,7 @@ public class BookMenu : MonoBehaviour
         ArenaPage,
         MinePage,
         ExplorePage,
+        Bookmark = None,
     }
     public static bool GetInBattle = false;
     public static bool GetInMine = false;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Arena book page that opens the arena scene or the mine.

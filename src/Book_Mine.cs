@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 using ProtoBuf;
 using System;
 

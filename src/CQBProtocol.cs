@@ -323,6 +323,9 @@ public static class GAME_SERVER_MSG_ID
         PACKET_CX_MJLMREDPACKET = 1734,   // 打开我的红包界面
         PACKET_CX_MJLMREDPACKETRECEIVE = 1735,   // 领取红包
 
+        PACKET_CX_GET_TRIAL_SKILL = 1736,   // 试炼技能
+        PACKET_CX_LOGIN_ENTER_GAME = PACKET_CX_LOGIN_SERVER,   // 登录时进入游戏(1906)
+
         /*****************login => agent end*****************************/
         //Login
 

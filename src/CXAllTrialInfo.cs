@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityNetwork;
 using GameDefine;
-using ClientDefine;
+using static ClientDefine;
 
 // 请求试炼数据的数据包
 

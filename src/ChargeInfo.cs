@@ -19,7 +19,10 @@ public class ChargeInfo
         {
             Charge,
             Subscription,
-            Item
+            Item,
+            Diamond = Charge,
+            Diamonds = Charge,
+            Gem = Charge
         }
         public int descriptionStringID;
         public string iconName;

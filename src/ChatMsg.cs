@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 public class ChatMsg : BasePanel
 {
@@ -715,7 +715,7 @@ public class ChatMsg : BasePanel
      /// </summary>
      void OkBtn(GameObject obj)
      {
-         CXSollelinAddAddressBook m_mypacket = new CXSollelinAddAddressBook();
+         CXMjlmAddAddressBook m_mypacket = new CXMjlmAddAddressBook();
          m_mypacket.m_PlayerID = m_playerid;
          m_mypacket.SetHeaderData();
          ClientDataManager.SendGamePacket(m_mypacket);        
@@ -724,12 +724,12 @@ public class ChatMsg : BasePanel
      bool CheckAddressNewHint()
      {
          bool result = false;
-         for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AddressBookListData.S_SollelinAddressBookData.Count; ++i )
+         for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AddressBookListData.S_MjlmAddressBookData.Count; ++i )
          {
-             ClientDefine.SollelinAddressBookData m_data = ClientDataManager.CurrNewPlayerData.m_AddressBookListData.S_SollelinAddressBookData[i];
+             ClientDefine.MjlmAddressBookData m_data = ClientDataManager.CurrNewPlayerData.m_AddressBookListData.S_MjlmAddressBookData[i];
              if (ClientDefine.m_chattoplayerDic.ContainsKey(m_data.m_nPlayerid))
              {
-                 XCSollelinChatToPlayer.ChatToPlayerData WriteinfoData = ClientDefine.m_chattoplayerDic[m_data.m_nPlayerid];
+                 XCMjlmChatToPlayer.ChatToPlayerData WriteinfoData = ClientDefine.m_chattoplayerDic[m_data.m_nPlayerid];
                  if (WriteinfoData != null)
                  {
                      result = WriteinfoData.m_IsHaveRedHint;

@@ -13,6 +13,18 @@ using FenriVio;
 /// </summary>
 public class ClientDataManager : MonoBehaviour
 {
+    /// <summary>
+    /// Tiers of the cross-server competition, 1 the highest.
+    /// </summary>
+    public enum eCrossLevel
+    {
+        TK_CrossLevel_Level_1 = 1,
+        TK_CrossLevel_Level_2 = 2,
+        TK_CrossLevel_Level_3 = 3,
+        TK_CrossLevel_Level_4 = 4,
+        TK_CrossLevel_Level_5 = 5,
+    }
+
     public static long Xorkey8 = 0;
     public static int Xorkey4;
     public static short Xorkey2;

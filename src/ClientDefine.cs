@@ -350,6 +350,14 @@ public class ClientDefine
         /// Filled in only for equipment items.
         /// </summary>
         public S_Equip m_equip;
+
+        /// <summary>
+        /// Keys of NewPlayerData.m_sItemMap, the item types (ITEM_TYPE_EQUIP).
+        /// </summary>
+        public enum ToolType
+        {
+            TOOL_EQUIP = 5,
+        }
     }
 
     public class S_ItemsType
@@ -667,6 +675,8 @@ public class ClientDefine
         /// </summary>
         GuildBattle = 0,
         CrossCompet = 8,
+        Guild = GuildBattle,
+        GuildWar = GuildBattle,
 	}
 
     //工会战鼓舞
@@ -2215,6 +2225,7 @@ public class ClientDefine
         TRIAL_CLOSE = 0,
         TRIAL_SHOW,
         TRIAL_OPEN,
+        NOT_EXIST,
     }
 
     #region MAIN_UI SEND INAFO
@@ -2238,4 +2249,100 @@ public class ClientDefine
         BossFight  = 2,
     }
 	#endregion
+
+    /// <summary>
+    /// DungeonsData.m_BattleType.
+    /// </summary>
+    public static class BattleType
+    {
+        public const int Normal = 0;
+        public const int PVE = 1;
+        public const int Tower = 2;
+        public const int Assist = 3;
+        public const int GoldPoint = 4;
+        public const int Boss = 5;
+        public const int WorldBoss = 6;
+        public const int Grave = 7;
+    }
+
+    /// <summary>
+    /// MainPlotData.m_BattleType of the stages that end with a box.
+    /// </summary>
+    public static class MainPlotData_BattleType
+    {
+        public const int FourOrFive = 5;
+    }
+
+    /// <summary>
+    /// QuestData.m_Type: 0 main, 1 daily.
+    /// </summary>
+    public enum CONST_QUEST_TYPE
+    {
+        MAIN = 0,
+        DAILY = 1,
+    }
+
+    /// <summary>
+    /// Quest status from the server (Mission.E_MJLM_QUEST_STATUS): 4, reward taken.
+    /// </summary>
+    public enum CONST_QUEST_STATUS
+    {
+        COMPLETE = 4,
+    }
+
+    /// <summary>
+    /// CXWearEquip.m_Opt: 0 wears, 1 takes down.
+    /// </summary>
+    public enum E_EquipOPType
+    {
+        E_EOT_TAKEDOWN = 1,
+    }
+
+    /// <summary>
+    /// EquipData.m_Part: 1 to 4 weapons, 5 hat, 6 coat, 7 trousers, 8 ring, 9 wings.
+    /// </summary>
+    public enum E_EquipPart
+    {
+        E_EP_RING = 8,
+    }
+
+    /// <summary>
+    /// Keys of NewPlayerData.m_sItemMap, the item types.
+    /// </summary>
+    public enum E_ItemType
+    {
+        E_IT_EQUIP = ITEM_TYPE_EQUIP,
+    }
+
+    /// <summary>
+    /// Bounty task state: 1 while the task runs.
+    /// </summary>
+    public enum E_JOB_TYPE
+    {
+        E_JOB_WORKING = 1,
+    }
+
+    /// <summary>
+    /// Result codes of the guild task start reply, in the order the handler tests them.
+    /// </summary>
+    public enum E_MJLM_GUILD_TASKERROR
+    {
+        E_MJLM_GUILD_TASKERROR_NOERROR,
+        E_GUILD_TASK_PLAYER_BUSY,
+        E_GUILD_TASK_EXPIRED,
+        E_GUILD_TASK_FORBIDDEN,
+        E_GUILD_TASK_INVALIDITY,
+        E_GUILD_TASK_LACK_CONTRIBUTION,
+        E_GUILD_TASK_LACK_TASK,
+        E_GUILD_TASK_YESTERDAY_UNFINISHED,
+    }
+
+    /// <summary>
+    /// First and last worn-equipment slot keys of S_Role.m_ItemMap.
+    /// </summary>
+    public enum SLOT_INDEX
+    {
+        TYPE_HAND = 301,
+        TYPE_TREASURE = 306,
+    }
 }

@@ -4,8 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityNetwork;
-using GAME_SERVER_MSG_ID;
-using LOGIN_SERVER_MSG_ID;
+using static GAME_SERVER_MSG_ID;
+using static LOGIN_SERVER_MSG_ID;
 using FenriVio;
 using LitJson;
 

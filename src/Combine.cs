@@ -1736,7 +1736,7 @@ public class Combine : BasePanel {
         }
 	}
 
-	public void TouchScreenClick(GameObject Screen)
+	public void TouchScreenClick(GameObject Screen = null)
 	{
         // When input closing is disabled, clicks on the empty area leave the detail view open.
         if (!canCloseCombineViaInput)
@@ -1886,7 +1886,7 @@ public class Combine : BasePanel {
     }
 
 
-    public void ItemCombineButton(GameObject Button)
+    public void ItemCombineButton(GameObject Button = null)
     {
         IsClick = true;
         // IsClick is set true just above, so the button is always disabled here until

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Ranking;
+using static Ranking;
 using UnityEngine;
 
 public class CrossCompetitionPanel : BasePanel

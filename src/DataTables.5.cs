@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Utility;
+using static Utility;
 
 public partial class DataTables
 {

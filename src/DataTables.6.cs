@@ -1,4 +1,4 @@
-using Utility;
+using static Utility;
 using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Utility;
+using static Utility;
 public partial class DataTables
 {
 	private IEnumerator ReadTowerEnemyGroupTable()

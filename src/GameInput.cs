@@ -67,7 +67,7 @@ public class GameInput
         return _result;
     }
 
-    public static bool OnReleased(int idx)
+    public static bool OnReleased(int idx = 0)
     {
         bool _result = false;
         switch (Application.platform)
@@ -130,7 +130,7 @@ public class GameInput
         return _result;
     }
 
-    public static Vector2 GetMousePoint(int idx)
+    public static Vector2 GetMousePoint(int idx = 0)
     {
         Vector2 _pos = Vector2.zero;
         switch (Application.platform)

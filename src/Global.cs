@@ -5,6 +5,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using System.Linq;
 using FenriVio;
 using MJLM;
+using SOLLELIN;
 
 public class Global 
 {
@@ -27,6 +28,55 @@ public class Global
         Russian,			// ru
         Max,				// last
     };
+
+    /// <summary>
+    /// Server status from the login server's list; 0 is a server that is down.
+    /// </summary>
+    public enum tagServerStatute
+    {
+        SERVER_STATUTE_LOGIN_FINE = 1,
+        SERVER_STATUTE_LOGIN_BUSY = 2,
+        SERVER_STATUTE_LOGIN_MAINTAIN = 3,
+        SERVER_STATUTE_NEW = 4,
+    }
+
+    /// <summary>
+    /// BaseAttribute.m_WeaponType values of the ranged classes.
+    /// </summary>
+    public enum eWeaponType
+    {
+        Bow = 2,
+        Wand = 3,
+    }
+
+    /// <summary>
+    /// Phases of the guild competition (its status in XCMJLMGUILDCOMPETDATA).
+    /// </summary>
+    public const int GUILDCOMPET_BEGIN_UNSTART = 0;
+    public const int GUILDCOMPET_BEGIN_ENROL = 1;
+    public const int GUILDCOMPET_BEGIN_INSPIRE = 2;
+    public const int GUILDCOMPET_BEGIN_COMBAT = 3;
+
+    /// <summary>
+    /// Result codes of the guild competition and duel replies.
+    /// </summary>
+    public const int RET_SUCC = 0;
+    public const int RET_ERR_PARAM = 1;
+    public const int RET_ERR_TYPE = 2;
+    public const int RET_ERR_MYSTATE = 3;
+    public const int RET_ERR_NOGUILD = 4;
+    public const int RET_ERR_NOOPENSYS = 5;
+    public const int RET_ERR_NOMATCH = 6;
+    public const int RET_ERR_NOFIND = 7;
+    public const int RET_ERR_NOSELF = 8;
+    public const int RET_ERR_ENEMYFIRZADAN = 9;
+    public const int RET_ERR_WINMAX = 10;
+    public const int RET_ERR_NOGEM = 11;
+    public const int RET_ERR_INCD = 12;
+    public const int RET_ERR_NOENOUGH = 13;
+    public const int RET_ERR_FIGHTING = 14;
+    public const int RET_ERR_ISINTEAM = 15;
+    public const int RET_ERR_NOZUANSHI = 16;
 
     public static int UnCheatCode = 8888888;
 

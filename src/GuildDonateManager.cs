@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Lists item donations as grid cells, hides entries with no donations left, and shows how many

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 using System.Linq;
 using System;
 

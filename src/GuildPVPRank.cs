@@ -36,11 +36,11 @@ public class GuildPVPRank : MonoBehaviour {
     /// <summary>
     /// inspire 1，upload name 2，competition 3
     /// </summary>
-    public void SendWinState(short _type)
+    public void SendWinState(int _type)
     {
         // The request is sent with m_testType, which defaults to 1.
         CXMJLMGUILDCOMPETDATA _msg = new CXMJLMGUILDCOMPETDATA();
-        _msg.m_QuestType = _type;
+        _msg.m_QuestType = (short)_type;
         _msg.m_TestType = m_testType;
         _msg.SetHeaderData();
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// One combat log row. SetRankTokenInfo's argument order has to match the order used in

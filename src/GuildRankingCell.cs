@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Cell for one row of the guild ranking list; ShowGuildRank fills every field from one guild entry
@@ -32,7 +32,7 @@ public class GuildRankingCell : MonoBehaviour
     }
 
 
-    public void ShowGuildRank(SSollelinGuildChartsInfoData guildData, int myRank)
+    public void ShowGuildRank(SMjlmGuildChartsInfoData guildData, int myRank)
     {
         // A null entry returns without touching any widget, so a reused cell keeps the previous
         // guild's contents.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// One guild shop row: shows item, cost and purchases left, and sends the exchange request.

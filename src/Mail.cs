@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 public class Mail
 {

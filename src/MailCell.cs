@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// One row in the mail list, with a preview of up to four attachments.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Full view of one mail, with its body, up to four attachments and the claim button.

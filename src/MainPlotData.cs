@@ -6,6 +6,14 @@ using CodeStage.AntiCheat.ObscuredTypes;
 /// </summary>
 public class MainPlotData
 {
+    /// <summary>
+    /// Values of m_BattleType.
+    /// </summary>
+    public enum BATTLETYPE
+    {
+        HARD = 2,
+    }
+
 	public ObscuredInt		m_ID;	
 	public ObscuredInt		m_Explain;	
 	public string		m_Illustration;	

@@ -15,7 +15,7 @@ public class MerchandiseCell : MonoBehaviour
     {
         m_PurchaseButtonLabel.text = Global.GetErrorString("3000093");
 
-        if (FenriVio.SDK.current.currency == FenriVio.SDK.Currency.RMB)
+        if (FenriVio.SDK.current.currency == FenriVio.SDK.Currency.Rmb)
         {
             m_CurrencyType.spriteName = "yuan";
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Utility;
+using static Utility;
 
 public class MeshRenderManager : BaseManager
 {

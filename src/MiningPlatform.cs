@@ -84,7 +84,7 @@ public class MiningPlatform : MonoBehaviour
     /// <param name="depth"></param>
     /// <param name="duration"></param>
     /// <returns></returns>
-    public IEnumerator moveDown(float depth, float duration)
+    public IEnumerator moveDown(float depth = 10f, float duration = 5f)
     {
         gearsBeginRotation();
         Hashtable args = new Hashtable();

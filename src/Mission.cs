@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 using System;
 
 /// <summary>
@@ -373,7 +373,7 @@ public class Mission : BasePanel
                     if (m_iBranchRedIndex > 0)
                     {
                         InitCurrentData(m_iBranchRedIndex);
-                        Utility.showGridContentInScrollView<GameObject>(ScrollView, 46, m_iBranchRedIndex, m_BranchObj.Count + 2);
+                        Utility.showGridContentInScrollView(ScrollView, 46, m_iBranchRedIndex, m_BranchObj.Count + 2);
                     }
                     else
                     {

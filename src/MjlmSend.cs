@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityNetwork;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Request with no payload: Send returns the offset unchanged, so the packet is the header alone.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CrossBowPacket;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Pop-up confirmation box. The type set when it is shown decides what OK and Cancel do, so every

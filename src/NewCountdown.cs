@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Pairs a banner message with its id so the play count can be tallied per id after the scroll

@@ -1439,7 +1439,7 @@ public class NewPlayerData  {
         }
     }
 
-    public ClientDefine.S_Role CreateNewRole(int heroID, short level, bool isEnemy)
+    public ClientDefine.S_Role CreateNewRole(int heroID, short level, bool isEnemy = false)
     {
         ClientDefine.S_Role role = new ClientDefine.S_Role();
         role.m_tableID = heroID;

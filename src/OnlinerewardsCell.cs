@@ -1,4 +1,4 @@
-using ClientDefine;
+using static ClientDefine;
 using ProtoBuf;
 using UnityEngine;
 /// <summary>

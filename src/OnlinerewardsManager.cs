@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Online reward panel: rebuilds gift-packet rows first, then timed reward rows, under one grid.
 /// </summary>

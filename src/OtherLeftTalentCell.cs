@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Shows one talent tier of another player: name, description and each attribute requirement,

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 using DataTable;
 
 public class OtherRoleInfo : BasePanel

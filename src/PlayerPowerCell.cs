@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Cell for one row of the combat power list: player info plus up to portraits.Length role
@@ -27,7 +27,7 @@ public class PlayerPowerCell : MonoBehaviour
     /// params SSollelinPowerChartsPlayerData powerChart 玩家数据信息
     /// params int rank 玩家排名
     /// </summary>
-    public void show(SSollelinPowerChartsPlayerData powerChart,int myRank)
+    public void show(SMjlmPowerChartsPlayerData powerChart,int myRank)
     {
         // Unlike the guild cell, this method has no null check on powerChart.
         name.text = powerChart.m_Name;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static ClientDefine;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Cell for one row of the hero ranking list: the owning player's portrait and the ranked hero's
@@ -28,7 +28,7 @@ public class RoleRankingCell : MonoBehaviour
         m_m_StrHeroLabel.text = Global.GetErrorString("28352");
     }
 
-    public void ShowRoleRank(SSollelinRoleChartsInfoData roleData, int myRank)
+    public void ShowRoleRank(SMjlmRoleChartsInfoData roleData, int myRank)
     {
         // D is the table row for the player's leader portrait and C the row for the ranked hero;
         // they are looked up by different ids.

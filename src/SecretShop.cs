@@ -79,6 +79,13 @@ public class SecretShop : BasePanel
 
 	public bool b_firstEnterUI = true;
 
+	/// <summary>
+	/// The chain and hook the goods hang from; they swing as the goods drop in.
+	/// </summary>
+	public GameObject m_Chain;
+
+	public GameObject m_Hook;
+
 	public List<GameObject> m_Toptransform = new List<GameObject>();
 
 	public List<GameObject> m_MiddleTransform = new List<GameObject>();
@@ -898,7 +905,7 @@ public class SecretShop : BasePanel
 					{
 						uiItem.item.transform.FindChild("zhejiao").gameObject.SetActive(true);
 						uiItem.item.transform.FindChild("ZheKouLabel").gameObject.SetActive(true);
-						if (Global.CurrLanguage == Global.Language.ChineseSimplified || Global.CurrLanguage == Global.Language.ChineseTraditional)
+						if (Global.CurrLanguage == Global.Language.SimplifiedChinese || Global.CurrLanguage == Global.Language.ChineseTraditional)
 						{
 							uiItem.item.transform.FindChild("ZheKouLabel").GetComponent<UILabel>().text = ClientDataManager.CurrNewPlayerData.m_AllShopInfo.m_allShopInfo[m_ShopType].m_ShopItem[n].m_nPriceCut + Global.GetErrorString("28122");
 						}

@@ -29,7 +29,7 @@ public class ShopBox : MonoBehaviour
         {
             TutorialManager.finishStep((int)TutorialManager.TASStep.FinishOpenBox, false);
             TutorialManager.finishStep((int)TutorialManager.TASStep.FinishCounterBox, false);
-            TNetSdk.CXGetTreasure req = new TNetSdk.CXGetTreasure();
+            CXGetTreasure req = new CXGetTreasure();
             req.treasureType = (short)ShopPanel.instance.currentBoxLevel;
             req.SetHeaderData();
             ClientDataManager.SendGamePacket(req);

@@ -59,7 +59,7 @@ public class ShopContent : MonoBehaviour
 	/// </summary>
 	public static bool hasFreeGoldChest()
 	{
-		ItemData itemData = ClientDataManager.CurrNewPlayerData.itemDataFromTableID(111);
+		ClientDefine.S_Item itemData = ClientDataManager.CurrNewPlayerData.itemDataFromTableID(111);
 		if(itemData == null)
 			return false;
 		else
@@ -69,7 +69,7 @@ public class ShopContent : MonoBehaviour
 	
 	public static bool hasFreeDiamondChest()
 	{
-		ItemData itemData = ClientDataManager.CurrNewPlayerData.itemDataFromTableID(112);
+		ClientDefine.S_Item itemData = ClientDataManager.CurrNewPlayerData.itemDataFromTableID(112);
 		if(itemData == null)
 			return false;
 		else

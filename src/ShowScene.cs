@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using ClientDefine;
+using static ClientDefine;
 public class ShowScene : MonoBehaviour
 {
     public enum Status

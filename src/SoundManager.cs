@@ -263,7 +263,7 @@ public class SoundManager : MonoBehaviour
     /// <param name="fadeOutTime">淡出时间,这首背景音乐在另一首即将播放时的淡出时间,放最常用值0.3。值范围最好在0~1</param>
     /// <param name="fadeInTime">淡入时间,即将播放背景音乐时这首背景音乐的淡入时间,放最常用值1.5。值范围最好在0~1</param>
     /// <param name="isLoop">是否循环播放</param>
-    public void PlayBGM(string clipName, float fadeOutTime, float fadeInTime, bool isLoop)
+    public void PlayBGM(string clipName, float fadeOutTime = 1f, float fadeInTime = 0.5f, bool isLoop = true)
     {
         if (lastMusicName == clipName)
         {

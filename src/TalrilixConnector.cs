@@ -30,7 +30,7 @@ public class TalrilixConnector : MonoBehaviour {
 		string[] ret = result.Split(new char[1]{'#'});
 		string orderId = ret[1];
 		string gtm = ret[0];
-		Launcher.Instance.checkReceipt (gtm, orderId);
+		Launcher.Instance.checkReceipt (orderId, gtm);
 		if(TextLabel.Active)
 			TextLabel.Active.getTextLabel("27660");
 		// A null code tells PayCallback the payment succeeded.

@@ -45,6 +45,7 @@ public class Tips : MonoBehaviour
 		Use,
 		Sell,
 		Decompose,
+		UseItem = Use,
 	}
 	
 	public ButtonType m_buttonType = ButtonType.None;

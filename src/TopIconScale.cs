@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Pulses the icon above the crafting building while at least one formula has enough materials. The
 /// static calls reach only the most recently started instance.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using ClientDefine;
+using static ClientDefine;
 public class TopIconScaleGoods : MonoBehaviour
 {
 	public GameObject TopIcon;

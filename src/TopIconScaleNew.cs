@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// One per building, with m_FuntionType choosing the availability check that drives the pulse. For
 /// None the flag keeps its previous value, which starts as false.

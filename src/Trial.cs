@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 public class Trial : BasePanel
 {

@@ -38,6 +38,54 @@ public class TutorialManager : MonoBehaviour
 	
 	public const int TUTORIAL_STEP_UNINITIALIZED = -1;
 
+	/// <summary>
+	/// Named steps compared with currentStep as ints. T_END is the end of the whole chain; the
+	/// *_END steps that quests set come after it.
+	/// </summary>
+	public class TutorialStep
+	{
+		public const int DungeonTutorial = EXPLORE_STEP_BEGIN;
+		public const int T_END = ALL_STEP_FINISH;
+		public const int REFINE_END = ALL_STEP_FINISH + 1;
+		public const int CHANGE_JOB_END = ALL_STEP_FINISH + 2;
+		public const int MAGIC_UP_END = ALL_STEP_FINISH + 3;
+		public const int COMPLETE_QUEST_END = ALL_STEP_FINISH + 4;
+		public const int ROLE_STRENGTHEN_END = ALL_STEP_FINISH + 5;
+		public const int EQUIP_STRENGTHEN_END = ALL_STEP_FINISH + 6;
+		public const int EQUIP_ENCHANT_END = ALL_STEP_FINISH + 7;
+		public const int EQUIP_REFINE_END = ALL_STEP_FINISH + 8;
+		public const int COMPLETE_EQUIP_UP_QUEST_END = ALL_STEP_FINISH + 9;
+	}
+
+	/// <summary>
+	/// Mine steps that other screens finish.
+	/// </summary>
+	public class Step
+	{
+		public const int MineFight = 1304;
+	}
+
+	/// <summary>
+	/// Shop steps: opening a box in the first (wooden) and second (silver) round, then flipping
+	/// its card (the ShopResultCell steps).
+	/// </summary>
+	public class TASStep
+	{
+		public const int FinishOpenBox = 1003;
+		public const int FinishCounterBox = 1006;
+		public const int FinishOpenBox_2 = 1004;
+		public const int FinishCounterBox_2 = 1007;
+	}
+
+	/// <summary>
+	/// Shop steps finished by choosing a box type: the wooden box button, then the silver one.
+	/// </summary>
+	public class E_Name
+	{
+		public const int Once_ReceiveFreeBox = 1002;
+		public const int Once_SelectBox = 1005;
+	}
+
 	private const string tutorialTablePath = "Table/Client/Tutorial";
 	private static string tmPrefabPath = "UI/UIRoot/Tutorial";
 
@@ -373,6 +421,11 @@ public class TutorialManager : MonoBehaviour
 		PlayerPrefs.DeleteKey("tutstep");
 	}
 	
+	public static void finishStep()
+	{
+		finishStep(currentStep);
+	}
+
 	public static void finishStep(int stepID, bool shouldContinue = true)
 	{
 		// Ignores completions for any step that is not current, so duplicate or stale finish calls

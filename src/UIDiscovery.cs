@@ -906,7 +906,7 @@ public class UIDiscovery : MonoBehaviour
 
             // For a locked zone, the chapter named by m_ChapterIDLimited is shown as the unlock
             // requirement, wrapped in NGUI colour tags.
-            FirstMainPlotData ValueData = DataTables.GetFirstMainPlotData(m_reviewDiscoveryData.m_ChapterIDLimited);
+            MainPlotData ValueData = DataTables.GetFirstMainPlotData(m_reviewDiscoveryData.m_ChapterIDLimited);
 
             string ChapterName = Global.GetString((int)ValueData.m_ChapterName);
             ChapterName = "[fff09a][" + ChapterName + "][-]";

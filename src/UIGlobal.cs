@@ -5,6 +5,15 @@ using System.Collections.Generic;
 //UI需要的全局方法
 public class UIGlobal
 {
+	/// <summary>
+	/// The expedition's chests: nine in all, status 1 when one is ready to open.
+	/// </summary>
+	public enum WarExpeditionConsatns
+	{
+		RESPECTIVELYBOX_NOTRECEIVE = 1,
+		RESPECTIVELYBOX_COUNT = 9,
+	}
+
 	private  static Color[] colorArray = new Color[]
         {
             new Color(0.8627451f, 0.8627451f, 0.8627451f),
@@ -140,7 +149,7 @@ public class UIGlobal
 	#endregion
 	
 	#region 道具框品质
-	public static string FrameNameFromQuality(int r,int m_Classvalue1,int Type)
+	public static string FrameNameFromQuality(int r,int m_Classvalue1 = 0,int Type = 0)
 	{
 		string str = string.Empty;
 		

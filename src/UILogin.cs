@@ -4,7 +4,7 @@ using System.Linq;
 using System;
 using System.Collections.Concurrent;
 using System.Collections;
-using ClientDefine;
+using static ClientDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using VersionControl;
 using Common;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using ClientDefine;
+using static ClientDefine;
 using UnityEngine;
 
 public class UIMainCity : MonoBehaviour

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 using UnityEngine;
 
 /// <summary>
@@ -38,6 +38,22 @@ public class UIPanelManager : MonoBehaviour
 		public GameObject Obj;
 	}
 	public List<SubPanel> m_subPanelList = new List<SubPanel>();
+
+	// Panel indices under the names the panels' callers use.
+	public enum EPanelIndex
+	{
+		Formation = 2,
+		WarTrialFight = 20,
+	}
+	public enum EPanel
+	{
+		PanelFormation = 2,
+		PanelArena = 20,
+	}
+	public enum EPanelType
+	{
+		OtherRoleInfo = 15,
+	}
 
 	private	int		m_indexPanel = -1;
 
@@ -149,7 +165,12 @@ public class UIPanelManager : MonoBehaviour
     }
 
 
-    public bool OpenPanel(int index, bool isBlur, bool showSideMenu)
+    public bool OpenPanel(Enum panel, bool isBlur = true, bool showSideMenu = false)
+    {
+        return OpenPanel(Convert.ToInt32(panel), isBlur, showSideMenu);
+    }
+
+    public bool OpenPanel(int index, bool isBlur = true, bool showSideMenu = false)
 	{
 		// Refuses to open while another panel is current; callers close first.
 		if(m_indexPanel >= 0)
@@ -253,7 +274,7 @@ public class UIPanelManager : MonoBehaviour
     /// Closes a panel and destroys its object. The manager hides itself once at most one slot is
     /// still non-null.
     /// </summary>
-    public bool ClosePanel(int index, bool isDisBlur, bool hideSideMenu)
+    public bool ClosePanel(int index, bool isDisBlur = false, bool hideSideMenu = false)
     {
 		if(MainCityScene.Active && isDisBlur)
 			MainCityScene.Active.PlayerMoveResume();

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Preview of a hero's training growth. Fills the old and next growth values from UIRecruit.Active,

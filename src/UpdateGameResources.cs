@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using ClientDefine;
+using static ClientDefine;
 
 public class UpdateGameResources : MonoBehaviour {
 

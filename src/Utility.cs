@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;

@@ -813,7 +813,7 @@ public class WowHitInfo : MonoBehaviour
         ClientDefine.S_Player m_sPlayerInfo = ClientDataManager.CurrNewPlayerData.PlayerInfo;
         // m_vip indexes VipLevels directly. The dialog shows the price, the buys used so far and
         // the limit for this VIP level.
-        VipInfo vipInfo = VipInfo.VipLevels[m_sPlayerInfo.m_vip];
+        VipInfo.VIPLevel vipInfo = VipInfo.VipLevels[m_sPlayerInfo.m_vip];
         int iIReplyTime = vipInfo.buyBossFight;
         MsgBox.Active.SetMsgBox(string.Format(Global.GetErrorString("28439"), ClientDataManager.CurrNewPlayerData.m_sGameInfo.m_BuyBossFightPrice, ClientDataManager.CurrNewPlayerData.m_ServerBossData.m_nBuyTimes.ToString(), iIReplyTime.ToString()), MsgBox.MsgBoxType.BuyBossFight);
     }
@@ -826,7 +826,7 @@ public class WowHitInfo : MonoBehaviour
         if (vipLevel <= VIPMAX)
         {
             bNextVip = vipLevel < VIPMAX ? true : false;
-            VipInfo vipLevelData = VipInfo.VipLevels[vipLevel];
+            VipInfo.VIPLevel vipLevelData = VipInfo.VipLevels[vipLevel];
             int bcount = vipLevelData.buyBossFight;
             if (bcount > ClientDataManager.CurrNewPlayerData.m_ServerBossData.m_nBuyTimes)
             {

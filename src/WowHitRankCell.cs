@@ -1,5 +1,5 @@
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 
 public class WowHitRankCell : MonoBehaviour {
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Refresh reply for an exploration map; on success it rebuilds that map's boxes in place.

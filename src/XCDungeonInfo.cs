@@ -1,4 +1,4 @@
-using ClientDefine;
+using static ClientDefine;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityNetwork;

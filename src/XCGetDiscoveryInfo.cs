@@ -75,9 +75,9 @@ public class XCGetDiscoveryInfo : UnityNetwork.MessageStruct
             for (int index1 = 0; index1 < ClientDefine.MAX_DISCOVERY_BOX_NUM; ++index1)
             {
                 ClientDefine.S_Box box = new ClientDefine.S_Box();
-                box.m_type = (int)shortList1[index1];
-                box.m_status = (int)shortList2[index1];
-                box.m_pos = (int)shortList3[index1];
+                box.m_type = shortList1[index1];
+                box.m_status = shortList2[index1];
+                box.m_pos = shortList3[index1];
                 // Slots with a non-positive type or position, or a negative status, are treated as
                 // empty and dropped, so m_boxList may be shorter than the maximum.
                 if (box.m_type > 0 && box.m_status >= 0 && box.m_pos > 0)

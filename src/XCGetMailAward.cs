@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Handles the server's reply to a mail-attachment claim; on success it replaces the stored copy of

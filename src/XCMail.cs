@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// A newly pushed mail; it is stored at the top of the mail list.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Update for one timed activity; all parsing, storing and screen refresh happen in Recv, which

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Reply to a hero promotion request: a result code, the hero's table ID, then the full updated

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Reply to breaking down equipment in bulk: a result code, gold gained, and up to 200 item IDs and

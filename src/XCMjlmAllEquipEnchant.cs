@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Reply to an enchant: a result code, the item's GUID, the index of the enchanted attribute, and

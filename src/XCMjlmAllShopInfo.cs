@@ -1,4 +1,4 @@
-using ClientDefine;
+using static ClientDefine;
 using UnityNetwork;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ClientDefine;
+using static ClientDefine;
 using UnityNetwork;
 
 /// <summary>

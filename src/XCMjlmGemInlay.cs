@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
 
-using ClientDefine;
+using static ClientDefine;
 using UnityNetwork;
 
 /// <summary>

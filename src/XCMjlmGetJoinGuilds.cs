@@ -1,6 +1,6 @@
 using UnityNetwork;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 public class XCMjlmGetJoinGuilds : MessageStruct
 {
     public XCMjlmGetJoinGuilds()

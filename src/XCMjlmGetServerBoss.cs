@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 public class XCMjlmGetServerBoss : MessageStruct
 {
     public short Result;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 public class XCMjlmGuildBaseInfo : MessageStruct
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using GameDefine;
-using ClientDefine;
+using static ClientDefine;
 using UnityEngine.UI;
 
 /// <summary>

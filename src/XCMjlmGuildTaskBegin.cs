@@ -54,7 +54,7 @@ public class XCMjlmGuildTaskBegin : MessageStruct
 		// Codes are compared through the enum cast to short; an unlisted code shows no message.
 		if(Result == (short)ClientDefine.E_MJLM_GUILD_TASKERROR.E_MJLM_GUILD_TASKERROR_NOERROR)
 		{
-			SocialDelegation.m_resultData.m_Working = (sbyte)ClientDefine.E_JOB_TYPE.E_JOB_WORKING;
+			SocialDelegation.m_resultData.m_Working = (byte)ClientDefine.E_JOB_TYPE.E_JOB_WORKING;
 			
 			SocialDelegation.Active.StartCountDown();
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 using System.Collections.Generic;
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using UnityNetwork;
 
-using ClientDefine;
+using static ClientDefine;
 using CombatJson;
 using System.Collections.Generic;
 using System;

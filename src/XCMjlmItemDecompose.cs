@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Handler for a decompose result; on success it reports each returned item and refreshes the open
 /// panels.

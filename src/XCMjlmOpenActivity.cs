@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Handler for an activity open reply: result code, then the tab ID of the activity.
 /// </summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Handler for the private chat history with one player; it writes straight into the stored chat
 /// record.

@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Handler for one quest status update; it replaces a matching quest in place or adds it as a new

@@ -1,4 +1,4 @@
-using ClientDefine;
+using static ClientDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityNetwork;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using CombatJson;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Handler for the full gift packet list; each message replaces the stored list.

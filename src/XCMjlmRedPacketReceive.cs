@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Handler for a claim reply: result, item ID, item count, then packet ID.
 /// </summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using CombatJson;
 
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 /// <summary>
 /// Handler for a shop refresh reply; all UI work is done inside Recv, so Execute only forwards.
 /// </summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Reply to using an expedition blessing; result 0 is success and 1 to 7 are distinct failure

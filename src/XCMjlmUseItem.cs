@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Reply to using a bag item. The whole reply is read before any branch because the layout is fixed

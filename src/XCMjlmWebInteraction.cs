@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Social like and share state; everything is written straight into the shared player data.

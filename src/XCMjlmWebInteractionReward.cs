@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Reply to claiming a like or share reward; Type 1 is a like and 2 is a share, and TabID picks the

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 
 /// <summary>
 /// Session key reply; the four keys have sizes 1, 2, 4 and 8 bytes and are read in that order.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 using UnityEngine;
 using UnityNetwork;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ClientDefine;
+using static ClientDefine;
 using UnityNetwork;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityNetwork;
-using ClientDefine;
+using static ClientDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class XCRoleList : MessageStruct

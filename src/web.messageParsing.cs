@@ -5,7 +5,7 @@ using System.Text;
 
 using LitJson;
 using UnityEngine;
-using ClientDefine;
+using static ClientDefine;
 using FenriVio;
 
 public static class receipt

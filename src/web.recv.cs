@@ -4,7 +4,7 @@ using UnityEngine;
 using LitJson;
 using UnityNetwork;
 using FenriVio;
-using ClientDefine;
+using static ClientDefine;
 
 //丰厚信息（返回）
 public class XCMJLMGUILDCOMPETINSPIRE : MessageStruct

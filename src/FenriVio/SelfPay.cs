@@ -46,13 +46,15 @@ namespace FenriVio
             ETgames = 4002,
 
             YJ = 6666,
+
+            BelviVio = 7777,
             
             Talrilix2 = 8888,
         }
 
         public enum Currency
         {
-            Rmb, Dollar, Korean,
+            Rmb, Dollar, Korean, Taiwanese,
         }
         
         public enum LogEventType

@@ -109,7 +109,7 @@ namespace UnityNetwork
                     }
                     catch (SocketException e)
                     {
-                        if (e.NativeErrorCode.Equals(WSAEWOULDBLOCK))
+                        if (((int)e.SocketErrorCode).Equals(WSAEWOULDBLOCK))
                         {
                             // 接收数据时 设备缓冲区正被另一个WinSock操作占用, 禁止阻碍也出现此问题 直接忽略不处理即可
                         }
@@ -234,7 +234,7 @@ namespace UnityNetwork
             }
             catch (SocketException e)
             {
-                int nativeErrorCode = e.NativeErrorCode;
+                int nativeErrorCode = (int)e.SocketErrorCode;
                 // On a non-blocking socket this code means the kernel send buffer could take
                 // nothing, which is treated as fatal instead of being retried.
                 if (nativeErrorCode.Equals(WSAEWOULDBLOCK))
@@ -307,8 +307,8 @@ namespace UnityNetwork
             {
                 // Non-blocking Connect usually throws one of these codes while the handshake is
                 // still going. tick() then polls for the result.
-                if (e.NativeErrorCode.Equals(WSAEWOULDBLOCK) ||
-                    e.NativeErrorCode.Equals(WSAEINPROGRESS))
+                if (((int)e.SocketErrorCode).Equals(WSAEWOULDBLOCK) ||
+                    ((int)e.SocketErrorCode).Equals(WSAEINPROGRESS))
                 {
                     // 连接进行中 之后检查Select状态
                     m_time = System.DateTime.Now;

@@ -1,0 +1,356 @@
+// The start (no Unity counterpart): what the missing scene and prefab files held. For each scene, its root objects
+// and their components, as the code expects to find them (a line is "path: Component, Component #tag"; a bare
+// name holds the component of that name, a bare path nothing), and the few editor settings the code relies on and never
+// sets itself: where an object sits, a button's click bound to its method, a list's length. The engine fills the
+// rest of a scene object's serialized references with blank children named after the field.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static class Scenes
+    {
+        // UIPanelManager.m_PanelPrefabList: index -> the panel's class (null: no panel is known at that index).
+        static readonly string[] s_Panels =
+        {
+            "RoleInfo", "Bag", "Formation", "Social", "MailPanel", null, null, "Mission", null, "Combine",
+            "SecretShop", "Activities", "Arena", "Ranking", "Trial", "OtherRoleInfo", "Challenge", "Achievement",
+            "OnlinerewardsManager", null, "WarPanel", "TempleManager", "FaceBook", "AddressBookPanel", null, "Turn",
+            "CrossCompetitionPanel",
+        };
+
+        static bool s_PrefabsShaped;
+
+        // The roots made by the scene being built.
+        static List<GameObject> s_Roots = new List<GameObject>();
+
+        public static void Build(string scene)
+        {
+            s_Roots.Clear();
+            if (!s_PrefabsShaped)
+            {
+                // Made while a scene is built, so that the prefabs' parts are scene objects too.
+                s_PrefabsShaped = true;
+                ShapePrefabs();
+            }
+            switch (scene)
+            {
+                case "update":
+                    Make(null, "UpdateGameResources", "MsgBox", "LoadTextureSwitch");
+                    break;
+                case "login":
+                    Make(null, "ClientDataManager", "UILogin", "WaitNetWork", "TextLabel", "TextLabelCamera", "MsgBox",
+                        "LanguageSelect", "PlayBGMLogin", "LoadSceceProgress", "HideISBN");
+                    Move("UILogin/m_localObject", "m_InputAccount", "m_InputPassword", "m_accountLabel", "m_passwordLabel",
+                        "m_loginButton", "m_passwordButton", "m_bindButton", "m_forgotButton", "m_loginLabel",
+                        "m_showLabel", "m_bindLabel", "m_forgotLabel");
+                    Move("UILogin/LoginPanel", "SelectedServerNameLabel", "m_ChangeServer", "m_EnterGame");
+                    Move("UILogin/ServerListPanel", "m_RecentServerLabel", "RecentServersGrid", "m_AllServerLabel",
+                        "AllServersGrid", "SelectServerGrid");
+                    Click("UILogin/LoginPanel/m_EnterGame", "UILogin", "LoginWithSelectedServer");
+                    Click("UILogin/LoginPanel/m_ChangeServer", "UILogin", "showAllGameServers");
+                    Click("UILogin/m_Copyright", "UILogin", "CopyrightBtn");
+                    Make(null, "LoadSceceProgress/person/Warrior_1000002: Animation");
+                    break;
+                case "MainCity":
+                case "DJC_day":
+                    Make(null, "Main Camera: Camera, AudioListener #MainCamera", "MaincityElements/UI Root Shop (3D)",
+                        "MaincityElements/BatteleEnterPos/UI_BookPgeaManager(2D): BookPageManager", "MaincityElements/NPC",
+                        "MaincityElements/MainCity", "Persistent/LoadFinishCamera: Camera", "UI Root Bag Function Click(Clone)",
+                        "MainCityScene", "UIMainCity");
+                    Set("MainCityScene", "MainCamera", "Main Camera");
+                    Set("MainCityScene", "MainActor", null);
+                    string book = "MaincityElements/BatteleEnterPos/UI_BookPgeaManager(2D)";
+                    Set(book, "m_MainMapPrefab", "prefab: Book_MainMap");
+                    Set(book, "m_DungeonsPrefab", "prefab: Book_Dungeon");
+                    Set(book, "m_ArenaPrefab", "prefab: Book_ArenaP");
+                    Set(book, "m_MinePrefab", "prefab: Book_Mine");
+                    Set(book, "m_ExplorePrefab", "prefab: Book_Discovery");
+                    Set(book, "m_BookMenuPrefab", "prefab: BookMenu");
+                    Set(book, "m_TrialMinePrefab", "prefab: Book_TrialMine");
+                    Grow("UIMainCity", "m_NPCTalk", 1);
+                    List("UIMainCity", "m_BottomBtnList", "MenuItem 0", "MenuItem 1", "MenuItem 2", "MenuItem 3",
+                        "MenuItem 4", "MenuItem 5", "MenuItem 7", "MenuItem 8", "MenuItem 9", "MenuItem 10", "MenuItem 11");
+                    break;
+                case "RecruitScene":
+                    Make(null, "Main Camera: Camera #MainCamera", "UI Root Recruit(Clone): UIRecruit",
+                        "UI Root Recruit(Clone)/Camera/Video/Frame", "UI Root Recruit(Clone)/Camera/Info/Frame");
+                    break;
+                case "DiscoveryScene":
+                    Make(null, "Main Camera: Camera #MainCamera", "UI Root Discovery(Clone): UIDiscovery",
+                        "UI Root Discovery(Clone)/Camera/StaminaInfo", "UI Root Discovery(Clone)/Camera/BoxInfo",
+                        "UI Root Discovery(Clone)/Camera/SelectDiscovery");
+                    break;
+                case "FirstBattle":
+                    Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneTutorial");
+                    break;
+                case "DynamicArena":
+                case "DJC_KF":
+                    Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneArena");
+                    break;
+                case "DynamicMine":
+                    Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneMine");
+                    break;
+                default:
+                    // SkillTest and the dungeon scenes that the Dungeon table names.
+                    Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene");
+                    break;
+            }
+            foreach (GameObject root in s_Roots)
+            {
+                EmptyLists(root.transform);
+            }
+        }
+
+        // A scene file holds every serialized list and array of its scripts, empty when nothing is in it.
+        static void EmptyLists(Transform t)
+        {
+            foreach (Component c in t.GetComponents<Component>())
+            {
+                for (Type type = c.GetType(); type.Assembly != typeof(Component).Assembly; type = type.BaseType)
+                {
+                    foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        bool serialized = !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+                        bool list = f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
+                        if (serialized && list && f.GetValue(c) == null)
+                        {
+                            f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                        }
+                    }
+                }
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                EmptyLists(t.GetChild(i));
+            }
+        }
+
+        /// <summary>
+        /// The placeholder prefabs that the code expects to hold a component or a child.
+        /// </summary>
+        static void ShapePrefabs()
+        {
+            Prefab("UI/GongGao/GongGao", ": GongGao");
+            Prefab("UI/Login/AccMail", ": AccMail");
+            Prefab("UI/Login/SelectServerCell", ": SelectServerCell", "Button: UIToggle");
+            Prefab("UI/SystemFuntion/TextLabel", ": TextLabel");
+            Prefab("UI/UIRoot/UI Root LoadScene (2D)", ": LoadScene", "Camera: AudioListener");
+            Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel");
+            Prefab("UI/UIRoot/BattleScene/UI Root Mountain (2D)", ": UIMountain");
+            Prefab("UI/UIRoot/UI Root Result", ": UIFightResult");
+            foreach (string manager in new string[] { "UI/UIRoot/UI Root PanelManager (3D)", "UI/UIRoot/UI Root Arena PanelManager (3D)" })
+            {
+                foreach (GameObject prefab in Prefab(manager, ": UIPanelManager"))
+                {
+                    List<GameObject> panels = new List<GameObject>();
+                    for (int i = 0; i < s_Panels.Length; i++)
+                    {
+                        GameObject panel = Resources.Load<GameObject>("UI/Panel/" + (s_Panels[i] ?? "Panel " + i));
+                        Make(panel, ": " + s_Panels[i]);
+                        EmptyLists(panel.transform);
+                        panels.Add(panel);
+                    }
+                    Field(prefab, "m_PanelPrefabList").SetValue(Owner(prefab, "m_PanelPrefabList"), panels);
+                }
+            }
+        }
+
+        // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
+        // Objects along the path are found or made (under root, or as roots of the scene when root is null).
+        static void Make(GameObject root, params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                string spec = line;
+                string tag = null;
+                int hash = spec.IndexOf('#');
+                if (hash >= 0)
+                {
+                    tag = spec.Substring(hash + 1).Trim();
+                    spec = spec.Substring(0, hash);
+                }
+                int colon = spec.IndexOf(':');
+                string path = (colon < 0 ? spec : spec.Substring(0, colon)).Trim();
+                string components = colon >= 0 ? spec.Substring(colon + 1) : path.Contains("/") ? string.Empty : path;
+                GameObject go = Path(root, path, true);
+                if (tag != null)
+                {
+                    go.tag = tag;
+                }
+                foreach (string name in components.Split(','))
+                {
+                    Type type = ComponentType(name.Trim());
+                    if (type != null && !Array.Exists(go.GetComponents<Component>(), c => type.IsInstanceOfType(c)))
+                    {
+                        go.AddComponent(type);
+                    }
+                }
+            }
+        }
+
+        // The object at root/path (the root itself for an empty path); missing ones made when asked.
+        static GameObject Path(GameObject root, string path, bool make)
+        {
+            Transform t = root == null ? null : root.transform;
+            foreach (string part in path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Transform next = t == null ? RootNamed(part) : t.Find(part);
+                if (next == null)
+                {
+                    if (!make)
+                    {
+                        return null;
+                    }
+                    GameObject go = new GameObject(part);
+                    if (t == null)
+                    {
+                        s_Roots.Add(go);
+                    }
+                    else
+                    {
+                        go.transform.SetParent(t, false);
+                    }
+                    next = go.transform;
+                }
+                t = next;
+            }
+            return t == null ? null : t.gameObject;
+        }
+
+        static Transform RootNamed(string name)
+        {
+            GameObject go = s_Roots.Find(r => r.name == name);
+            return go == null ? null : go.transform;
+        }
+
+        // The game's component classes by name (NGUI's stand-ins among them), else the engine's.
+        static Type ComponentType(string name)
+        {
+            if (name.Length == 0)
+            {
+                return null;
+            }
+            Type type = Type.GetType(name + ", Game") ?? typeof(Component).Assembly.GetType("UnityEngine." + name);
+            if (type == null)
+            {
+                Debug.LogWarning("host: no component class " + name);
+            }
+            return type;
+        }
+
+        // Moves the named siblings of the object at path under it.
+        static void Move(string path, params string[] siblings)
+        {
+            GameObject parent = Path(null, path, false);
+            foreach (string name in siblings)
+            {
+                Transform child = parent.transform.parent.Find(name);
+                child.SetParent(parent.transform, false);
+            }
+        }
+
+        // A button on the object at path whose click calls the method of the component on the target root.
+        static void Click(string path, string target, string method)
+        {
+            GameObject go = Path(null, path, false);
+            MonoBehaviour owner = (MonoBehaviour)Path(null, target, false).GetComponent(target);
+            go.GetComponent<UIButton>().onClick.Add(new EventDelegate(owner, method));
+        }
+
+        // A reference field set, in place of the blank child the engine made for it, to the object at the value's path
+        // (or its component of the field's type), to a prefab holding the component that "prefab: Component" names,
+        // or to nothing (null).
+        static void Set(string path, string field, string value)
+        {
+            GameObject go = Path(null, path, false);
+            GameObject target = null;
+            if (value != null && value.StartsWith("prefab:"))
+            {
+                string component = value.Substring("prefab:".Length).Trim();
+                target = Prefab("Prefabs/" + component, ": " + component)[0];
+            }
+            else if (value != null)
+            {
+                target = Path(null, value, false);
+            }
+            FieldInfo f = Field(go, field);
+            Component owner = Owner(go, field);
+            Object blank = f.GetValue(owner) as Object;
+            f.SetValue(owner, f.FieldType == typeof(GameObject) || target == null ? (object)target : target.GetComponent(f.FieldType));
+            if (blank != null)
+            {
+                Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : blank);
+            }
+        }
+
+        // A list or array field given the length that the code indexes, with blank items.
+        static void Grow(string path, string field, int length)
+        {
+            GameObject go = Path(null, path, false);
+            FieldInfo f = Field(go, field);
+            Type item = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            IList list = f.FieldType.IsArray ? Array.CreateInstance(item, length) : (IList)Activator.CreateInstance(f.FieldType);
+            for (int i = 0; i < length; i++)
+            {
+                object value = Activator.CreateInstance(item);
+                if (f.FieldType.IsArray)
+                {
+                    list[i] = value;
+                }
+                else
+                {
+                    list.Add(value);
+                }
+            }
+            f.SetValue(Owner(go, field), list);
+        }
+
+        // A List<GameObject> field holding new children of the object at path, with the given names.
+        static void List(string path, string field, params string[] names)
+        {
+            GameObject go = Path(null, path, false);
+            List<GameObject> list = new List<GameObject>();
+            foreach (string name in names)
+            {
+                GameObject child = new GameObject(name);
+                child.transform.SetParent(go.transform, false);
+                list.Add(child);
+            }
+            Field(go, field).SetValue(Owner(go, field), list);
+        }
+
+        // Both placeholders the engine gives for a prefab path (loaded as GameObject or untyped), shaped by the lines.
+        static GameObject[] Prefab(string path, params string[] lines)
+        {
+            GameObject[] prefabs = { Resources.Load<GameObject>(path), Resources.Load(path) as GameObject };
+            foreach (GameObject prefab in prefabs)
+            {
+                Make(prefab, lines);
+                EmptyLists(prefab.transform);
+            }
+            return prefabs;
+        }
+
+        static Component Owner(GameObject go, string field)
+        {
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c.GetType().GetField(field) != null)
+                {
+                    return c;
+                }
+            }
+            throw new MissingFieldException(go.name, field);
+        }
+
+        static FieldInfo Field(GameObject go, string field)
+        {
+            return Owner(go, field).GetType().GetField(field);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Open status of an activity.
+/// </summary>
+public enum CONST_ACTIVITY_STATUS
+{
+    Start = 0,
+}

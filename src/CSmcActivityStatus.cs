@@ -1,0 +1,7 @@
+/// <summary>
+/// Status of a single activity once its reward is taken.
+/// </summary>
+public enum CSmcActivityStatus
+{
+    Status_Finish = 0,
+}

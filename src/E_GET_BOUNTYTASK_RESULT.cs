@@ -1,0 +1,14 @@
+/// <summary>
+/// Result codes of the server's reply, in the order the handler tests them.
+/// </summary>
+public enum E_GET_BOUNTYTASK_RESULT
+{
+    E_GET_BOUNTYTASK_RESULT_SUCCESS = 0,
+    E_GET_BOUNTYTASK_RESULT_FAILD = 1,
+    E_GET_BOUNTYTASK_RESULT_NOTVIP = 2,
+    E_GET_BOUNTYTASK_RESULT_NOTVIP2 = 3,
+    E_GET_BOUNTYTASK_RESULT_NOGUILD = 4,
+    E_GET_BOUNTYTASK_RESULT_LEVEL = 5,
+    E_GET_BOUNTYTASK_RESULT_NOTWORKING = 6,
+    E_GET_BOUNTYTASK_RESULT_NOTFINISH = 7,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Result byte of the character replies (XCRetChar).
+/// </summary>
+public enum Result
+{
+    Result_OK = 0,
+}
