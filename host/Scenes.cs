@@ -1,8 +1,9 @@
 // The start (no Unity counterpart): what the missing scene and prefab files held. For each scene, its root objects
 // and their components, as the code expects to find them (a line is "path: Component, Component #tag"; a bare
 // name holds the component of that name, a bare path nothing), and the few editor settings the code relies on and never
-// sets itself: where an object sits, a button's click bound to its method, a list's length. The engine fills the
-// rest of a scene object's serialized references with blank children named after the field.
+// sets itself: where an object sits, a button's click bound to its method, a reference to a scene object or a prefab,
+// a list's length, the panel list of UIPanelManager, the parts a prefab must hold. The engine fills the rest of a scene
+// object's serialized references with blank children named after the field.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,14 +15,7 @@ namespace Host
 {
     public static class Scenes
     {
-        // UIPanelManager.m_PanelPrefabList: index -> the panel's class (null: no panel is known at that index).
-        static readonly string[] s_Panels =
-        {
-            "RoleInfo", "Bag", "Formation", "Social", "MailPanel", null, null, "Mission", null, "Combine",
-            "SecretShop", "Activities", "Arena", "Ranking", "Trial", "OtherRoleInfo", "Challenge", "Achievement",
-            "OnlinerewardsManager", null, "WarPanel", "TempleManager", "FaceBook", "AddressBookPanel", null, "Turn",
-            "CrossCompetitionPanel",
-        };
+        static readonly Type s_Actor = Type.GetType("Actor, Game");
 
         static bool s_PrefabsShaped;
 
@@ -55,16 +49,20 @@ namespace Host
                     Click("UILogin/LoginPanel/m_ChangeServer", "UILogin", "showAllGameServers");
                     Click("UILogin/m_Copyright", "UILogin", "CopyrightBtn");
                     Make(null, "LoadSceceProgress/person/Warrior_1000002: Animation");
+                    Path(null, "UILogin/m_localObject/m_InputPassword", false).GetComponent<UIInput>().inputType = UIInput.InputType.Password;
                     break;
                 case "MainCity":
                 case "DJC_day":
                     Make(null, "Main Camera: Camera, AudioListener #MainCamera", "MaincityElements/UI Root Shop (3D)",
                         "MaincityElements/BatteleEnterPos/UI_BookPgeaManager(2D): BookPageManager", "MaincityElements/NPC",
-                        "MaincityElements/MainCity", "Persistent/LoadFinishCamera: Camera", "UI Root Bag Function Click(Clone)",
+                        "MaincityElements/MainCity", "Persistent/LoadFinishCamera: Camera", "UI Root Bag Function Click(Clone):",
                         "MainCityScene", "UIMainCity");
                     Set("MainCityScene", "MainCamera", "Main Camera");
-                    Set("MainCityScene", "MainActor", null);
                     string book = "MaincityElements/BatteleEnterPos/UI_BookPgeaManager(2D)";
+                    Set(book, "BookScript", "MainCityScene/BookScript");
+                    Set("MainCityScene/BookScript", "BookManager", book);
+                    Set(book, "FixTextureMaterial", "asset: Materials/FixTexture");
+                    Make(null, "MainCityScene/BookScript/PaperMap: SkinnedMeshRenderer", "UIMainCity/m_Countdown/Label: UILabel");
                     Set(book, "m_MainMapPrefab", "prefab: Book_MainMap");
                     Set(book, "m_DungeonsPrefab", "prefab: Book_Dungeon");
                     Set(book, "m_ArenaPrefab", "prefab: Book_ArenaP");
@@ -102,12 +100,13 @@ namespace Host
             }
             foreach (GameObject root in s_Roots)
             {
-                EmptyLists(root.transform);
+                Settle(root.transform);
             }
         }
 
-        // A scene file holds every serialized list and array of its scripts, empty when nothing is in it.
-        static void EmptyLists(Transform t)
+        // A scene file holds every serialized list and array of its scripts, empty when nothing is in it; and no actor:
+        // actors are made by code from their prefabs, so a blank one the engine made for a field goes.
+        static void Settle(Transform t)
         {
             foreach (Component c in t.GetComponents<Component>())
             {
@@ -117,16 +116,23 @@ namespace Host
                     {
                         bool serialized = !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
                         bool list = f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>));
+                        Component blank = f.GetValue(c) as Component;
                         if (serialized && list && f.GetValue(c) == null)
                         {
                             f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                        }
+                        else if (serialized && s_Actor != null && s_Actor.IsAssignableFrom(f.FieldType) && blank != null
+                            && blank.name == f.Name && blank.transform.parent == c.transform)
+                        {
+                            f.SetValue(c, null);
+                            Object.DestroyImmediate(blank.gameObject);
                         }
                     }
                 }
             }
             for (int i = 0; i < t.childCount; i++)
             {
-                EmptyLists(t.GetChild(i));
+                Settle(t.GetChild(i));
             }
         }
 
@@ -140,20 +146,32 @@ namespace Host
             Prefab("UI/Login/SelectServerCell", ": SelectServerCell", "Button: UIToggle");
             Prefab("UI/SystemFuntion/TextLabel", ": TextLabel");
             Prefab("UI/UIRoot/UI Root LoadScene (2D)", ": LoadScene", "Camera: AudioListener");
-            Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel");
-            Prefab("UI/UIRoot/BattleScene/UI Root Mountain (2D)", ": UIMountain");
+            Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel", "m_AutoFight/Label: UILabel");
+            Prefab("UI/UIRoot/BattleScene/UI Root Mountain (2D)", ": UIMountain", "m_AutoFight/Label: UILabel");
             Prefab("UI/UIRoot/UI Root Result", ": UIFightResult");
+            // A book page's manager is set by the code that makes the page.
+            foreach (string page in new string[] { "Book_MainMap", "Book_Dungeon", "Book_ArenaP", "Book_Mine", "Book_Discovery", "Book_TrialMine" })
+            {
+                foreach (GameObject prefab in Prefab("Prefabs/" + page, ": " + page))
+                {
+                    Set(prefab, "PageManager", null);
+                }
+            }
             foreach (string manager in new string[] { "UI/UIRoot/UI Root PanelManager (3D)", "UI/UIRoot/UI Root Arena PanelManager (3D)" })
             {
                 foreach (GameObject prefab in Prefab(manager, ": UIPanelManager"))
                 {
+                    // The panel list: at each index a prefab holding the panel class that UIPanelType first names there.
                     List<GameObject> panels = new List<GameObject>();
-                    for (int i = 0; i < s_Panels.Length; i++)
+                    foreach (FieldInfo name in Type.GetType("UIPanelType, Game").GetFields(BindingFlags.Public | BindingFlags.Static))
                     {
-                        GameObject panel = Resources.Load<GameObject>("UI/Panel/" + (s_Panels[i] ?? "Panel " + i));
-                        Make(panel, ": " + s_Panels[i]);
-                        EmptyLists(panel.transform);
-                        panels.Add(panel);
+                        if (Convert.ToInt32(name.GetValue(null)) == panels.Count)
+                        {
+                            GameObject panel = Resources.Load<GameObject>("UI/Panel/" + name.Name);
+                            Make(panel, ": " + name.Name);
+                            Settle(panel.transform);
+                            panels.Add(panel);
+                        }
                     }
                     Field(prefab, "m_PanelPrefabList").SetValue(Owner(prefab, "m_PanelPrefabList"), panels);
                 }
@@ -264,24 +282,36 @@ namespace Host
 
         // A reference field set, in place of the blank child the engine made for it, to the object at the value's path
         // (or its component of the field's type), to a prefab holding the component that "prefab: Component" names,
-        // or to nothing (null).
+        // to the engine's blank asset of the field's type that "asset: path" names, or to nothing (null).
         static void Set(string path, string field, string value)
         {
-            GameObject go = Path(null, path, false);
-            GameObject target = null;
+            Set(Path(null, path, false), field, value);
+        }
+
+        static void Set(GameObject go, string field, string value)
+        {
+            FieldInfo f = Field(go, field);
+            Component owner = Owner(go, field);
+            Object blank = f.GetValue(owner) as Object;
+            object target = null;
             if (value != null && value.StartsWith("prefab:"))
             {
                 string component = value.Substring("prefab:".Length).Trim();
                 target = Prefab("Prefabs/" + component, ": " + component)[0];
             }
+            else if (value != null && value.StartsWith("asset:"))
+            {
+                target = Resources.Load(value.Substring("asset:".Length).Trim(), f.FieldType);
+            }
             else if (value != null)
             {
                 target = Path(null, value, false);
             }
-            FieldInfo f = Field(go, field);
-            Component owner = Owner(go, field);
-            Object blank = f.GetValue(owner) as Object;
-            f.SetValue(owner, f.FieldType == typeof(GameObject) || target == null ? (object)target : target.GetComponent(f.FieldType));
+            if (target is GameObject && f.FieldType != typeof(GameObject))
+            {
+                target = ((GameObject)target).GetComponent(f.FieldType);
+            }
+            f.SetValue(owner, target);
             if (blank != null)
             {
                 Object.DestroyImmediate(blank is Component ? ((Component)blank).gameObject : blank);
@@ -331,7 +361,7 @@ namespace Host
             foreach (GameObject prefab in prefabs)
             {
                 Make(prefab, lines);
-                EmptyLists(prefab.transform);
+                Settle(prefab.transform);
             }
             return prefabs;
         }

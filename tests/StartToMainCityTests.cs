@@ -1,6 +1,7 @@
 // S1 + S4 + S7 (issue 9): from the start to the main city as a player goes, through the host's player loop and
-// commands, against the stand-in servers on loopback with stubs/Server/start.txt: version check, account login,
-// enter the selected server, the handshake, MainCity with the account's team on screen.
+// commands, against the stand-in servers on loopback: version check, account login, enter the selected server, the
+// handshake, MainCity with the account's team on screen. One start a test process: the game keeps its state in
+// statics (SDK.current, the engine's loaded assets), as an app does until it is closed.
 using System;
 using System.IO;
 using System.Linq;
@@ -19,29 +20,16 @@ namespace Tests
         [Fact]
         public void NewAccountReachesMainCity()
         {
-            string repo = Player.RepoFolder();
-            StandInSettings settings = new StandInSettings();
-            settings.LaunchPort = 0;
-            settings.LoginPort = 0;
-            settings.GamePort = 0;
-            settings.GameScript = Path.Combine(repo, "stubs", "Server", "start.txt");
-            m_player = Player.Start(settings, m_run, true);
-            // The launch address the client reads (Resources/launch_server), pointed at the port the stand-in bound;
-            // the login and game addresses reach the client through the servers' replies.
-            string assets = Path.Combine(m_run, "Assets");
-            Directory.CreateDirectory(Path.Combine(assets, "Resources"));
-            foreach (string file in Directory.GetFiles(Path.Combine(repo, "Assets", "Resources")))
-            {
-                File.Copy(file, Path.Combine(assets, "Resources", Path.GetFileName(file)));
-            }
-            File.WriteAllText(Path.Combine(assets, "Resources", "launch_server.txt"),
-                "{\"launchip\": \"" + settings.LaunchHost + "\", \"launchport\": " + settings.LaunchPort + "}");
-            EngineHost.AssetsFolder = assets;
-
-            Wait(() => GameObject.Find("UILogin/m_localObject/m_InputAccount") != null, "the login form");
-            Run("type UILogin/m_localObject/m_InputAccount tester");
-            Run("type UILogin/m_localObject/m_InputPassword secret1");
-            Run("tap UILogin/m_localObject/m_loginButton");
+            Start();
+            // A too short account is refused on the screen, before anything is sent; one the login server refuses
+            // (code 2) shows why, and the form comes back.
+            Login("ab");
+            Shows("The account must be 3 to 12 characters long.");
+            Assert.Empty(m_player.Servers.Log.Received("login"));
+            Login("locked");
+            Shows("Wrong account or password.");
+            Wait(() => GameObject.Find("UILogin/m_localObject/m_InputAccount") != null, "the login form again");
+            Login("tester");
             Wait(() => GameObject.Find("UILogin/LoginPanel/m_EnterGame") != null, "the selected server");
             Run("tap UILogin/LoginPanel/m_EnterGame");
             Wait(() => Application.loadedLevelName == "MainCity" && Label("UIMainCity/m_TeamName") == "Tester", "MainCity");
@@ -50,6 +38,39 @@ namespace Tests
             Assert.Equal("12345", Label("UIMainCity/m_GoldNum"));
             int[] expected = { 1906, 1364, 1365, 1367, 1536, 1734 };
             Assert.Equal(expected, m_player.Servers.Log.Received("game").Select(m => m.Id).Where(expected.Contains));
+        }
+
+        // The host with the stand-in servers on free ports and stubs/Server/start.txt, the client pointed at the launch
+        // server through the setting it reads (Resources/launch_server); the login and game addresses reach it in the
+        // servers' replies.
+        void Start()
+        {
+            StandInSettings settings = new StandInSettings();
+            settings.LaunchPort = 0;
+            settings.LoginPort = 0;
+            settings.GamePort = 0;
+            settings.GameScript = Path.Combine(Player.RepoFolder(), "stubs", "Server", "start.txt");
+            settings.Refusals.Add("locked", 2);
+            m_player = Player.Start(settings, m_run, true);
+            string source = Path.Combine(Player.RepoFolder(), "Assets", "Resources");
+            string resources = Path.Combine(m_run, "Assets", "Resources");
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(resources, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            File.WriteAllText(Path.Combine(resources, "launch_server.txt"),
+                "{\"launchip\": \"" + settings.LaunchHost + "\", \"launchport\": " + settings.LaunchPort + "}");
+            EngineHost.AssetsFolder = Path.GetDirectoryName(resources);
+            Wait(() => GameObject.Find("UILogin/m_localObject/m_InputAccount") != null, "the login form");
+        }
+
+        void Login(string account)
+        {
+            Run("type UILogin/m_localObject/m_InputAccount " + account);
+            Run("type UILogin/m_localObject/m_InputPassword secret1");
+            Run("tap UILogin/m_localObject/m_loginButton");
         }
 
         void Run(string command)
@@ -61,6 +82,11 @@ namespace Tests
         {
             Assert.True(Frames.Until(m_player.Frame, done, 60), "no " + what + " in scene " + Application.loadedLevelName
                 + "; the servers got: " + string.Join(" | ", m_player.Servers.Log.Received().Select(m => m.Server + " " + m.Id)));
+        }
+
+        void Shows(string text)
+        {
+            Wait(() => Commands.Execute(m_player, "dump").Contains(text), "\"" + text + "\" on the screen");
         }
 
         static string Label(string path)
