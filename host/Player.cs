@@ -65,7 +65,8 @@ namespace Host
 
         /// <summary>
         /// Zips each Assets/Bundles/&lt;Bundle&gt;/ folder into &lt;Bundle&gt;.assetBundle (a folder whose name has an
-        /// extension, such as BM.data, keeps its name), the files at the zip's root.
+        /// extension, such as BM.data, keeps its name), the files at the zip's root. A folder holding only folders
+        /// is a path in the bundles' names (ActorPrefab/Actor/Actor101).
         /// </summary>
         public static string BuildBundles(string source, string target)
         {
@@ -73,6 +74,11 @@ namespace Host
             foreach (string folder in Directory.GetDirectories(source))
             {
                 string name = Path.GetFileName(folder);
+                if (Directory.GetFiles(folder).Length == 0)
+                {
+                    BuildBundles(folder, Path.Combine(target, name));
+                    continue;
+                }
                 string zip = Path.Combine(target, Path.HasExtension(name) ? name : name + ".assetBundle");
                 File.Delete(zip);
                 ZipFile.CreateFromDirectory(folder, zip);

@@ -1,4 +1,4 @@
-// The start (no Unity counterpart): dotnet run --project host -- [--run <folder>] [game-server script] [command file]
+// The start (no Unity counterpart): dotnet run --project host -- [--run <folder>] [--free-ports] [game-server script] [command file]
 // Starts the game with its stand-in servers in a fresh run folder (<repo>/run; --run names another, kept as it is),
 // runs the command file's lines, then the lines typed at the console, between frames, until quit.
 using System;
@@ -25,7 +25,12 @@ namespace Host
                 fresh = false;
                 rest.RemoveRange(run, 2);
             }
+            bool freePorts = rest.Remove("--free-ports");
             StandInSettings settings = new StandInSettings();
+            if (freePorts)
+            {
+                settings.LaunchPort = settings.LoginPort = settings.GamePort = 0;
+            }
             settings.GameScript = Path.GetFullPath(rest.Count > 0 ? rest[0] : Path.Combine(Player.RepoFolder(), "stubs", "Server", "start.txt"));
             Queue<string> file = new Queue<string>(rest.Count > 1 ? File.ReadAllLines(rest[1]) : new string[0]);
 
@@ -42,6 +47,10 @@ namespace Host
             reader.Start();
 
             Player player = Player.Start(settings, runFolder, fresh);
+            if (freePorts)
+            {
+                PointClientAtLaunchServer(settings, runFolder);
+            }
             while (!EngineHost.QuitRequested)
             {
                 string line = null;
@@ -66,6 +75,25 @@ namespace Host
             }
             player.Stop();
             return 0;
+        }
+
+        /// <summary>
+        /// The client reads the launch server's address from Resources/launch_server: before the first frame, the
+        /// resources are copied into the run folder with that address set to the port the stand-in took.
+        /// </summary>
+        public static void PointClientAtLaunchServer(StandInSettings settings, string runFolder)
+        {
+            string from = Path.Combine(Player.RepoFolder(), "Assets", "Resources");
+            string to = Path.Combine(runFolder, "Assets", "Resources");
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy, true);
+            }
+            File.WriteAllText(Path.Combine(to, "launch_server.txt"),
+                "{\"launchip\": \"" + settings.LaunchHost + "\", \"launchport\": " + settings.LaunchPort + "}");
+            EngineHost.AssetsFolder = Path.GetDirectoryName(to);
         }
     }
 }

@@ -55,7 +55,7 @@ namespace Host
                 case "DJC_day":
                     Make(null, "Main Camera: Camera, AudioListener #MainCamera", "MaincityElements/UI Root Shop (3D)",
                         "MaincityElements/BatteleEnterPos/UI_BookPgeaManager(2D): BookPageManager", "MaincityElements/NPC",
-                        "MaincityElements/MainCity", "Persistent/LoadFinishCamera: Camera", "UI Root Bag Function Click(Clone):",
+                        "MaincityElements/MainCity", "Persistent/LoadFinishCamera: Camera", "UI Root Bag Function Click(Clone): UIBagFuntionClick",
                         "MainCityScene", "UIMainCity");
                     Set("MainCityScene", "MainCamera", "Main Camera");
                     string book = "MaincityElements/BatteleEnterPos/UI_BookPgeaManager(2D)";
@@ -63,6 +63,9 @@ namespace Host
                     Set("MainCityScene/BookScript", "BookManager", book);
                     Set(book, "FixTextureMaterial", "asset: Materials/FixTexture");
                     Make(null, "MainCityScene/BookScript/PaperMap: SkinnedMeshRenderer", "UIMainCity/m_Countdown/Label: UILabel");
+                    // The turning pages show only while a page turns.
+                    Path(null, "MainCityScene/BookScript/m_NextPage", false).SetActive(false);
+                    Path(null, "MainCityScene/BookScript/m_PrePage", false).SetActive(false);
                     Set(book, "m_MainMapPrefab", "prefab: Book_MainMap");
                     Set(book, "m_DungeonsPrefab", "prefab: Book_Dungeon");
                     Set(book, "m_ArenaPrefab", "prefab: Book_ArenaP");
@@ -71,8 +74,20 @@ namespace Host
                     Set(book, "m_BookMenuPrefab", "prefab: BookMenu");
                     Set(book, "m_TrialMinePrefab", "prefab: Book_TrialMine");
                     Grow("UIMainCity", "m_NPCTalk", 1);
+                    // The chat feed's rows are laid out by its table.
+                    Set("UIMainCity", "m_ChatWordContainer", "UIMainCity/WordTable");
+                    // The team profile's root, under which its pop-ups (ChangeName, ChangeCap, ...) are put.
+                    Make(null, "UIMainCity/TeamInfoAndSystem: TeamInfoAndSystem");
+                    // The city's own message box (MsgBox.Active passes to it once the login scene's is gone) and the
+                    // recharge prompt that a purchase short of diamonds opens.
+                    Make(null, "MsgBox", "GoRecharge");
+                    // A building whose icon pulses while trials are left (TopIconScaleNew keeps the city's list of them).
+                    Make(null, "MaincityElements/MainCity/Trial: TopIconScaleNew", "MaincityElements/MainCity/Trial/Model: MeshCollider");
+                    Set("MaincityElements/MainCity/Trial", "TopObj", "MaincityElements/MainCity/Trial");
+                    Path(null, "MaincityElements/MainCity/Trial", false).GetComponent<TopIconScaleNew>().m_FuntionType = TopIconScaleNew.ActorFuntion.Trial;
                     List("UIMainCity", "m_BottomBtnList", "MenuItem 0", "MenuItem 1", "MenuItem 2", "MenuItem 3",
-                        "MenuItem 4", "MenuItem 5", "MenuItem 7", "MenuItem 8", "MenuItem 9", "MenuItem 10", "MenuItem 11");
+                        "MenuItem 4", "MenuItem 5", "MenuItem 7", "MenuItem 8", "MenuItem 9", "MenuItem 10", "MenuItem 11",
+                        "MenuItem 17");
                     break;
                 case "RecruitScene":
                     Make(null, "Main Camera: Camera #MainCamera", "UI Root Recruit(Clone): UIRecruit",
@@ -149,6 +164,9 @@ namespace Host
             Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel", "m_AutoFight/Label: UILabel");
             Prefab("UI/UIRoot/BattleScene/UI Root Mountain (2D)", ": UIMountain", "m_AutoFight/Label: UILabel");
             Prefab("UI/UIRoot/UI Root Result", ": UIFightResult");
+            Prefab("UI/UIRoot/OnlinerewardsItem", ": OnlinerewardsCell", "m_Button/Background: UISprite");
+            Prefab("UI/UIControl/HeadIcon", "Hongdian: UISprite", "Background: UISprite", "LeftQuality: UISprite");
+            Prefab("UI/UIControl/AttrValue", "Attr: UILabel", "Value: UILabel");
             // A book page's manager is set by the code that makes the page.
             foreach (string page in new string[] { "Book_MainMap", "Book_Dungeon", "Book_ArenaP", "Book_Mine", "Book_Discovery", "Book_TrialMine" })
             {
@@ -174,6 +192,118 @@ namespace Host
                         }
                     }
                     Field(prefab, "m_PanelPrefabList").SetValue(Owner(prefab, "m_PanelPrefabList"), panels);
+                }
+            }
+            // The hero panel's growth values, each in a row beside its caption "Attr".
+            GameObject role = Resources.Load<GameObject>("UI/Panel/RoleInfo");
+            foreach (string growth in new string[] { "m_hpGrowth", "m_phyAttOrMagGrowth", "m_phyDefGrowth", "m_magDefGrowth", "m_growth" })
+            {
+                Make(role, growth + "Row/Attr: UILabel");
+                role.transform.Find(growth).SetParent(role.transform.Find(growth + "Row"), false);
+            }
+            // The formation panel's six hero slots, each a tap area and a stand "RolePos" with the index, which holds
+            // the slot's leave-button place; its four lineup buttons, "Formation" with the index, each marking the active one.
+            GameObject formation = Resources.Load<GameObject>("UI/Panel/Formation");
+            Type unit = Type.GetType("Formation+Unit, Game");
+            IList units = (IList)Field(formation, "m_unitList").GetValue(Owner(formation, "m_unitList"));
+            for (int i = 0; i < 6; i++)
+            {
+                object slot = Activator.CreateInstance(unit);
+                unit.GetField("btn").SetValue(slot, Path(formation, "RoleBtn" + i, true));
+                unit.GetField("pos").SetValue(slot, Path(formation, "RolePos" + i, true));
+                units.Add(slot);
+            }
+            Slots(formation, "m_LeaveBtns", "RolePos{0}/LeaveBtn", 6);
+            List(formation, "m_FormationBtnList", "Formation0", "Formation1", "Formation2", "Formation3");
+            Make(formation, "Formation0/Background/Selected", "Formation1/Background/Selected", "Formation2/Background/Selected",
+                "Formation3/Background/Selected");
+            Prefab("UI/SystemFuntion/LeaveFormationBtn", ": LeaveFormationBtn");
+            // The quest panel's tabs and award slots, found by their names ("Missionbutton" and "Award" with the index),
+            // and its list rows.
+            GameObject mission = Resources.Load<GameObject>("UI/Panel/Mission");
+            Items(mission, "m_MissionBtn", "Missionbutton0", "Missionbutton1");
+            Items(mission, "m_Awards", "Award0", "Award1");
+            foreach (GameObject prefab in Prefab("UI/UIRoot/Mission/MissionClass", "Label: UILabel", "RedPoint"))
+            {
+                // A row's red dot shows only while its reward waits.
+                Path(prefab, "RedPoint", false).SetActive(false);
+            }
+            // The achievement panel's daily-task and all-time lists, and their rows (three reward slots each).
+            Make(Resources.Load<GameObject>("UI/Panel/Achievement"), "Everyday: Everyday", "Accumulative: Accumulative");
+            foreach (GameObject prefab in Prefab("UI/Achiev/Baseboard", ": AchievementCellLong"))
+            {
+                foreach (string slots in new string[] { "smallIcons", "smallIconFrames", "smallIconBGs", "rewardTextures", "rewardNums" })
+                {
+                    Slots(prefab, slots, 3);
+                }
+            }
+            Prefab("UI/Achiev/DailyData", ": DailyData");
+            // The VIP window's buttons: the switch between the goods and the VIP page, the VIP levels back and forth, the
+            // level's reward claim (its caption on a child "Label").
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Charge(2D)", ": VIPPanel", "ClaimRewardButton/Label: UILabel"))
+            {
+                Component vip = prefab.GetComponent("VIPPanel");
+                Click(Path(prefab, "ShowVIPButton", false), vip, "SwitchPanels");
+                Click(Path(prefab, "ShowMerchandiseButton", false), vip, "SwitchPanels");
+                Click(Path(prefab, "NextLevelButton", false), vip, "NextVipLevelInfo");
+                Click(Path(prefab, "PrevLevelButton", false), vip, "PrevVipLevelInfo");
+                Click(Path(prefab, "ClaimRewardButton", false), vip, "claimVipReward");
+            }
+            // The wheel's prize slots (the code's arrays hold 12), each slot's parts on its own object.
+            GameObject turn = Resources.Load<GameObject>("UI/Panel/Turn");
+            Slots(turn, "m_ItemObj", "Item{0}", 12);
+            Slots(turn, "m_BackColor", "Item{0}/BackColor", 12);
+            Slots(turn, "m_Icon", "Item{0}/Icon", 12);
+            Slots(turn, "m_ColorFrame", "Item{0}/ColorFrame", 12);
+            Slots(turn, "m_Num", "Item{0}/Num", 12);
+            // A power-list row's five hero slots, each a portrait whose parts the row fills, shows and hides.
+            foreach (GameObject prefab in Prefab("Scene/Rank/PlayerRankingCell", ": PlayerPowerCell", "Role0: SkillCharPortrait",
+                "Role1: SkillCharPortrait", "Role2: SkillCharPortrait", "Role3: SkillCharPortrait", "Role4: SkillCharPortrait"))
+            {
+                Slots(prefab, "portraits", "Role{0}/headIcon", 5);
+                Slots(prefab, "m_RoleQuality", "Role{0}/m_RoleQuality", 5);
+                Slots(prefab, "m_RoleLeftQuality", "Role{0}/m_RoleLeftQuality", 5);
+            }
+            // The bag's filter buttons (every item, then item types 1 to 5) and its item cell; the bag pop-ups, each
+            // shown and hidden through the scale tween on its own root.
+            GameObject bag = Resources.Load<GameObject>("UI/Panel/Bag");
+            List(bag, "m_FilterBtnList", "Filter0", "Filter1", "Filter2", "Filter3", "Filter4", "Filter5");
+            Prefab("UI/UIRoot/Bag/ItemCell", ": ItemIcon", "Select");
+            Prefab("UI/UIRoot/BagClickProfab/UseItemSelect", ": UseItemSelectCell", "bg: UISprite");
+            Set(bag, "m_ItemCellPrefab", "asset: UI/UIRoot/Bag/ItemCell");
+            // The mail panel's tag buttons and list rows, whose panel the code sets, each row tapped to read it and showing
+            // four attachment slots; the detail view in the panel, with its four slots and its claim button, shown while a
+            // mail is read.
+            foreach (GameObject prefab in Prefab("UI/Mail/mailTagButton", ": MailTagButton"))
+            {
+                Set(prefab, "mp", null);
+            }
+            foreach (GameObject prefab in Prefab("UI/Mail/mailListCell", ": MailCell, UIButton"))
+            {
+                Set(prefab, "mp", null);
+                MailSlots(prefab);
+                Click(prefab, prefab.GetComponent("MailCell"), "onRelease");
+            }
+            GameObject mailPanel = Resources.Load<GameObject>("UI/Panel/MailPanel");
+            GameObject detail = Path(mailPanel, "md", false);
+            Refer(detail, "mp", mailPanel);
+            MailSlots(detail);
+            Click(Path(detail, "getAttachmentButton", false), detail.GetComponent("MailDetail"), "getAttachments");
+            detail.SetActive(false);
+            // The chat window, its rows (sender, text, day and time) and the rows of the main city's chat feed.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/chat/ChatMenu", ": ChatMsg"))
+            {
+                Refer(prefab, "m_ChatWordContainer", Path(prefab, "WordGrid", false));
+                Refer(prefab, "m_ChatGuildContainer", Path(prefab, "GuildGrid", false));
+            }
+            Prefab("UI/UIRoot/chat/ChatMessage", ": ChatMessageCell", "Name: UILabel", "ChatDes: UILabel", "Day: UILabel", "Time: UILabel");
+            Prefab("UI/UIRoot/chat/ChatRecord", "Des: UILabel", "Type: UILabel");
+            foreach (string popup in new string[] { "Tips", "UseItem", "UseItemChoose" })
+            {
+                foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/" + popup, ": " + popup + ", TweenScale"))
+                {
+                    Object.DestroyImmediate(((Component)Field(prefab, "MainScale").GetValue(Owner(prefab, "MainScale"))).gameObject);
+                    Field(prefab, "MainScale").SetValue(Owner(prefab, "MainScale"), prefab.GetComponent<TweenScale>());
                 }
             }
         }
@@ -280,6 +410,33 @@ namespace Host
             go.GetComponent<UIButton>().onClick.Add(new EventDelegate(owner, method));
         }
 
+        static void Click(GameObject go, Component owner, string method)
+        {
+            go.GetComponent<UIButton>().onClick.Add(new EventDelegate((MonoBehaviour)owner, method));
+        }
+
+        // A reference field of a prefab's part set to another object of the prefab (or its component of the field's type).
+        static void Refer(GameObject go, string field, GameObject target)
+        {
+            Set(go, field, null);
+            FieldInfo f = Field(go, field);
+            f.SetValue(Owner(go, field), f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+        }
+
+        // Four attachment slots, each a frame holding its background, icon and count (hiding the frame hides the slot).
+        static void MailSlots(GameObject go)
+        {
+            Slots(go, "attachmentFrames", 4);
+            foreach (string slots in new string[] { "attachmentBGs", "attachmentIcons", "attachmentCounts" })
+            {
+                Slots(go, slots, 4);
+                for (int i = 0; i < 4; i++)
+                {
+                    Path(go, slots + i, false).transform.SetParent(go.transform.Find("attachmentFrames" + i), false);
+                }
+            }
+        }
+
         // A reference field set, in place of the blank child the engine made for it, to the object at the value's path
         // (or its component of the field's type), to a prefab holding the component that "prefab: Component" names,
         // to the engine's blank asset of the field's type that "asset: path" names, or to nothing (null).
@@ -343,7 +500,11 @@ namespace Host
         // A List<GameObject> field holding new children of the object at path, with the given names.
         static void List(string path, string field, params string[] names)
         {
-            GameObject go = Path(null, path, false);
+            List(Path(null, path, false), field, names);
+        }
+
+        static void List(GameObject go, string field, params string[] names)
+        {
             List<GameObject> list = new List<GameObject>();
             foreach (string name in names)
             {
@@ -352,6 +513,52 @@ namespace Host
                 list.Add(child);
             }
             Field(go, field).SetValue(Owner(go, field), list);
+        }
+
+        // An array field given the length that the code indexes: blank children named after the field and the index,
+        // holding the element's component.
+        static void Slots(GameObject go, string field, int length)
+        {
+            Slots(go, field, field + "{0}", length);
+        }
+
+        // The same, with the objects at the path (the index put in for {0}, made when missing).
+        static void Slots(GameObject go, string field, string path, int length)
+        {
+            FieldInfo f = Field(go, field);
+            Array array = Array.CreateInstance(f.FieldType.GetElementType(), length);
+            for (int i = 0; i < length; i++)
+            {
+                GameObject child = Path(go, string.Format(path, i), true);
+                array.SetValue(f.FieldType.GetElementType() == typeof(GameObject) ? child : (object)child.GetComponent(f.FieldType.GetElementType()), i);
+            }
+            f.SetValue(Owner(go, field), array);
+        }
+
+        // A list field of the code's serializable items, one for each name: an item's GameObject fields hold the child
+        // of that name, its component fields that component on a child of it named after the field.
+        static void Items(GameObject go, string field, params string[] names)
+        {
+            FieldInfo f = Field(go, field);
+            IList list = (IList)Activator.CreateInstance(f.FieldType);
+            foreach (string name in names)
+            {
+                GameObject child = Path(go, name, true);
+                object item = Activator.CreateInstance(f.FieldType.GetGenericArguments()[0]);
+                foreach (FieldInfo r in item.GetType().GetFields())
+                {
+                    if (r.FieldType == typeof(GameObject))
+                    {
+                        r.SetValue(item, child);
+                    }
+                    else if (typeof(Component).IsAssignableFrom(r.FieldType))
+                    {
+                        r.SetValue(item, Path(child, r.Name, true).GetComponent(r.FieldType));
+                    }
+                }
+                list.Add(item);
+            }
+            f.SetValue(Owner(go, field), list);
         }
 
         // Both placeholders the engine gives for a prefab path (loaded as GameObject or untyped), shaped by the lines.

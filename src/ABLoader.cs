@@ -161,7 +161,7 @@ public class ABLoader
     }
 
     /// <summary>
-    /// Defaults: type TextAsset and object name "loadouter"; an empty bundle name ends at once with
+    /// Defaults: type GameObject and object name "loadouter"; an empty bundle name ends at once with
     /// nothing loaded.
     /// </summary>
     public IEnumerator load(string bundleName, string inputObjectName = "", Type t = null,
@@ -169,7 +169,7 @@ public class ABLoader
     {
         if (t == null)
         {
-            t = typeof(TextAsset);
+            t = typeof(GameObject);
         }
         if (string.IsNullOrEmpty(inputObjectName))
         {

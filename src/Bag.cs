@@ -82,6 +82,7 @@ public class Bag : BasePanel
         for (int i = 0; i < m_ItemList.Count; i++)
         {
             GameObject cell = NGUITools.AddChild(m_Grid.gameObject, m_ItemCellPrefab);
+            cell.name = "Item" + i;
             cell.GetComponent<ItemIcon>().showItemOfID(m_ItemList[i].m_tableID, m_ItemList[i].m_num);
             UIEventListener.Get(cell).onClick = ItemClick;
             m_CellList.Add(cell);

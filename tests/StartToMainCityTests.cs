@@ -52,17 +52,7 @@ namespace Tests
             settings.GameScript = Path.Combine(Player.RepoFolder(), "stubs", "Server", "start.txt");
             settings.Refusals.Add("locked", 2);
             m_player = Player.Start(settings, m_run, true);
-            string source = Path.Combine(Player.RepoFolder(), "Assets", "Resources");
-            string resources = Path.Combine(m_run, "Assets", "Resources");
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(resources, Path.GetRelativePath(source, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-            File.WriteAllText(Path.Combine(resources, "launch_server.txt"),
-                "{\"launchip\": \"" + settings.LaunchHost + "\", \"launchport\": " + settings.LaunchPort + "}");
-            EngineHost.AssetsFolder = Path.GetDirectoryName(resources);
+            Program.PointClientAtLaunchServer(settings, m_run);
             Wait(() => GameObject.Find("UILogin/m_localObject/m_InputAccount") != null, "the login form");
         }
 

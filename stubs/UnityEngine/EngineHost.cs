@@ -264,7 +264,9 @@ namespace UnityEngine
             return c;
         }
 
-        // A scene or prefab object's null serialized references become blank children named after the field.
+        // A scene or prefab object's null serialized references become blank children named after the field. Not
+        // filled: a field that can hold the component's own kind (a blank would hold another, without end) and a
+        // script field hidden from the inspector (the code sets it; a blank script would run where none does).
         static void FillReferences(Component c, int depth)
         {
             if (depth > 3)
@@ -277,7 +279,8 @@ namespace UnityEngine
                 {
                     Type ft = f.FieldType;
                     bool reference = ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract);
-                    if (!reference || !IsSerialized(f) || f.GetValue(c) != null)
+                    if (!reference || !IsSerialized(f) || f.GetValue(c) != null || ft.IsInstanceOfType(c)
+                        || (typeof(MonoBehaviour).IsAssignableFrom(ft) && f.IsDefined(typeof(HideInInspector), true)))
                     {
                         continue;
                     }

@@ -172,11 +172,12 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        // None found on an active scene or prefab object: GetComponent adds it, as the missing art held one.
         public T GetComponentInChildren<T>()
         {
             List<T> result = new List<T>();
             Collect(typeof(T), true, false, result);
-            return result.Count > 0 ? result[0] : default(T);
+            return result.Count > 0 ? result[0] : activeInHierarchy ? GetComponent<T>() : default(T);
         }
 
         public T[] GetComponentsInChildren<T>()

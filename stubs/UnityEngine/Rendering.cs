@@ -61,8 +61,10 @@ namespace UnityEngine
         private Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         private Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
+        // A blank material of the missing art, with a blank shader.
         internal Material()
         {
+            shader = Shader.Find(string.Empty);
         }
 
         public Material(Shader shader)

@@ -4,12 +4,15 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public bool oneShot;
     public delegate void Callback();
 
+    [SerializeField]
     private MonoBehaviour m_Target;
+    [SerializeField]
     private string m_MethodName;
     private Callback m_Callback;
 

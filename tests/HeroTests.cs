@@ -1,0 +1,48 @@
+// H1, H8: the hero roster and the formations, each run from the main city as a player runs it
+// (tests/data/<job>.script and .commands).
+using Xunit;
+
+namespace Tests
+{
+    public class HeroTests
+    {
+        // The hero panel lists both heroes (Corvin from login, Aldric pushed with XCRole on the red-packet request) and
+        // shows the first one's stats; tapping Aldric's portrait shows his.
+        [Fact]
+        public void H1_HeroRoster()
+        {
+            string output = HostRun.Job("H1");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game <- 1734", output);
+            Assert.Contains("game -> 2664", output);
+            Assert.Contains("HeadIcon 0 [UITexture Head_3000001]", dumps[1]);
+            Assert.Contains("HeadIcon 1 [UITexture Head_1000001]", dumps[1]);
+            Assert.Contains("m_RoleName [UILabel \"[C850F8]Corvin+0\"]", dumps[1]);
+            Assert.Contains("m_FightValue [UILabel \"500\"]", dumps[1]);
+            Assert.Contains("Attr [UILabel \"Health Growth\"]", dumps[1]);
+            Assert.Contains("m_RoleName [UILabel \"[5994FF]Aldric+1\"]", dumps[2]);
+            Assert.Contains("m_RoleLevel [UILabel \"3\"]", dumps[2]);
+            Assert.Contains("m_FightValue [UILabel \"320\"]", dumps[2]);
+            Assert.Contains("m_growth [UILabel \"2\"]", dumps[2]);
+        }
+
+        // The formation panel lists both heroes, Corvin in the first slot; the last hero may not leave the lineup;
+        // Aldric put in the second slot is sent (lineup 0: 3000001, 1000001) and stands there, the team's power adds
+        // up; Apply sends the lineup index and tells it is in use.
+        [Fact]
+        public void H8_ChangeFormation()
+        {
+            string output = HostRun.Job("H8");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("HeadIcon 0 [UITexture Head_3000001]", dumps[1]);
+            Assert.Contains("HeadIcon 1 [UITexture Head_1000001]", dumps[1]);
+            Assert.Matches("RolePos0\\n *LeaveBtn\\n *Actor103\\(Clone\\)", dumps[1]);
+            Assert.Contains("label [UILabel \"The last hero cannot leave the formation.\"]", dumps[2]);
+            Assert.Contains("game <- 1542 00 00 c1 c6 2d 00 41 42 0f 00 00 00 00 00", output);
+            Assert.Contains("game <- 1543 00 00", output);
+            Assert.Contains("label [UILabel \"Lineup 1 is now in use.\"]", dumps[3]);
+            Assert.Matches("RolePos1\\n *LeaveBtn\\n *Actor101\\(Clone\\)", dumps[4]);
+            Assert.Contains("m_FightValue [UILabel \"820\"]", dumps[5]);
+        }
+    }
+}
