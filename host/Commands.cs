@@ -57,7 +57,7 @@ namespace Host
             return UICamera.Tap(go) ? string.Empty : "the tap missed " + path;
         }
 
-        // "type <path> <text>": the text is the last word, the path what comes before it.
+        // "type <path> <text>": the text is the last word, the path what comes before it; "" types an empty text.
         static string Type(string rest)
         {
             int space = rest.LastIndexOf(' ');
@@ -72,7 +72,8 @@ namespace Host
             {
                 return "no active input " + path;
             }
-            input.value = rest.Substring(space + 1);
+            string text = rest.Substring(space + 1);
+            input.value = text == "\"\"" ? string.Empty : text;
             return string.Empty;
         }
 
@@ -112,6 +113,11 @@ namespace Host
                     continue;
                 }
                 sb.Append(" [").Append(c.GetType().Name).Append(Shows(c)).Append(']');
+            }
+            if (t.parent != null && (Get<UIGrid>(t.parent.gameObject) != null || Get<UITable>(t.parent.gameObject) != null))
+            {
+                // A cell of a grid or table: where the layout put it.
+                sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0}, {1})", t.localPosition.x, t.localPosition.y));
             }
             sb.AppendLine();
             for (int i = 0; i < t.childCount; i++)

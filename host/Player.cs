@@ -1,6 +1,6 @@
 // The start (no Unity counterpart): the Unity player's part. Sets the run folder (the device) and the assets
-// folder, builds the asset bundles, starts the stand-in servers in this process, registers the scene builder,
-// loads the first scene and runs the player loop at about 30 frames a second.
+// folder, builds the asset bundles, starts the stand-in servers in this process, registers the scene builder and the
+// prefab shaper, loads the first scene and runs the player loop at about 30 frames a second.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -59,6 +59,7 @@ namespace Host
             Player player = new Player();
             player.Servers = StandInServers.Start(settings);
             EngineHost.SceneBuilder = Scenes.Build;
+            EngineHost.PrefabShaper = Scenes.ShapePrefab;
             Application.LoadLevel("update");
             return player;
         }

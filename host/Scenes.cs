@@ -81,6 +81,13 @@ namespace Host
                     // The city's own message box (MsgBox.Active passes to it once the login scene's is gone) and the
                     // recharge prompt that a purchase short of diamonds opens.
                     Make(null, "MsgBox", "GoRecharge");
+                    Icons("GoRecharge/m_FirstRechargeObj", "GoRecharge", "ItemIcons", 5);
+                    // Both show only when the code shows them.
+                    Path(null, "MsgBox/MainObj", false).SetActive(false);
+                    Path(null, "GoRecharge/MainObj", false).SetActive(false);
+                    // The tip an item shows while pressed, shown only when the code shows it.
+                    Make(null, "ItemToolTips");
+                    Path(null, "ItemToolTips/MainScale", false).SetActive(false);
                     // A building whose icon pulses while trials are left (TopIconScaleNew keeps the city's list of them).
                     Make(null, "MaincityElements/MainCity/Trial: TopIconScaleNew", "MaincityElements/MainCity/Trial/Model: MeshCollider");
                     Set("MaincityElements/MainCity/Trial", "TopObj", "MaincityElements/MainCity/Trial");
@@ -228,16 +235,37 @@ namespace Host
                 // A row's red dot shows only while its reward waits.
                 Path(prefab, "RedPoint", false).SetActive(false);
             }
-            // The achievement panel's daily-task and all-time lists, and their rows (three reward slots each).
+            // The achievement panel's daily-task and all-time lists, and their rows: three reward slots each, a slot holding
+            // its frame, background, icon and count (hiding it hides the slot).
             Make(Resources.Load<GameObject>("UI/Panel/Achievement"), "Everyday: Everyday", "Accumulative: Accumulative");
             foreach (GameObject prefab in Prefab("UI/Achiev/Baseboard", ": AchievementCellLong"))
             {
-                foreach (string slots in new string[] { "smallIcons", "smallIconFrames", "smallIconBGs", "rewardTextures", "rewardNums" })
-                {
-                    Slots(prefab, slots, 3);
-                }
+                Slots(prefab, "smallIcons", 3);
+                Slots(prefab, "smallIconFrames", "smallIcons{0}/Frame", 3);
+                Slots(prefab, "smallIconBGs", "smallIcons{0}/BG", 3);
+                Slots(prefab, "rewardTextures", "smallIcons{0}/Icon", 3);
+                Slots(prefab, "rewardNums", "smallIcons{0}/Num", 3);
             }
             Prefab("UI/Achiev/DailyData", ": DailyData");
+            // The shop's eight goods places: a card hangs under its top place, which moves down to its middle place and
+            // leaves to its bottom, left or right place; the goods card's parts.
+            GameObject shop = Resources.Load<GameObject>("UI/Panel/SecretShop");
+            foreach (string field in new string[] { "m_Toptransform", "m_MiddleTransform", "m_BottomTransform", "m_RightTransform", "m_LeftTransform" })
+            {
+                string[] places = new string[8];
+                for (int i = 0; i < places.Length; i++)
+                {
+                    places[i] = field.Substring(2) + i;
+                }
+                List(shop, field, places);
+            }
+            Field(shop, "m_MoveItem").SetValue(Owner(shop, "m_MoveItem"),
+                ((List<GameObject>)Field(shop, "m_Toptransform").GetValue(Owner(shop, "m_Toptransform"))).ConvertAll(top => top.AddComponent<TweenPosition>()));
+            Grow(shop, "m_Position", 8);
+            Prefab("UI/UIRoot/SecretShop/SecretShopItem", ": UIButton", "Item/BackColor: UISprite", "Item/Texture: UITexture",
+                "Item/FrameColor: UISprite", "Item/ItemNum: UISprite", "Item/ItemNum/CurrentNum: UILabel", "Item/ItemNum/Need: UILabel",
+                "GoodsNameLabel: UILabel", "Num: UILabel", "zhejiao", "ZheKouLabel: UILabel", "Coin: UISprite", "MengBan: UISprite",
+                "BuyLabel: UILabel");
             // The VIP window's buttons: the switch between the goods and the VIP page, the VIP levels back and forth, the
             // level's reward claim (its caption on a child "Label").
             foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Charge(2D)", ": VIPPanel", "ClaimRewardButton/Label: UILabel"))
@@ -264,8 +292,7 @@ namespace Host
                 Slots(prefab, "m_RoleQuality", "Role{0}/m_RoleQuality", 5);
                 Slots(prefab, "m_RoleLeftQuality", "Role{0}/m_RoleLeftQuality", 5);
             }
-            // The bag's filter buttons (every item, then item types 1 to 5) and its item cell; the bag pop-ups, each
-            // shown and hidden through the scale tween on its own root.
+            // The bag's filter buttons (every item, then item types 1 to 5), its item cell and the choice pop-up's cell.
             GameObject bag = Resources.Load<GameObject>("UI/Panel/Bag");
             List(bag, "m_FilterBtnList", "Filter0", "Filter1", "Filter2", "Filter3", "Filter4", "Filter5");
             Prefab("UI/UIRoot/Bag/ItemCell", ": ItemIcon", "Select");
@@ -298,7 +325,20 @@ namespace Host
             }
             Prefab("UI/UIRoot/chat/ChatMessage", ": ChatMessageCell", "Name: UILabel", "ChatDes: UILabel", "Day: UILabel", "Time: UILabel");
             Prefab("UI/UIRoot/chat/ChatRecord", "Des: UILabel", "Type: UILabel");
-            foreach (string popup in new string[] { "Tips", "UseItem", "UseItemChoose" })
+            // The friends panel's search part, its list's grid (one friend a row) inside the list's vertical scroll view (a
+            // 400x600 window), and a row of the list with its remove button and its new-message dot (shown when one comes).
+            GameObject friends = Resources.Load<GameObject>("UI/Panel/AddressBookPanel");
+            Make(friends, "SearchFriend: SearchFriend", "m_scrollView: UIPanel");
+            friends.transform.Find("m_AddressBookGrid").SetParent(friends.transform.Find("m_scrollView"), false);
+            friends.transform.Find("m_scrollView").GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            friends.transform.Find("m_scrollView").GetComponent<UIPanel>().SetRect(0, 0, 400, 600);
+            friends.transform.Find("m_scrollView/m_AddressBookGrid").GetComponent<UIGrid>().maxPerLine = 1;
+            foreach (GameObject prefab in Prefab("UI/UIRoot/AddressBook/AddressBookItem", ": AddressBookCell", "Close"))
+            {
+                Path(prefab, "m_RedPoint", false).SetActive(false);
+            }
+            // The bag pop-ups, each shown and hidden through the scale tween on its own root.
+            foreach (string popup in new string[] { "Tips", "UseItem", "UseItemChoose", "RoleLevelUp" })
             {
                 foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/" + popup, ": " + popup + ", TweenScale"))
                 {
@@ -306,6 +346,16 @@ namespace Host
                     Field(prefab, "MainScale").SetValue(Owner(prefab, "MainScale"), prefab.GetComponent<TweenScale>());
                 }
             }
+            // The hero level-up pop-up's exp potions (items 841 to 844), each a button and an icon named after the item,
+            // a count and a highlight; its row for a hero.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/RoleLevelUp"))
+            {
+                Parts(prefab, "m_Button", "Buttons/841", "Buttons/842", "Buttons/843", "Buttons/844");
+                Parts(prefab, "m_ItemIcon", "Icons/841", "Icons/842", "Icons/843", "Icons/844");
+                Parts(prefab, "m_ItemNum", "Nums/Num0", "Nums/Num1", "Nums/Num2", "Nums/Num3");
+                Parts(prefab, "m_Light", "Lights/Light0", "Lights/Light1", "Lights/Light2", "Lights/Light3");
+            }
+            Prefab("UI/UIRoot/BagClickProfab/RoleExpTem", ": RoleExp");
         }
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
@@ -475,10 +525,28 @@ namespace Host
             }
         }
 
+        // An array field of a component type holding that many new children of the object at path, each carrying it.
+        static void Icons(string path, string owner, string field, int length)
+        {
+            GameObject go = Path(null, owner, false);
+            FieldInfo f = Field(go, field);
+            Array items = Array.CreateInstance(f.FieldType.GetElementType(), length);
+            for (int i = 0; i < length; i++)
+            {
+                GameObject child = Path(null, path + "/" + f.FieldType.GetElementType().Name + i, true);
+                items.SetValue(child.AddComponent(f.FieldType.GetElementType()), i);
+            }
+            f.SetValue(Owner(go, field), items);
+        }
+
         // A list or array field given the length that the code indexes, with blank items.
         static void Grow(string path, string field, int length)
         {
-            GameObject go = Path(null, path, false);
+            Grow(Path(null, path, false), field, length);
+        }
+
+        static void Grow(GameObject go, string field, int length)
+        {
             FieldInfo f = Field(go, field);
             Type item = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
             IList list = f.FieldType.IsArray ? Array.CreateInstance(item, length) : (IList)Activator.CreateInstance(f.FieldType);
@@ -561,6 +629,20 @@ namespace Host
             f.SetValue(Owner(go, field), list);
         }
 
+        // A list field holding the objects at the paths under go (made when missing), or their component of the list's kind.
+        static void Parts(GameObject go, string field, params string[] paths)
+        {
+            FieldInfo f = Field(go, field);
+            Type item = f.FieldType.GetGenericArguments()[0];
+            IList list = (IList)Activator.CreateInstance(f.FieldType);
+            foreach (string path in paths)
+            {
+                GameObject child = Path(go, path, true);
+                list.Add(item == typeof(GameObject) ? child : (object)child.GetComponent(item));
+            }
+            f.SetValue(Owner(go, field), list);
+        }
+
         // Both placeholders the engine gives for a prefab path (loaded as GameObject or untyped), shaped by the lines.
         static GameObject[] Prefab(string path, params string[] lines)
         {
@@ -571,6 +653,65 @@ namespace Host
                 Settle(prefab.transform);
             }
             return prefabs;
+        }
+
+        /// <summary>
+        /// A placeholder prefab, shaped as the engine makes it (its PrefabShaper): a hero or monster model, whose name
+        /// HeroBaseAttribute's Prefab column gives (a bundle, the model named after it, or a Resources path), and the
+        /// models' action list.
+        /// </summary>
+        public static void ShapePrefab(string path, GameObject prefab)
+        {
+            if (path == "Manager/ActionManager")
+            {
+                // Each action the code plays on a model (Global's, MovementManager's, Actor's and HurtManager's names),
+                // in its plainest form: one clip of the action's name at speed 1.
+                ActionManager actions = prefab.AddComponent<ActionManager>();
+                List<string> names = new List<string> { "run", "dead", "stun", "Hurt" };
+                foreach (FieldInfo f in typeof(Global).GetFields(BindingFlags.Public | BindingFlags.Static))
+                {
+                    if (f.Name.StartsWith("Action") && f.FieldType == typeof(string))
+                    {
+                        names.Add((string)f.GetValue(null));
+                    }
+                }
+                foreach (string name in names)
+                {
+                    ActionData action = new ActionData();
+                    action.Name = name;
+                    action.animationSequence.Add(name);
+                    action.animationSequenceSpeed.Add(1f);
+                    actions.ActionList.Add(action);
+                }
+            }
+            else if (IsActorModel(path))
+            {
+                // The model's actor on its click box and navigation agent, the shadow that the code finds by name, the
+                // action list (a prefab of its own); the battle AI is the code's default one.
+                Make(prefab, ": Actor, BoxCollider, NavMeshAgent", "shadow: MeshRenderer");
+                Refer(prefab, "m_shadow", Path(prefab, "shadow", false));
+                Set(prefab, "m_actionManagerPrefab", "asset: Manager/ActionManager");
+                Set(prefab, "m_battleEventAIPrefab", null);
+                Settle(prefab.transform);
+            }
+        }
+
+        static List<string> s_ActorModels;
+
+        static bool IsActorModel(string path)
+        {
+            if (s_ActorModels == null)
+            {
+                s_ActorModels = new List<string>();
+                string table = System.IO.Path.Combine(EngineHost.AssetsFolder, "Bundles", "Tables", "HeroBaseAttribute.txt");
+                string[] rows = System.IO.File.ReadAllText(table, System.Text.Encoding.Unicode).Split("\r\n");
+                // Rows from the fourth line, the last line ended by its CRLF.
+                for (int i = 3; i < rows.Length - 1; i++)
+                {
+                    s_ActorModels.Add(rows[i].Split('\t')[2]);
+                }
+            }
+            return s_ActorModels.Exists(model => path == model || path.EndsWith("/" + model + "/" + model.Substring(model.LastIndexOf('/') + 1)));
         }
 
         static Component Owner(GameObject go, string field)

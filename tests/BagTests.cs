@@ -1,4 +1,4 @@
-// E1, E2, E4: the bag, its item pop-up, using and selling items, each run from the main city as a player runs it
+// E1, E2, E3, E4: the bag, its item pop-up, using and selling items, each run from the main city as a player runs it
 // (tests/data/<job>.script and .commands).
 using Xunit;
 
@@ -38,6 +38,25 @@ namespace Tests
             Assert.Contains("label [UILabel \"Item used.\"]", dumps[3]);
             Assert.Contains("label [UILabel \"Gems of the highest quality cannot be combined.\"]", dumps[5]);
             Assert.Single(output.Split("game <- 1571")[1..]);
+        }
+
+        // Opening a Chest of Choice (guid 506) asks for its rewards (is-choose 0) and offers the three the reply names;
+        // picking the third sends its index (is-choose 1, 2), and the reply closes the choice, shows the Hunting Bow
+        // gained and leaves one chest and the bow in the bag.
+        [Fact]
+        public void E3_ChooseOneBox()
+        {
+            string output = HostRun.Job("E3");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game <- 1720 fa 01 00 00 00 00 00 00 00 00 00 00 00 00 00 00", output);
+            Assert.Contains("m_ItemName [UILabel \"Gold Pouch\"]", dumps[1]);
+            Assert.Contains("m_ItemName [UILabel \"Stamina Potion\"]", dumps[1]);
+            Assert.Contains("m_ItemName [UILabel \"Hunting Bow\"]\n    m_IconObj [UIEventListener]\n    bg [UISprite Item_bg_checked]", dumps[1]);
+            Assert.Contains("game <- 1720 fa 01 00 00 00 00 00 00 01 00 00 00 02 00 00 00", output);
+            Assert.Contains("no active object", dumps[2]);
+            Assert.Contains("nameAndCount [UILabel \"Hunting Bow x 1\"]", dumps[3]);
+            Assert.Contains("icon [UITexture Icon_6000005]\n    countLabel [UILabel \"1\"]", dumps[4]);
+            Assert.Contains("icon [UITexture Icon_1100002]", dumps[4]);
         }
 
         // Selling all 5 Gold Pouches sends their guid (501) and count (5) at the price the dialog shows (250); the reply

@@ -1,5 +1,5 @@
-// H1, H8: the hero roster and the formations, each run from the main city as a player runs it
-// (tests/data/<job>.script and .commands).
+// H1, H4, H8: the hero roster, levelling a hero up with exp potions and the formations, each run from the main city
+// as a player runs it (tests/data/<job>.script and .commands).
 using Xunit;
 
 namespace Tests
@@ -43,6 +43,25 @@ namespace Tests
             Assert.Contains("label [UILabel \"Lineup 1 is now in use.\"]", dumps[3]);
             Assert.Matches("RolePos1\\n *LeaveBtn\\n *Actor101\\(Clone\\)", dumps[4]);
             Assert.Contains("m_FightValue [UILabel \"820\"]", dumps[5]);
+        }
+
+        // The level-up pop-up (RoleInfo's fast level-up) lists both heroes and the two potions the bag holds; with a
+        // potion the bag lacks, tapping a hero tells to choose one; a Large Exp Potion (guid 602) on Aldric (object 2)
+        // is sent, and the reply shows him at level 5, one potion left.
+        [Fact]
+        public void H4_LevelUpWithExpItems()
+        {
+            string output = HostRun.Job("H4");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("nameLabel [UILabel \"Corvin\"]", dumps[1]);
+            Assert.Contains("nameLabel [UILabel \"Aldric\"]", dumps[1]);
+            Assert.Contains("Num0 [UILabel \"5\"]", dumps[1]);
+            Assert.Contains("Num1 [UILabel \"2\"]", dumps[1]);
+            Assert.Contains("label [UILabel \"Choose a potion first.\"]", dumps[2]);
+            Assert.Contains("game <- 1571 5a 02 00 00 00 00 00 00 01 00 00 00 02 00 00 00", output);
+            Assert.Matches("nameLabel \\[UILabel \"Aldric\"\\]\\n *LevelNum \\[UILabel \"5\"\\]", dumps[3]);
+            Assert.Contains("Num1 [UILabel \"1\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"Item used.\"]", dumps[4]);
         }
     }
 }

@@ -55,6 +55,9 @@ namespace Tests
             Assert.Matches("Cell_0 \\[PlayerPowerCell\\][^>]*name \\[UILabel \"Morgana\"\\]", dumps[1]);
             Assert.Matches("Cell_1 \\[PlayerPowerCell\\][^>]*name \\[UILabel \"Bertram\"\\]", dumps[1]);
             Assert.Matches("Cell_2 \\[PlayerPowerCell\\][^>]*name \\[UILabel \"Tester\"\\]", dumps[1]);
+            // The grid laid the rows out one beside the other.
+            Assert.Contains("Cell_0 [PlayerPowerCell] [UIEventListener] @(0, ", dumps[1]);
+            Assert.Contains("Cell_1 [PlayerPowerCell] [UIEventListener] @(200, ", dumps[1]);
             Assert.Contains("myPlayerrank [UILabel \"My rank: 3\"]", dumps[1]);
             Assert.Contains("game <- 1684", output);
             Assert.Contains("m_HeroName [UILabel \"Brena+2\"]", dumps[2]);

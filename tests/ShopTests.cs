@@ -7,6 +7,44 @@ namespace Tests
     public class ShopTests
     {
         [Fact]
+        public void R1_BuyInShop()
+        {
+            string output = HostRun.Job("R1");
+            // The shop achievement's "go" button opens the base shop (type 0) with its eight goods.
+            Assert.Contains("game <- 1561 00 00 00 00", output);
+            Assert.Contains("GoodsNameLabel [UILabel \"Aldric Soul Stone*3\"]", output);
+            Assert.Contains("GoodsNameLabel [UILabel \"Hunting Bow*1\"]", output);
+            Assert.Contains("m_NeedOneItemNum [UILabel \"1000\"]", output);
+            // The first goods bought (slot 0, goods 101): the item comes, the gold goes down, the goods show as sold.
+            Assert.Contains("game <- 1563 00 00 00 00 65 00 00 00 00 00 00 00", output);
+            Assert.Contains("nameAndCount [UILabel \"Gold Pouch x 5\"]", output);
+            string after = output.Substring(output.LastIndexOf("> dump"));
+            Assert.Contains("JinBiLabel [UILabel \"11345\"]", after);
+            Assert.Matches("GoodsNameLabel \\[UILabel \"Gold Pouch\\*5\"\\]\\s+Num \\[UILabel \"1000\"\\]\\s+Coin \\[UISprite gold\\]\\s+MengBan", after);
+
+            // Goods dearer than the player's gold: the server refuses, the client says why.
+            string poor = HostRun.Job("R1_NoGold");
+            Assert.Contains("game <- 1563 00 00 00 00 6c 00 00 00 07 00 00 00", poor);
+            Assert.Contains("label [UILabel \"Not enough gold.\"]", poor);
+        }
+
+        [Fact]
+        public void R4_VipLevelsAndRewards()
+        {
+            string output = HostRun.Job("R4");
+            Assert.Contains("game <- 1625", output);
+            Assert.Contains("CurrentLeveLabel [UILabel \"VIP0\"]", output);
+            Assert.Contains("VIPLabel [UILabel \"Top up 60 diamonds in total to reach VIP1\"]", output);
+            // The next level's privileges and rewards; the account is VIP 0, so its claim button takes no tap.
+            string after = output.Substring(output.LastIndexOf("> dump"));
+            Assert.Contains("RewardLevelLabel [UILabel \"VIP2 rewards\"]", after);
+            Assert.Contains("PrivilegeLabel(Clone) [UILabel \"2. Refresh the shop up to 5 times a day.\"]", after);
+            Assert.Contains("countLabel [UILabel \"3\"]", after);
+            Assert.Contains("the tap missed UI Root Charge(2D)(Clone)/ClaimRewardButton", after);
+            Assert.DoesNotContain("game <- 1624", output);
+        }
+
+        [Fact]
         public void R7_ClaimOnlineReward()
         {
             string output = HostRun.Job("R7");
@@ -19,6 +57,7 @@ namespace Tests
             Assert.DoesNotContain("Gold Pouch*2", after);
             Assert.Contains("m_Time [UILabel \"00:04:5", after);
         }
+
         [Fact]
         public void R8_SpinLuckyWheel()
         {
@@ -31,6 +70,18 @@ namespace Tests
             string after = output.Substring(output.LastIndexOf("> dump"));
             Assert.Contains("m_GetItemName [UILabel \"Diamond Chest\"]", after);
             Assert.Contains("[66F5FF]Alice[-] won [DCDCDC]Gold Pouch[-]*100", after);
+        }
+
+        [Fact]
+        public void R9_RedeemGiftCode()
+        {
+            string output = HostRun.Job("R9");
+            Assert.Contains("m_DuiHuanLabel [UILabel \"Redeem Code\"]", output);
+            // An empty field is refused on the screen before anything is sent; a code goes to the server, which takes none.
+            Assert.Contains("label [UILabel \"Please enter a code first.\"]", output);
+            Assert.Contains("game <- 1599 09 47 49 46 54 32 30 32 36 00", output);
+            string after = output.Substring(output.LastIndexOf("> dump"));
+            Assert.Contains("label [UILabel \"That code is not valid.\"]", after);
         }
     }
 }

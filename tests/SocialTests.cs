@@ -24,5 +24,40 @@ namespace Tests
             Assert.DoesNotContain("attachmentCounts0", dumps[3]);
             Assert.Contains("nameAndCount [UILabel \"Aldric Soul Stone x 5\"]", dumps[4]);
         }
+
+        // The chat window lists the world feed pushed at login; send with nothing typed sends nothing; a typed line goes
+        // out as world chat (size 7, "Hello!\0", type 0), comes back on the feed, and the input is cleared; the main
+        // city's feed shows it too.
+        [Fact]
+        public void G12_SendWorldChat()
+        {
+            string output = HostRun.Job("G12");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("ChatDes [UILabel \"Anyone for the crypt?\"]", dumps[1]);
+            Assert.Contains("ChatDes [UILabel \"Guild recruiting!\"]", dumps[1]);
+            Assert.DoesNotContain("game <- 1497", output.Substring(0, output.IndexOf("> type UIMainCity")));
+            Assert.Contains("game <- 1497 07 48 65 6c 6c 6f 21 00 00 00", output);
+            Assert.Matches("Name \\[UILabel \"Tester\"\\]\\s+ChatDes \\[UILabel \"Hello!\"\\]", dumps[2]);
+            Assert.Contains("InputLabel [UIInput \"\"]", dumps[3]);
+            Assert.Contains("Des [UILabel \"[00FFE4][Tester][-] Hello!\"]", dumps[4]);
+        }
+
+        // The friends panel lists the one friend the server holds; searching with no name shows the hint and sends
+        // nothing; a name search (type 2, "Mira\0") shows the player found; adding her sends her id (2002) and the list
+        // then holds both friends, the new one first.
+        [Fact]
+        public void G13_SearchAndAddFriend()
+        {
+            string output = HostRun.Job("G13");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game <- 1709", output);
+            Assert.Contains("m_HeroName [UILabel \"Bram\"]", dumps[1]);
+            Assert.Contains("label [UILabel \"Please enter a name.\"]", dumps[2]);
+            Assert.Contains("game <- 1707 02 00 00 00 00 00 00 00 00 00 05 4d 69 72 61 00", output);
+            Assert.Equal(1, output.Split("game <- 1707").Length - 1);
+            Assert.Contains("m_FriendName [UILabel \"Mira\"]", dumps[3]);
+            Assert.Contains("game <- 1705 d2 07 00 00 00 00 00 00", output);
+            Assert.Matches("m_HeroName \\[UILabel \"Mira\"\\][^>]*m_HeroName \\[UILabel \"Bram\"\\]", dumps[4]);
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Main city & team jobs (notes/jobs.md §2, M4-M7), each run as a player runs it: HostRun.Job with the job's
-// game-server script and taps (tests/data/<job>.script, <job>.commands).
+// game-server script and taps (tests/data/<job>.script, <job>.commands; M7_NoDiamonds is M7 short of diamonds).
 using Xunit;
 
 namespace Tests
@@ -25,6 +25,9 @@ namespace Tests
         public void M5_RenameTeam()
         {
             string output = HostRun.Job("M5");
+            // An empty name is refused on the screen before anything is sent.
+            Assert.Contains("label [UILabel \"Please enter a name.\"]", output);
+            Assert.Single(output.Split('\n'), line => line.StartsWith("game <- 1586"));
             // CXMjlmChangeTeamName: the name's size with its closing zero, the name, the zero, name type 0.
             Assert.Contains("game <- 1586 08 4e 65 77 54 65 61 6d 00 00 00", output);
             Assert.Contains("label [UILabel \"The team has been renamed.\"]", output);
@@ -45,6 +48,28 @@ namespace Tests
             Assert.Contains("label [UILabel \"The team portrait has been changed.\"]", output);
             Assert.Contains("Icon [UITexture Head_1000001]", output);
             Assert.Contains("m_Headhero [UITexture Head_1000001]", output);
+        }
+
+        [Fact]
+        public void M7_BuyWithDiamonds()
+        {
+            string output = HostRun.Job("M7");
+            // The box offers 60 stamina for 50 diamonds; OK sends CXMjlmBuy (type 1 = stamina, 60).
+            Assert.Contains("label [UILabel \"[312320]Spend 50 diamonds to buy 60 stamina? Bought today: 0/2[-]\"]", output);
+            Assert.Contains("game <- 1589 01 00 00 00 3c 00 00 00", output);
+            Assert.Contains("label [UILabel \"Stamina bought.\"]", output);
+            Assert.Contains("m_DiamondNum [UILabel \"50\"]", output);
+            Assert.Contains("m_StaminaNum [UILabel \"120\"]", output);
+
+            // Gold short of diamonds: 1200 gold (1000 + 4 levels x 50) for 150 diamonds; the server refuses and the
+            // recharge prompt opens with the first-charge gifts.
+            output = HostRun.Job("M7_NoDiamonds");
+            Assert.Contains("label [UILabel \"[312320]Spend 150 diamonds to get 1200 gold? Bought today: 0/5[-]\"]", output);
+            Assert.Contains("game <- 1589 04 00 00 00 b0 04 00 00", output);
+            Assert.Contains("no active object GoRecharge/MainObj", output);
+            Assert.Contains("GoRecharge [GoRecharge]\n  MainObj [UIEventListener]", output.Replace("\r\n", "\n"));
+            Assert.Contains("icon [UITexture Icon_6000001]", output);
+            Assert.Contains("m_CommomLabel [UILabel \"Not enough diamonds. Recharge now?\"]", output);
         }
     }
 }

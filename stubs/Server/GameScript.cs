@@ -4,6 +4,9 @@
 //   connect               the frames below are pushed to every client that connects. They go out once the client's
 //                         first frame has arrived, before that frame's answer: the serial in it keys the server's cipher.
 //   on <id>               the frames below answer every message <id> the client sends, in order
+//   on <id> <hex>         the frames below answer a message <id> whose body starts with these bytes (hex, spaces
+//                         allowed: "fa 01 00 00"); the longest matching start wins, a plain `on <id>` answers the rest.
+//                         A repeated `on` line (the same id and bytes) adds to the frames it named before.
 //   send <id> [values]    one frame: message id <id>, its body the values in order (no values: an empty body)
 //   <values>              a line that starts with a type goes on with the body of the frame above
 // A value is a type and a literal, written in the order the client's XC...Recv reads the fields:
@@ -22,6 +25,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace StandIn
@@ -37,7 +41,8 @@ namespace StandIn
         public const ushort ChargeResult = 2743;
 
         public List<GameFrame> OnConnect = new List<GameFrame>();
-        public Dictionary<ushort, List<GameFrame>> Replies = new Dictionary<ushort, List<GameFrame>>();
+        // For each message id, its answers by the bytes the body starts with, in hex ("" for a plain `on <id>`).
+        public Dictionary<ushort, Dictionary<string, List<GameFrame>>> Replies = new Dictionary<ushort, Dictionary<string, List<GameFrame>>>();
 
         public static GameScript Load(string path)
         {
@@ -68,10 +73,21 @@ namespace StandIn
                 if (tokens[0] == "on")
                 {
                     ushort id = ushort.Parse(tokens[1], CultureInfo.InvariantCulture);
-                    if (!script.Replies.TryGetValue(id, out section))
+                    string start = string.Concat(tokens.GetRange(2, tokens.Count - 2)).ToUpperInvariant();
+                    if (start.Length % 2 != 0 || !start.All(Uri.IsHexDigit))
+                    {
+                        throw new FormatException("line " + (n + 1) + ": the body's first bytes are written in hex");
+                    }
+                    Dictionary<string, List<GameFrame>> sections;
+                    if (!script.Replies.TryGetValue(id, out sections))
+                    {
+                        sections = new Dictionary<string, List<GameFrame>>();
+                        script.Replies.Add(id, sections);
+                    }
+                    if (!sections.TryGetValue(start, out section))
                     {
                         section = new List<GameFrame>();
-                        script.Replies.Add(id, section);
+                        sections.Add(start, section);
                     }
                     frame = null;
                     continue;
@@ -114,11 +130,31 @@ namespace StandIn
             return script;
         }
 
-        // The frames that answer a message id; empty when the script names none.
+        // The frames that answer a message id with an empty body; empty when the script names none.
         public List<GameFrame> RepliesTo(ushort id)
         {
-            List<GameFrame> frames;
-            return Replies.TryGetValue(id, out frames) ? frames : new List<GameFrame>();
+            return RepliesTo(id, new byte[0]);
+        }
+
+        // The frames of the longest `on <id> <hex>` that the body starts with, else of the plain `on <id>`.
+        public List<GameFrame> RepliesTo(ushort id, byte[] body)
+        {
+            List<GameFrame> frames = new List<GameFrame>();
+            Dictionary<string, List<GameFrame>> sections;
+            if (Replies.TryGetValue(id, out sections))
+            {
+                string hex = Convert.ToHexString(body);
+                int longest = -1;
+                foreach (KeyValuePair<string, List<GameFrame>> section in sections)
+                {
+                    if (section.Key.Length > longest && hex.StartsWith(section.Key, StringComparison.Ordinal))
+                    {
+                        longest = section.Key.Length;
+                        frames = section.Value;
+                    }
+                }
+            }
+            return frames;
         }
 
         private static void WriteValue(MemoryStream body, string type, string literal, int line)

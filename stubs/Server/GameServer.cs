@@ -1,5 +1,6 @@
 // Stand-in for the game's game server: the binary protocol, server side, answering from a script (GameScript.cs).
-// It logs every message the client sends (id and body in hex) and sends the frames the script gives for its id.
+// It logs every message the client sends (id and body in hex) and sends the frames the script gives for its id
+// and the start of its body.
 //
 // Frame: a 6-byte header, little-endian: u16 message id, then u32 (body size << 8 | serial byte); then the body.
 // The whole frame, header included, goes through a nibble cipher keyed by 16 bytes: the packet key's 4 bytes
@@ -61,7 +62,7 @@ namespace StandIn
                         Send(stream, frame, ref encodeMagic, ref serial);
                     }
                 }
-                foreach (GameFrame frame in m_script.RepliesTo(id))
+                foreach (GameFrame frame in m_script.RepliesTo(id, body))
                 {
                     Send(stream, frame, ref encodeMagic, ref serial);
                 }

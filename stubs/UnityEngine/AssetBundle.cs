@@ -12,6 +12,8 @@ namespace UnityEngine
         // "assets/<path in the zip>", lower case, as the engine names a bundle's assets.
         Dictionary<string, byte[]> m_Files = new Dictionary<string, byte[]>();
         Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
+        // The file it was loaded from, without its extension: a placeholder's path starts with it.
+        internal string m_Path = string.Empty;
 
         internal static AssetBundle FromBytes(byte[] data)
         {
@@ -71,7 +73,7 @@ namespace UnityEngine
             {
                 return asset;
             }
-            asset = text ? new TextAsset(Path.GetFileNameWithoutExtension(file), m_Files[file]) : EngineHost.Placeholder(name, type);
+            asset = text ? new TextAsset(Path.GetFileNameWithoutExtension(file), m_Files[file]) : EngineHost.Placeholder(m_Path + "/" + name, type);
             m_Loaded[key] = asset;
             return asset;
         }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player itself (no Unity counterpart): the host's API (run folder, assets folder, scene
-// builder, one player-loop frame, the root objects) and the engine's inside: the object registry, the call order of
-// script messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy), Destroy after the
-// frame, Instantiate of an object tree, scene loading and the filling of scene and prefab references.
+// builder, prefab shaper, one player-loop frame, the root objects) and the engine's inside: the object registry, the
+// call order of script messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy), Destroy
+// after the frame, Instantiate of an object tree, scene loading and the filling of scene and prefab references.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,10 @@ namespace UnityEngine
         public static string AssetsFolder { get; set; }
 
         public static Action<string> SceneBuilder { get; set; }
+
+        // Gives a placeholder prefab what the missing one held, while it is built: the asset's path (a Resources path,
+        // or a bundle's file path without its extension, "/" and the name asked of it) and the prefab.
+        public static Action<string, GameObject> PrefabShaper { get; set; }
 
         public static bool QuitRequested { get; set; }
 
@@ -707,6 +711,18 @@ namespace UnityEngine
                 GameObject prefab = new GameObject(name);
                 prefab.m_IsScene = true;
                 prefab.m_IsPrefab = true;
+                if (PrefabShaper != null)
+                {
+                    s_Building++;
+                    try
+                    {
+                        PrefabShaper(path, prefab);
+                    }
+                    finally
+                    {
+                        s_Building--;
+                    }
+                }
                 if (type != null && typeof(Component).IsAssignableFrom(type))
                 {
                     return prefab.GetComponent(type);

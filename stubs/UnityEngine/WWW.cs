@@ -112,6 +112,7 @@ namespace UnityEngine
                     if (m_AssetBundle != null)
                     {
                         m_AssetBundle.name = Path.GetFileNameWithoutExtension(new Uri(m_Url).AbsolutePath);
+                        m_AssetBundle.m_Path = Path.ChangeExtension(new Uri(m_Url).LocalPath, null);
                     }
                 }
                 return m_AssetBundle;

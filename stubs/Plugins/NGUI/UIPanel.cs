@@ -6,7 +6,9 @@ public class UIPanel : UIRect
 {
     private float m_Alpha = 1f;
     private int m_Depth;
+    [SerializeField]
     private Vector4 m_ClipRegion = Vector4.zero;
+    [SerializeField]
     private Vector2 m_ClipOffset = Vector2.zero;
 
     public override float alpha
