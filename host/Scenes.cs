@@ -313,7 +313,6 @@ namespace Host
             }
             GameObject mailPanel = Resources.Load<GameObject>("UI/Panel/MailPanel");
             GameObject detail = Path(mailPanel, "md", false);
-            Refer(detail, "mp", mailPanel);
             MailSlots(detail);
             Click(Path(detail, "getAttachmentButton", false), detail.GetComponent("MailDetail"), "getAttachments");
             detail.SetActive(false);
@@ -356,6 +355,25 @@ namespace Host
                 Parts(prefab, "m_Light", "Lights/Light0", "Lights/Light1", "Lights/Light2", "Lights/Light3");
             }
             Prefab("UI/UIRoot/BagClickProfab/RoleExpTem", ": RoleExp");
+            // The arena panel: its four lineup switches and five front/back captions; four opponent cards in view and four
+            // waiting to slide in, each with its challenge button; the refresh button, which asks for new opponents.
+            GameObject arena = Resources.Load<GameObject>("UI/Panel/Arena");
+            GameObject arenaFormation = Path(arena, "formationControl", false);
+            Parts(arenaFormation, "formationSwitches", "formationSwitches0", "formationSwitches1", "formationSwitches2", "formationSwitches3");
+            Parts(arenaFormation, "formationPositions", "formationPositions0", "formationPositions1", "formationPositions2",
+                "formationPositions3", "formationPositions4");
+            GameObject opponents = Path(arena, "opponentsList", false);
+            foreach (string cells in new string[] { "enemyCellsCurrent", "enemyCellsReserve" })
+            {
+                string[] names = new string[4];
+                for (int i = 0; i < 4; i++)
+                {
+                    names[i] = cells + i;
+                    Make(opponents, names[i] + ": ArenaEnemyCell", names[i] + "/challengeButton: UIButton");
+                }
+                Parts(opponents, cells, names);
+            }
+            Click(Path(opponents, "refreshButton", false), opponents.GetComponent("ArenaOpponents"), "swapButtonClicked");
         }
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.

@@ -268,9 +268,11 @@ namespace UnityEngine
             return c;
         }
 
-        // A scene or prefab object's null serialized references become blank children named after the field. Not
-        // filled: a field that can hold the component's own kind (a blank would hold another, without end) and a
-        // script field hidden from the inspector (the code sets it; a blank script would run where none does).
+        // A scene or prefab object's null serialized references become blank children named after the field, or the
+        // component of that type an ancestor carries; the null entries of an array the code gives a length become
+        // blank children named after the field and index. Not filled: a field that can hold the component's own kind
+        // (a blank would hold another, without end) and a script field hidden from the inspector (the code sets it; a
+        // blank script would run where none does).
         static void FillReferences(Component c, int depth)
         {
             if (depth > 3)
@@ -281,28 +283,59 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    Type ft = f.FieldType;
+                    Array array = f.FieldType.IsArray ? f.GetValue(c) as Array : null;
+                    Type ft = array != null ? f.FieldType.GetElementType() : f.FieldType;
                     bool reference = ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract);
-                    if (!reference || !IsSerialized(f) || f.GetValue(c) != null || ft.IsInstanceOfType(c)
+                    if (!reference || !IsSerialized(f) || (array == null && f.GetValue(c) != null) || ft.IsInstanceOfType(c)
                         || (typeof(MonoBehaviour).IsAssignableFrom(ft) && f.IsDefined(typeof(HideInInspector), true)))
                     {
                         continue;
                     }
-                    GameObject child = new GameObject(f.Name);
-                    child.m_IsScene = true;
-                    child.m_Transform.SetParent(c.transform, false);
-                    object value = child;
-                    if (ft == typeof(Transform))
+                    if (array != null)
                     {
-                        value = child.m_Transform;
+                        for (int i = 0; i < array.Length; i++)
+                        {
+                            if (array.GetValue(i) == null)
+                            {
+                                array.SetValue(Blank(c, f.Name + i, ft, depth), i);
+                            }
+                        }
+                        continue;
                     }
-                    else if (ft != typeof(GameObject))
-                    {
-                        value = AddComponent(child, ft, true, depth + 1);
-                    }
-                    f.SetValue(c, value);
+                    f.SetValue(c, InParents(c.transform.m_Parent, ft) ?? Blank(c, f.Name, ft, depth));
                 }
             }
+        }
+
+        static object Blank(Component owner, string name, Type type, int depth)
+        {
+            GameObject child = new GameObject(name);
+            child.m_IsScene = true;
+            child.m_Transform.SetParent(owner.transform, false);
+            if (type == typeof(GameObject))
+            {
+                return child;
+            }
+            if (type == typeof(Transform))
+            {
+                return child.m_Transform;
+            }
+            return AddComponent(child, type, true, depth + 1);
+        }
+
+        static Component InParents(Transform t, Type type)
+        {
+            for (; t != null && type != typeof(Transform) && type != typeof(GameObject); t = t.m_Parent)
+            {
+                foreach (Component c in t.m_GameObject.m_Components)
+                {
+                    if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                    {
+                        return c;
+                    }
+                }
+            }
+            return null;
         }
 
         static bool IsSerialized(FieldInfo f)
