@@ -161,6 +161,11 @@ namespace Host
             {
                 return " \"" + ((UIPopupList)c).value + "\"";
             }
+            if (c is AudioSource)
+            {
+                AudioSource source = (AudioSource)c;
+                return source.isPlaying ? " " + source.clip.name : string.Empty;
+            }
             return string.Empty;
         }
 

@@ -85,6 +85,10 @@ namespace Host
                     // Both show only when the code shows them.
                     Path(null, "MsgBox/MainObj", false).SetActive(false);
                     Path(null, "GoRecharge/MainObj", false).SetActive(false);
+                    // The scrolling banner of the server's notices, its text on the banner; shown while a notice plays.
+                    Make(null, "Notice: Notice", "Notice/MainObj/NoticeLabel: UILabel");
+                    Set("Notice", "NoticeLabel", "Notice/MainObj/NoticeLabel");
+                    Path(null, "Notice/MainObj", false).SetActive(false);
                     // The tip an item shows while pressed, shown only when the code shows it.
                     Make(null, "ItemToolTips");
                     Path(null, "ItemToolTips/MainScale", false).SetActive(false);
@@ -167,6 +171,18 @@ namespace Host
             Prefab("UI/Login/AccMail", ": AccMail");
             Prefab("UI/Login/SelectServerCell", ": SelectServerCell", "Button: UIToggle");
             Prefab("UI/SystemFuntion/TextLabel", ": TextLabel");
+            // The settings pop-up's four switches (music, effects, system, notices): each a slider with its caption and
+            // the button that flips it.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/TeamInfoAndSystem/SystemSet", ": SystemSet"))
+            {
+                Make(prefab, "MainObj/Switch0: UISlider", "MainObj/Switch1: UISlider", "MainObj/Switch2: UISlider", "MainObj/Switch3: UISlider");
+                Make(prefab, "MainObj/Switch0/Label: UILabel", "MainObj/Switch1/Label: UILabel", "MainObj/Switch2/Label: UILabel",
+                    "MainObj/Switch3/Label: UILabel");
+                Parts(prefab, "m_SliderList", "MainObj/Switch0", "MainObj/Switch1", "MainObj/Switch2", "MainObj/Switch3");
+                Parts(prefab, "m_LabelList", "MainObj/Switch0/Label", "MainObj/Switch1/Label", "MainObj/Switch2/Label", "MainObj/Switch3/Label");
+                Parts(prefab, "m_SliderBtn", "MainObj/Switch0/Button", "MainObj/Switch1/Button", "MainObj/Switch2/Button", "MainObj/Switch3/Button");
+                Grow(prefab, "m_StateList", 4);
+            }
             Prefab("UI/UIRoot/UI Root LoadScene (2D)", ": LoadScene", "Camera: AudioListener");
             Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel", "m_AutoFight/Label: UILabel");
             Prefab("UI/UIRoot/BattleScene/UI Root Mountain (2D)", ": UIMountain", "m_AutoFight/Label: UILabel");
@@ -208,6 +224,59 @@ namespace Host
                 Make(role, growth + "Row/Attr: UILabel");
                 role.transform.Find(growth).SetParent(role.transform.Find(growth + "Row"), false);
             }
+            // The hero panel's skill button and its skill panel: seven skill icons with their levels and hints, six side
+            // skills' availability frames, the info display's upgrade button, and the hero portraits.
+            Make(role, "SkillBtn: UIButton", "m_SkillPanel/RoleSkills: RoleSkills");
+            Click(Path(role, "SkillBtn", false), role.GetComponent("RoleInfo"), "showSkillPanel");
+            GameObject skills = Path(role, "m_SkillPanel/RoleSkills", false);
+            Settle(skills.transform);
+            for (int i = 0; i < 7; i++)
+            {
+                Make(skills, "icons" + i + ": UITexture, SwitchIcon", "levelLabels" + i + ": UILabel", "RedHint" + i + ": UISprite",
+                    "skillAvailabilityTexes" + i + ": UISprite");
+            }
+            Slots(skills, "icons", 7);
+            Slots(skills, "levelLabels", 7);
+            Slots(skills, "RedHint", 7);
+            Slots(skills, "skillAvailabilityTexes", 6);
+            GameObject display = Path(skills, "skillDisplay", false);
+            Click(Path(display, "upgradeButton", false), display.GetComponent("SkillInfoDisplay"), "upgradeSkill");
+            Prefab("UI/Skill/charPortraitButton", ": SkillCharPortrait");
+            // The hero panel's Promote button and its promotion panel: six material slots (the item with its count, or an
+            // empty frame, and an effect), the current stats and their gains, the hero icons, and the success pop-up's
+            // stats before and after (hidden until a promotion).
+            Make(role, "PromoteBtn: UIButton", "m_Promote: Promote");
+            Click(Path(role, "PromoteBtn", false), role.GetComponent("RoleInfo"), "ShowTalentPanel");
+            GameObject promote = Path(role, "m_Promote", false);
+            Settle(promote.transform);
+            Type rune = Type.GetType("Promote+NeedRune, Game");
+            IList runes = (IList)Field(promote, "m_PromoteNeedRuneItem").GetValue(Owner(promote, "m_PromoteNeedRuneItem"));
+            for (int i = 0; i < 6; i++)
+            {
+                Make(promote, "Rune" + i + "/HasItem/m_ItemIcon: UITexture", "Rune" + i + "/HasItem/m_ItemNum: UILabel",
+                    "Rune" + i + "/HasNotItem", "Rune" + i + "/m_effect");
+                object slot = Activator.CreateInstance(rune);
+                rune.GetField("m_RuneObj").SetValue(slot, Path(promote, "Rune" + i, false));
+                rune.GetField("HasItem").SetValue(slot, Path(promote, "Rune" + i + "/HasItem", false));
+                rune.GetField("HasNotItem").SetValue(slot, Path(promote, "Rune" + i + "/HasNotItem", false));
+                rune.GetField("m_effect").SetValue(slot, Path(promote, "Rune" + i + "/m_effect", false));
+                rune.GetField("m_ItemIcon").SetValue(slot, Path(promote, "Rune" + i + "/HasItem/m_ItemIcon", false).GetComponent<UITexture>());
+                rune.GetField("m_ItemNum").SetValue(slot, Path(promote, "Rune" + i + "/HasItem/m_ItemNum", false).GetComponent<UILabel>());
+                runes.Add(slot);
+            }
+            Make(promote, "CurrentNum0: UILabel", "CurrentNum1: UILabel", "CurrentNum2: UILabel", "CurrentNum3: UILabel",
+                "AddNum0: UILabel", "AddNum1: UILabel", "AddNum2: UILabel", "AddNum3: UILabel");
+            Parts(promote, "m_CurrentNum", "CurrentNum0", "CurrentNum1", "CurrentNum2", "CurrentNum3");
+            Parts(promote, "m_AddNum", "AddNum0", "AddNum1", "AddNum2", "AddNum3");
+            Prefab("UI/Promote/PromoteRoleIcon", ": PromoteRoleInfo");
+            GameObject success = Path(promote, "m_PromoteSuccess", false);
+            Make(success, ": PromoteSucces");
+            Settle(success.transform);
+            Make(success, "OldValue0: UILabel", "OldValue1: UILabel", "OldValue2: UILabel", "CurrentValue0: UILabel",
+                "CurrentValue1: UILabel", "CurrentValue2: UILabel");
+            Parts(success, "m_OldValue", "OldValue0", "OldValue1", "OldValue2");
+            Parts(success, "m_CurrentValue", "CurrentValue0", "CurrentValue1", "CurrentValue2");
+            success.SetActive(false);
             // The formation panel's six hero slots, each a tap area and a stand "RolePos" with the index, which holds
             // the slot's leave-button place; its four lineup buttons, "Formation" with the index, each marking the active one.
             GameObject formation = Resources.Load<GameObject>("UI/Panel/Formation");
@@ -225,6 +294,19 @@ namespace Host
             Make(formation, "Formation0/Background/Selected", "Formation1/Background/Selected", "Formation2/Background/Selected",
                 "Formation3/Background/Selected");
             Prefab("UI/SystemFuntion/LeaveFormationBtn", ": LeaveFormationBtn");
+            // The temple's five reward cards (one a chest drop), each a tap area, a stand for a new hero's model and an
+            // icon "Card" with the index, which holds its background, count and frame.
+            GameObject temple = Resources.Load<GameObject>("UI/Panel/TempleManager");
+            for (int i = 0; i < 5; i++)
+            {
+                Make(temple, "Card" + i + ": UITexture", "Card" + i + "/background: UISprite", "Card" + i + "/num: UILabel",
+                    "Card" + i + "/frameColor: UISprite");
+                TempleManager.CardUnit card = new TempleManager.CardUnit();
+                card.btn = Path(temple, "CardBtn" + i, true);
+                card.pos = Path(temple, "CardPos" + i, true);
+                card.tex = Path(temple, "Card" + i, true).GetComponent<UITexture>();
+                temple.GetComponent<TempleManager>().m_unitList.Add(card);
+            }
             // The quest panel's tabs and award slots, found by their names ("Missionbutton" and "Award" with the index),
             // and its list rows.
             GameObject mission = Resources.Load<GameObject>("UI/Panel/Mission");
@@ -336,8 +418,22 @@ namespace Host
             {
                 Path(prefab, "m_RedPoint", false).SetActive(false);
             }
+            // The guild panel without a guild: its join, create and search pages, the join page's grid (one guild a row)
+            // inside the list's vertical scroll view (a 600x600 window), and a guild row with its apply button.
+            GameObject social = Resources.Load<GameObject>("UI/Panel/Social");
+            Make(social, "m_ScrollView: UIPanel", "m_CreateSocialObj: CreateSocial", "m_SearchSocialObj: SearchSocial", "m_HasSocialObj: HasSocial");
+            foreach (string page in new string[] { "m_JoinSocialObj", "m_CreateSocialObj", "m_SearchSocialObj" })
+            {
+                social.transform.Find(page).SetParent(social.transform.Find("m_NoSocialObj"), false);
+            }
+            social.transform.Find("m_ScrollView").SetParent(social.transform.Find("m_NoSocialObj/m_JoinSocialObj"), false);
+            social.transform.Find("m_Grid").SetParent(social.transform.Find("m_NoSocialObj/m_JoinSocialObj/m_ScrollView"), false);
+            social.transform.Find("m_NoSocialObj/m_JoinSocialObj/m_ScrollView").GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            social.transform.Find("m_NoSocialObj/m_JoinSocialObj/m_ScrollView").GetComponent<UIPanel>().SetRect(0, 0, 600, 600);
+            social.transform.Find("m_NoSocialObj/m_JoinSocialObj/m_ScrollView/m_Grid").GetComponent<UIGrid>().maxPerLine = 1;
+            Prefab("UI/Social/JoinSocialCell", ": JoinSocialCell");
             // The bag pop-ups, each shown and hidden through the scale tween on its own root.
-            foreach (string popup in new string[] { "Tips", "UseItem", "UseItemChoose", "RoleLevelUp" })
+            foreach (string popup in new string[] { "Tips", "UseItem", "UseItemChoose", "RoleLevelUp", "RoleAtlasDecompose" })
             {
                 foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/" + popup, ": " + popup + ", TweenScale"))
                 {
@@ -374,6 +470,65 @@ namespace Host
                 Parts(opponents, cells, names);
             }
             Click(Path(opponents, "refreshButton", false), opponents.GetComponent("ArenaOpponents"), "swapButtonClicked");
+            // The equipment pop-up, shown and hidden through the scale tween on its root; each side panel slides on its
+            // first child; the three suit-bonus rows, the three enchant stars and the five gem and spirit-star slots.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipMenu", ": EquipP, TweenScale",
+                "leftPanel/Slide: TweenPosition", "rightPanel/Slide: TweenPosition"))
+            {
+                Object.DestroyImmediate(((Component)Field(prefab, "MainScale").GetValue(Owner(prefab, "MainScale"))).gameObject);
+                Field(prefab, "MainScale").SetValue(Owner(prefab, "MainScale"), prefab.GetComponent<TweenScale>());
+                Items(prefab, "m_Attr", "Attr0", "Attr1", "Attr2");
+                // The piece's details (a serializable part of the pop-up): each of its objects a child of "m_equipInfo".
+                object info = Activator.CreateInstance(Field(prefab, "m_equipInfo").FieldType);
+                foreach (FieldInfo r in info.GetType().GetFields())
+                {
+                    if (r.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(r.FieldType))
+                    {
+                        GameObject child = Path(prefab, "m_equipInfo/" + r.Name, true);
+                        r.SetValue(info, r.FieldType == typeof(GameObject) ? child : (object)child.GetComponent(r.FieldType));
+                    }
+                }
+                Field(prefab, "m_equipInfo").SetValue(Owner(prefab, "m_equipInfo"), info);
+                Parts(prefab, "m_StartSprite", "Stars/Star0", "Stars/Star1", "Stars/Star2");
+                Parts(prefab, "m_BaoShiItemObj", "Gems/Gem0", "Gems/Gem1", "Gems/Gem2", "Gems/Gem3", "Gems/Gem4");
+                Parts(prefab, "m_LingXingObj", "Spirits/Spirit0", "Spirits/Spirit1", "Spirits/Spirit2", "Spirits/Spirit3", "Spirits/Spirit4");
+                Parts(prefab, "m_BaoShiIcon", "Gems/Gem0/Icon", "Gems/Gem1/Icon", "Gems/Gem2/Icon", "Gems/Gem3/Icon", "Gems/Gem4/Icon");
+                Parts(prefab, "m_BaoShiAdd", "Gems/Gem0/Add", "Gems/Gem1/Add", "Gems/Gem2/Add", "Gems/Gem3/Add", "Gems/Gem4/Add");
+                Parts(prefab, "m_RedPoint", "Gems/Gem0/RedPoint", "Gems/Gem1/RedPoint", "Gems/Gem2/RedPoint", "Gems/Gem3/RedPoint", "Gems/Gem4/RedPoint");
+                // The replacement list: a grid of one row a line inside its vertical scroll view (a 400x600 window).
+                GameObject scroll = Path(prefab, "m_ScrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 1;
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().cellHeight = 100;
+            }
+            // A row of the replacement list: the piece's icon, frame, name, level, power and enchant stars, and its wear button.
+            Prefab("UI/Equip/Intensify", "Button/Label: UILabel", "Label/LV: UILabel", "Label/FightValue: UILabel", "Label/Name: UILabel",
+                "Label/LvNum: UILabel", "Label/FightValueNum: UILabel", "Background/Icon: UITexture", "Background/border: UISprite",
+                "Background/IconBG: UISprite", "Background/Star2/Sprite0: UISprite", "Background/Star2/Sprite1: UISprite",
+                "Background/Star13/Sprite0: UISprite", "Background/Star13/Sprite1: UISprite", "Background/Star13/Sprite2: UISprite");
+            // The hero panel's six equipment slots (weapon to necklace), each a button named by its index, holding the worn
+            // piece's icon, frame and level (shown while a piece is worn), its enchant stars and its "add" hint.
+            GameObject hero = Resources.Load<GameObject>("UI/Panel/RoleInfo");
+            FieldInfo slots = Field(hero, "m_RoleEquipList");
+            IList slotList = (IList)Activator.CreateInstance(slots.FieldType);
+            for (int i = 0; i < 6; i++)
+            {
+                GameObject slot = Path(hero, "EquipBG" + i, true);
+                object icon = Activator.CreateInstance(slots.FieldType.GetGenericArguments()[0]);
+                foreach (FieldInfo r in icon.GetType().GetFields())
+                {
+                    if (r.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(r.FieldType))
+                    {
+                        string at = r.FieldType == typeof(GameObject) || r.Name == "ShowAddTween" ? r.Name : "IconObj/" + r.Name;
+                        GameObject child = r.Name == "equipButton" ? slot : Path(slot, at, true);
+                        r.SetValue(icon, r.FieldType == typeof(GameObject) ? child : (object)child.GetComponent(r.FieldType));
+                    }
+                }
+                slotList.Add(icon);
+            }
+            slots.SetValue(Owner(hero, "m_RoleEquipList"), slotList);
         }
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.

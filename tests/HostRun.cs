@@ -13,14 +13,19 @@ namespace Tests
         public static string Job(string job)
         {
             string data = Path.GetFullPath(Path.Combine("tests", "data"));
+            return Run(job, ReadIfThere(Path.Combine(data, job + ".script")),
+                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")));
+        }
+
+        // The same with the whole command file given (a job on the login screen, before the main city).
+        public static string Run(string job, string scriptText, string commandsText)
+        {
             string run = Path.Combine(Path.GetTempPath(), "job-" + job + "-" + Path.GetRandomFileName());
             Directory.CreateDirectory(run);
             string script = Path.Combine(run, "script.txt");
             string commands = Path.Combine(run, "commands.txt");
-            File.WriteAllText(script, File.ReadAllText(Path.Combine("stubs", "Server", "start.txt")) + "\n"
-                + ReadIfThere(Path.Combine(data, job + ".script")));
-            File.WriteAllText(commands, File.ReadAllText(Path.Combine(data, "login.commands"))
-                + File.ReadAllText(Path.Combine(data, job + ".commands")) + "\nquit\n");
+            File.WriteAllText(script, File.ReadAllText(Path.Combine("stubs", "Server", "start.txt")) + "\n" + scriptText);
+            File.WriteAllText(commands, commandsText + "\nquit\n");
 
             ProcessStartInfo start = new ProcessStartInfo("dotnet");
             start.ArgumentList.Add(typeof(Host.Player).Assembly.Location);

@@ -9,6 +9,8 @@
 //                         A repeated `on` line (the same id and bytes) adds to the frames it named before.
 //   send <id> [values]    one frame: message id <id>, its body the values in order (no values: an empty body)
 //   <values>              a line that starts with a type goes on with the body of the frame above
+//   close                 under an `on`: the server drops the connection there (the frames above it go out first)
+//                         and from then on drops every new connection at its first frame, as a server gone down
 // A value is a type and a literal, written in the order the client's XC...Recv reads the fields:
 //   u8 i8 u16 i16 u32 i32 u64 i64   integers, little-endian; decimal, or hex with 0x
 //   f32 f64                          floats, '.' for decimals
@@ -34,6 +36,8 @@ namespace StandIn
     {
         public ushort Id;
         public byte[] Body;
+        // A `close` line: not sent; the server drops the connection here.
+        public bool Close;
     }
 
     public class GameScript
@@ -90,6 +94,19 @@ namespace StandIn
                         sections.Add(start, section);
                     }
                     frame = null;
+                    continue;
+                }
+                if (tokens[0] == "close")
+                {
+                    if (section == null || section == script.OnConnect)
+                    {
+                        throw new FormatException("line " + (n + 1) + ": close outside an on");
+                    }
+                    frame = null;
+                    GameFrame close = new GameFrame();
+                    close.Close = true;
+                    close.Body = new byte[0];
+                    section.Add(close);
                     continue;
                 }
                 if (tokens[0] == "send")

@@ -19,6 +19,8 @@ namespace StandIn
     {
         private GameScript m_script;
         private byte[] m_key = new byte[16];
+        // Set by a script's `close`: every connection is dropped at its first frame from then on.
+        private volatile bool m_down;
 
         public GameServer(StandInSettings settings, ServerLog log, GameScript script)
             : base("game", log)
@@ -52,6 +54,10 @@ namespace StandIn
                 Decode(body, decodeMagic);
                 decodeMagic = (byte)sizeAndSerial;
                 m_log.Add(m_name, id, body, ServerLog.Hex(body));
+                if (m_down)
+                {
+                    return;
+                }
 
                 if (first)
                 {
@@ -64,6 +70,12 @@ namespace StandIn
                 }
                 foreach (GameFrame frame in m_script.RepliesTo(id, body))
                 {
+                    if (frame.Close)
+                    {
+                        m_down = true;
+                        Console.WriteLine(m_name + ": closing the connection (script: close)");
+                        return;
+                    }
                     Send(stream, frame, ref encodeMagic, ref serial);
                 }
             }

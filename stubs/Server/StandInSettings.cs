@@ -33,7 +33,7 @@ namespace StandIn
 
         // Login reply: the cookie the client hands the game server, and the notice it shows.
         public string Cookie = "stand-in-cookie";
-        public string Notice = "";
+        public string Notice = "Welcome. The servers are open.";
         // Login reply: the server list; null means one server, the game stand-in.
         public List<GameServerEntry> ServerList = null;
         // Login reply: an account listed here is refused with its code (1, 2, 16, 17, 222-226 have texts);

@@ -1,0 +1,43 @@
+// Settings & misc jobs (notes/jobs.md §9, X1, X5), each run as a player runs it: HostRun.Job with the job's
+// game-server script and taps (tests/data/[job.script, [job.commands).
+using Xunit;
+
+namespace Tests
+{
+    public class MiscTests
+    {
+        [Fact]
+        public void X1_SoundSettings()
+        {
+            string output = HostRun.Job("X1").Replace("\r\n", "\n");
+            string[] dumps = output.Split("> dump ");
+            // The city's music plays; music and effects off: the music stops and both switches show it.
+            Assert.Contains("[AudioSource MJLM_MainCity_1]", dumps[1]);
+            Assert.Contains("m_Label0 [UILabel \"Music\"]", dumps[2]);
+            Assert.Contains("Switch0 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[2]);
+            Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[2]);
+            Assert.DoesNotContain("MJLM_MainCity_1", dumps[3]);
+            // Closed, and opened again from what was saved; music on again: it plays.
+            Assert.Contains("no active object", dumps[4]);
+            Assert.Contains("Switch0 [UISlider 0]", dumps[5]);
+            Assert.Contains("Switch0 [UISlider 1]\n      Label [UILabel \"On\"]", dumps[6]);
+            Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[6]);
+            Assert.Contains("[AudioSource MJLM_MainCity_1]", dumps[7]);
+        }
+
+        [Fact]
+        public void X5_ServerNotice()
+        {
+            string output = HostRun.Job("X5").Replace("\r\n", "\n");
+            string[] dumps = output.Split("> dump ");
+            // The server's announcement answers the profile's stamina timer request and scrolls on the banner.
+            Assert.Contains("game <- 1620 01 00 00 00", output);
+            Assert.Contains("MainObj\n    NoticeLabel [UILabel \"The server restarts at midnight.\"]", dumps[1]);
+            // Once it has passed, the banner hides; with notices switched off, the next one is not shown.
+            Assert.DoesNotContain("\n  MainObj", dumps[2]);
+            Assert.Contains("Switch3 [UISlider 0]\n  Label [UILabel \"Off\"]", dumps[3]);
+            Assert.Equal(2, output.Split("game -> 2728").Length - 1);
+            Assert.DoesNotContain("\n  MainObj", dumps[4]);
+        }
+    }
+}
