@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         static readonly Type s_Actor = Type.GetType("Actor, Game");
 
@@ -124,6 +124,14 @@ namespace Host
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene");
                     break;
             }
+            // Each area's additions to the scenes, in its own file (Scenes.<Area>.cs).
+            BuildWorld(scene);
+            BuildBattle(scene);
+            BuildGear(scene);
+            BuildGuild(scene);
+            BuildSession(scene);
+            BuildPvp(scene);
+            BuildShop(scene);
             foreach (GameObject root in s_Roots)
             {
                 Settle(root.transform);
@@ -529,7 +537,30 @@ namespace Host
                 slotList.Add(icon);
             }
             slots.SetValue(Owner(hero, "m_RoleEquipList"), slotList);
+            // Each area's prefabs, in its own file (Scenes.<Area>.cs).
+            ShapeWorldPrefabs();
+            ShapeBattlePrefabs();
+            ShapeGearPrefabs();
+            ShapeGuildPrefabs();
+            ShapeSessionPrefabs();
+            ShapePvpPrefabs();
+            ShapeShopPrefabs();
         }
+
+        static partial void BuildWorld(string scene);
+        static partial void BuildBattle(string scene);
+        static partial void BuildGear(string scene);
+        static partial void BuildGuild(string scene);
+        static partial void BuildSession(string scene);
+        static partial void BuildPvp(string scene);
+        static partial void BuildShop(string scene);
+        static partial void ShapeWorldPrefabs();
+        static partial void ShapeBattlePrefabs();
+        static partial void ShapeGearPrefabs();
+        static partial void ShapeGuildPrefabs();
+        static partial void ShapeSessionPrefabs();
+        static partial void ShapePvpPrefabs();
+        static partial void ShapeShopPrefabs();
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
         // Objects along the path are found or made (under root, or as roots of the scene when root is null).

@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Engine")]
     public class DownloadTests : IDisposable
     {
         string m_run = Path.Combine(Path.GetTempPath(), "tests-download-" + Guid.NewGuid().ToString("N"));

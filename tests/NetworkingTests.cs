@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Engine")]
     public class NetworkingTests : IDisposable
     {
         StandInSettings m_settings = new StandInSettings();

@@ -13,6 +13,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
+    [Collection("Engine")]
     public class PanelTests : IDisposable
     {
         string m_run = Path.Combine(Path.GetTempPath(), "tests-panel-" + Guid.NewGuid().ToString("N"));

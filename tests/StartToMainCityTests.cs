@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Engine")]
     public class StartToMainCityTests : IDisposable
     {
         string m_run = Path.Combine(Path.GetTempPath(), "tests-start-" + Guid.NewGuid().ToString("N"));

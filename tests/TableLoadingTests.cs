@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("Engine")]
     public class TableLoadingTests : IDisposable
     {
         string m_run = Path.Combine(Path.GetTempPath(), "tests-tables-" + Guid.NewGuid().ToString("N"));
