@@ -1,10 +1,14 @@
 // The start (no Unity counterpart): the console that stands for the device's screen and touch. A command taps an
-// object as NGUI's UICamera delivers a touch, types into a UIInput, waits, or prints what the screen holds.
+// object as NGUI's UICamera delivers a touch (or, for a scene object with a collider and no widget, as a finger on the
+// screen at the object's point through the camera that shows it), types into a UIInput, waits, or prints what the
+// screen holds.
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
+// A dump line shows a grid cell's place in its grid, a world object's position in the world.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -30,7 +34,7 @@ namespace Host
                 case "":
                     return string.Empty;
                 case "tap":
-                    return Tap(rest);
+                    return Tap(player, rest);
                 case "type":
                     return Type(rest);
                 case "wait":
@@ -47,14 +51,69 @@ namespace Host
             return "unknown command: " + verb;
         }
 
-        static string Tap(string path)
+        static string Tap(Player player, string path)
         {
             GameObject go = GameObject.Find(path);
             if (go == null)
             {
                 return "no active object " + path;
             }
+            Collider collider = WorldCollider(go);
+            if (collider != null)
+            {
+                return TapWorld(player, go, collider, path);
+            }
             return UICamera.Tap(go) ? string.Empty : "the tap missed " + path;
+        }
+
+        // The enabled collider of a scene object that NGUI's touch does not reach: no widget, nothing that hears a press
+        // or click.
+        static Collider WorldCollider(GameObject go)
+        {
+            Collider found = null;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                Type type = c.GetType();
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+                if (c is UIWidget || type.GetMethod("OnClick", flags) != null || type.GetMethod("OnPress", flags) != null)
+                {
+                    return null;
+                }
+                if (found == null && c is Collider && ((Collider)c).enabled)
+                {
+                    found = (Collider)c;
+                }
+            }
+            return found;
+        }
+
+        // A finger put down on the screen at the object's point, seen through the camera that shows it, and lifted the
+        // frame after; the scene's scripts pick it (their rays) as on the device. Misses when no camera shows the object
+        // or another collider covers it there.
+        static string TapWorld(Player player, GameObject go, Collider collider, string path)
+        {
+            Vector3 center = collider.bounds.center;
+            Camera camera = null;
+            foreach (Camera c in Camera.allCameras)
+            {
+                Vector3 v = c.WorldToViewportPoint(center);
+                if (c.gameObject.activeInHierarchy && (c.cullingMask & (1 << go.layer)) != 0 && v.z > c.nearClipPlane
+                    && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f && (camera == null || c.depth > camera.depth))
+                {
+                    camera = c;
+                }
+            }
+            if (camera == null)
+            {
+                return "no camera shows " + path;
+            }
+            Vector3 screen = camera.WorldToScreenPoint(center);
+            RaycastHit[] hits = Physics.RaycastAll(camera.ScreenPointToRay(screen), float.PositiveInfinity, camera.cullingMask);
+            Input.SetTouch(0, true, new Vector2(screen.x, screen.y));
+            player.Frame();
+            Input.SetTouch(0, false, new Vector2(screen.x, screen.y));
+            player.Frame();
+            return hits.Length > 0 && hits[0].collider == collider ? string.Empty : "the tap missed " + path;
         }
 
         // "type <path> <text>": the text is the last word, the path what comes before it; "" types an empty text.
@@ -118,6 +177,11 @@ namespace Host
             {
                 // A cell of a grid or table: where the layout put it.
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0}, {1})", t.localPosition.x, t.localPosition.y));
+            }
+            else if (WorldCollider(t.gameObject) != null)
+            {
+                // An object of the world that a tap picks: where it stands.
+                sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##}, {2:0.##})", t.position.x, t.position.y, t.position.z));
             }
             sb.AppendLine();
             for (int i = 0; i < t.childCount; i++)

@@ -90,6 +90,7 @@ namespace UnityEngine
                     s_FixedAccumulator -= Time.fixedDeltaTime;
                     Time.s_InFixedUpdate = true;
                     CallAll(m => m.FixedUpdate);
+                    Physics.Step();
                     Time.s_InFixedUpdate = false;
                 }
                 s_FixedAccumulator = Math.Min(s_FixedAccumulator, Time.fixedDeltaTime);

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode). No device: no keys, no touches, no motion;
-// the host moves the mouse (mousePosition) and presses or releases its buttons (SetMouseButton) between frames.
+// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode). No device: no keys, no motion; the host
+// moves the mouse (mousePosition) and presses or releases its buttons (SetMouseButton), or puts fingers down, moves and
+// lifts them (SetTouch), between frames. As on the device, the first finger also drives the mouse.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -87,19 +89,96 @@ namespace UnityEngine
             get { return Vector3.zero; }
         }
 
+        // A finger of the host's: where it is, the frame it went down or up (-1: long ago) and the frame it last moved.
+        private class Finger
+        {
+            public bool Down;
+            public Vector2 Position;
+            public Vector2 Delta;
+            public int ChangeFrame = -1;
+            public int MoveFrame = -1;
+        }
+
+        private static readonly List<Finger> s_Fingers = new List<Finger>();
+
+        // Puts a finger down at a point, moves it there, or lifts it; seen during the next frame as Began, Moved (then
+        // Stationary) or Ended, and gone the frame after it ended.
+        public static void SetTouch(int finger, bool down, Vector2 position)
+        {
+            while (s_Fingers.Count <= finger)
+            {
+                s_Fingers.Add(new Finger());
+            }
+            Finger f = s_Fingers[finger];
+            if (down && f.Down)
+            {
+                f.Delta = position - f.Position;
+                f.MoveFrame = Time.frameCount + 1;
+            }
+            else if (down != f.Down)
+            {
+                f.Down = down;
+                f.Delta = Vector2.zero;
+                f.ChangeFrame = Time.frameCount + 1;
+            }
+            f.Position = position;
+            if (finger == 0)
+            {
+                mousePosition = new Vector3(position.x, position.y, 0f);
+                SetMouseButton(0, down);
+            }
+        }
+
         public static int touchCount
         {
-            get { return 0; }
+            get { return touches.Length; }
         }
 
         public static Touch[] touches
         {
-            get { return new Touch[0]; }
+            get
+            {
+                List<Touch> list = new List<Touch>();
+                foreach (Finger f in s_Fingers)
+                {
+                    if (!f.Down && f.ChangeFrame != Time.frameCount)
+                    {
+                        continue;
+                    }
+                    Touch t = new Touch();
+                    t.position = f.Position;
+                    t.deltaTime = Time.deltaTime;
+                    if (!f.Down)
+                    {
+                        t.phase = TouchPhase.Ended;
+                    }
+                    else if (f.ChangeFrame == Time.frameCount)
+                    {
+                        t.phase = TouchPhase.Began;
+                    }
+                    else if (f.MoveFrame == Time.frameCount)
+                    {
+                        t.phase = TouchPhase.Moved;
+                        t.deltaPosition = f.Delta;
+                    }
+                    else
+                    {
+                        t.phase = TouchPhase.Stationary;
+                    }
+                    list.Add(t);
+                }
+                return list.ToArray();
+            }
         }
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            Touch[] all = touches;
+            if (index < 0 || index >= all.Length)
+            {
+                throw new ArgumentException("Index out of bounds.");
+            }
+            return all[index];
         }
     }
 }

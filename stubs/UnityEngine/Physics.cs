@@ -1,7 +1,9 @@
-// Stand-in for the Unity engine's physics and navigation (colliders, Rigidbody, Physics, NavMeshAgent). No physics
-// world: rays hit nothing, forces do nothing; a rigidbody moves its transform when told to, and a navigation agent walks
-// straight to its destination at its speed (the missing nav mesh taken to cover the whole scene), stepped by the player
-// loop through Simulation.Update.
+// Stand-in for the Unity engine's physics and navigation (colliders, Rigidbody, Physics, NavMeshAgent). No dynamics:
+// forces do nothing and a rigidbody moves its transform when told to. Rays hit the active, enabled colliders of the
+// loaded scenes (box, sphere and capsule by their shape, a mesh by its bounds), nearest first; each physics step sends
+// OnTriggerEnter/OnTriggerExit where a trigger and another collider, one of them on a rigidbody, come to overlap or part.
+// A navigation agent walks straight to its destination at its speed (the missing nav mesh taken to cover the whole
+// scene), stepped by the player loop through Simulation.Update.
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +21,7 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
+        public float distance { get; set; }
 
         public Transform transform
         {
@@ -46,6 +49,50 @@ namespace UnityEngine
                 Math.Abs(m.m20) * extents.x + Math.Abs(m.m21) * extents.y + Math.Abs(m.m22) * extents.z);
             return new Bounds(m.MultiplyPoint3x4(center), e * 2f);
         }
+
+        // Where the ray enters this collider within maxDistance, as its distance along the ray; a ray that starts
+        // inside misses, as in the engine. A collider without a shape of its own is taken by its bounds.
+        internal virtual bool Cast(Ray ray, float maxDistance, out float distance)
+        {
+            Bounds b = bounds;
+            return CastBox(ray.origin, ray.direction, b.min, b.max, maxDistance, out distance);
+        }
+
+        // The slab test of a ray (origin o, direction d, not needed unit) against the box min..max.
+        internal static bool CastBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, float maxDistance, out float distance)
+        {
+            float near = float.NegativeInfinity;
+            float far = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1E-12f)
+                {
+                    if (o[i] < min[i] || o[i] > max[i])
+                    {
+                        distance = 0f;
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (min[i] - o[i]) / d[i];
+                float t2 = (max[i] - o[i]) / d[i];
+                near = Math.Max(near, Math.Min(t1, t2));
+                far = Math.Min(far, Math.Max(t1, t2));
+            }
+            distance = near;
+            return near <= far && near >= 0f && near <= maxDistance;
+        }
+
+        // Where the ray (unit direction) enters a sphere.
+        internal static bool CastSphere(Ray ray, Vector3 center, float radius, out float distance)
+        {
+            Vector3 m = ray.origin - center;
+            float b = Vector3.Dot(m, ray.direction);
+            float c = Vector3.Dot(m, m) - radius * radius;
+            float disc = b * b - c;
+            distance = disc < 0f ? -1f : -b - (float)Math.Sqrt(disc);
+            return disc >= 0f && distance >= 0f;
+        }
     }
 
     public class BoxCollider : Collider
@@ -56,6 +103,14 @@ namespace UnityEngine
         public override Bounds bounds
         {
             get { return WorldBounds(center, size * 0.5f); }
+        }
+
+        // The box in its own space: the ray taken there keeps its length scale, so the distance holds in the world.
+        internal override bool Cast(Ray ray, float maxDistance, out float distance)
+        {
+            Matrix4x4 m = transform.worldToLocalMatrix;
+            Vector3 half = size * 0.5f;
+            return CastBox(m.MultiplyPoint3x4(ray.origin), m.MultiplyVector(ray.direction), center - half, center + half, maxDistance, out distance);
         }
     }
 
@@ -68,6 +123,14 @@ namespace UnityEngine
         {
             get { return WorldBounds(center, new Vector3(radius, radius, radius)); }
         }
+
+        // The engine scales the radius by the largest axis of the transform's scale.
+        internal override bool Cast(Ray ray, float maxDistance, out float distance)
+        {
+            Vector3 s = transform.lossyScale;
+            float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+            return CastSphere(ray, transform.TransformPoint(center), r, out distance) && distance <= maxDistance;
+        }
     }
 
     public class CapsuleCollider : Collider
@@ -76,11 +139,81 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public int direction { get; set; } = 1;
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 e = new Vector3(radius, radius, radius);
+                e[direction] = Math.Max(height * 0.5f, radius);
+                return WorldBounds(center, e);
+            }
+        }
+
+        // A cylinder along the axis (x, y or z by direction) closed by two half spheres: the radius scaled by the larger
+        // of the two other axes, the height by the axis's own scale.
+        internal override bool Cast(Ray ray, float maxDistance, out float distance)
+        {
+            Vector3 s = transform.lossyScale;
+            float r = radius * Math.Max(Math.Abs(s[(direction + 1) % 3]), Math.Abs(s[(direction + 2) % 3]));
+            float half = Math.Max(height * 0.5f * Math.Abs(s[direction]) - r, 0f);
+            Vector3 local = Vector3.zero;
+            local[direction] = 1f;
+            Vector3 axis = (transform.rotation * local).normalized;
+            Vector3 p0 = transform.TransformPoint(center) - axis * half;
+            distance = float.PositiveInfinity;
+            float t;
+            // The side: the ray and the axis taken across the axis.
+            Vector3 m = ray.origin - p0;
+            Vector3 dp = ray.direction - axis * Vector3.Dot(ray.direction, axis);
+            Vector3 mp = m - axis * Vector3.Dot(m, axis);
+            float a = Vector3.Dot(dp, dp);
+            float b = Vector3.Dot(mp, dp);
+            float c = Vector3.Dot(mp, mp) - r * r;
+            if (a > 1E-12f && b * b - a * c >= 0f)
+            {
+                t = (-b - (float)Math.Sqrt(b * b - a * c)) / a;
+                float along = Vector3.Dot(m + ray.direction * t, axis);
+                if (t >= 0f && along >= 0f && along <= 2f * half)
+                {
+                    distance = t;
+                }
+            }
+            // The ends.
+            if (CastSphere(ray, p0, r, out t))
+            {
+                distance = Math.Min(distance, t);
+            }
+            if (CastSphere(ray, p0 + axis * (2f * half), r, out t))
+            {
+                distance = Math.Min(distance, t);
+            }
+            return !float.IsPositiveInfinity(distance) && distance <= maxDistance;
+        }
     }
 
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
+
+        // The world box around the mesh's vertices (a point at the transform without a mesh).
+        public override Bounds bounds
+        {
+            get
+            {
+                if (sharedMesh == null || sharedMesh.vertices.Length == 0)
+                {
+                    return new Bounds(transform.position, Vector3.zero);
+                }
+                Matrix4x4 m = transform.localToWorldMatrix;
+                Bounds b = new Bounds(m.MultiplyPoint3x4(sharedMesh.vertices[0]), Vector3.zero);
+                foreach (Vector3 v in sharedMesh.vertices)
+                {
+                    b.Encapsulate(m.MultiplyPoint3x4(v));
+                }
+                return b;
+            }
+        }
     }
 
     public class Rigidbody : Component
@@ -129,34 +262,152 @@ namespace UnityEngine
 
     public sealed class Physics
     {
+        // Every layer but Ignore Raycast (2), as the engine's default mask.
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
-            hitInfo = new RaycastHit();
-            return false;
+            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+            hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+            return hits.Length > 0;
         }
 
         public static RaycastHit[] RaycastAll(Ray ray)
         {
-            return new RaycastHit[0];
+            return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers);
         }
 
+        // Each collider the ray enters, nearest first (the engine leaves the order open; nearest first is one of its orders).
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
         {
-            return new RaycastHit[0];
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider c in ActiveColliders())
+            {
+                float distance;
+                if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Cast(ray, maxDistance, out distance))
+                {
+                    RaycastHit hit = new RaycastHit();
+                    hit.collider = c;
+                    hit.distance = distance;
+                    hit.point = ray.origin + ray.direction * distance;
+                    hits.Add(hit);
+                }
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+
+        // The enabled colliders on active objects of the loaded scenes.
+        internal static List<Collider> ActiveColliders()
+        {
+            List<Collider> colliders = new List<Collider>();
+            foreach (GameObject go in EngineHost.SceneObjects())
+            {
+                if (!go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_Components)
+                {
+                    if (c is Collider && ((Collider)c).enabled)
+                    {
+                        colliders.Add((Collider)c);
+                    }
+                }
+            }
+            return colliders;
+        }
+
+        // The pairs of a trigger and another collider that overlapped at the last step.
+        private static readonly HashSet<KeyValuePair<Collider, Collider>> s_Touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        // One physics step, after the scripts' FixedUpdate: a pair of a trigger and another collider, one of them on a
+        // rigidbody (its own object's or an ancestor's), whose bounds come to overlap gets OnTriggerEnter on both objects,
+        // and OnTriggerExit when they part. A pair gone with a collider disabled or destroyed ends without a message,
+        // as in the engine.
+        internal static void Step()
+        {
+            List<Collider> colliders = ActiveColliders();
+            HashSet<Collider> present = new HashSet<Collider>(colliders);
+            Dictionary<Collider, Bounds> bounds = new Dictionary<Collider, Bounds>();
+            foreach (Collider c in colliders)
+            {
+                bounds[c] = c.bounds;
+            }
+            HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Collider a = colliders[i];
+                bool movingA = Attached(a) != null;
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider b = colliders[j];
+                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !(movingA || Attached(b) != null)
+                        || !Overlap(bounds[a], bounds[b]))
+                    {
+                        continue;
+                    }
+                    KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
+                    touching.Add(pair);
+                    if (!s_Touching.Contains(pair) && !s_Touching.Contains(new KeyValuePair<Collider, Collider>(b, a)))
+                    {
+                        Send(pair, "OnTriggerEnter");
+                    }
+                }
+            }
+            foreach (KeyValuePair<Collider, Collider> pair in s_Touching)
+            {
+                if (!touching.Contains(pair) && !touching.Contains(new KeyValuePair<Collider, Collider>(pair.Value, pair.Key))
+                    && present.Contains(pair.Key) && present.Contains(pair.Value))
+                {
+                    Send(pair, "OnTriggerExit");
+                }
+            }
+            s_Touching.Clear();
+            s_Touching.UnionWith(touching);
+        }
+
+        private static Rigidbody Attached(Collider c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                foreach (Component r in t.gameObject.m_Components)
+                {
+                    if (r is Rigidbody)
+                    {
+                        return (Rigidbody)r;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static bool Overlap(Bounds a, Bounds b)
+        {
+            return a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y
+                && a.min.z <= b.max.z && a.max.z >= b.min.z;
+        }
+
+        // Each collider's object hears of the other collider.
+        private static void Send(KeyValuePair<Collider, Collider> pair, string message)
+        {
+            pair.Key.gameObject.SendMessage(message, pair.Value, SendMessageOptions.DontRequireReceiver);
+            if (pair.Key != null && pair.Value != null)
+            {
+                pair.Value.gameObject.SendMessage(message, pair.Key, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 
