@@ -868,10 +868,10 @@ namespace Host
         {
             if (path == "Manager/ActionManager")
             {
-                // Each action the code plays on a model (Global's, MovementManager's, Actor's and HurtManager's names),
-                // in its plainest form: one clip of the action's name at speed 1.
+                // Each action the code plays on a model (Global's, MovementManager's, Actor's, HurtManager's and NpcNormal's
+                // names), in its plainest form: one clip of the action's name at speed 1.
                 ActionManager actions = prefab.AddComponent<ActionManager>();
-                List<string> names = new List<string> { "run", "dead", "stun", "Hurt" };
+                List<string> names = new List<string> { "run", "dead", "stun", "Hurt", "idle_2" };
                 foreach (FieldInfo f in typeof(Global).GetFields(BindingFlags.Public | BindingFlags.Static))
                 {
                     if (f.Name.StartsWith("Action") && f.FieldType == typeof(string))
@@ -897,6 +897,10 @@ namespace Host
                 Set(prefab, "m_actionManagerPrefab", "asset: Manager/ActionManager");
                 Set(prefab, "m_battleEventAIPrefab", null);
                 Settle(prefab.transform);
+            }
+            else
+            {
+                ShapeTownsman(path, prefab);
             }
         }
 

@@ -8,7 +8,8 @@ public class NpcTalkShopText : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        
+        Active = this;
+        TryOpenDiamondShop();
 	}
 
     /// <summary>

@@ -75,6 +75,13 @@ namespace UnityEngine
             }
         }
 
+        // An object whose components the host gave as the scene or prefab file held them: asking it for one it lacks
+        // gives nothing, as in the engine (a scene object otherwise gets the component it is asked for).
+        public static void Complete(GameObject go)
+        {
+            go.m_IsScene = false;
+        }
+
         // One frame of the player loop.
         public static void Frame()
         {
