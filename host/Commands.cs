@@ -2,6 +2,7 @@
 // object as NGUI's UICamera delivers a touch, types into a UIInput, waits, or prints what the screen holds.
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
+//   key <KeyCode>                a device key pressed and released (the back key is Escape)
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 using System;
 using System.Globalization;
@@ -38,6 +39,16 @@ namespace Host
                     return string.Empty;
                 case "dump":
                     return Dump(rest);
+                case "key":
+                    KeyCode key;
+                    if (!Enum.TryParse(rest, out key))
+                    {
+                        return "no key " + rest;
+                    }
+                    Input.SetKey(key, true);
+                    player.Frame();
+                    Input.SetKey(key, false);
+                    return string.Empty;
                 case "scene":
                     return Application.loadedLevelName;
                 case "quit":

@@ -756,9 +756,9 @@ public class UILogin : MonoBehaviour
         // This overrides the "show" text set just above, choosing between hide and show based on
         // the password mode.
         if(m_InputPassword.inputType == UIInput.InputType.Password) {
-            m_showLabel.text = UpdateGameResources.downloadTextOfKey("hide");
-        } else {
             m_showLabel.text = UpdateGameResources.downloadTextOfKey("show");
+        } else {
+            m_showLabel.text = UpdateGameResources.downloadTextOfKey("hide");
         }
 
         SelectedServerNameLabel.text = (m_selectedServer!=null) ? Global.GetServerName(m_selectedServer) : string.Empty;

@@ -10,15 +10,16 @@ namespace Tests
 {
     static class HostRun
     {
-        public static string Job(string job)
+        public static string Job(string job, params string[] options)
         {
             string data = Path.GetFullPath(Path.Combine("tests", "data"));
             return Run(job, ReadIfThere(Path.Combine(data, job + ".script")),
-                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")));
+                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")), options);
         }
 
-        // The same with the whole command file given (a job on the login screen, before the main city).
-        public static string Run(string job, string scriptText, string commandsText)
+        // The same with the whole command file given (a job on the login screen, before the main city). Options go to
+        // the host (--conf <json>; --run <folder> for a device that the caller keeps, instead of a fresh one).
+        public static string Run(string job, string scriptText, string commandsText, params string[] options)
         {
             string run = Path.Combine(Path.GetTempPath(), "job-" + job + "-" + Path.GetRandomFileName());
             Directory.CreateDirectory(run);
@@ -29,10 +30,18 @@ namespace Tests
 
             ProcessStartInfo start = new ProcessStartInfo("dotnet");
             start.ArgumentList.Add(typeof(Host.Player).Assembly.Location);
-            foreach (string arg in new string[] { "--free-ports", "--run", Path.Combine(run, "device"), script, commands })
+            start.ArgumentList.Add("--free-ports");
+            foreach (string arg in options)
             {
                 start.ArgumentList.Add(arg);
             }
+            if (System.Array.IndexOf(options, "--run") < 0)
+            {
+                start.ArgumentList.Add("--run");
+                start.ArgumentList.Add(Path.Combine(run, "device"));
+            }
+            start.ArgumentList.Add(script);
+            start.ArgumentList.Add(commands);
             start.WorkingDirectory = Directory.GetCurrentDirectory();
             start.RedirectStandardOutput = true;
             start.RedirectStandardInput = true;

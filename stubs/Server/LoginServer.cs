@@ -1,6 +1,8 @@
 // Stand-in for the game's login server: the account login (id 1) over the JSON framing. It answers with the account
 // it was sent, a cookie and the server list from its settings, or with the refusal code its settings give for the
-// account. The client's heartbeat ("_hb") gets no answer.
+// account. A login that brings a mail (`other`) binds it to the account, refused (222) once the account has one; a mail
+// with no account asks for the password by mail (forgot password), answered 223 with that mail. The client's
+// heartbeat ("_hb") gets no answer.
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
@@ -12,6 +14,7 @@ namespace StandIn
     {
         private StandInSettings m_settings;
         private HashSet<string> m_seen = new HashSet<string>();
+        private HashSet<string> m_bound = new HashSet<string>();
 
         public LoginServer(StandInSettings settings, ServerLog log)
             : base("login", log)
@@ -29,12 +32,12 @@ namespace StandIn
                 m_log.Add(m_name, id, Encoding.UTF8.GetBytes(text), text);
                 if (id == 1)
                 {
-                    JsonLink.Write(stream, LoginReply((string)msg["account"]));
+                    JsonLink.Write(stream, LoginReply((string)msg["account"], (string)msg["other"]));
                 }
             }
         }
 
-        private JsonData LoginReply(string account)
+        private JsonData LoginReply(string account, string mail)
         {
             StandInSettings s = m_settings;
             JsonData reply = new JsonData();
@@ -45,6 +48,20 @@ namespace StandIn
                 reply["code"] = code;
                 reply["mail"] = s.RefusalMail;
                 return reply;
+            }
+            if (mail.Length > 0)
+            {
+                bool bound;
+                lock (m_bound)
+                {
+                    bound = account.Length > 0 && !m_bound.Add(account);
+                }
+                if (account.Length == 0 || bound)
+                {
+                    reply["code"] = account.Length == 0 ? 223 : 222;
+                    reply["mail"] = mail;
+                    return reply;
+                }
             }
 
             bool isNew;

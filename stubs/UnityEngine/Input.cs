@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode). No device: no keys, no touches, no motion;
-// the host moves the mouse (mousePosition) and presses or releases its buttons (SetMouseButton) between frames.
+// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode). No device: no touches, no motion; the
+// host moves the mouse (mousePosition) and presses or releases its buttons (SetMouseButton) and the device's keys
+// (SetKey, e.g. the back key, Escape) between frames.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -67,14 +69,28 @@ namespace UnityEngine
             return !s_Pressed[button] && s_ChangeFrame[button] == Time.frameCount;
         }
 
+        private static readonly Dictionary<KeyCode, int> s_KeyChangeFrame = new Dictionary<KeyCode, int>();
+        private static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
+
+        // A key pressed or released between frames is seen as Down or Up during the next frame.
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed ? s_KeysPressed.Add(key) : s_KeysPressed.Remove(key))
+            {
+                s_KeyChangeFrame[key] = Time.frameCount + 1;
+            }
+        }
+
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            int frame;
+            return s_KeysPressed.Contains(key) && s_KeyChangeFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
         public static bool GetKeyUp(KeyCode key)
         {
-            return false;
+            int frame;
+            return !s_KeysPressed.Contains(key) && s_KeyChangeFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
         public static float GetAxis(string axisName)
