@@ -4,6 +4,7 @@
 // screen holds.
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
+//   key <KeyCode>                a device key pressed and released (the back key is Escape)
 // A dump line shows a grid cell's place in its grid, a world object's position in the world.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 using System;
@@ -42,6 +43,16 @@ namespace Host
                     return string.Empty;
                 case "dump":
                     return Dump(rest);
+                case "key":
+                    KeyCode key;
+                    if (!Enum.TryParse(rest, out key))
+                    {
+                        return "no key " + rest;
+                    }
+                    Input.SetKey(key, true);
+                    player.Frame();
+                    Input.SetKey(key, false);
+                    return string.Empty;
                 case "scene":
                     return Application.loadedLevelName;
                 case "quit":

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode). No device: no keys, no motion; the host
-// moves the mouse (mousePosition) and presses or releases its buttons (SetMouseButton), or puts fingers down, moves and
-// lifts them (SetTouch), between frames. As on the device, the first finger also drives the mouse.
+// Stand-in for the Unity engine's input (Input, Touch, TouchPhase, KeyCode). No device: no motion; the host moves the
+// mouse (mousePosition) and presses or releases its buttons (SetMouseButton) and the device's keys (SetKey, e.g. the back
+// key, Escape), or puts fingers down, moves and lifts them (SetTouch), between frames. As on the device, the first finger
+// also drives the mouse.
 using System;
 using System.Collections.Generic;
 
@@ -69,14 +70,28 @@ namespace UnityEngine
             return !s_Pressed[button] && s_ChangeFrame[button] == Time.frameCount;
         }
 
+        private static readonly Dictionary<KeyCode, int> s_KeyChangeFrame = new Dictionary<KeyCode, int>();
+        private static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
+
+        // A key pressed or released between frames is seen as Down or Up during the next frame.
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed ? s_KeysPressed.Add(key) : s_KeysPressed.Remove(key))
+            {
+                s_KeyChangeFrame[key] = Time.frameCount + 1;
+            }
+        }
+
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            int frame;
+            return s_KeysPressed.Contains(key) && s_KeyChangeFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
         public static bool GetKeyUp(KeyCode key)
         {
-            return false;
+            int frame;
+            return !s_KeysPressed.Contains(key) && s_KeyChangeFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
         public static float GetAxis(string axisName)
