@@ -12,16 +12,30 @@ namespace Tests
     {
         public static string Job(string job)
         {
+            return Job(job, null);
+        }
+
+        // The same on a device whose persistent data folder holds a file left by an earlier session: tests/data/<job>.<name>
+        // saved there as <name>.
+        public static string Job(string job, string persistentFile)
+        {
             string data = Path.GetFullPath(Path.Combine("tests", "data"));
             return Run(job, ReadIfThere(Path.Combine(data, job + ".script")),
-                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")));
+                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")),
+                persistentFile == null ? null : Path.Combine(data, job + "." + persistentFile));
         }
 
         // The same with the whole command file given (a job on the login screen, before the main city).
-        public static string Run(string job, string scriptText, string commandsText)
+        public static string Run(string job, string scriptText, string commandsText, string persistentFile = null)
         {
             string run = Path.Combine(Path.GetTempPath(), "job-" + job + "-" + Path.GetRandomFileName());
             Directory.CreateDirectory(run);
+            if (persistentFile != null)
+            {
+                string persistent = Path.Combine(run, "device", "persistent");
+                Directory.CreateDirectory(persistent);
+                File.Copy(persistentFile, Path.Combine(persistent, Path.GetFileName(persistentFile).Substring(job.Length + 1)));
+            }
             string script = Path.Combine(run, "script.txt");
             string commands = Path.Combine(run, "commands.txt");
             File.WriteAllText(script, File.ReadAllText(Path.Combine("stubs", "Server", "start.txt")) + "\n" + scriptText);
