@@ -42,10 +42,55 @@ namespace Host
                 Under(prefab, "PurchaseButton", "m_PurchaseButtonLabel");
                 Click(Path(prefab, "PurchaseButton", false), prefab.GetComponent("MerchandiseCell"), "buyItem");
             }
+            // The events panel: the list of events on the left, each grid in its scroll view; on the right the event's
+            // title, countdown and rank, its tasks (two grids: with and without the top-up totals) and its rules page, the
+            // unlock bar (the top-up totals and the unlock button); the sale pop-up, shown only when the code shows it.
+            GameObject events = Resources.Load<GameObject>("UI/Panel/Activities");
+            Under(events, "LeftScrollView", "LeftGrid");
+            Under(events, "RightScrollViewRecharge", "RightRecharge");
+            Under(events, "RightScrollViewNoRecharge", "RightNoRecharge");
+            Under(events, "m_GuiZeDesObj", "RightScrollViewDesRecharge", "RightScrollViewDesNoRecharge");
+            Under(events, "m_GuiZeDesObj/RightScrollViewDesNoRecharge", "m_GuiZeDes");
+            Under(events, "m_GuiZe", "m_GuiZeLabel");
+            Under(events, "m_CountdownObj", "m_Countdown", "m_Totaltime");
+            Under(events, "m_RankObj", "m_Rank", "m_RankLabel");
+            Under(events, "m_Nocharge", "NoChargeLabel");
+            Under(events, "m_Recharge", "m_BuyActiyDesc");
+            Under(events, "BuyObj", "m_BuyItemBtn", "m_CloseBuyBtn", "m_Old", "m_Current", "m_FirstReChargeLabel", "m_BoxOldNum",
+                "m_BoxCurrentNum", "m_BuyLabel", "m_BoxOldObj", "m_BoxCurrentObj", "m_BuyHeroAtlasObj");
+            Path(events, "BuyObj", false).SetActive(false);
+            // An event of the list: its name, its state, its pictures and the highlight of the chosen one.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/Activities/ActivitiesTem", ": ActivitiesTem", "Bright: UISprite"))
+            {
+                Path(prefab, "Bright", false).SetActive(false);
+            }
+            // A task of an event: its title, its five reward slots (each "Item" with the index, which the code reads back,
+            // holding its background, icon, frame and count), the stamp of its state, and the price row (old and new).
+            foreach (GameObject prefab in Prefab("UI/UIRoot/Activities/AwardsTem", ": ActivitiesAwardsCell"))
+            {
+                foreach (string part in new string[] { "ItemObj", "BackColor", "Icon", "ColorFrame", "Num" })
+                {
+                    for (int i = 0; i < 5; i++)
+                    {
+                        // In place of the blank slots the engine made for the array.
+                        Object.DestroyImmediate(prefab.transform.Find("m_" + part + i).gameObject);
+                    }
+                    Slots(prefab, "m_" + part, part == "ItemObj" ? "Item{0}" : "Item{0}/" + part, 5);
+                }
+                Under(prefab, "m_Price", "m_NewDes", "m_Current", "m_NewObj");
+                Under(prefab, "m_Price/Old", "m_OldDes", "m_Old", "m_OldObj");
+            }
+            // The new-events window that the events' notice opens.
+            Prefab("UI/UIRoot/BagClickProfab/NewActivity", ": newActivity");
         }
 
         static partial void BuildShop(string scene)
         {
+            if (scene == "MainCity" || scene == "DJC_day")
+            {
+                // The events button's icon, which shakes and brightens to a new picture while a reward waits.
+                Make(null, "UIMainCity/ActivityAnimationIcon: UITexture, TextureBright");
+            }
         }
 
         // Moves the named children of go under its child at path (made when missing), as the prefab nests them.
