@@ -26,6 +26,20 @@ namespace Tests
             Assert.Contains("YinZhangLabel [UILabel \"Claimed\"]\n      m_nTitle [UILabel \"Log in 1 day(1/1)\"]", Lf(after));
         }
 
+        [Fact]
+        public void R10_ItemPopUpsOneAfterAnother()
+        {
+            string output = HostRun.Job("R10");
+            Assert.Contains("game <- 1581 65 00 00 00 00 00 00 00 01 00 00 00 00 00 00 00", output);
+            // A pop-up a 0.9 s: the first item alone, then the second once the first has risen and gone, then none.
+            string[] dumps = output.Split("> dump GetItemContainer(Clone)");
+            Assert.Contains("nameAndCount [UILabel \"Gold Pouch x 5\"]", dumps[1]);
+            Assert.DoesNotContain("Stamina Potion", dumps[1]);
+            Assert.Contains("nameAndCount [UILabel \"Stamina Potion x 2\"]", dumps[2]);
+            Assert.DoesNotContain("Gold Pouch", dumps[2]);
+            Assert.DoesNotContain("GetItemCell", dumps[3]);
+        }
+
         static string Lf(string text)
         {
             return text.Replace("\r\n", "\n");
