@@ -655,9 +655,11 @@ namespace UnityEngine
 
         public static int masterTextureLimit { get; set; }
 
+        // Logged, as the device's settings would show the level chosen.
         public static void SetQualityLevel(int index)
         {
             s_Level = index;
+            Console.WriteLine("QualitySettings.SetQualityLevel(" + index + ")");
         }
     }
 

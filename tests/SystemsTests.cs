@@ -1,0 +1,74 @@
+// N15, X3, N19 (issue 22): the engine-level systems that have a rule of their own, in the game's classes as the start
+// and the scenes call them: sound volumes, the graphics quality chosen for the device, values kept encoded.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("Engine")]
+    public class SystemsTests : IDisposable
+    {
+        string m_run = Path.Combine(Path.GetTempPath(), "tests-systems-" + Guid.NewGuid().ToString("N"));
+
+        // N15: a sound effect is quieter the further it is from the camera (full at the camera, a tenth at 27 units
+        // and beyond), and none plays while effects are switched off in the settings.
+        [Fact]
+        public void N15_SoundEffectVolumeByDistance()
+        {
+            EngineHost.RunFolder = m_run;
+            EngineHost.AssetsFolder = Path.Combine(Host.Player.RepoFolder(), "Assets");
+            GameObject camera = new GameObject("Main Camera");
+            camera.AddComponent<Camera>();
+            camera.tag = "MainCamera";
+            GlobalFunction.InitSoundManager();
+            SoundManager sound = GlobalFunction.GetSoundManager();
+            sound.EnableSFX = true;
+            Assert.Equal(1f, sound.PlaySoundEffect("SoundWin", new Vector3(0, 5, 0)).volume, 3);
+            Assert.Equal(0.5f, sound.PlaySoundEffect("SoundLost", new Vector3(9, 0, 12)).volume, 3);
+            Assert.Equal(0.1f, sound.PlaySoundEffect("SoundWin", new Vector3(40, 0, 0)).volume, 3);
+            sound.EnableSFX = false;
+            Assert.Null(sound.PlaySoundEffect("SoundWin", Vector3.zero));
+            sound.EnableSFX = true;
+        }
+
+        // X3: a device of 1.5 GB or more gets the high quality (30 frames a second, the city's people kept) and, as
+        // every quality does, the effects marked to be cut go off.
+        [Fact]
+        public void X3_QualityChosenByDevice()
+        {
+            Assert.True(SystemInfo.systemMemorySize >= 1500);
+            GameQualityManager.checkQuality();
+            Assert.Equal(30, Application.targetFrameRate);
+            Assert.True(NPCSpawner.cacheNPC);
+            GameObject effect = new GameObject("effect");
+            effect.AddComponent<EffectQuality>();
+            Assert.False(effect.activeSelf);
+        }
+
+        // N19: an encoded int and bytes through the game's AES give back what went in, and differ from it in memory.
+        [Fact]
+        public void N19_EncodedValuesRoundTrip()
+        {
+            EncodeIntValue gold = new EncodeIntValue(12345);
+            Assert.Equal(12345, gold.IntValue);
+            for (int i = 0; i < 20; i++)
+            {
+                gold.IntValue = -7 * i;
+                Assert.Equal(-7 * i, gold.IntValue);
+            }
+            byte[] raw = System.Text.Encoding.UTF8.GetBytes("order-0001");
+            byte[] encrypted = Utility.EncryptBytes(raw);
+            Assert.False(encrypted.Take(raw.Length).SequenceEqual(raw));
+            Assert.Equal(raw, Utility.DecryptBytes(encrypted));
+        }
+
+        public void Dispose()
+        {
+            Frames.ClearEngine();
+            Frames.Delete(m_run);
+        }
+    }
+}
