@@ -1,4 +1,4 @@
-// P1: the arena, run from the main city as a player runs it (tests/data/<job>.script and .commands).
+// P1-P4: the arena, run from the main city as a player runs it (tests/data/<job>.script and .commands).
 using Xunit;
 
 namespace Tests
@@ -25,6 +25,51 @@ namespace Tests
             Assert.Contains("game <- 1555", output);
             Assert.Contains("name [UILabel \"Brenna\"]", dumps[3]);
             Assert.Contains("name [UILabel \"Tamsin\"]", dumps[3]);
+        }
+
+        // With no fights left, the "+" offers one for 20 diamonds; OK buys it (1556) and the box offers the next for 40;
+        // a challenge of the first opponent (1559, one-based) is answered with its heroes and the arena scene loads.
+        [Fact]
+        public void P2_ArenaRankedFight()
+        {
+            string output = HostRun.Job("P2");
+            Assert.Contains("label [UILabel \"[312320]Spend 20 diamonds to buy 1 more arena fight? Bought today: 0/5[-]\"]", output);
+            Assert.Contains("game <- 1556", output);
+            Assert.Contains("challengesRemaining [UILabel \"1/5\"]", output);
+            Assert.Contains("label [UILabel \"Arena fight bought.\"]", output);
+            Assert.Contains("label [UILabel \"[312320]Spend 40 diamonds to buy 1 more arena fight? Bought today: 1/5[-]\"]", output);
+            Assert.Contains("game <- 1559 01 00", output);
+            Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
+        }
+
+        // An empty lineup is refused on preview; the second lineup shows its hero in a back place, and apply (1558)
+        // makes it the defence lineup.
+        [Fact]
+        public void P3_ArenaDefenceLineup()
+        {
+            string output = HostRun.Job("P3");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("label [UILabel \"This lineup has no heroes.\"]", dumps[1]);
+            Assert.Contains("formationPositions0 [UILabel \"Back\"]", dumps[2]);
+            Assert.Contains("game <- 1558 01 00", output);
+            Assert.Contains("formationSwitches1 [UIButton] [Collider] [UISprite icon_formationActive]", dumps[3]);
+            Assert.Contains("label [UILabel \"Defence lineup set.\"]", dumps[4]);
+        }
+
+        // Five victories reach the first milestone: its claim (1557) brings 20 diamonds, which count up to the new
+        // balance, and the milestone moves on to ten victories.
+        [Fact]
+        public void P4_ArenaMilestones()
+        {
+            string output = HostRun.Job("P4");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("victoryCount [UILabel \"5/5\"]", dumps[1]);
+            Assert.Contains("victory [UIButton]", dumps[1]);
+            Assert.Contains("game <- 1557 01 00 00 00", output);
+            Assert.Contains("victoryCount [UILabel \"5/10\"]", dumps[2]);
+            Assert.Contains("victoryReward [UILabel \"30\"]", dumps[2]);
+            Assert.DoesNotContain("victory [UIButton]", dumps[2]);
+            Assert.Contains("diamondCount [UILabel \"120\"] [NGUILabelNumSpin]", dumps[3]);
         }
     }
 }

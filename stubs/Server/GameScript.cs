@@ -11,10 +11,14 @@
 //   <values>              a line that starts with a type goes on with the body of the frame above
 //   close                 under an `on`: the server drops the connection there (the frames above it go out first)
 //                         and from then on drops every new connection at its first frame, as a server gone down
+//   next                  under an `on`: the frames below answer the next time that message comes (the state the
+//                         server is in by then); the last part answers every later time
 // A value is a type and a literal, written in the order the client's XC...Recv reads the fields:
 //   u8 i8 u16 i16 u32 i32 u64 i64   integers, little-endian; decimal, or hex with 0x
 //   f32 f64                          floats, '.' for decimals
 //   bool                             true or false, one byte
+//   x8 x16 x32 x64                   an integer of that width masked (XOR) with the client's key of that width, which
+//                                    the client sends at the end of its base-info request (1536) and unmasks on reading
 //   str8 str16 str32 "text"          the text's UTF-8 byte count as u8 / i16 / i32, then its UTF-8 bytes
 //   str "text"                       the UTF-8 bytes alone (for a count that the message carries elsewhere)
 //   <n>*<type> <literal>             the same value n times, e.g. 15*i32 0
@@ -36,8 +40,12 @@ namespace StandIn
     {
         public ushort Id;
         public byte[] Body;
+        // The masked values of the body (x8 … x64): each its offset and width in bytes.
+        public List<int[]> Masks = new List<int[]>();
         // A `close` line: not sent; the server drops the connection here.
         public bool Close;
+        // A `next` line: not sent; the frames after it answer the next time.
+        public bool Next;
     }
 
     public class GameScript
@@ -109,6 +117,19 @@ namespace StandIn
                     section.Add(close);
                     continue;
                 }
+                if (tokens[0] == "next")
+                {
+                    if (section == null || section == script.OnConnect)
+                    {
+                        throw new FormatException("line " + (n + 1) + ": next outside an on");
+                    }
+                    frame = null;
+                    GameFrame turn = new GameFrame();
+                    turn.Next = true;
+                    turn.Body = new byte[0];
+                    section.Add(turn);
+                    continue;
+                }
                 if (tokens[0] == "send")
                 {
                     if (section == null)
@@ -140,7 +161,7 @@ namespace StandIn
                     {
                         throw new FormatException("line " + (n + 1) + ": " + tokens[i] + " has no value");
                     }
-                    WriteValue(body, tokens[i], tokens[i + 1], n + 1);
+                    WriteValue(body, frame, tokens[i], tokens[i + 1], n + 1);
                 }
                 frame.Body = body.ToArray();
             }
@@ -153,8 +174,44 @@ namespace StandIn
             return RepliesTo(id, new byte[0]);
         }
 
-        // The frames of the longest `on <id> <hex>` that the body starts with, else of the plain `on <id>`.
+        // How many times each `on` has answered, for its `next` parts.
+        private Dictionary<List<GameFrame>, int> m_Answered = new Dictionary<List<GameFrame>, int>();
+
+        // The frames of the longest `on <id> <hex>` that the body starts with, else of the plain `on <id>`: of its parts
+        // split by `next`, the one for this time.
         public List<GameFrame> RepliesTo(ushort id, byte[] body)
+        {
+            List<GameFrame> frames = Section(id, body);
+            if (frames.Count == 0)
+            {
+                return frames;
+            }
+            lock (m_Answered)
+            {
+                int time;
+                m_Answered.TryGetValue(frames, out time);
+                m_Answered[frames] = time + 1;
+                List<GameFrame> part = new List<GameFrame>();
+                foreach (GameFrame frame in frames)
+                {
+                    if (frame.Next)
+                    {
+                        if (time-- == 0)
+                        {
+                            return part;
+                        }
+                        part = new List<GameFrame>();
+                    }
+                    else
+                    {
+                        part.Add(frame);
+                    }
+                }
+                return part;
+            }
+        }
+
+        private List<GameFrame> Section(ushort id, byte[] body)
         {
             List<GameFrame> frames = new List<GameFrame>();
             Dictionary<string, List<GameFrame>> sections;
@@ -174,7 +231,7 @@ namespace StandIn
             return frames;
         }
 
-        private static void WriteValue(MemoryStream body, string type, string literal, int line)
+        private static void WriteValue(MemoryStream body, GameFrame frame, string type, string literal, int line)
         {
             int count = 1;
             int star = type.IndexOf('*');
@@ -194,6 +251,10 @@ namespace StandIn
             }
             for (int i = 0; i < count; i++)
             {
+                if (type[0] == 'x')
+                {
+                    frame.Masks.Add(new int[] { (int)body.Position, bytes.Length });
+                }
                 body.Write(bytes, 0, bytes.Length);
             }
         }
@@ -210,6 +271,10 @@ namespace StandIn
                 case "i32": return BitConverter.GetBytes((int)Integer(literal));
                 case "u64": return BitConverter.GetBytes((ulong)Integer(literal));
                 case "i64": return BitConverter.GetBytes((long)Integer(literal));
+                case "x8": return new byte[] { (byte)Integer(literal) };
+                case "x16": return BitConverter.GetBytes((short)Integer(literal));
+                case "x32": return BitConverter.GetBytes((int)Integer(literal));
+                case "x64": return BitConverter.GetBytes((long)Integer(literal));
                 case "f32": return BitConverter.GetBytes(float.Parse(literal, CultureInfo.InvariantCulture));
                 case "f64": return BitConverter.GetBytes(double.Parse(literal, CultureInfo.InvariantCulture));
                 case "bool": return new byte[] { (byte)(bool.Parse(literal) ? 1 : 0) };

@@ -10,6 +10,8 @@
 // Client to server: the first frame of a connection is ciphered with m = 0, each later one with m = the serial of
 // the frame before it. Server to client: the first frame with m = the serial of the client's first frame, each later
 // one with m = the serial of the server frame before it, plus one. The server numbers its own frames.
+// The client's masking keys (1, 2, 4 and 8 bytes) end its base-info request (1536); a frame's masked values go out
+// XORed with them.
 using System;
 using System.Net.Sockets;
 
@@ -21,6 +23,8 @@ namespace StandIn
         private byte[] m_key = new byte[16];
         // Set by a script's `close`: every connection is dropped at its first frame from then on.
         private volatile bool m_down;
+        // The client's masking keys as its base-info request ends with them: 1, 2, 4 and 8 bytes.
+        private byte[] m_masks = new byte[15];
 
         public GameServer(StandInSettings settings, ServerLog log, GameScript script)
             : base("game", log)
@@ -54,6 +58,10 @@ namespace StandIn
                 Decode(body, decodeMagic);
                 decodeMagic = (byte)sizeAndSerial;
                 m_log.Add(m_name, id, body, ServerLog.Hex(body));
+                if (id == 1536 && body.Length >= m_masks.Length)
+                {
+                    m_masks = body[(body.Length - m_masks.Length)..];
+                }
                 if (m_down)
                 {
                     return;
@@ -87,6 +95,14 @@ namespace StandIn
             BitConverter.GetBytes(frame.Id).CopyTo(buf, 0);
             BitConverter.GetBytes(((uint)frame.Body.Length << 8) | serial).CopyTo(buf, 2);
             frame.Body.CopyTo(buf, 6);
+            foreach (int[] mask in frame.Masks)
+            {
+                // The key of that width: 1 byte at 0, 2 at 1, 4 at 3, 8 at 7.
+                for (int i = 0; i < mask[1]; i++)
+                {
+                    buf[6 + mask[0] + i] ^= m_masks[mask[1] - 1 + i];
+                }
+            }
             Encode(buf, encodeMagic);
             encodeMagic = serial + 1;
             serial++;

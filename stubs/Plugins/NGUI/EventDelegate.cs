@@ -1,5 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a callback, or a method named on a MonoBehaviour and called by
-// reflection, kept in the lists that buttons, toggles, inputs, progress bars and tweens run.
+// reflection, kept in the lists that buttons, toggles, inputs, progress bars and tweens run. A method that takes
+// arguments gets the objects set as its parameters (NGUI's EventDelegate.Parameter), each an object or its component
+// of the argument's type.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -14,7 +16,15 @@ public class EventDelegate
     private MonoBehaviour m_Target;
     [SerializeField]
     private string m_MethodName;
+    [SerializeField]
+    private Parameter[] m_Parameters = new Parameter[0];
     private Callback m_Callback;
+
+    [System.Serializable]
+    public class Parameter
+    {
+        public Object obj;
+    }
 
     public EventDelegate(Callback call)
     {
@@ -25,6 +35,12 @@ public class EventDelegate
     {
         m_Target = target;
         m_MethodName = methodName;
+    }
+
+    public EventDelegate(MonoBehaviour target, string methodName, params Object[] arguments)
+        : this(target, methodName)
+    {
+        m_Parameters = System.Array.ConvertAll(arguments, a => new Parameter { obj = a });
     }
 
     private bool valid
@@ -45,14 +61,24 @@ public class EventDelegate
         }
         for (System.Type t = m_Target.GetType(); t != null; t = t.BaseType)
         {
-            MethodInfo mi = t.GetMethod(m_MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-            if (mi != null)
+            foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                mi.Invoke(m_Target, null);
-                return true;
+                ParameterInfo[] types = mi.GetParameters();
+                if (mi.Name == m_MethodName && types.Length == m_Parameters.Length)
+                {
+                    object[] args = new object[types.Length];
+                    for (int i = 0; i < args.Length; i++)
+                    {
+                        Object arg = m_Parameters[i].obj;
+                        bool component = arg is GameObject && typeof(Component).IsAssignableFrom(types[i].ParameterType);
+                        args[i] = component ? ((GameObject)arg).GetComponent(types[i].ParameterType) : arg;
+                    }
+                    mi.Invoke(m_Target, args);
+                    return true;
+                }
             }
         }
-        Debug.LogError("EventDelegate: no method " + m_MethodName + "() on " + m_Target.GetType().Name);
+        Debug.LogError("EventDelegate: no method " + m_MethodName + " with " + m_Parameters.Length + " arguments on " + m_Target.GetType().Name);
         return false;
     }
 

@@ -1,0 +1,40 @@
+// The start (no Unity counterpart): the PvP area's part of the missing scene and prefab files (Scenes.cs): the arena
+// panel's buttons, the cross-server tournament's windows and the guild war's windows, as the code expects them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void ShapePvpPrefabs()
+        {
+            // The arena panel's buttons, bound in the editor to the methods no code calls: the "+" beside the fights
+            // left buys more, each lineup switch previews its lineup and the apply button makes the previewed one the
+            // defence; each milestone's claim button (shown once it is reached) takes its reward.
+            GameObject arena = Resources.Load<GameObject>("UI/Panel/Arena");
+            GameObject opponents = Path(arena, "opponentsList", false);
+            Make(opponents, "addButton: UIButton");
+            Click(Path(opponents, "addButton", false), opponents.GetComponent("ArenaOpponents"), "addButtonClicked");
+            GameObject formation = Path(arena, "formationControl", false);
+            MonoBehaviour formationControl = (MonoBehaviour)formation.GetComponent("ArenaFormation");
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject button = Path(formation, "formationSwitches" + i, false);
+                button.GetComponent<UIButton>().onClick.Add(new EventDelegate(formationControl, "formationButtonClicked", button));
+            }
+            Make(formation, "applyButton: UIButton");
+            Click(Path(formation, "applyButton", false), formationControl, "applyButtonClicked");
+            GameObject progress = Path(arena, "progressControl", false);
+            Click(Path(progress, "victory", false), progress.GetComponent("ArenaProgress"), "victoryButtonClicked");
+            Click(Path(progress, "rank", false), progress.GetComponent("ArenaProgress"), "rankButtonClicked");
+            Click(Path(progress, "def", false), progress.GetComponent("ArenaProgress"), "defButtonClicked");
+        }
+
+        static partial void BuildPvp(string scene)
+        {
+        }
+    }
+}
