@@ -31,6 +31,18 @@ namespace Host
             Click(Path(progress, "victory", false), progress.GetComponent("ArenaProgress"), "victoryButtonClicked");
             Click(Path(progress, "rank", false), progress.GetComponent("ArenaProgress"), "rankButtonClicked");
             Click(Path(progress, "def", false), progress.GetComponent("ArenaProgress"), "defButtonClicked");
+            ShapeCrossPrefabs();
+        }
+
+        static void ShapeCrossPrefabs()
+        {
+            // A card of the tournament's matching lines, tapped on its own click box to fight its opponent.
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossMatchEnemy", ": CrossMatchItem, BoxCollider"))
+            {
+                Refer(prefab, "m_MatchTrigger", prefab);
+            }
+            Refer(Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false), "m_MatchTrigger",
+                Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false));
         }
 
         static partial void BuildPvp(string scene)

@@ -42,6 +42,8 @@ public class XCMjlmCrossCompetMatch : UnityNetwork.MessageStruct
         ptr += size;
         ReadInt(bytes, ptr, ref ClientDataManager.CurrNewPlayerData.m_CrossBaseWinData.m_nCoolingTime, out size);
         ptr += size;
+		// As in the overview reply, the countdown to the next match starts from the server value.
+		ClientDataManager.CurrNewPlayerData.m_ColdTimer = ClientDataManager.CurrNewPlayerData.m_CrossBaseWinData.m_nCoolingTime;
         ReadShort(bytes, ptr, ref ClientDataManager.CurrNewPlayerData.m_CrossBaseWinData.m_nPromotion, out size);
         ptr += size;
         ReadInt(bytes, ptr, ref ClientDataManager.CurrNewPlayerData.m_CrossBaseWinData.m_nCount, out size);

@@ -76,7 +76,11 @@ public abstract class UITweener : MonoBehaviour
         {
             m_Started = true;
             m_Wait = delay;
-            delta = 0f;
+            // As in NGUI, the first frame already advances a tween that has no delay.
+            if (delay > 0f)
+            {
+                delta = 0f;
+            }
         }
         if (m_Wait > 0f)
         {
