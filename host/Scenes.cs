@@ -498,11 +498,11 @@ namespace Host
                 }
                 Field(prefab, "m_equipInfo").SetValue(Owner(prefab, "m_equipInfo"), info);
                 Parts(prefab, "m_StartSprite", "Stars/Star0", "Stars/Star1", "Stars/Star2");
-                Parts(prefab, "m_BaoShiItemObj", "Gems/Gem0", "Gems/Gem1", "Gems/Gem2", "Gems/Gem3", "Gems/Gem4");
+                Parts(prefab, "m_BaoShiItemObj", "Gems/BaoshiItem0", "Gems/BaoshiItem1", "Gems/BaoshiItem2", "Gems/BaoshiItem3", "Gems/BaoshiItem4");
                 Parts(prefab, "m_LingXingObj", "Spirits/Spirit0", "Spirits/Spirit1", "Spirits/Spirit2", "Spirits/Spirit3", "Spirits/Spirit4");
-                Parts(prefab, "m_BaoShiIcon", "Gems/Gem0/Icon", "Gems/Gem1/Icon", "Gems/Gem2/Icon", "Gems/Gem3/Icon", "Gems/Gem4/Icon");
-                Parts(prefab, "m_BaoShiAdd", "Gems/Gem0/Add", "Gems/Gem1/Add", "Gems/Gem2/Add", "Gems/Gem3/Add", "Gems/Gem4/Add");
-                Parts(prefab, "m_RedPoint", "Gems/Gem0/RedPoint", "Gems/Gem1/RedPoint", "Gems/Gem2/RedPoint", "Gems/Gem3/RedPoint", "Gems/Gem4/RedPoint");
+                Parts(prefab, "m_BaoShiIcon", "Gems/BaoshiItem0/Icon", "Gems/BaoshiItem1/Icon", "Gems/BaoshiItem2/Icon", "Gems/BaoshiItem3/Icon", "Gems/BaoshiItem4/Icon");
+                Parts(prefab, "m_BaoShiAdd", "Gems/BaoshiItem0/Add", "Gems/BaoshiItem1/Add", "Gems/BaoshiItem2/Add", "Gems/BaoshiItem3/Add", "Gems/BaoshiItem4/Add");
+                Parts(prefab, "m_RedPoint", "Gems/BaoshiItem0/RedPoint", "Gems/BaoshiItem1/RedPoint", "Gems/BaoshiItem2/RedPoint", "Gems/BaoshiItem3/RedPoint", "Gems/BaoshiItem4/RedPoint");
                 // The replacement list: a grid of one row a line inside its vertical scroll view (a 400x600 window).
                 GameObject scroll = Path(prefab, "m_ScrollView", false);
                 scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);

@@ -87,7 +87,8 @@ public class Bag : BasePanel
             UIEventListener.Get(cell).onClick = ItemClick;
             m_CellList.Add(cell);
         }
-        m_Grid.Reposition();
+        // Laid out on the grid's next update, once the old cells are gone.
+        m_Grid.repositionNow = true;
         SelectButton();
     }
 

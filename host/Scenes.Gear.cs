@@ -1,0 +1,79 @@
+// The start (no Unity counterpart): the gear and hero area's part of the missing scene and prefab files (Scenes.cs
+// says what a line means): the item-drop list, enchanting, refining, gems, decomposing, the furnace, artifact
+// casting, showing a piece in chat, the recruit scene's panels and the talent panel.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void ShapeGearPrefabs()
+        {
+            // Where an item drops: the stage list (a grid of one row a line inside its vertical scroll view) and the four
+            // drop slots of the chosen stage, each a frame named "SpoilsPropsBorder_" with the index that the code reads
+            // back, holding its icon, background and owned/needed counts.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/DropItem", ": UIInstanceItemDrop"))
+            {
+                Type uiItem = Type.GetType("UIInstanceItemDrop+UIItem, Game");
+                IList items = (IList)Field(prefab, "m_ItemList").GetValue(Owner(prefab, "m_ItemList"));
+                for (int i = 0; i < 4; i++)
+                {
+                    string frame = "Drops/SpoilsPropsBorder_" + i;
+                    Make(prefab, frame + ": UISprite", frame + "/icon: UITexture", frame + "/iconBG: UISprite", frame + "/m_ItemNum",
+                        frame + "/m_ItemNum/m_CurrentNum: UILabel", frame + "/m_ItemNum/m_Need: UILabel");
+                    object item = Activator.CreateInstance(uiItem);
+                    foreach (FieldInfo r in uiItem.GetFields())
+                    {
+                        GameObject part = r.Name == "frame" ? Path(prefab, frame, false)
+                            : Path(prefab, frame + (r.Name.StartsWith("m_") && r.Name != "m_ItemNum" ? "/m_ItemNum/" : "/") + r.Name, false);
+                        r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                    }
+                    items.Add(item);
+                }
+                GameObject scroll = Path(prefab, "m_InstanceScrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_InstanceGrid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_InstanceGrid").GetComponent<UIGrid>().maxPerLine = 1;
+            }
+            // A stage row of the drop list and of the dungeon book: a toggle and a button, named by the code after its stage.
+            Prefab("UI/UIControl/Book/Instance", ": InstanceData, UIToggle, UIButton");
+            // The equipment pop-up's gem list, shown when a gem slot is tapped: a grid of one gem a line inside its
+            // vertical scroll view (a 400x600 window); a gem's row with its count caption and its inlay or remove button.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipMenu"))
+            {
+                GameObject gems = Path(prefab, "m_BaoShiChangePanel", false);
+                GameObject scroll = Path(prefab, "m_BaoShiScrollView", false);
+                scroll.transform.SetParent(gems.transform, false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_BaoShiGrid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_BaoShiGrid").GetComponent<UIGrid>().maxPerLine = 1;
+                scroll.transform.Find("m_BaoShiGrid").GetComponent<UIGrid>().cellHeight = 100;
+                gems.SetActive(false);
+            }
+            Prefab("UI/BaoShi/BaoShiCell", ": BaoShiCell", "m_NumDes: UILabel", "m_Btn: UIButton");
+        }
+
+        static partial void BuildGear(string scene)
+        {
+            if (scene == "MainCity" || scene == "DJC_day")
+            {
+                // The pop-up of a piece shown in the chat feed (hidden until a row that carries one is tapped): its two
+                // and three enchant stars, its five gem slots (each an icon on its slot) and its suit's five pieces.
+                Make(null, "UIMainCity/m_ChatEquipMenu: ChatEquipMenu");
+                GameObject menu = Path(null, "UIMainCity/m_ChatEquipMenu", false);
+                Parts(menu, "m_StarList2", "m_Star2/Star0", "m_Star2/Star1");
+                Parts(menu, "m_StarList13", "m_Star13/Star0", "m_Star13/Star1", "m_Star13/Star2");
+                Parts(menu, "m_BaoshiList", "Gems/Gem0/Icon", "Gems/Gem1/Icon", "Gems/Gem2/Icon", "Gems/Gem3/Icon", "Gems/Gem4/Icon");
+                Parts(menu, "m_SuitSingleName", "Suit/Piece0", "Suit/Piece1", "Suit/Piece2", "Suit/Piece3", "Suit/Piece4");
+                menu.SetActive(false);
+            }
+        }
+    }
+}

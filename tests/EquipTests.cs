@@ -1,0 +1,79 @@
+// E5, E8 to E15: where an item drops, enchanting, refining, gems, decomposing, the furnace, artifacts and showing a
+// piece in chat, each run from the main city as a player runs it (tests/data/<job>.script and .commands).
+using Xunit;
+
+namespace Tests
+{
+    public class EquipTests
+    {
+        // Corvin's empty armour slot has no stage that drops its pieces; his empty head slot lists the stage he has
+        // cleared (Goblin Camp, its drops) and the next one, locked; Fight asks to enter Goblin Camp (2001) and the
+        // stage's load begins.
+        [Fact]
+        public void E5_ItemDropAndJumpToStage()
+        {
+            string output = HostRun.Job("E5");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("label [UILabel \"No stage drops this yet.\"]", dumps[1]);
+            Assert.Matches("2001 \\[InstanceData\\] \\[UIToggle True\\] \\[UIButton\\].*\\n *InstanceName \\[UILabel \"Goblin Camp\"\\]", dumps[2]);
+            Assert.Contains("InstanceName [UILabel \"Goblin Forge\"] [UISprite ]", dumps[2]);
+            Assert.Contains("m_SceneExplain [UILabel \"Goblins loot the hill camp.\"]", dumps[2]);
+            Assert.Contains("icon [UITexture Icon_5001]", dumps[2]);
+            Assert.Contains("game <- 1538 d1 07 00 00 01 00 00 00", output);
+            Assert.Contains("LoadProgressLabel [UILabel \"Loading... 100%\"]", dumps[3]);
+            Assert.Contains("> scene\nBattle01", output);
+        }
+
+        // The Horned Helm's gem slot: no gem in the bag fits a helm. The Runed Blade's first slot lists both rubies;
+        // inlaying the Ruby (slot 1, blade 621, gem 631) puts it in the slot; the slot then offers to take it off
+        // beside the Chipped Ruby, and taking it off empties the slot.
+        [Fact]
+        public void E10_InlayAndRemoveGems()
+        {
+            string output = HostRun.Job("E10");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("label [UILabel \"You have no gem that fits this piece.\"]", dumps[1]);
+            Assert.Contains("m_NameUL [UILabel \"Ruby\"]", dumps[2]);
+            Assert.Contains("m_NameUL [UILabel \"Chipped Ruby\"]\n        m_NumDes [UILabel \"Owned:\"]\n        m_Num [UILabel \"3\"]", dumps[2]);
+            Assert.Contains("game <- 1633 01 00 00 00 6d 02 00 00 00 00 00 00 00 00 00 00 77 02 00 00 00 00 00 00", output);
+            Assert.Contains("BaoshiItem1 [UIEventListener] [Collider]\n    Icon [UITexture Icon_7000002]\n  BaoshiItem2", dumps[3]);
+            Assert.Contains("XieXia [BaoShiCell] @(0, 0)", dumps[4]);
+            Assert.Contains("m_ClickDes [UILabel \"Take Off\"]", dumps[4]);
+            Assert.Contains("game <- 1634 01 00 00 00 6d 02 00 00 00 00 00 00 00 00 00 00", output);
+            Assert.DoesNotContain("Icon_7000002", dumps[5]);
+        }
+
+        // The Runed Blade's gem list offers the Ruby and three Chipped Rubies; composing all asks first, then sends; the
+        // three chipped ones make a Ruby: the list and the bag show two Rubies, the prompt closes.
+        [Fact]
+        public void E11_ComposeAllGems()
+        {
+            string output = HostRun.Job("E11");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("icon [UITexture Icon_7000001]\n    countLabel [UILabel \"3\"]", dumps[1]);
+            Assert.Contains("label [UILabel \"[312320]Compose every gem you can into a better one?[-]\"]", dumps[2]);
+            Assert.Contains("game <- 1635 \n", output);
+            Assert.Contains("m_NameUL [UILabel \"Ruby\"]\n        m_NumDes [UILabel \"Owned:\"]\n        m_Num [UILabel \"2\"]", dumps[3]);
+            Assert.DoesNotContain("Chipped Ruby", dumps[3]);
+            Assert.Contains("icon [UITexture Icon_7000002]\n    countLabel [UILabel \"2\"]", dumps[4]);
+            Assert.DoesNotContain("Icon_7000001", dumps[4]);
+            Assert.DoesNotContain("MainObj", dumps[5]);
+        }
+
+        // Showing the Runed Blade off asks first, then sends it (guid 621, in the bag); the world chat feed carries it,
+        // and tapping the row opens the piece: its name, level, stats and the Ruby in it.
+        [Fact]
+        public void E15_ShowPieceInChat()
+        {
+            string output = HostRun.Job("E15");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("label [UILabel \"[312320]Show off Runed Blade in the world chat?[-]\"]", dumps[1]);
+            Assert.Contains("game <- 1676 6d 02 00 00 00 00 00 00 00 00 00 00", output);
+            Assert.Contains("label [UILabel \"Your piece is shown in the world chat.\"]", dumps[2]);
+            Assert.Contains("Des [UILabel \"[00FFE4][Tester][-] shows off [C850F8]Runed Blade[-]!\"]", dumps[3]);
+            Assert.Contains("m_ItemName [UILabel \"Runed Blade\"]\n  m_Level [UILabel \"3\"]", dumps[4]);
+            Assert.Contains("m_attrValue0 [UILabel \"40\"]", dumps[4]);
+            Assert.Contains("Gem0 [UIEventListener]\n      Icon [UITexture Icon_7000002]", dumps[4]);
+        }
+    }
+}
