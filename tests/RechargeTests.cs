@@ -10,11 +10,8 @@ namespace Tests
         [Fact]
         public void R3_RechargeStaysUnpaid()
         {
-            // The device keeps the receipt of an earlier purchase that the launch server never acknowledged.
-            string output = HostRun.Job("R3", "Store.info");
-            Assert.Contains("load payinfo count : 1", output);
-            Assert.Contains("launch <- 3 {\"ver\":\"1.0.0\",\"cid\":8888,\"pid\":2,\"payid\":\"order-0000\",\"receipt\":\"unverified\"", output);
-            Assert.DoesNotContain("finish Receipt", output);
+            // (A receipt kept from an earlier session and sent again at the start is S11's, tests/SessionTests.cs.)
+            string output = HostRun.Job("R3");
             // The goods list of the recharge window.
             Assert.Contains("game <- 1625 b8 22", output);
             Assert.Contains("NameLabel [UILabel \"60 Diamonds\"]", output);
