@@ -59,6 +59,66 @@ namespace Host
                 }
                 Path(prefab, "ReceiveAndAwards", false).SetActive(false);
             }
+            // The world book's menu: the chapter, arena and explore tabs (each with its check mark and, for arena and
+            // explore, its "new" hint), the normal and elite switches with their check marks, the page arrows, back
+            // and close. Its city is the one it finds at its start.
+            foreach (GameObject prefab in Prefab("UI/UIControl/Book/UI Root Book(2D)", ": BookMenu",
+                "ClassButton/CheckSprite: UISprite", "ArenaButton/CheckSprite: UISprite", "ExploreButton/CheckSprite: UISprite",
+                "ArenaButton/NewHint", "ExploreButton/NewHint"))
+            {
+                Set(prefab, "CityScene", null);
+                Path(prefab, "NormalCheckSprite", false).transform.SetParent(Path(prefab, "NormalButton", false).transform, false);
+                Path(prefab, "EliteCheckSprite", false).transform.SetParent(Path(prefab, "EliteButton", false).transform, false);
+                Path(prefab, "ArenaButton/NewHint", false).SetActive(false);
+                Path(prefab, "ExploreButton/NewHint", false).SetActive(false);
+            }
+            // The book's world map: thirty chapter buttons (three map pages of ten), each its star plate (first child),
+            // its name and its chest; the three map pages' backgrounds.
+            foreach (GameObject prefab in Prefab("UI/UIControl/Book/UI Root MapP(2D)", ": Book_MainMap"))
+            {
+                string[] chapters = new string[30];
+                for (int i = 0; i < chapters.Length; i++)
+                {
+                    chapters[i] = "Chapter" + i;
+                    Make(prefab, chapters[i] + ": UIButton", chapters[i] + "/Stars: UISprite", chapters[i] + "/Name: UILabel",
+                        chapters[i] + "/Box: UISprite");
+                }
+                Parts(prefab, "m_Btns", chapters);
+                Slots(prefab, "m_NameLabel", "Chapter{0}/Name", 30);
+                Parts(prefab, "m_MapBG", "Map0", "Map1", "Map2");
+            }
+            Prefab("UI/UIControl/StarBright", ": UITexture");
+            Prefab("UI/UIControl/StarDark", ": UITexture");
+            // The book's stage page: a chapter's stages in a vertical list, the chosen stage's name, picture, text, four
+            // drops (each a frame named by its index, with the item's icon, background and count), rewards and the
+            // fight and sweep buttons.
+            foreach (GameObject prefab in Prefab("UI/UIControl/Book/UI Root InstanceP(2D)", ": Book_Dungeon"))
+            {
+                Path(prefab, "m_InstanceGrid", false).transform.SetParent(Path(prefab, "m_InstanceScrollview", false).transform, false);
+                Path(prefab, "m_InstanceScrollview", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_InstanceScrollview/m_InstanceGrid", false).GetComponent<UIGrid>().maxPerLine = 1;
+                Book_Dungeon page = prefab.GetComponent<Book_Dungeon>();
+                page.m_ItemList = new List<Book_Dungeon.UIItem>();
+                for (int i = 0; i < 4; i++)
+                {
+                    Make(prefab, "Drops/SpoilsPropsBorder_" + i + ": UISprite", "Drops/SpoilsPropsBorder_" + i + "/icon: UITexture",
+                        "Drops/SpoilsPropsBorder_" + i + "/iconBG: UISprite", "Drops/SpoilsPropsBorder_" + i + "/m_ItemNum",
+                        "Drops/SpoilsPropsBorder_" + i + "/m_ItemNum/m_CurrNum: UILabel", "Drops/SpoilsPropsBorder_" + i + "/m_ItemNum/m_Need: UILabel");
+                    GameObject frame = Path(prefab, "Drops/SpoilsPropsBorder_" + i, false);
+                    Book_Dungeon.UIItem item = new Book_Dungeon.UIItem();
+                    item.frame = frame.GetComponent<UISprite>();
+                    item.icon = Path(frame, "icon", false).GetComponent<UITexture>();
+                    item.iconBG = Path(frame, "iconBG", false).GetComponent<UISprite>();
+                    item.m_ItemNum = Path(frame, "m_ItemNum", false);
+                    item.m_CurrNum = Path(frame, "m_ItemNum/m_CurrNum", false).GetComponent<UILabel>();
+                    item.m_Need = Path(frame, "m_ItemNum/m_Need", false).GetComponent<UILabel>();
+                    page.m_ItemList.Add(item);
+                }
+                // The finger that points at the stage to play next, shown when the code shows it.
+                Make(prefab, "ClickPrompt: BookInstanceClickPrompt");
+            }
+            // A stage row of that list: tapped to choose the stage; its name, kind, tries today, stamina and stars.
+            Prefab("UI/UIControl/Book/Instance", ": InstanceData, UIToggle, UIButton");
         }
 
         static partial void BuildWorld(string scene)
@@ -74,14 +134,14 @@ namespace Host
             GameObject camera = Path(null, "Main Camera", false);
             camera.transform.position = new Vector3(0.1f, 3.2f, 3.5f);
             camera.transform.LookAt(new Vector3(0f, 0.4f, 0f));
-            // What a tap may pick in the city (tag names guessed): the ground (layer Ground, its top at y = 0) and the
-            // townsfolk and the battle gate.
+            // What a tap may pick in the city (tag names guessed): the ground (layer Ground, its top at y = 0, the road
+            // ending at the battle gate) and the townsfolk and the battle gate.
             Path(null, "MainCityScene", false).GetComponent<MainCityScene>().clickableTags = new List<string> { "Ground", "NPC" };
             Make(null, "MaincityElements/MainCity/Ground: BoxCollider #Ground");
             GameObject ground = Path(null, "MaincityElements/MainCity/Ground", false);
             ground.layer = Global.LAYER_GROUND;
-            ground.GetComponent<BoxCollider>().size = new Vector3(60f, 1f, 60f);
-            ground.GetComponent<BoxCollider>().center = new Vector3(0f, -0.5f, 0f);
+            ground.GetComponent<BoxCollider>().size = new Vector3(60f, 1f, 42f);
+            ground.GetComponent<BoxCollider>().center = new Vector3(0f, -0.5f, 9f);
             GameObject gate = Path(null, "MaincityElements/BatteleEnterPos", false);
             gate.tag = "NPC";
             gate.transform.position = new Vector3(0f, 0f, -12f);
@@ -90,6 +150,15 @@ namespace Host
             gateBox.center = new Vector3(0f, 0.5f, 0f);
             EngineHost.Complete(ground);
             EngineHost.Complete(gate);
+            // The world book's clips (the missing art), each calling the book's script where it ends: made ready it opens
+            // and fades its pages in; back from a fight it opens again; closed and turned to another kind of page it
+            // makes that page and fades it in. Clip lengths are guessed.
+            Animation clips = Path(null, "MainCityScene/BookScript", false).GetComponent<Animation>();
+            WorldClip(clips, "Book Ready", 1f, "StopBookFloatAnimation", "StartOpenBookAnimation", "FadeCameraDisable");
+            WorldClip(clips, "Book When Come Back", 1f, "OpenBookWhenComeBack");
+            WorldClip(clips, "Book Close And Change UI", 1f, "CreateNewPageUI", "FadeCameraDisable");
+            // The finger that points at the battle gate, shown when the code shows it.
+            Make(null, "UIMainCity/ClickPrompt: UIMainCityClickPrompt");
             // The townsfolk, each loaded by its spawner where it stands.
             Grow("UIMainCity", "m_NPCTalk", s_Townsfolk.Length + 1);
             for (int i = 0; i < s_Townsfolk.Length; i++)
@@ -101,6 +170,22 @@ namespace Host
                 spawner.GetComponent<NPCSpawner>().npcName = s_Townsfolk[i];
                 spawner.GetComponent<NPCSpawner>().npcArrayOffset = i + 1;
             }
+        }
+
+        // A clip of that length whose events call the methods in turn: the first at its start, the last at its end.
+        static void WorldClip(Animation animation, string name, float length, params string[] methods)
+        {
+            AnimationClip clip = new AnimationClip();
+            clip.name = name;
+            clip.length = length;
+            for (int i = 0; i < methods.Length; i++)
+            {
+                AnimationEvent e = new AnimationEvent();
+                e.functionName = methods[i];
+                e.time = methods.Length == 1 ? length : length * i / (methods.Length - 1);
+                clip.AddEvent(e);
+            }
+            animation.AddClip(clip, name);
         }
 
         /// <summary>
