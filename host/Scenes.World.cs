@@ -10,14 +10,17 @@ namespace Host
     {
         // The main city's townsfolk: each spawner's model (a bundle ActorPrefab/NPC/<name>), its entry in UIMainCity's
         // talk list (entry 0 is the battle gate, entry 5 the secret shop's keeper, as the code walks to them) and its
-        // talk group. Names, places and the groups of the recruiter and the adventure keeper are guessed; the other
-        // groups are the ones the code names (910001 furnace, 910003/910007 shop, 910004/910005 arena).
-        static readonly string[] s_Townsfolk = { "NPC_10001", "NPC_10002", "NPC_10003", "NPC_10004", "NPC_10005", "NPC_10006" };
-        static readonly int[] s_TownsfolkTalk = { 910002, 910004, 910006, 910001, 910007, 910008 };
+        // talk group. NPC_10001 and NPC_10002 are the two that stroll about (the code leaves them out on weak devices).
+        // Names, places and the groups of the strollers, the adventurer and the recruiter are guessed; the other groups
+        // are the ones the code names (910001 furnace, 910003/910007 shop, 910004/910005 arena).
+        static readonly string[] s_Townsfolk = { "NPC_10001", "NPC_10002", "NPC_10003", "NPC_10004", "NPC_10005", "NPC_10006", "NPC_10007" };
+        static readonly int[] s_TownsfolkTalk = { 910008, 910008, 910006, 910001, 910007, 910002, 910004 };
+        // Where each stands: a row across the city in front of the hero (the road to the gate kept free), the arena
+        // keeper behind it, none hiding another from the city's camera.
         static readonly Vector3[] s_TownsfolkPlace =
         {
-            new Vector3(-3f, 0f, -3f), new Vector3(3f, 0f, -3f), new Vector3(-4f, 0f, -6f), new Vector3(4f, 0f, -6f),
-            new Vector3(-2f, 0f, -9f), new Vector3(2f, 0f, -9f),
+            new Vector3(-2.5f, 0f, -5f), new Vector3(2.5f, 0f, -5f), new Vector3(-5f, 0f, -5f), new Vector3(5f, 0f, -5f),
+            new Vector3(-7.5f, 0f, -5f), new Vector3(7.5f, 0f, -5f), new Vector3(-6f, 0f, -9f),
         };
 
         static partial void ShapeWorldPrefabs()
