@@ -31,6 +31,14 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        // Every collider made, scene's and prefab's; Physics keeps the live ones of the scenes.
+        internal static readonly List<Collider> s_All = new List<Collider>();
+
+        public Collider()
+        {
+            s_All.Add(this);
+        }
+
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
@@ -312,22 +320,8 @@ namespace UnityEngine
         // The enabled colliders on active objects of the loaded scenes.
         internal static List<Collider> ActiveColliders()
         {
-            List<Collider> colliders = new List<Collider>();
-            foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.m_Components)
-                {
-                    if (c is Collider && ((Collider)c).enabled)
-                    {
-                        colliders.Add((Collider)c);
-                    }
-                }
-            }
-            return colliders;
+            Collider.s_All.RemoveAll(c => c.m_Destroyed || c.gameObject == null);
+            return Collider.s_All.FindAll(c => c.enabled && c.gameObject.activeInHierarchy && !c.transform.root.gameObject.m_IsPrefab);
         }
 
         // The pairs of a trigger and another collider that overlapped at the last step.
