@@ -58,6 +58,44 @@ namespace Host
                 gems.SetActive(false);
             }
             Prefab("UI/BaoShi/BaoShiCell", ": BaoShiCell", "m_NumDes: UILabel", "m_Btn: UIButton");
+            // The older enchant pop-up, which the equipment pop-up asks for before opening the enchant screen: hidden.
+            foreach (GameObject prefab in Prefab("UI/Enchant/EnChant", ": Enchant"))
+            {
+                Path(prefab, "MainObj", false).SetActive(false);
+            }
+            // The enchant screen: its three attribute buttons, "Type" with the index that the code reads back, each with
+            // its caption, bonus, level and highlight; the piece's two and three enchant stars; the materials, a grid of
+            // one a line inside its vertical scroll view (a 400x600 window); a material's row, its minus button hidden
+            // until one is chosen.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Equip Enchant", ": NewEquipEnchant"))
+            {
+                Type attr = Type.GetType("NewEquipEnchant+EnchantAttr, Game");
+                IList attrs = (IList)Field(prefab, "m_EnchantAttr").GetValue(Owner(prefab, "m_EnchantAttr"));
+                for (int i = 0; i < 3; i++)
+                {
+                    string type = "Attrs/Type" + i;
+                    Make(prefab, type + "/m_AttrDes: UILabel", type + "/m_AttrNum: UILabel", type + "/m_Level: UILabel", type + "/m_HightLight");
+                    object item = Activator.CreateInstance(attr);
+                    foreach (FieldInfo r in attr.GetFields())
+                    {
+                        GameObject part = Path(prefab, r.Name == "m_MainObj" ? type : type + "/" + r.Name, false);
+                        r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                    }
+                    attrs.Add(item);
+                }
+                Parts(prefab, "m_TwoStar", "m_Star2/Star0", "m_Star2/Star1");
+                Parts(prefab, "m_OneAndThree", "m_Star3/Star0", "m_Star3/Star1", "m_Star3/Star2");
+                GameObject scroll = Path(prefab, "m_ScrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 1;
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().cellHeight = 100;
+            }
+            foreach (GameObject prefab in Prefab("UI/Enchant/NewEnchantCell", ": NewEnchantCell"))
+            {
+                Path(prefab, "m_Reduce", false).SetActive(false);
+            }
         }
 
         static partial void BuildGear(string scene)

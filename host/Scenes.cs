@@ -479,7 +479,8 @@ namespace Host
             }
             Click(Path(opponents, "refreshButton", false), opponents.GetComponent("ArenaOpponents"), "swapButtonClicked");
             // The equipment pop-up, shown and hidden through the scale tween on its root; each side panel slides on its
-            // first child; the three suit-bonus rows, the three enchant stars and the five gem and spirit-star slots.
+            // first child; the three suit-bonus rows, the three and the two enchant stars, the five gem slots ("BaoshiItem"
+            // with the index that the code reads back) and the five spirit-star slots.
             foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipMenu", ": EquipP, TweenScale",
                 "leftPanel/Slide: TweenPosition", "rightPanel/Slide: TweenPosition"))
             {
@@ -497,7 +498,8 @@ namespace Host
                     }
                 }
                 Field(prefab, "m_equipInfo").SetValue(Owner(prefab, "m_equipInfo"), info);
-                Parts(prefab, "m_StartSprite", "Stars/Star0", "Stars/Star1", "Stars/Star2");
+                Parts(prefab, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
+                Parts(prefab, "m_StartTwoSprite", "Start1/Star0", "Start1/Star1");
                 Parts(prefab, "m_BaoShiItemObj", "Gems/BaoshiItem0", "Gems/BaoshiItem1", "Gems/BaoshiItem2", "Gems/BaoshiItem3", "Gems/BaoshiItem4");
                 Parts(prefab, "m_LingXingObj", "Spirits/Spirit0", "Spirits/Spirit1", "Spirits/Spirit2", "Spirits/Spirit3", "Spirits/Spirit4");
                 Parts(prefab, "m_BaoShiIcon", "Gems/BaoshiItem0/Icon", "Gems/BaoshiItem1/Icon", "Gems/BaoshiItem2/Icon", "Gems/BaoshiItem3/Icon", "Gems/BaoshiItem4/Icon");

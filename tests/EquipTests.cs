@@ -75,5 +75,27 @@ namespace Tests
             Assert.Contains("m_attrValue0 [UILabel \"40\"]", dumps[4]);
             Assert.Contains("Gem0 [UIEventListener]\n      Icon [UITexture Icon_7000002]", dumps[4]);
         }
+
+        // The Runed Blade's enchant screen shows its two attributes at level 0 and both materials; the single Enchant
+        // Crystal can be chosen once, not twice; enchanting the first attribute with it (blade 621, attribute 1, one
+        // material: guid 642 x1) raises it to level 1 (+3) and leaves the Dust alone in the list; enchanting the second
+        // all at once asks first, then raises Health to level 1 (+10).
+        [Fact]
+        public void E8_EnchantEquipment()
+        {
+            string output = HostRun.Job("E8");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_AttrDes [UILabel \"Health\"]\n      m_AttrNum [UILabel \"+0\"]\n      m_Level [UILabel \"0\"]", dumps[2]);
+            Assert.Contains("m_Icon [UITexture Icon_8102]", dumps[2]);
+            Assert.Contains("m_TotalNum [UILabel \"3\"]", dumps[2]);
+            Assert.Contains("label [UILabel \"You have no more of this material.\"]", dumps[3]);
+            Assert.Contains("m_CostGold [UILabel \"100\"]", dumps[4]);
+            Assert.Contains("game <- 1592 6d 02 00 00 00 00 00 00 01 00 00 00 00 00 00 00 01 00 00 00 82 02 00 00 00 00 00 00 01 00 00 00", output);
+            Assert.Contains("m_AttrNum [UILabel \"+3\"]\n      m_Level [UILabel \"1\"]", dumps[5]);
+            Assert.DoesNotContain("Icon_8102", dumps[5]);
+            Assert.Contains("label [UILabel \"[312320]Enchant this attribute to its next level for 0 diamonds?[-]\"]", dumps[6]);
+            Assert.Contains("game <- 1674 6d 02 00 00 00 00 00 00 02 00 00 00 00 00 00 00", output);
+            Assert.Contains("m_AttrDes [UILabel \"Health\"]\n    m_AttrNum [UILabel \"+10\"]\n    m_Level [UILabel \"1\"]", dumps[7]);
+        }
     }
 }
