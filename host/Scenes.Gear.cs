@@ -96,6 +96,34 @@ namespace Host
             {
                 Path(prefab, "m_Reduce", false).SetActive(false);
             }
+            // The decompose pop-up, shown and hidden through the scale tween on its root, with its two material rows.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipDecompose", ": EquipDecompose, TweenScale"))
+            {
+                Object.DestroyImmediate(((Component)Field(prefab, "MainTween").GetValue(Owner(prefab, "MainTween"))).gameObject);
+                Field(prefab, "MainTween").SetValue(Owner(prefab, "MainTween"), prefab.GetComponent<TweenScale>());
+                Items(prefab, "m_BagItem", "BagItem0", "BagItem1");
+            }
+            // The pop-up that decomposes all pieces of a quality: its quality buttons, "Button" with the index that the
+            // code reads back; the pieces, a grid of four a line inside its vertical scroll view (an 800x600 window); a
+            // piece's cell with its tick and its enchant stars.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/AllEquipDecompose", ": AllEquipDecompose"))
+            {
+                Make(prefab, "Buttons/Button0: UIButton", "Buttons/Button1: UIButton", "Buttons/Button2: UIButton",
+                    "Buttons/Button3: UIButton", "Buttons/Button4: UIButton", "Buttons/Button5: UIButton");
+                Parts(prefab, "m_EquipButton", "Buttons/Button0", "Buttons/Button1", "Buttons/Button2", "Buttons/Button3",
+                    "Buttons/Button4", "Buttons/Button5");
+                GameObject scroll = Path(prefab, "m_scrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 800, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 4;
+            }
+            foreach (GameObject prefab in Prefab("UI/UIControl/ItemNew", ": ItemBagStart", "Item/Icon: UITexture", "Item/ItemNameLabel: UILabel",
+                "Item/IconBG: UISprite", "Item/Frame: UISprite", "Item/Num: UILabel", "Item/DuiGou: UISprite", "Item/UseBtn"))
+            {
+                Parts(prefab, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
+                Parts(prefab, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
+            }
         }
 
         static partial void BuildGear(string scene)

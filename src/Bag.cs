@@ -19,6 +19,10 @@ public class Bag : BasePanel
     /// One button per filter; the button at index n shows filter n.
     /// </summary>
     public List<GameObject> m_FilterBtnList = new List<GameObject>();
+    /// <summary>
+    /// Opens the pop-up that breaks down every piece of one quality at once (AllEquipDecompose, a bag pop-up).
+    /// </summary>
+    public GameObject m_DecomposeBtn;
 
     /// <summary>
     /// 0 for every item, otherwise an item type (ClientDefine.ITEM_TYPE_*), the key of
@@ -52,12 +56,22 @@ public class Bag : BasePanel
         {
             UIEventListener.Get(m_FilterBtnList[i]).onClick = FilterClick;
         }
+        UIEventListener.Get(m_DecomposeBtn).onClick = DecomposeClick;
         UpdateFilter(m_currFilter);
     }
 
     void FilterClick(GameObject button)
     {
         UpdateFilter(m_FilterBtnList.IndexOf(button));
+    }
+
+    void DecomposeClick(GameObject button)
+    {
+        if (MainCityScene.Active != null)
+        {
+            MainCityScene.Active.setBagObjActive(true);
+        }
+        AllEquipDecompose.Active.RefreshUI();
     }
 
     public void UpdateFilter(int filter)
@@ -76,6 +90,8 @@ public class Bag : BasePanel
 
         for (int i = 0; i < m_CellList.Count; i++)
         {
+            // Hidden at once, so the layout below leaves out the cells that go at the end of the frame.
+            m_CellList[i].SetActive(false);
             Destroy(m_CellList[i]);
         }
         m_CellList.Clear();
@@ -87,8 +103,7 @@ public class Bag : BasePanel
             UIEventListener.Get(cell).onClick = ItemClick;
             m_CellList.Add(cell);
         }
-        // Laid out on the grid's next update, once the old cells are gone.
-        m_Grid.repositionNow = true;
+        m_Grid.Reposition();
         SelectButton();
     }
 

@@ -97,5 +97,29 @@ namespace Tests
             Assert.Contains("game <- 1674 6d 02 00 00 00 00 00 00 02 00 00 00 00 00 00 00", output);
             Assert.Contains("m_AttrDes [UILabel \"Health\"]\n    m_AttrNum [UILabel \"+10\"]\n    m_Level [UILabel \"1\"]", dumps[7]);
         }
+
+        // The bag's decompose-all pop-up lists both Leather Caps, the lowest quality held, ticked; with none ticked it
+        // tells to choose; with both it shows what they give (two Iron Shards) and sends both (611, 613), and the list
+        // empties. The Runed Blade, decomposed from its pop-up, shows its gains, asks first (quality 4), is sent (621)
+        // and the bag then holds the shards.
+        [Fact]
+        public void E12_DecomposeEquipment()
+        {
+            string output = HostRun.Job("E12");
+            string[] dumps = output.Split("> dump ");
+            Assert.Matches("ItemNew\\(Clone\\) \\[ItemBagStart\\] @\\(200, -0\\)[^>]*ItemNameLabel \\[UILabel \"Leather Cap\"\\]", dumps[1]);
+            Assert.Contains("label [UILabel \"Choose the pieces to decompose first.\"]", dumps[2]);
+            Assert.Contains("Icon [UITexture Icon_8201]\n    ColorFrame [UISprite ItemFrameWhite]\n    Num [UILabel \"2\"]", dumps[3]);
+            Assert.Contains("game <- 1637 02 00 00 00 63 02 00 00 00 00 00 00 65 02 00 00 00 00 00 00", output);
+            Assert.DoesNotContain("ItemNew", dumps[4]);
+            Assert.Contains("nameAndCount [UILabel \"Iron Shard x 2\"]", dumps[5]);
+            Assert.Contains("NameLabel [UILabel \"Runed Blade\"]\n  MoneyLabel [UILabel \"600\"]", dumps[6]);
+            Assert.Contains("Icon [UITexture Icon_8202]\n    ColorFrame [UISprite ItemFrameBlue]\n    Num [UILabel \"2\"]", dumps[6]);
+            Assert.Contains("label [UILabel \"[312320]This is a precious piece. Decompose it anyway?[-]\"]", dumps[7]);
+            Assert.Contains("game <- 1593 6d 02 00 00 00 00 00 00", output);
+            Assert.Contains("icon [UITexture Icon_8201]\n    countLabel [UILabel \"7\"]", dumps[8]);
+            Assert.DoesNotContain("Icon_1100004", dumps[8]);
+            Assert.Contains("label [UILabel \"Decomposed.\"]", dumps[9]);
+        }
     }
 }
