@@ -124,6 +124,62 @@ namespace Host
                 Parts(prefab, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
                 Parts(prefab, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
             }
+            // The furnace: eight pattern slots, each a button with its name, colours, icon, count and background; the
+            // four quality tabs, "Toggle" with the number that the code reads back (1 for quality 2), each with its red
+            // dot; the three material rows, "MaterialRow" with the index, each with its button; the compose button's
+            // collider; the buy button on the missing-materials offer; the stove (the furnace's picture, whose material
+            // the stove's shader draws; a blank one here) with its press and release bound on its button.
+            GameObject combine = Resources.Load<GameObject>("UI/Panel/Combine");
+            Type slot = Type.GetType("Combine+ItemButton, Game");
+            IList slots = (IList)Field(combine, "m_ItemButton").GetValue(Owner(combine, "m_ItemButton"));
+            for (int i = 0; i < 8; i++)
+            {
+                string item = "Items/Item" + i;
+                Make(combine, item + ": UIButton", item + "/Background: UISprite");
+                object button = Activator.CreateInstance(slot);
+                foreach (FieldInfo r in slot.GetFields())
+                {
+                    if (r.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(r.FieldType))
+                    {
+                        GameObject part = Path(combine, r.Name == "Button" ? item : item + "/" + r.Name, true);
+                        r.SetValue(button, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                    }
+                }
+                slots.Add(button);
+            }
+            Type toggle = Type.GetType("Combine+ToggleObj, Game");
+            IList toggles = (IList)Field(combine, "m_QualityClick").GetValue(Owner(combine, "m_QualityClick"));
+            for (int i = 1; i <= 4; i++)
+            {
+                Make(combine, "Tabs/Toggle" + i + ": UIButton", "Tabs/Toggle" + i + "/RedPoint");
+                object tab = Activator.CreateInstance(toggle);
+                toggle.GetField("m_ToggleObj").SetValue(tab, Path(combine, "Tabs/Toggle" + i, false));
+                toggles.Add(tab);
+            }
+            Parts(combine, "m_RedPoint", "Tabs/Toggle1/RedPoint", "Tabs/Toggle2/RedPoint", "Tabs/Toggle3/RedPoint", "Tabs/Toggle4/RedPoint");
+            Type row = Type.GetType("Combine+MaterialView, Game");
+            IList rows = (IList)Field(combine, "m_MaterialView").GetValue(Owner(combine, "m_MaterialView"));
+            for (int i = 0; i < 3; i++)
+            {
+                string material = "Materials/MaterialRow" + i;
+                object view = Activator.CreateInstance(row);
+                foreach (FieldInfo r in row.GetFields())
+                {
+                    GameObject part = Path(combine, r.Name == "m_Material" ? material : material + "/" + r.Name, true);
+                    r.SetValue(view, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                }
+                rows.Add(view);
+            }
+            Make(combine, "Composebutton/Background: BoxCollider", "Exchange/ExchangeButton: UIButton");
+            Click(Path(combine, "Exchange/ExchangeButton", false), combine.GetComponent("Combine"), "ExchangeButton");
+            GameObject stove = Path(combine, "BackGroundStove", false);
+            Make(stove, ": StoveShift");
+            Settle(stove.transform);
+            stove.GetComponent<UITexture>().material = Resources.Load<Material>("UI/Combine/Stove");
+            GameObject stoveButton = ((Component)Field(stove, "stoveButtonCollider").GetValue(stove.GetComponent("StoveShift"))).gameObject;
+            UIEventTrigger trigger = stoveButton.AddComponent<UIEventTrigger>();
+            trigger.onPress.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onPress"));
+            trigger.onRelease.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onRelease"));
         }
 
         static partial void BuildGear(string scene)

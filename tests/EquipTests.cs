@@ -121,5 +121,26 @@ namespace Tests
             Assert.DoesNotContain("Icon_1100004", dumps[8]);
             Assert.Contains("label [UILabel \"Decomposed.\"]", dumps[9]);
         }
+
+        // The daily task's "go" opens the furnace at the quality of the pattern held: the Runed Blade Pattern (one held)
+        // beside the Horned Helm one (not held). The blade's pattern shows the blade and its materials, three Iron Shards
+        // short: the stove does not forge; buying the missing ones asks first (6 diamonds), sends the pattern (661), and
+        // the shards are then enough; the stove then forges (pattern 661, materials 651 and 652) and the pattern is used up.
+        [Fact]
+        public void E13_ForgeAtFurnace()
+        {
+            string output = HostRun.Job("E13");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("Name [UILabel \"Runed Blade\"]\n      ItemColor [UISprite ItemBGPurple]\n      ItemFrameColor [UISprite ItemFramePurple]\n      ItemIcon [UITexture Icon_8301]\n      Level [UILabel \"1\"]", dumps[1]);
+            Assert.Contains("Name [UILabel \"Horned Helm\"]", dumps[1]);
+            Assert.Contains("Name [UILabel \"Runed Blade\"]\n  ItemColor [UISprite ItemBGPurple]\n  ItemFrameColor [UISprite ItemFramePurple]\n  ItemIcon [UITexture Icon_1100004]", dumps[2]);
+            Assert.Contains("CurrentNum [UILabel \"2\"]\n      MaxNum [UILabel \"5\"]", dumps[2]);
+            Assert.Contains("label [UILabel \"[312320]Buy the missing materials for 6 diamonds?[-]\"]", dumps[3]);
+            Assert.True(output.IndexOf("game <- 1675 95 02 00 00 00 00 00 00") < output.IndexOf("game <- 1540 "));
+            Assert.Contains("CurrentNum [UILabel \"5\"]\n    MaxNum [UILabel \"5\"]", dumps[4]);
+            Assert.Contains("game <- 1540 95 02 00 00 00 00 00 00 8b 02 00 00 00 00 00 00 8c 02 00 00", output);
+            Assert.Contains("label [UILabel \"Forged!\"]", dumps[5]);
+            Assert.DoesNotContain("Level", dumps[6]);
+        }
     }
 }

@@ -33,6 +33,8 @@ public class UIWidget : UIRect
     private int m_Width = 100;
     private int m_Height = 100;
     private int m_Depth;
+    // Kept in the prefab as NGUI keeps a widget's material.
+    [SerializeField]
     private Material m_Material;
     private Vector4 m_DrawRegion = new Vector4(0f, 0f, 1f, 1f);
 
