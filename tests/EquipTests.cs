@@ -75,5 +75,72 @@ namespace Tests
             Assert.Contains("m_attrValue0 [UILabel \"40\"]", dumps[4]);
             Assert.Contains("Gem0 [UIEventListener]\n      Icon [UITexture Icon_7000002]", dumps[4]);
         }
+
+        // The Runed Blade's enchant screen shows its two attributes at level 0 and both materials; the single Enchant
+        // Crystal can be chosen once, not twice; enchanting the first attribute with it (blade 621, attribute 1, one
+        // material: guid 642 x1) raises it to level 1 (+3) and leaves the Dust alone in the list; enchanting the second
+        // all at once asks first, then raises Health to level 1 (+10).
+        [Fact]
+        public void E8_EnchantEquipment()
+        {
+            string output = HostRun.Job("E8");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_AttrDes [UILabel \"Health\"]\n      m_AttrNum [UILabel \"+0\"]\n      m_Level [UILabel \"0\"]", dumps[2]);
+            Assert.Contains("m_Icon [UITexture Icon_8102]", dumps[2]);
+            Assert.Contains("m_TotalNum [UILabel \"3\"]", dumps[2]);
+            Assert.Contains("label [UILabel \"You have no more of this material.\"]", dumps[3]);
+            Assert.Contains("m_CostGold [UILabel \"100\"]", dumps[4]);
+            Assert.Contains("game <- 1592 6d 02 00 00 00 00 00 00 01 00 00 00 00 00 00 00 01 00 00 00 82 02 00 00 00 00 00 00 01 00 00 00", output);
+            Assert.Contains("m_AttrNum [UILabel \"+3\"]\n      m_Level [UILabel \"1\"]", dumps[5]);
+            Assert.DoesNotContain("Icon_8102", dumps[5]);
+            Assert.Contains("label [UILabel \"[312320]Enchant this attribute to its next level for 0 diamonds?[-]\"]", dumps[6]);
+            Assert.Contains("game <- 1674 6d 02 00 00 00 00 00 00 02 00 00 00 00 00 00 00", output);
+            Assert.Contains("m_AttrDes [UILabel \"Health\"]\n    m_AttrNum [UILabel \"+10\"]\n    m_Level [UILabel \"1\"]", dumps[7]);
+        }
+
+        // The bag's decompose-all pop-up lists both Leather Caps, the lowest quality held, ticked; with none ticked it
+        // tells to choose; with both it shows what they give (two Iron Shards) and sends both (611, 613), and the list
+        // empties. The Runed Blade, decomposed from its pop-up, shows its gains, asks first (quality 4), is sent (621)
+        // and the bag then holds the shards.
+        [Fact]
+        public void E12_DecomposeEquipment()
+        {
+            string output = HostRun.Job("E12");
+            string[] dumps = output.Split("> dump ");
+            Assert.Matches("ItemNew\\(Clone\\) \\[ItemBagStart\\] @\\(200, -0\\)[^>]*ItemNameLabel \\[UILabel \"Leather Cap\"\\]", dumps[1]);
+            Assert.Contains("label [UILabel \"Choose the pieces to decompose first.\"]", dumps[2]);
+            Assert.Contains("Icon [UITexture Icon_8201]\n    ColorFrame [UISprite ItemFrameWhite]\n    Num [UILabel \"2\"]", dumps[3]);
+            Assert.Contains("game <- 1637 02 00 00 00 63 02 00 00 00 00 00 00 65 02 00 00 00 00 00 00", output);
+            Assert.DoesNotContain("ItemNew", dumps[4]);
+            Assert.Contains("nameAndCount [UILabel \"Iron Shard x 2\"]", dumps[5]);
+            Assert.Contains("NameLabel [UILabel \"Runed Blade\"]\n  MoneyLabel [UILabel \"600\"]", dumps[6]);
+            Assert.Contains("Icon [UITexture Icon_8202]\n    ColorFrame [UISprite ItemFrameBlue]\n    Num [UILabel \"2\"]", dumps[6]);
+            Assert.Contains("label [UILabel \"[312320]This is a precious piece. Decompose it anyway?[-]\"]", dumps[7]);
+            Assert.Contains("game <- 1593 6d 02 00 00 00 00 00 00", output);
+            Assert.Contains("icon [UITexture Icon_8201]\n    countLabel [UILabel \"7\"]", dumps[8]);
+            Assert.DoesNotContain("Icon_1100004", dumps[8]);
+            Assert.Contains("label [UILabel \"Decomposed.\"]", dumps[9]);
+        }
+
+        // The daily task's "go" opens the furnace at the quality of the pattern held: the Runed Blade Pattern (one held)
+        // beside the Horned Helm one (not held). The blade's pattern shows the blade and its materials, three Iron Shards
+        // short: the stove does not forge; buying the missing ones asks first (6 diamonds), sends the pattern (661), and
+        // the shards are then enough; the stove then forges (pattern 661, materials 651 and 652) and the pattern is used up.
+        [Fact]
+        public void E13_ForgeAtFurnace()
+        {
+            string output = HostRun.Job("E13");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("Name [UILabel \"Runed Blade\"]\n      ItemColor [UISprite ItemBGPurple]\n      ItemFrameColor [UISprite ItemFramePurple]\n      ItemIcon [UITexture Icon_8301]\n      Level [UILabel \"1\"]", dumps[1]);
+            Assert.Contains("Name [UILabel \"Horned Helm\"]", dumps[1]);
+            Assert.Contains("Name [UILabel \"Runed Blade\"]\n  ItemColor [UISprite ItemBGPurple]\n  ItemFrameColor [UISprite ItemFramePurple]\n  ItemIcon [UITexture Icon_1100004]", dumps[2]);
+            Assert.Contains("CurrentNum [UILabel \"2\"]\n      MaxNum [UILabel \"5\"]", dumps[2]);
+            Assert.Contains("label [UILabel \"[312320]Buy the missing materials for 6 diamonds?[-]\"]", dumps[3]);
+            Assert.True(output.IndexOf("game <- 1675 95 02 00 00 00 00 00 00") < output.IndexOf("game <- 1540 "));
+            Assert.Contains("CurrentNum [UILabel \"5\"]\n    MaxNum [UILabel \"5\"]", dumps[4]);
+            Assert.Contains("game <- 1540 95 02 00 00 00 00 00 00 8b 02 00 00 00 00 00 00 8c 02 00 00", output);
+            Assert.Contains("label [UILabel \"Forged!\"]", dumps[5]);
+            Assert.DoesNotContain("Level", dumps[6]);
+        }
     }
 }
