@@ -1,4 +1,4 @@
-// The start (no Unity counterpart): dotnet run --project host -- [--run <folder>] [--free-ports] [game-server script] [command file]
+// The start (no Unity counterpart): dotnet run --project host -- [--run <folder>] [--free-ports] [--conf <json>] [game-server script] [command file]
 // Starts the game with its stand-in servers in a fresh run folder (<repo>/run; --run names another, kept as it is),
 // runs the command file's lines, then the lines typed at the console, between frames, until quit.
 using System;
@@ -27,6 +27,13 @@ namespace Host
             }
             bool freePorts = rest.Remove("--free-ports");
             StandInSettings settings = new StandInSettings();
+            // --conf <json>: the launch reply's `conf` (what it opens: sharing, gift codes, the GM console, ...).
+            int conf = rest.IndexOf("--conf");
+            if (conf >= 0 && conf + 1 < rest.Count)
+            {
+                settings.Conf = rest[conf + 1];
+                rest.RemoveRange(conf, 2);
+            }
             if (freePorts)
             {
                 settings.LaunchPort = settings.LoginPort = settings.GamePort = 0;

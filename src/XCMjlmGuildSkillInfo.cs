@@ -57,14 +57,14 @@ public class XCMjlmGuildSkillInfo : MessageStruct
 		
 		if(Result == 0)
 		{
+			// The player data takes the list first: the screen reads its skills from there.
+			ClientDataManager.CurrNewPlayerData.m_GuildplayerInfo.m_nCollegeSkill = m_SkillList;
 			if(SocialCollege.Active != null)
 			{
 				// The screen and the player data receive the same list object, not a copy.
 				SocialCollege.m_SkillList = m_SkillList;
 				SocialCollege.Active.ShowSkillInfo(m_SkillList);
 			}
-		
-			ClientDataManager.CurrNewPlayerData.m_GuildplayerInfo.m_nCollegeSkill = m_SkillList;
 		}
 		
 	}

@@ -1,5 +1,5 @@
-// G1, G2: browse and apply to guilds, and create one, each run from the main city as a player runs it
-// (tests/data/<job>.script and .commands).
+// G1, G2, G15, G16: browse and apply to guilds, create one, likes and sharing, red packets, each run from the main city
+// as a player runs it (tests/data/<job>.script and .commands).
 using Xunit;
 
 namespace Tests
@@ -39,6 +39,51 @@ namespace Tests
             Assert.Contains("m_HasSocialObj [HasSocial]", dumps[3]);
             Assert.DoesNotContain("m_NoSocialObj", dumps[3]);
             Assert.Contains("game <- 1651 bd 1b 00 00 00 00 00 00", output);
+        }
+
+        // With the launch conf opening sharing (its page for the like), the main city's button asks for the state
+        // (type 0) and lists the two like rewards. A like opens the page and is sent (type 1, one like): the first
+        // reward can be claimed, is claimed (type 1, row 1) and shows claimed; the second is refused, too few likes.
+        // On the share tab the share's reward is claimed (type 2, row 1) and its items pop up.
+        [Fact]
+        public void G15_LikeAndShareRewards()
+        {
+            string output = HostRun.Job("G15", "--conf",
+                "{\"sdk\":{\"fb\":{\"open\":1,\"2\":{\"like\":\"https://like.invalid/\",\"share\":\"https://share.invalid/\"}}},\"gm\":0}");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game <- 1702 00 00 00 00 00 00 00 00", output);
+            Assert.Contains("m_NeedPraiseNum [UILabel \"Needs 10 likes\"]", dumps[1]);
+            Assert.Contains("OpenURL https://like.invalid/", output);
+            Assert.Contains("game <- 1702 01 00 00 00 01 00 00 00", output);
+            Assert.Contains("game <- 1703 01 00 00 00 01 00 00 00", output);
+            Assert.Contains("m_ReceiveBtnLabel [UILabel \"Claimed\"]", dumps[2]);
+            Assert.Contains("game <- 1703 01 00 00 00 02 00 00 00", output);
+            Assert.Contains("label [UILabel \"Not enough likes yet.\"]", dumps[3]);
+            Assert.Contains("m_ShareButtonLabel [UILabel \"Claim\"]", dumps[4]);
+            Assert.Contains("game <- 1703 02 00 00 00 01 00 00 00", output);
+            Assert.Contains("m_ShareButtonLabel [UILabel \"Claimed\"]", dumps[5]);
+            Assert.Contains("nameAndCount [UILabel \"Stamina Potion x 1\"]", dumps[6]);
+        }
+
+        // The online rewards' button asks for the red packets (1734) and lists them first. Dara's, taken by us, shows who
+        // got what; Cato's, all taken, is refused with its message; taking Brina's sends its id (801), and who got what
+        // shows with us second.
+        [Fact]
+        public void G16_RedPackets()
+        {
+            string output = HostRun.Job("G16");
+            string[] dumps = output.Split("> dump ");
+            Assert.Matches("801 \\[RedPacketCell\\][^\\n]*\\n\\s+m_RewardsName \\[UILabel \"Diamonds\"\\]", dumps[1]);
+            Assert.Contains("m_RedPacketCount [UILabel \"5/[4BF5C9]5\"]", dumps[1]);
+            Assert.Contains("m_BtnLabel [UILabel \"View\"]", dumps[1]);
+            Assert.Contains("m_RedPacketInfoTitle [UILabel \"Dara's red packet\"]", dumps[2]);
+            Assert.Contains("m_DiamondNum [UILabel \"15\"]", dumps[2]);
+            Assert.Contains("game <- 1735 22 03 00 00 00 00 00 00", output);
+            Assert.Contains("label [UILabel \"This red packet is all taken.\"]", dumps[3]);
+            Assert.Contains("game <- 1735 21 03 00 00 00 00 00 00", output);
+            Assert.Contains("m_Receive [UILabel \"3/[49F7C8]5\"]", dumps[4]);
+            Assert.Matches("m_PlayerName \\[UILabel \"Tester\"\\]\\s+m_No \\[UILabel \"No.2\"\\]", dumps[4]);
+            Assert.Contains("m_BtnLabel [UILabel \"View\"]", dumps[5]);
         }
     }
 }

@@ -10,15 +10,16 @@ namespace Tests
 {
     static class HostRun
     {
-        public static string Job(string job)
+        // hostArgs go to the host before the files (e.g. --conf <json>).
+        public static string Job(string job, params string[] hostArgs)
         {
             string data = Path.GetFullPath(Path.Combine("tests", "data"));
             return Run(job, ReadIfThere(Path.Combine(data, job + ".script")),
-                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")));
+                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, job + ".commands")), hostArgs);
         }
 
         // The same with the whole command file given (a job on the login screen, before the main city).
-        public static string Run(string job, string scriptText, string commandsText)
+        public static string Run(string job, string scriptText, string commandsText, params string[] hostArgs)
         {
             string run = Path.Combine(Path.GetTempPath(), "job-" + job + "-" + Path.GetRandomFileName());
             Directory.CreateDirectory(run);
@@ -29,10 +30,16 @@ namespace Tests
 
             ProcessStartInfo start = new ProcessStartInfo("dotnet");
             start.ArgumentList.Add(typeof(Host.Player).Assembly.Location);
-            foreach (string arg in new string[] { "--free-ports", "--run", Path.Combine(run, "device"), script, commands })
+            foreach (string arg in new string[] { "--free-ports", "--run", Path.Combine(run, "device") })
             {
                 start.ArgumentList.Add(arg);
             }
+            foreach (string arg in hostArgs)
+            {
+                start.ArgumentList.Add(arg);
+            }
+            start.ArgumentList.Add(script);
+            start.ArgumentList.Add(commands);
             start.WorkingDirectory = Directory.GetCurrentDirectory();
             start.RedirectStandardOutput = true;
             start.RedirectStandardInput = true;
