@@ -1,6 +1,7 @@
 // The start (no Unity counterpart): the session's part of the scenes and prefabs (login forms, language, loading,
 // log out and the back key, the GM console, the main city's HUD and announcements), as the missing scene and prefab
 // files held them. Helpers and line format: Scenes.cs.
+using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -10,6 +11,38 @@ namespace Host
     {
         static partial void ShapeSessionPrefabs()
         {
+            // The team level-up pop-up: it opens by its scale, and the opening's end (flagDidOpen) brings in its figures,
+            // the level first, then the stamina; its close button.
+            foreach (GameObject prefab in Prefab("UI/Util/UI Root Lvlup", ": TeamLvUp, TweenScale", "CloseBtn: UIButton"))
+            {
+                TeamLvUp lvUp = prefab.GetComponent<TeamLvUp>();
+                TweenScale open = prefab.GetComponent<TweenScale>();
+                open.from = Vector3.one * 0.01f;
+                open.duration = 0.3f;
+                open.onFinished.Add(new EventDelegate(lvUp, "flagDidOpen"));
+                Click(Path(prefab, "CloseBtn", false), lvUp, "close");
+                lvUp.slowWidgets.AddRange(new UIWidget[] { lvUp.m_TitleLabel, lvUp.newLvl });
+                lvUp.fastWidgets.AddRange(new UIWidget[] { lvUp.currentStamina, lvUp.newStamina, lvUp.currentMaxStamina, lvUp.newMaxStamina });
+            }
+            // The new-hero notice: its recruit button (enabled once it has faded in) goes to the recruit scene; a tap
+            // on its mask hides it.
+            foreach (GameObject prefab in Prefab("UI/Util/HeroUnlockedPrompt", ": HeroUnlockPrompt, UIPanel",
+                "GotoButtonCollider: UIButton", "MaskCollider: UIButton"))
+            {
+                Component prompt = prefab.GetComponent("HeroUnlockPrompt");
+                Click(Path(prefab, "GotoButtonCollider", false), prompt, "GotoRecruitScene");
+                Click(Path(prefab, "MaskCollider", false), prompt, "Hide");
+            }
+        }
+
+        // The network wait's picture, background and bubble are parts of its main object: they show while it shows (the
+        // background and bubble once the wait has lasted its time).
+        static void WaitParts()
+        {
+            foreach (string part in new string[] { "WriteObj", "BG", "QiPao" })
+            {
+                Path(null, "WaitNetWork/" + part, false).transform.SetParent(Path(null, "WaitNetWork/MainObj", false).transform, false);
+            }
         }
 
         static partial void BuildSession(string scene)
@@ -46,6 +79,7 @@ namespace Host
                     Click("LanguageSelect/List/TC", "LanguageSelect", "ChooseTC");
                     Click("LanguageSelect/List/SCObject", "LanguageSelect", "ChooseSC");
                     Click("LanguageSelect/List/Thai", "LanguageSelect", "ChooseThai");
+                    WaitParts();
                     break;
                 case "MainCity":
                 case "DJC_day":
@@ -63,6 +97,45 @@ namespace Host
                     command.label.transform.SetParent(command.transform, false);
                     List("UIMainCity/GMuiRoot", "m_ButtonList", "1", "2", "3", "4", "5", "6", "7", "8");
                     Path(null, "UIMainCity/GMuiRoot", false).SetActive(false);
+                    // The bottom menu's layout (DownMenuItems): its twelve buttons by menu number (6 unused), seven slots in
+                    // the row and four in the column (the main layout puts buttons 10 and 11 in the column's third and
+                    // fourth). The fold button slides them out and back (m_TweenPos, the first-charge button at 11) while
+                    // its arrow turns (m_TweenRot), whose end hides the buttons that slid out.
+                    GameObject city = Path(null, "UIMainCity", false);
+                    Make(city, ": DownMenuItems");
+                    DownMenuItems menu = city.GetComponent<DownMenuItems>();
+                    foreach (Transform[] blanks in new Transform[][] { menu.buttons, menu.horizontalButtonPositions, menu.verticalButtonPositions })
+                    {
+                        foreach (Transform blank in blanks)
+                        {
+                            Object.DestroyImmediate(blank.gameObject);
+                        }
+                    }
+                    Slots(city, "buttons", "MenuItem {0}", 12);
+                    Slots(city, "horizontalButtonPositions", "MenuRow/Slot{0}", 7);
+                    Slots(city, "verticalButtonPositions", "MenuColumn/Slot{0}", 4);
+                    // Where the slots sit (guessed: a row along the bottom, a column at the right).
+                    for (int i = 0; i < 7; i++)
+                    {
+                        menu.horizontalButtonPositions[i].localPosition = new Vector3(-360f + 120f * i, -300f, 0f);
+                    }
+                    for (int i = 0; i < 4; i++)
+                    {
+                        menu.verticalButtonPositions[i].localPosition = new Vector3(560f, -180f + 120f * i, 0f);
+                    }
+                    Slots(city, "m_TweenPos", "MenuItem {0}", 12);
+                    Slots(city, "m_TweenRot", "m_Fold", 1);
+                    UIMainCity hud = city.GetComponent<UIMainCity>();
+                    foreach (UITweener tween in new List<UITweener>(hud.m_TweenPos) { hud.m_TweenRot[0] })
+                    {
+                        tween.enabled = false;
+                        tween.duration = 0.3f;
+                    }
+                    hud.m_TweenRot[0].onFinished.Add(new EventDelegate(hud, "MenuItemHideTweenOver"));
+                    // The network wait, shown while a request waits for its answer.
+                    Make(null, "WaitNetWork");
+                    Path(null, "WaitNetWork/MainObj", false).SetActive(false);
+                    WaitParts();
                     break;
             }
         }

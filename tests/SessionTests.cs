@@ -67,6 +67,17 @@ namespace Tests
         }
 
         [Fact]
+        public void X6_NetworkWait()
+        {
+            string output = HostRun.Job("X6").Replace("\r", "");
+            string[] dumps = output.Split("> dump ");
+            // Nothing waits: the wait is hidden. The claim (CXMjlmGetQuestAward) waits for its answer: the wait shows.
+            Assert.Contains("WaitNetWork [WaitNetWork]\n> tap", dumps[1]);
+            Assert.Contains("game <- 1549 35 31 0e 00", output);
+            Assert.Contains("WaitNetWork [WaitNetWork]\n  MainObj\n    WriteObj\n    BG\n    QiPao", dumps[2]);
+        }
+
+        [Fact]
         public void X7_GmConsole()
         {
             string output = HostRun.Job("X7", "--conf", GmConf);
