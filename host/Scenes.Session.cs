@@ -24,6 +24,74 @@ namespace Host
                 lvUp.slowWidgets.AddRange(new UIWidget[] { lvUp.m_TitleLabel, lvUp.newLvl });
                 lvUp.fastWidgets.AddRange(new UIWidget[] { lvUp.currentStamina, lvUp.newStamina, lvUp.currentMaxStamina, lvUp.newMaxStamina });
             }
+            // Another player's hero panel (OtherRoleInfo): its growth values, each in a row beside its caption "Attr"; its
+            // six gear slots (weapon to necklace), each a button named by its index holding the piece's icon, frame,
+            // background and level, and its enchant stars (one or three, or two); its skill button and skill panel
+            // (NewRoleSkill: seven skill icons with their levels, the heroes' portraits, the skill's info) with a close
+            // button; its talent button, the talent panel (OtherTalentPanel) on m_Talent with its close button.
+            GameObject other = Resources.Load<GameObject>("UI/Panel/OtherRoleInfo");
+            Component otherInfo = other.GetComponent("OtherRoleInfo");
+            foreach (string growth in new string[] { "m_hpGrowth", "m_phyAttOrMagGrowth", "m_phyDefGrowth", "m_magDefGrowth", "m_growth" })
+            {
+                Make(other, growth + "Row/Attr: UILabel");
+                other.transform.Find(growth).SetParent(other.transform.Find(growth + "Row"), false);
+            }
+            List<OtherRoleInfo.EquipIcon> gear = new List<OtherRoleInfo.EquipIcon>();
+            for (int i = 0; i < 6; i++)
+            {
+                string slot = "EquipBG" + i;
+                Make(other, slot + "/IconObj/equipFrame: UISprite", slot + "/IconObj/equipBG: UISprite", slot + "/IconObj/level: UILabel",
+                    slot + "/IconObj/equipIcon: UITexture");
+                OtherRoleInfo.EquipIcon icon = new OtherRoleInfo.EquipIcon();
+                icon.equipButton = Path(other, slot, false);
+                icon.IconObj = Path(other, slot + "/IconObj", false);
+                icon.equipFrame = Path(other, slot + "/IconObj/equipFrame", false).GetComponent<UISprite>();
+                icon.equipBG = Path(other, slot + "/IconObj/equipBG", false).GetComponent<UISprite>();
+                icon.level = Path(other, slot + "/IconObj/level", false).GetComponent<UILabel>();
+                icon.equipIcon = Path(other, slot + "/IconObj/equipIcon", false).GetComponent<UITexture>();
+                icon.AllStart = Path(other, slot + "/AllStart", true);
+                icon.Start0 = Path(other, slot + "/AllStart/Start0", true);
+                icon.Start1 = Path(other, slot + "/AllStart/Start1", true);
+                for (int star = 0; star < 3; star++)
+                {
+                    Make(other, slot + "/AllStart/Start0/Star" + star + ": UISprite");
+                    icon.m_StartSprite.Add(Path(other, slot + "/AllStart/Start0/Star" + star, false));
+                    icon.m_StartSpriteOneAndThird.Add(icon.m_StartSprite[star].GetComponent<UISprite>());
+                }
+                for (int star = 0; star < 2; star++)
+                {
+                    Make(other, slot + "/AllStart/Start1/Star" + star + ": UISprite");
+                    icon.m_StartTwo.Add(Path(other, slot + "/AllStart/Start1/Star" + star, false).GetComponent<UISprite>());
+                }
+                gear.Add(icon);
+            }
+            Field(other, "m_RoleEquipList").SetValue(otherInfo, gear);
+            Make(other, "SkillBtn: UIButton", "m_SkillPanel/NewRoleSkill: NewRoleSkill", "m_SkillPanel/CloseBtn: UIButton", "TalentBtn: UIButton",
+                "m_Talent: OtherTalentPanel");
+            Click(Path(other, "SkillBtn", false), otherInfo, "showSkillPanel");
+            Click(Path(other, "m_SkillPanel/CloseBtn", false), otherInfo, "hideSkillPanel");
+            Click(Path(other, "TalentBtn", false), otherInfo, "ShowMyTalentPanel");
+            GameObject newSkills = Path(other, "m_SkillPanel/NewRoleSkill", false);
+            Settle(newSkills.transform);
+            for (int i = 0; i < 7; i++)
+            {
+                Make(newSkills, "icons" + i + ": UITexture, NewSwitchIcon", "levelLabels" + i + ": UILabel");
+            }
+            Slots(newSkills, "icons", 7);
+            Slots(newSkills, "levelLabels", 7);
+            GameObject talents = Path(other, "m_Talent", false);
+            Settle(talents.transform);
+            Slots(talents, "m_currentLevel", 4);
+            Click(Path(talents, "m_CloseBtn", false).AddComponent<UIButton>().gameObject, otherInfo, "HideMyTalent");
+            Prefab("UI/Skill/NewcharPortraitButton", ": NewcharPortraitButton");
+            // The new activities' list (its rows on a grid in a scroll view, shown with its main object) and a row.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/NewActivity", ": newActivity"))
+            {
+                prefab.transform.Find("m_Scroll").SetParent(prefab.transform.Find("m_MainObj"), false);
+                prefab.transform.Find("m_Grid").SetParent(prefab.transform.Find("m_MainObj/m_Scroll"), false);
+                prefab.transform.Find("m_close").SetParent(prefab.transform.Find("m_MainObj"), false);
+            }
+            Prefab("UI/UIRoot/BagClickProfab/NewActivityCell", ": newActivityCell");
             // The new-hero notice: its recruit button (enabled once it has faded in) goes to the recruit scene; a tap
             // on its mask hides it.
             foreach (GameObject prefab in Prefab("UI/Util/HeroUnlockedPrompt", ": HeroUnlockPrompt, UIPanel",

@@ -233,7 +233,7 @@ public class UIMainCity : MonoBehaviour
         {
             if (ClientDataManager.CurrNewPlayerData.m_AllNewActivity.m_Num > 0 && ClientDataManager.CurrNewPlayerData.m_sGameInfo.m_ActivityPointLevel <= player.m_teamLevel)
             {
-                m_NewActivity.SetActive(false);
+                m_NewActivity.SetActive(true);
                 if (!TutorialManager.isActive)
                 {
                     if (ClientDataManager.CurrNewPlayerData.m_IsFirstNewActivity)

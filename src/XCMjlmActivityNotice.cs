@@ -65,10 +65,9 @@ public class XCMjlmActivityNotice:UnityNetwork.MessageStruct
 
         if (UIMainCity.Active != null)
         {
-            // Both branches hide the new-activity marker.
             if (ClientDataManager.CurrNewPlayerData.m_AllNewActivity.m_Num > 0)
             {
-                UIMainCity.Active.m_NewActivity.SetActive(false);
+                UIMainCity.Active.m_NewActivity.SetActive(true);
             }
             else
             {

@@ -1,4 +1,5 @@
 using GameCmd;
+using System.Collections;
 using UnityEngine;
 /// <summary>
 /// Routes a clicked "go" button to a feature. The button's GameObject name must be one of the
@@ -56,9 +57,41 @@ public class newActivity : MonoBehaviour
 	void Update () {
 	}
 
+	/// <summary>
+	/// Opens the list: one row a new activity the server announced (XCMjlmActivityNotice), its "go" button named by
+	/// the activity's GoType number.
+	/// </summary>
 	public void RefreshUI()
 	{
-		m_MainObj.SetActive(false);
+		if (MainCityScene.Active != null)
+		{
+			MainCityScene.Active.setBagObjActive(true);
+		}
+		gameObject.SetActive(true);
+		m_MainObj.SetActive(true);
+		foreach (Transform child in m_Grid.GetChildList())
+		{
+			Destroy(child.gameObject);
+		}
+		// The row's prefab, beside the panel's (guessed path).
+		GameObject cellPrefab = Resources.Load<GameObject>("UI/UIRoot/BagClickProfab/NewActivityCell");
+		foreach (ClientDefine.S_NewActivity activity in ClientDataManager.CurrNewPlayerData.m_AllNewActivity.m_SingleNewActivity)
+		{
+			newActivityCell cell = NGUITools.AddChild(m_Grid.gameObject, cellPrefab).GetComponent<newActivityCell>();
+			cell.m_ActivityName.text = activity.m_NameStr;
+			cell.m_Des.text = activity.m_DesCribeStr;
+			ABLoader.setItemIcon(cell.m_Icon, activity.m_Icon);
+			cell.m_QianWang.name = activity.m_ID.ToString();
+			UIEventListener.Get(cell.m_QianWang).onClick = QianWangClick;
+		}
+		StartCoroutine(delayedReposition());
+	}
+
+	IEnumerator delayedReposition()
+	{
+		// Waits for the end of the frame, so that the rows destroyed above are gone before the grid lays out.
+		yield return new WaitForEndOfFrame();
+		m_Grid.repositionNow = true;
 	}
 
 	void Close(GameObject Btn)

@@ -28,6 +28,27 @@ namespace Tests
         }
 
         [Fact]
+        public void M11_OtherPlayersHeroes()
+        {
+            string output = HostRun.Job("M11");
+            string[] dumps = output.Split("> dump ");
+            // CXMjlmRankPlayerInfo: Morgana's guid (2001), data held 0, the power chart (2).
+            Assert.Contains("game <- 1636 d1 07 00 00 00 00 00 00 00 00 00 00 02", output);
+            // Her first hero: name with its grade, level, power, portraits of both, the weapon in slot 0.
+            Assert.Contains("m_RoleName [UILabel \"[5994FF]Brena+2\"]", dumps[1]);
+            Assert.Contains("m_RoleLevel [UILabel \"20\"]", dumps[1]);
+            Assert.Contains("m_FightValue [UILabel \"5200\"]", dumps[1]);
+            Assert.Contains("HeadIcon 1 [UITexture Head_1000001] [UIToggle False] [UILabel \"18\"]", dumps[1]);
+            Assert.Matches("level \\[UILabel \"Lv10\"\\]\\s+equipIcon \\[UITexture Icon_1100002\\]", dumps[1]);
+            // Her second hero's sword, and his skills: the main one at his level, the skill info of its level (2).
+            Assert.Matches("level \\[UILabel \"Lv8\"\\]\\s+equipIcon \\[UITexture Icon_1100001\\]", dumps[2]);
+            Assert.Contains("icons0 [UITexture Skill_1001001]", dumps[3]);
+            Assert.Contains("levelLabels0 [UILabel \"Lv.18\"]", dumps[3]);
+            Assert.Contains("levelLabels1 [UILabel \"Lv.1\"]", dumps[3]);
+            Assert.Contains("nameAndLevel [UILabel \"Shield Bash Lv. 2\"]", dumps[3]);
+        }
+
+        [Fact]
         public void M12_LevelUpAndNewHero()
         {
             string output = HostRun.Job("M12");
@@ -45,6 +66,22 @@ namespace Tests
             Assert.Contains("m_TitleLabel [UILabel \"New hero unlocked!\"]", dumps[2]);
             Assert.Contains("no active object UI Root Lvlup(Clone)", dumps[3]);
             Assert.Contains("no active object HeroUnlockedPrompt(Clone)", dumps[4]);
+        }
+
+        [Fact]
+        public void M13_QuickGoShortcuts()
+        {
+            string output = HostRun.Job("M13");
+            string[] dumps = output.Split("> dump ");
+            // The server's new activities show the button; it lists them, each with its "go" button named by its kind.
+            Assert.Contains("m_NewActivity [UIEventListener]", dumps[1]);
+            Assert.Matches("NewActivityCell\\(Clone\\) \\[newActivityCell\\] @\\(0, -0\\)\\s+m_Des \\[UILabel \"Set out on an expedition.\"\\]\\s+m_ActivityName \\[UILabel \"Explore\"\\]", dumps[2]);
+            Assert.Contains("m_ActivityName [UILabel \"Secret Merchant\"]", dumps[2]);
+            Assert.Matches("m_ActivityName \\[UILabel \"Trials\"\\]\\s+(\\S+ \\[\\w+ ?\\]\\s+)*m_Icon \\[UITexture Icon_109\\]\\s+109 \\[UIEventListener\\]", dumps[2]);
+            Assert.Contains("no active object", dumps[3]);
+            // Explore: the list closes and the discovery's data is asked for (CXGetDiscoveryInfo).
+            Assert.Contains("game <- 1564", output);
+            Assert.Contains("no active object", dumps[4]);
         }
     }
 }
