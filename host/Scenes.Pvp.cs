@@ -41,8 +41,31 @@ namespace Host
             {
                 Refer(prefab, "m_MatchTrigger", prefab);
             }
-            Refer(Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false), "m_MatchTrigger",
-                Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false));
+            GameObject alone = Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false);
+            Refer(alone, "m_MatchTrigger", alone);
+            ShapeCrossLineups();
+        }
+
+        // The tournament's lineup window: the attack and the defence lineup, each with its four lineup switches and its
+        // five portraits (a portrait's object holding its head icon).
+        static void ShapeCrossLineups()
+        {
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossFormationAdjust", ": CrossAdjustFormation"))
+            {
+                foreach (string side in new string[] { "m_AttCF", "m_DefCF" })
+                {
+                    GameObject lineup = Path(prefab, side, false);
+                    List(lineup, "formationSwitches", "formationSwitches0", "formationSwitches1", "formationSwitches2", "formationSwitches3");
+                    FormationItem[] portraits = new FormationItem[5];
+                    for (int i = 0; i < portraits.Length; i++)
+                    {
+                        portraits[i] = new FormationItem();
+                        portraits[i].m_ItemObj = Path(lineup, "Portrait" + i, true);
+                        portraits[i].m_HeadIcon = Path(lineup, "Portrait" + i + "/m_HeadIcon", true).AddComponent<UITexture>();
+                    }
+                    lineup.GetComponent<CrossFormation>().currentFormationPortraits = portraits;
+                }
+            }
         }
 
         static partial void BuildPvp(string scene)

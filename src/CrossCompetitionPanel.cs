@@ -28,6 +28,9 @@ public class CrossCompetitionPanel : BasePanel
 
 	public GameObject m_BuyObj;
 
+	// The lineup button, which opens the window of the attack and defence lineups (CrossAdjustFormation).
+	public GameObject m_FormationObj;
+
 	public UISprite m_MedalUI;
 
 	public UITexture m_DiamondUI;
@@ -250,6 +253,15 @@ public class CrossCompetitionPanel : BasePanel
 		{
 			UIEventListener.Get(this.m_MatchObj).onClick = OpenMatch;
 		}
+		if (this.m_FormationObj != null)
+		{
+			UIEventListener.Get(this.m_FormationObj).onClick = OpenFormation;
+		}
+	}
+
+	private void OpenFormation(GameObject go)
+	{
+		CrossAdjustFormation.Active.InitWin();
 	}
 
 	private void CloseWinState(GameObject go)

@@ -25,5 +25,25 @@ namespace Tests
             Assert.Contains("m_NameContent [UILabel \"Wulfric\"]", dumps[2]);
             Assert.Contains("label [UILabel \"Wait for the cooldown before matching again.\"]", dumps[3]);
         }
+
+        // The lineup button opens the attack and defence lineups; the first attack lineup shows its hero and power.
+        // At VIP 3 "+" offers one more fight for 50 diamonds and OK buys it (1724, the fights used); a second is
+        // refused with the VIP offer. The middle card's opponent is challenged (1725: line 2, player 4002), its heroes
+        // come masked, and the tournament's fight scene loads.
+        [Fact]
+        public void P7_CrossFightLineupAndBuy()
+        {
+            string output = HostRun.Job("P7");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_Battle [UILabel \"500\"]", dumps[1]);
+            Assert.Contains("m_HeadIcon [UITexture Head_3000001]", dumps[1]);
+            Assert.Contains("label [UILabel \"[312320]Spend 50 diamonds to buy a cross-server fight? Bought today: 0/1[-]\"]", dumps[2]);
+            Assert.Contains("game <- 1724 01 00 00 00", output);
+            Assert.Contains("m_AbleCountContent [UILabel \"[69FFFD]5[-]/5\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"Cross-server fight bought.\"]", dumps[4]);
+            Assert.Contains("label [UILabel \"[312320]A higher VIP level can buy more today.[-]\"]", dumps[5]);
+            Assert.Contains("game <- 1725 02 00 a2 0f 00 00 00 00 00 00", output);
+            Assert.Contains("> scene\nDJC_KF", output.Replace("\r\n", "\n"));
+        }
     }
 }
