@@ -44,6 +44,34 @@ namespace Host
             GameObject alone = Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false);
             Refer(alone, "m_MatchTrigger", alone);
             ShapeCrossLineups();
+            // The leaderboard and the battle records: each a window whose list (a recycling grid of one row a line) sits in
+            // its vertical scroll view (a window of 600x1200); the leaderboard's rows show five portraits, each an object
+            // holding its head icon, and its league headers; a battle record's row; the rules window.
+            foreach (string window in new string[] { "UI/CrossCompetition/CrossLeaderboard: CrossLeaderboard",
+                "UI/CrossCompetition/CrossBattleRecrodWin: CrossBattelReword" })
+            {
+                string[] parts = window.Split(": ");
+                foreach (GameObject prefab in Prefab(parts[0], ": " + parts[1]))
+                {
+                    Make(prefab, "m_ScrollView: TGScrollView, UIPanel");
+                    Path(prefab, "m_ScrollView", false).GetComponent<UIPanel>().SetRect(0, 0, 600, 1200);
+                    Path(prefab, "m_ScrollView", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                    Path(prefab, "m_Grid", false).transform.SetParent(Path(prefab, "m_ScrollView", false).transform, false);
+                    Path(prefab, "m_ScrollView/m_Grid", false).GetComponent<UIGrid>().maxPerLine = 1;
+                }
+            }
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossLeaderItem", ": CrossLeaderItemSetInfo"))
+            {
+                for (int i = 0; i < 5; i++)
+                {
+                    Make(prefab, "Role" + i + "/Head: UITexture");
+                }
+                Slots(prefab, "m_Objs", "Role{0}", 5);
+                Slots(prefab, "m_HeadTexs", "Role{0}/Head", 5);
+            }
+            Prefab("UI/CrossCompetition/CrossMedal", ": CrossLeaderMedalSetInfo");
+            Prefab("UI/CrossCompetition/CrossBattleRecordItem", ": CrossBattleItem");
+            Prefab("UI/CrossCompetition/CrossRuleWin", ": CrossRule");
         }
 
         // The tournament's lineup window: the attack and the defence lineup, each with its four lineup switches and its

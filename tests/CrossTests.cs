@@ -45,5 +45,26 @@ namespace Tests
             Assert.Contains("game <- 1725 02 00 a2 0f 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDJC_KF", output.Replace("\r\n", "\n"));
         }
+
+        // The rank button asks for the leaderboard (1730): the king's header and row, then the own league's header and
+        // places (a robot among them); the record button asks for the battle records (1729), the latest first; the rule
+        // button shows the leagues and the rules.
+        [Fact]
+        public void P8_CrossLeaderboardRecordsAndRules()
+        {
+            string output = HostRun.Job("P8");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game <- 1730", output);
+            Assert.Contains("m_MyStage [UILabel \"Tier 3 Gold\"]", dumps[1]);
+            Assert.Contains("m_medal2 [UILabel \"King\"]", dumps[1]);
+            Assert.Contains("m_RoleName [UILabel \"Aurelia\"]", dumps[1]);
+            Assert.Contains("m_VipInfo [UILabel \"VIP5\"]", dumps[1]);
+            Assert.Contains("m_RoleName [UILabel \"Cedric\"]", dumps[1]);
+            Assert.Contains("game <- 1729", output);
+            Assert.Contains("m_upDownVal [UILabel \"[FB4343FF]-2[-]\"]", dumps[2]);
+            Assert.Contains("m_enemyName [UILabel \"Isolde\"]", dumps[2]);
+            Assert.Contains("m_changeTime [UILabel \"2 hours\"]", dumps[2]);
+            Assert.Contains("m_King1 [UILabel \"Tier 1 King\"]", dumps[3]);
+        }
     }
 }
