@@ -72,6 +72,21 @@ namespace Host
             Prefab("UI/CrossCompetition/CrossMedal", ": CrossLeaderMedalSetInfo");
             Prefab("UI/CrossCompetition/CrossBattleRecordItem", ": CrossBattleItem");
             Prefab("UI/CrossCompetition/CrossRuleWin", ": CrossRule");
+            // The medal shop: three tabs (tag buttons named by their index, each its own button) over three pages, each
+            // page holding its tier's goods; a good's card.
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossShopWin", ": CrossShop"))
+            {
+                List(prefab, "m_BtnArray", "0", "1", "2");
+                List(prefab, "m_ObjArray", "SimplePage", "NormalPage", "AdvancedPage");
+                string[] grids = { "m_GridSimple", "m_GridNormal", "m_GridAdvanced" };
+                for (int i = 0; i < 3; i++)
+                {
+                    Make(prefab, i + ": CrossShopTagBtn, UIButton");
+                    Refer(Path(prefab, i.ToString(), false), "m_Btn", Path(prefab, i.ToString(), false));
+                    prefab.transform.Find(grids[i]).SetParent(prefab.transform.Find(grids[i].Replace("m_Grid", "") + "Page"), false);
+                }
+            }
+            Prefab("UI/CrossCompetition/CrossShopItem", ": CrossShopItem");
         }
 
         // The tournament's lineup window: the attack and the defence lineup, each with its four lineup switches and its

@@ -37,7 +37,8 @@ namespace Host
                     Make(null, "UpdateGameResources", "MsgBox", "LoadTextureSwitch");
                     break;
                 case "login":
-                    Make(null, "ClientDataManager", "UILogin", "WaitNetWork", "TextLabel", "TextLabelCamera", "MsgBox",
+                    // The first text label (TextLabel.Active, which later scenes test) sits under the kept text camera.
+                    Make(null, "ClientDataManager", "UILogin", "WaitNetWork", "TextLabelCamera/TextLabel: TextLabel", "TextLabelCamera", "MsgBox",
                         "LanguageSelect", "PlayBGMLogin", "LoadSceceProgress", "HideISBN");
                     Move("UILogin/m_localObject", "m_InputAccount", "m_InputPassword", "m_accountLabel", "m_passwordLabel",
                         "m_loginButton", "m_passwordButton", "m_bindButton", "m_forgotButton", "m_loginLabel",

@@ -66,5 +66,27 @@ namespace Tests
             Assert.Contains("m_changeTime [UILabel \"2 hours\"]", dumps[2]);
             Assert.Contains("m_King1 [UILabel \"Tier 1 King\"]", dumps[3]);
         }
+
+        // The shop button asks for the goods (1727): the basic tab lists its two goods with their prices and buys left;
+        // a rare good is locked below the king league and a good dearer than the 40 medals held is refused; buying the
+        // potions (1728: index 1, item 841, 5) counts down its buys, spends 10 medals and shows what came.
+        [Fact]
+        public void P9_CrossMedalShop()
+        {
+            string output = HostRun.Job("P9");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game <- 1727", output);
+            Assert.Contains("m_allMedal [UILabel \"40\"]", dumps[1]);
+            Assert.Contains("m_ItemName [UILabel \"Small Exp Potion*5\"]", dumps[1]);
+            Assert.Contains("m_ItemName [UILabel \"Stamina Potion*1\"]", dumps[1]);
+            Assert.Contains("m_ButtonLabel [UILabel \"Locked\"]", dumps[2]);
+            Assert.Contains("label [UILabel \"Reach [CE9F27]Tier 1 King[-] to buy this.\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"Not enough medals.\"]", dumps[4]);
+            Assert.Contains("game <- 1728 01 00 00 00 49 03 00 00 05 00 00 00", output);
+            Assert.Contains("m_ResidueCount [UILabel \"[6EEA85FF]2/3[-]\"]", dumps[5]);
+            Assert.Contains("m_allMedal [UILabel \"30\"]", dumps[6]);
+            Assert.Contains("m_CoinNumContent [UILabel \"30\"]", dumps[7]);
+            Assert.Contains("nameAndCount [UILabel \"Small Exp Potion x 5\"]", dumps[8]);
+        }
     }
 }
