@@ -41,8 +41,74 @@ namespace Host
             {
                 Refer(prefab, "m_MatchTrigger", prefab);
             }
-            Refer(Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false), "m_MatchTrigger",
-                Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false));
+            GameObject alone = Path(Resources.Load<GameObject>("UI/Panel/CrossCompetitionPanel"), "m_MatchAloneInfo", false);
+            Refer(alone, "m_MatchTrigger", alone);
+            ShapeCrossLineups();
+            // The leaderboard and the battle records: each a window whose list (a recycling grid of one row a line) sits in
+            // its vertical scroll view (a window of 600x1200); the leaderboard's rows show five portraits, each an object
+            // holding its head icon, and its league headers; a battle record's row; the rules window.
+            foreach (string window in new string[] { "UI/CrossCompetition/CrossLeaderboard: CrossLeaderboard",
+                "UI/CrossCompetition/CrossBattleRecrodWin: CrossBattelReword" })
+            {
+                string[] parts = window.Split(": ");
+                foreach (GameObject prefab in Prefab(parts[0], ": " + parts[1]))
+                {
+                    Make(prefab, "m_ScrollView: TGScrollView, UIPanel");
+                    Path(prefab, "m_ScrollView", false).GetComponent<UIPanel>().SetRect(0, 0, 600, 1200);
+                    Path(prefab, "m_ScrollView", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                    Path(prefab, "m_Grid", false).transform.SetParent(Path(prefab, "m_ScrollView", false).transform, false);
+                    Path(prefab, "m_ScrollView/m_Grid", false).GetComponent<UIGrid>().maxPerLine = 1;
+                }
+            }
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossLeaderItem", ": CrossLeaderItemSetInfo"))
+            {
+                for (int i = 0; i < 5; i++)
+                {
+                    Make(prefab, "Role" + i + "/Head: UITexture");
+                }
+                Slots(prefab, "m_Objs", "Role{0}", 5);
+                Slots(prefab, "m_HeadTexs", "Role{0}/Head", 5);
+            }
+            Prefab("UI/CrossCompetition/CrossMedal", ": CrossLeaderMedalSetInfo");
+            Prefab("UI/CrossCompetition/CrossBattleRecordItem", ": CrossBattleItem");
+            Prefab("UI/CrossCompetition/CrossRuleWin", ": CrossRule");
+            // The medal shop: three tabs (tag buttons named by their index, each its own button) over three pages, each
+            // page holding its tier's goods; a good's card.
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossShopWin", ": CrossShop"))
+            {
+                List(prefab, "m_BtnArray", "0", "1", "2");
+                List(prefab, "m_ObjArray", "SimplePage", "NormalPage", "AdvancedPage");
+                string[] grids = { "m_GridSimple", "m_GridNormal", "m_GridAdvanced" };
+                for (int i = 0; i < 3; i++)
+                {
+                    Make(prefab, i + ": CrossShopTagBtn, UIButton");
+                    Refer(Path(prefab, i.ToString(), false), "m_Btn", Path(prefab, i.ToString(), false));
+                    prefab.transform.Find(grids[i]).SetParent(prefab.transform.Find(grids[i].Replace("m_Grid", "") + "Page"), false);
+                }
+            }
+            Prefab("UI/CrossCompetition/CrossShopItem", ": CrossShopItem");
+        }
+
+        // The tournament's lineup window: the attack and the defence lineup, each with its four lineup switches and its
+        // five portraits (a portrait's object holding its head icon).
+        static void ShapeCrossLineups()
+        {
+            foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossFormationAdjust", ": CrossAdjustFormation"))
+            {
+                foreach (string side in new string[] { "m_AttCF", "m_DefCF" })
+                {
+                    GameObject lineup = Path(prefab, side, false);
+                    List(lineup, "formationSwitches", "formationSwitches0", "formationSwitches1", "formationSwitches2", "formationSwitches3");
+                    FormationItem[] portraits = new FormationItem[5];
+                    for (int i = 0; i < portraits.Length; i++)
+                    {
+                        portraits[i] = new FormationItem();
+                        portraits[i].m_ItemObj = Path(lineup, "Portrait" + i, true);
+                        portraits[i].m_HeadIcon = Path(lineup, "Portrait" + i + "/m_HeadIcon", true).AddComponent<UITexture>();
+                    }
+                    lineup.GetComponent<CrossFormation>().currentFormationPortraits = portraits;
+                }
+            }
         }
 
         static partial void BuildPvp(string scene)
