@@ -1,5 +1,5 @@
-// R1, R4, R7, R8, R9: shops, VIP, online rewards, the lucky wheel and gift codes, each run from the main city as a
-// player runs it (tests/data/<job>.script and .commands), checked by what the client sent and what the screen shows.
+// R1, R2, R4, R7, R8, R9: shops, the chest shop, VIP, online rewards, the lucky wheel and gift codes, each run from the
+// main city as a player runs it (tests/data/<job>.script and .commands), checked by what the client sent and what the screen shows.
 using Xunit;
 
 namespace Tests
@@ -26,6 +26,25 @@ namespace Tests
             string poor = HostRun.Job("R1_NoGold");
             Assert.Contains("game <- 1563 00 00 00 00 6c 00 00 00 07 00 00 00", poor);
             Assert.Contains("label [UILabel \"Not enough gold.\"]", poor);
+        }
+
+        [Fact]
+        public void R2_ChestShop()
+        {
+            string output = HostRun.Job("R2");
+            string[] dumps = output.Split("> dump ");
+            // Behind the shop's door, the four chests and their prices.
+            Assert.Contains("Price [UILabel \"1000\"]\n    m_ButtonNames1 [UILabel \"Wooden\"]", Lf(dumps[1]));
+            Assert.Contains("Price [UILabel \"1200\"]\n    m_ButtonNames4 [UILabel \"Gold\"]", Lf(dumps[1]));
+            // The wooden chest chosen: its info, and its box on the base.
+            Assert.Contains("name [UILabel \"Wooden Chest\"]", dumps[2]);
+            Assert.Contains("cost [UILabel \"1000\"]", dumps[2]);
+            Assert.Contains("Box0(Clone) [ShopBox]", dumps[3]);
+            // Its contents, best first, the first one's details; then another one's.
+            Assert.Matches("2 \\[BoxPreviewItem\\][^\\n]*\\n\\s+Name \\[UILabel \"Stamina Potion\"\\]", dumps[4]);
+            Assert.Contains("Name [UILabel \"Gold Pouch\"]", dumps[4]);
+            Assert.Contains("m_DesLabel [UILabel \"Restores 60 stamina.\"]", dumps[4]);
+            Assert.Contains("m_itemName [UILabel \"Large Exp Potion\"]", dumps[5]);
         }
 
         [Fact]
@@ -82,6 +101,11 @@ namespace Tests
             Assert.Contains("game <- 1599 09 47 49 46 54 32 30 32 36 00", output);
             string after = output.Substring(output.LastIndexOf("> dump"));
             Assert.Contains("label [UILabel \"That code is not valid.\"]", after);
+        }
+
+        static string Lf(string text)
+        {
+            return text.Replace("\r\n", "\n");
         }
     }
 }
