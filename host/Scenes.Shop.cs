@@ -88,8 +88,8 @@ namespace Host
         // The chest shop's content, which the shop puts behind its door: the four box buttons (wooden, iron, silver, gold;
         // each its name and price) and the four boxes they show (each opened by its clip "Take 001"), the box base that
         // opens and shuts under the box (its clips' events call the shop back), the magma lines, the chosen box's info
-        // panel, the preview button and the preview panel (its list and the chosen item's details), the reward cards'
-        // background; the preview list's cell and a reward card.
+        // panel, the preview button, the close button and the preview panel (its list and the chosen item's details), the
+        // reward cards' background; the preview list's cell and a reward card.
         static void ShapeChestShopPrefabs()
         {
             foreach (GameObject content in Prefab("UI/Shop/ShopContent", ": ShopContent", "normal elements/base: Animation, ShopDoorCallbacks",
@@ -117,9 +117,14 @@ namespace Host
                 // The boxes are the models the shop copies onto the base.
                 Path(content, "Boxes", false).SetActive(false);
                 Nest(content, "itemInfoPanel", "name", "desc", "cost", "costIcon", "itemFrame", "itemBG", "itemIcon");
-                Make(content, "m_boxPreView: UIButton");
+                Make(content, "m_boxPreView: UIButton", "CloseShop: UIButton");
+                Click(Path(content, "CloseShop", false), content.GetComponent("ShopContent"), "close");
                 Click(Path(content, "m_boxPreView", false), content.GetComponent("ShopContent"), "ShowBoxPreviewBtn");
                 Path(content, "m_boxPreView", false).SetActive(false);
+                // Guessed places: the buttons below the box on the base, out of the way of a finger on the box.
+                Path(content, "Buttons", false).transform.localPosition = new Vector3(0, -3, 0);
+                Path(content, "m_boxPreView", false).transform.localPosition = new Vector3(3, -3, 0);
+                Path(content, "CloseShop", false).transform.localPosition = new Vector3(3, 3, 0);
                 // The preview panel waits above the screen (y 200) until the preview button brings it down.
                 GameObject preview = Path(content, "m_BoxPreviewObj", false);
                 preview.transform.localPosition = new Vector3(0, 200, 0);
@@ -176,6 +181,8 @@ namespace Host
                 // A tap on the shown cards puts them away; the swipe hint waits among them, hidden.
                 Click(Path(null, shop + "/rewardCellContainer", false), Path(null, shop, false).GetComponent("ShopPanel"), "hideRewards");
                 Path(null, shop + "/rewardCellContainer/SwipeFingerHint", false).SetActive(false);
+                Path(null, shop + "/rewardCellContainer", false).GetComponent<BoxCollider>().enabled = false;
+                Set(shop, "closeContentButtonCollider", shop + "/rewardCellContainer");
                 Set(shop, "content", null);
                 Set(shop, "sc", null);
                 // Guessed places: the shop stands well away from the city, its camera in front of the box base.
