@@ -57,17 +57,17 @@ namespace Host
             GuildList(manage, "m_MemberScrollView", "m_MemberGrid", 600, 600);
             Make(manage, "m_ChangeIconObj: ChangeSocialIcon");
             Settle(Path(manage, "m_ChangeIconObj", false).transform);
-            Under(manage, "m_JoinObj", "m_JoinCurrentNum", "m_JoinTotalNum", "m_CloseJoinSocialBtn", "m_JoinSocialScrollView",
+            Nest(manage, "m_JoinObj", "m_JoinCurrentNum", "m_JoinTotalNum", "m_CloseJoinSocialBtn", "m_JoinSocialScrollView",
                 "m_CanJoinOK", "m_Refruse");
-            Under(manage, "m_MemberMangerObj", "m_MemberCurrentNum", "m_MemberTotalNum", "m_CloseMemberSocialBtn",
+            Nest(manage, "m_MemberMangerObj", "m_MemberCurrentNum", "m_MemberTotalNum", "m_CloseMemberSocialBtn",
                 "m_MemberScrollView", "m_ChangeHuiZhangBtn", "m_SetJingYingBtn", "m_OutMemberBtn");
-            Under(manage, "m_ChangeNoticeObj", "m_ChangeNotice", "m_OkBtn", "m_CloseChangeNotice");
-            Under(manage, "m_SocialSetObj", "m_CloseSocialSetBtn", "m_SocialSetShade", "m_SocialSetPic", "m_ChangeSocialIconBtn",
+            Nest(manage, "m_ChangeNoticeObj", "m_ChangeNotice", "m_OkBtn", "m_CloseChangeNotice");
+            Nest(manage, "m_SocialSetObj", "m_CloseSocialSetBtn", "m_SocialSetShade", "m_SocialSetPic", "m_ChangeSocialIconBtn",
                 "m_ChangeSocialSetName", "m_ChangeSocialSetNameBtn", "m_HuiZhang", "m_JingYing", "m_HuiYuan",
                 "m_ChangeSocialPostionBtn", "m_ChangeSocialType", "m_ChangeSocialTypeRightBtn", "m_ChangeSocialTypeLeftBtn",
                 "m_ChangeLevelLimit", "m_ChangeSocialLimitRight", "m_ChangeSocialLimitLeft", "m_ChangeOKBtn");
-            Under(manage, "m_ChangeNameObj", "m_ChangeNameObjOK", "m_ChangeNameObjCancel", "m_InputChangeName", "m_Cost");
-            Under(manage, "m_ChangePositionObj", "m_ChangeHuizhangInput", "m_ChangeJingYingInput", "m_ChangeHuiYuanInput",
+            Nest(manage, "m_ChangeNameObj", "m_ChangeNameObjOK", "m_ChangeNameObjCancel", "m_InputChangeName", "m_Cost");
+            Nest(manage, "m_ChangePositionObj", "m_ChangeHuizhangInput", "m_ChangeJingYingInput", "m_ChangeHuiYuanInput",
                 "m_ChangePositionOK", "m_ChangePositionCancel", "m_PositionCost");
             foreach (string page in new string[] { "m_JoinObj", "m_MemberMangerObj", "m_ChangeNoticeObj", "m_SocialSetObj",
                 "m_ChangeIconObj", "m_ChangeNameObj", "m_ChangePositionObj" })
@@ -120,8 +120,8 @@ namespace Host
                 toggle.group = 1;
                 toggle.onChange.Add(new EventDelegate((MonoBehaviour)Path(altar, tab, false).GetComponent("SetGuildStoreButton"), "ChangeButtonBg"));
             }
-            Under(altar, "m_JuanZengContent", "m_JuanZengGrid");
-            Under(altar, "m_MuJuanContent", "m_MuJuanGrid");
+            Nest(altar, "m_JuanZengContent", "m_JuanZengGrid");
+            Nest(altar, "m_MuJuanContent", "m_MuJuanGrid");
             foreach (string grid in new string[] { "m_JuanZengContent/m_JuanZengGrid", "m_MuJuanContent/m_MuJuanGrid" })
             {
                 Make(altar, grid + ": UIGrid");
@@ -165,7 +165,7 @@ namespace Host
                 }
                 challenges.Add(item);
             }
-            Under(training, "m_Ranking", "m_ScrollView", "m_Grid", "m_CloseRanking", "m_RankNum", "m_StarNum", "m_GetNum", "m_TotalXunZhangNum",
+            Nest(training, "m_Ranking", "m_ScrollView", "m_Grid", "m_CloseRanking", "m_RankNum", "m_StarNum", "m_GetNum", "m_TotalXunZhangNum",
                 "m_CurrentPage", "m_TotalPage", "m_FreBtn", "m_NextBtn");
             GuildList(Path(training, "m_Ranking", false), "m_ScrollView", "m_Grid", 600, 600);
             Path(training, "m_Ranking", false).SetActive(false);
@@ -181,10 +181,10 @@ namespace Host
         {
             GameObject academy = Prefab("UI/Social/SocialCollege", ": SocialCollege")[0];
             Path(academy, "scrollView", false).name = "GulidSkillScrollView";
-            Under(academy, "GulidSkillScrollView", "grid");
+            Nest(academy, "GulidSkillScrollView", "grid");
             Make(academy, "m_rightUpBg: UIGrid", "RightBgDown");
             Set(academy, "m_rightDownBg", "RightBgDown");
-            Under(academy, "RightBgDown", "m_rightDownLv", "m_rightContent", "m_rightContentnext", "m_Need", "m_NeedLabel", "m_itemIcon",
+            Nest(academy, "RightBgDown", "m_rightDownLv", "m_rightContent", "m_rightContentnext", "m_Need", "m_NeedLabel", "m_itemIcon",
                 "m_update", "m_DownSkillIcon");
             Make(academy, "RightBgDown/m_DownSkillIcon: SwitchIcon");
             Path(academy, "RightBgDown/m_DownSkillIcon", false).GetComponent<SwitchIcon>().m_Type = 1;
@@ -218,7 +218,7 @@ namespace Host
             GuildList(facebook, "m_Scrollview", "m_Grid", 600, 600);
             foreach (GameObject prefab in Prefab("UI/UIRoot/PraiseItem", ": PraiseCell"))
             {
-                Under(prefab, "m_ReceiveButton", "m_ReceiveButtonbg", "m_ReceiveBtnLabel");
+                Nest(prefab, "m_ReceiveButton", "m_ReceiveButtonbg", "m_ReceiveBtnLabel");
             }
         }
 
@@ -227,16 +227,16 @@ namespace Host
         static void RedPackets()
         {
             GameObject rewards = Resources.Load<GameObject>("UI/Panel/OnlinerewardsManager");
-            Under(rewards, "m_RedPacketInfoObj", "m_RedPacketInfoCloseBtn", "m_RedPacketInfoTitle", "m_Receive", "m_Residual", "m_ReceiveLabel",
+            Nest(rewards, "m_RedPacketInfoObj", "m_RedPacketInfoCloseBtn", "m_RedPacketInfoTitle", "m_Receive", "m_Residual", "m_ReceiveLabel",
                 "m_ResidualLabel", "m_ScrollView", "m_PlayerInfoGrid");
-            Under(Path(rewards, "m_RedPacketInfoObj", false), "m_ScrollView", "m_PlayerInfoGrid");
+            Nest(Path(rewards, "m_RedPacketInfoObj", false), "m_ScrollView", "m_PlayerInfoGrid");
             Make(rewards, "m_RedPacketInfoObj/m_ScrollView/m_PlayerInfoGrid: UIGrid");
             Path(rewards, "m_RedPacketInfoObj/m_ScrollView/m_PlayerInfoGrid", false).GetComponent<UIGrid>().maxPerLine = 1;
             Path(rewards, "m_RedPacketInfoObj", false).SetActive(false);
             Prefab("UI/UIRoot/RedPacketItem", ": RedPacketCell");
             foreach (GameObject prefab in Prefab("UI/UIRoot/RedPacketInfoItem", ": RedPacketInfoCell", "RankBadge"))
             {
-                Under(prefab, "RankBadge", "m_Rank");
+                Nest(prefab, "RankBadge", "m_Rank");
             }
         }
     }
