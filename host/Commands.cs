@@ -1,10 +1,11 @@
 // The start (no Unity counterpart): the console that stands for the device's screen and touch. A command taps an
 // object as NGUI's UICamera delivers a touch (or, for a scene object with a collider and no widget, as a finger on the
-// screen at the object's point through the camera that shows it), types into a UIInput, waits, or prints what the
-// screen holds.
+// screen at the object's point through the camera that shows it), pinches two fingers on the screen, types into a
+// UIInput, waits, or prints what the screen holds.
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
-// A dump line shows a grid cell's place in its grid, a world object's position in the world.
+//   pinch <factor>
+// A dump line shows a grid cell's place in its grid, a world object's (or world camera's) position in the world.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 using System;
 using System.Globalization;
@@ -37,6 +38,8 @@ namespace Host
                     return Tap(player, rest);
                 case "type":
                     return Type(rest);
+                case "pinch":
+                    return Pinch(player, rest);
                 case "wait":
                     player.Wait(float.Parse(rest, CultureInfo.InvariantCulture));
                     return string.Empty;
@@ -118,6 +121,26 @@ namespace Host
             return hits.Length > 0 && hits[0].collider == collider ? string.Empty : "the tap missed " + path;
         }
 
+        // "pinch <factor>": two fingers put down about the screen's middle, a quarter of its height apart, spread to
+        // that many times their distance (drawn together below 1) over five frames, then lifted.
+        static string Pinch(Player player, string rest)
+        {
+            float factor = float.Parse(rest, CultureInfo.InvariantCulture);
+            Vector2 middle = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            float half = Screen.height / 8f;
+            for (int i = 0; i <= 5; i++)
+            {
+                Vector2 apart = new Vector2(half * (1f + (factor - 1f) * i / 5f), 0f);
+                Input.SetTouch(0, true, middle - apart);
+                Input.SetTouch(1, true, middle + apart);
+                player.Frame();
+            }
+            Input.SetTouch(1, false, middle);
+            Input.SetTouch(0, false, middle);
+            player.Frame();
+            return string.Empty;
+        }
+
         // "type <path> <text>": the text is the last word, the path what comes before it; "" types an empty text.
         static string Type(string rest)
         {
@@ -180,9 +203,9 @@ namespace Host
                 // A cell of a grid or table: where the layout put it.
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0}, {1})", t.localPosition.x, t.localPosition.y));
             }
-            else if (WorldCollider(t.gameObject) != null)
+            else if (WorldCollider(t.gameObject) != null || (Get<Camera>(t.gameObject) != null && Get<UICamera>(t.gameObject) == null))
             {
-                // An object of the world that a tap picks: where it stands.
+                // An object of the world that a tap picks, or a camera that shows the world: where it stands.
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##}, {2:0.##})", t.position.x, t.position.y, t.position.z));
             }
             sb.AppendLine();

@@ -1,6 +1,6 @@
 // M1, M2, B1: the main city's world, each run from the main city as a player runs it (tests/data/<job>.script and
-// .commands): taps on the battle gate and a townsman through the city's camera, checked by what the client sent and
-// what the screen shows.
+// .commands): a pinch, taps on the battle gate and a townsman through the city's camera, checked by what the client sent
+// and what the screen shows.
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -13,6 +13,8 @@ namespace Tests
         public void M1_WalkToTheBattleGate()
         {
             string output = HostRun.Job("M1");
+            // The pinch brings the camera as near as it goes: the nearest of its places behind the hero.
+            Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] @(0.1, 0.9, 1.5)", output);
             // The hero stands at the gate's front (its tap point at y 0.5), the book is open on the world map.
             Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(-?0(\.0\d)?, 0\.5, -11\)", output);
             Assert.Contains("UI_BookPgeaManager(2D) [BookPageManager]", output);
