@@ -4,9 +4,9 @@
 // UIInput, waits, or prints what the screen holds.
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
-//   pinch <factor>
-// A dump line shows a grid cell's place in its grid, a world object's (or world camera's) position in the world.
+// A dump line shows a grid cell's place in its grid, a world object's position in the world.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
+//   pinch <factor>               two fingers drawn apart (or together, below 1); a world camera dumps its position too
 using System;
 using System.Globalization;
 using System.Reflection;
