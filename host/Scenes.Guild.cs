@@ -92,6 +92,7 @@ namespace Host
             Prefab("UI/Social/SocialIconIcon", ": UITexture, UIButtonScale");
             return hall;
         }
+
         // The guild shop (GuildStoreManager): its goods in three grids by tier; inside it the old donation list
         // (GuildDonateManager), which its tab fills, asking the server for the list. A good's row: the exchange button
         // (its caption on a child "Label") and the item count it shows; a donation's row: its donate button, the same.
@@ -142,7 +143,7 @@ namespace Host
             return altar;
         }
 
-        // The bounty tasks (SocialDelegation): the task's frame, on which its stars are put.
+        // The bounty tasks (SocialDelegation): its parts are those the engine fills.
         static GameObject GuildBounty()
         {
             return Prefab("UI/Social/SocialDelegation", ": SocialDelegation")[0];
