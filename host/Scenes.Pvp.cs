@@ -32,6 +32,54 @@ namespace Host
             Click(Path(progress, "rank", false), progress.GetComponent("ArenaProgress"), "rankButtonClicked");
             Click(Path(progress, "def", false), progress.GetComponent("ArenaProgress"), "defButtonClicked");
             ShapeCrossPrefabs();
+            ShapeGuildWarPrefabs();
+        }
+
+        // A recycling grid of one row a line inside its vertical scroll view (a window of the given size), both under go.
+        static void PvpList(GameObject go, string scroll, string grid, float width, float height)
+        {
+            Make(go, scroll + ": TGScrollView, UIPanel");
+            GameObject view = Path(go, scroll, false);
+            view.GetComponent<UIPanel>().SetRect(0, 0, width, height);
+            view.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            Path(go, grid, false).transform.SetParent(view.transform, false);
+            view.transform.Find(grid).GetComponent<UIGrid>().maxPerLine = 1;
+        }
+
+        // The guild war: the guild menu's entry (the SocialContest place of its panel list) opens the guild war's panel,
+        // whose path no code names (guessed); over it the base info, sign-up, inspire and combat windows. The panel's
+        // ranking window has two pages, the guild ranking's and one for the other lists, each a list (600x1200); the
+        // combat window lists this round's opponents; the rows of each list.
+        static void ShapeGuildWarPrefabs()
+        {
+            GameObject menu = Path(Resources.Load<GameObject>("UI/Panel/Social"), "m_HasSocialObj", false);
+            List<GameObject> panels = (List<GameObject>)Field(menu, "m_SocialPanel").GetValue(Owner(menu, "m_SocialPanel"));
+            while (panels.Count < 8)
+            {
+                panels.Add(null);
+            }
+            GameObject war = Prefab("UI/GuildPVPUI/GuildPVPRank", ": GuildPVPRank")[0];
+            panels[6] = war;
+            Prefab("UI/Social/MainSocialCell", ": MainSocialCell");
+            GameObject ranks = Path(war, "m_Ranks", false);
+            List(ranks, "m_Objs", "GuildPage", "ListPage");
+            Make(ranks, "GuildPage/m_Grid: TGGrid", "ListPage/m_Grid: TGGrid");
+            PvpList(Path(ranks, "GuildPage", false), "m_ScrollView", "m_Grid", 600, 1200);
+            PvpList(Path(ranks, "ListPage", false), "m_ScrollView", "m_Grid", 600, 1200);
+            Parts(ranks, "m_GridArr", "GuildPage/m_ScrollView/m_Grid", "ListPage/m_ScrollView/m_Grid");
+            ranks.SetActive(false);
+            Prefab("UI/GuildPVPUI/BaseInfos", ": GuildWin_BaseInfo");
+            Prefab("UI/GuildPVPUI/EnterWin", ": GuildWin_UploadYourName");
+            Prefab("UI/GuildPVPUI/InspireWin", ": GuildWin_Inspire");
+            foreach (GameObject prefab in Prefab("UI/GuildPVPUI/ContestWin", ": GuildWin_Competition"))
+            {
+                PvpList(prefab, "m_ScrollView", "m_grid", 600, 1200);
+            }
+            Prefab("UI/GuildPVPUI/Rank_Competition", ": GuildRank_GuildCompetition, UISprite");
+            Prefab("UI/GuildPVPUI/Rank_Guild", ": GuildRank_GUILD");
+            Prefab("UI/GuildPVPUI/Rank_Point", ": GuildRank_POINT");
+            Prefab("UI/GuildPVPUI/Rank_Person", ": GuildRank_PERSONAL");
+            Prefab("UI/GuildPVPUI/Rank_Combat", ": GuildRank_COMBAT");
         }
 
         static void ShapeCrossPrefabs()
@@ -53,11 +101,7 @@ namespace Host
                 string[] parts = window.Split(": ");
                 foreach (GameObject prefab in Prefab(parts[0], ": " + parts[1]))
                 {
-                    Make(prefab, "m_ScrollView: TGScrollView, UIPanel");
-                    Path(prefab, "m_ScrollView", false).GetComponent<UIPanel>().SetRect(0, 0, 600, 1200);
-                    Path(prefab, "m_ScrollView", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                    Path(prefab, "m_Grid", false).transform.SetParent(Path(prefab, "m_ScrollView", false).transform, false);
-                    Path(prefab, "m_ScrollView/m_Grid", false).GetComponent<UIGrid>().maxPerLine = 1;
+                    PvpList(prefab, "m_ScrollView", "m_Grid", 600, 1200);
                 }
             }
             foreach (GameObject prefab in Prefab("UI/CrossCompetition/CrossLeaderItem", ": CrossLeaderItemSetInfo"))
