@@ -41,5 +41,27 @@ namespace Tests
             Assert.Contains("m_hpSlider [UISlider 1]", dumps[5]);
             Assert.Contains("label [UILabel \"The inspire is at its highest.\"]", dumps[6]);
         }
+
+        // In the fights the combat window lists this round's opponents, the one to fight first and the beaten one with
+        // its points; its swap (1713: fight 2, player 6002, 10 diamonds) brings a new opponent; the player ranking
+        // (1717) offers a challenge of another player for 30 diamonds, and OK (1714: from the ranking, player 6010)
+        // starts the fight in the arena scene.
+        [Fact]
+        public void P12_GuildWarFightsAndSwap()
+        {
+            string output = HostRun.Job("P12");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_TodeyTimes [UILabel \"[69FFFD]3[-]/3\"]", dumps[1]);
+            Assert.Contains("m_roleName [UILabel \"Hilda\"]", dumps[1]);
+            Assert.Contains("m_resDesc [UILabel \"[A5FF44FF]Victory+10[-]\"]", dumps[1]);
+            Assert.Contains("game <- 1713 02 00 72 17 00 00 00 00 00 00 00 00 00 00 0a 00 00 00", output);
+            Assert.Contains("m_roleName [UILabel \"Ingram\"]", dumps[2]);
+            Assert.Contains("m_diamondNum [UILabel \"20\"]", dumps[2]);
+            Assert.Contains("game <- 1717", output);
+            Assert.Contains("m_roleName [UILabel \"Jorund\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"[312320]Spend 30 diamonds to challenge this player? You have 100.[-]\"]", dumps[4]);
+            Assert.Contains("game <- 1714 02 00 00 00 7a 17 00 00 00 00 00 00", output);
+            Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
+        }
     }
 }

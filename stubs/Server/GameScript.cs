@@ -17,8 +17,9 @@
 //   u8 i8 u16 i16 u32 i32 u64 i64   integers, little-endian; decimal, or hex with 0x
 //   f32 f64                          floats, '.' for decimals
 //   bool                             true or false, one byte
-//   x8 x16 x32 x64                   an integer of that width masked (XOR) with the client's key of that width, which
-//                                    the client sends at the end of its base-info request (1536) and unmasks on reading
+//   x8 x16 x32 x64 xf32              an integer of that width (xf32: a float's four bytes) masked (XOR) with the client's
+//                                    key of that width, which the client sends at the end of its base-info request
+//                                    (1536) and unmasks on reading
 //   str8 str16 str32 "text"          the text's UTF-8 byte count as u8 / i16 / i32, then its UTF-8 bytes
 //   str "text"                       the UTF-8 bytes alone (for a count that the message carries elsewhere)
 //   <n>*<type> <literal>             the same value n times, e.g. 15*i32 0
@@ -275,6 +276,7 @@ namespace StandIn
                 case "x16": return BitConverter.GetBytes((short)Integer(literal));
                 case "x32": return BitConverter.GetBytes((int)Integer(literal));
                 case "x64": return BitConverter.GetBytes((long)Integer(literal));
+                case "xf32": return BitConverter.GetBytes(float.Parse(literal, CultureInfo.InvariantCulture));
                 case "f32": return BitConverter.GetBytes(float.Parse(literal, CultureInfo.InvariantCulture));
                 case "f64": return BitConverter.GetBytes(double.Parse(literal, CultureInfo.InvariantCulture));
                 case "bool": return new byte[] { (byte)(bool.Parse(literal) ? 1 : 0) };
