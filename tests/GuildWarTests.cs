@@ -63,5 +63,27 @@ namespace Tests
             Assert.Contains("game <- 1714 02 00 00 00 7a 17 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
         }
+
+        // The base info shows our guild's place (fourth) and that place's rewards (GvGReward); the guild ranking (1716)
+        // lists the guilds with their rewards and ours; our guild's score table (1718: guild 7101) lists its members by
+        // points; the fight log (1719) shows the latest fight first.
+        [Fact]
+        public void P13_GuildWarRankingsAndLog()
+        {
+            string output = HostRun.Job("P13");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_GuildRank [UILabel \"4\"]", dumps[1]);
+            Assert.Contains("m_Award1Num [UILabel \"100\"]", dumps[1]);
+            Assert.Contains("game <- 1716", output);
+            Assert.Contains("m_MyPoint [UILabel \"320\"]", dumps[2]);
+            Assert.Contains("m_guildName [UILabel \"Ravens\"]", dumps[2]);
+            Assert.Contains("m_awardNum1 [UILabel \"300\"]", dumps[2]);
+            Assert.Contains("game <- 1718 bd 1b 00 00 00 00 00 00", output);
+            Assert.Contains("m_roleName [UILabel \"Brina\"]", dumps[3]);
+            Assert.Contains("m_personRank [UILabel \"48\"]", dumps[3]);
+            Assert.Contains("game <- 1719", output);
+            Assert.Contains("m_enemyName [UILabel \"Hilda\"]", dumps[4]);
+            Assert.Contains("m_upDownVal [UILabel \"[A5FF44FF]+10[-]\"]", dumps[4]);
+        }
     }
 }
