@@ -1,0 +1,201 @@
+// The start (no Unity counterpart): the gear and hero area's part of the missing scene and prefab files (Scenes.cs
+// says what a line means): the item-drop list, enchanting, refining, gems, decomposing, the furnace, artifact
+// casting, showing a piece in chat, the recruit scene's panels and the talent panel.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void ShapeGearPrefabs()
+        {
+            // Where an item drops: the stage list (a grid of one row a line inside its vertical scroll view) and the four
+            // drop slots of the chosen stage, each a frame named "SpoilsPropsBorder_" with the index that the code reads
+            // back, holding its icon, background and owned/needed counts.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/DropItem", ": UIInstanceItemDrop"))
+            {
+                Type uiItem = Type.GetType("UIInstanceItemDrop+UIItem, Game");
+                IList items = (IList)Field(prefab, "m_ItemList").GetValue(Owner(prefab, "m_ItemList"));
+                for (int i = 0; i < 4; i++)
+                {
+                    string frame = "Drops/SpoilsPropsBorder_" + i;
+                    Make(prefab, frame + ": UISprite", frame + "/icon: UITexture", frame + "/iconBG: UISprite", frame + "/m_ItemNum",
+                        frame + "/m_ItemNum/m_CurrentNum: UILabel", frame + "/m_ItemNum/m_Need: UILabel");
+                    object item = Activator.CreateInstance(uiItem);
+                    foreach (FieldInfo r in uiItem.GetFields())
+                    {
+                        GameObject part = r.Name == "frame" ? Path(prefab, frame, false)
+                            : Path(prefab, frame + (r.Name.StartsWith("m_") && r.Name != "m_ItemNum" ? "/m_ItemNum/" : "/") + r.Name, false);
+                        r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                    }
+                    items.Add(item);
+                }
+                GameObject scroll = Path(prefab, "m_InstanceScrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_InstanceGrid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_InstanceGrid").GetComponent<UIGrid>().maxPerLine = 1;
+            }
+            // A stage row of the drop list and of the dungeon book: a toggle and a button, named by the code after its stage.
+            Prefab("UI/UIControl/Book/Instance", ": InstanceData, UIToggle, UIButton");
+            // The equipment pop-up's gem list, shown when a gem slot is tapped: a grid of one gem a line inside its
+            // vertical scroll view (a 400x600 window); a gem's row with its count caption and its inlay or remove button.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipMenu"))
+            {
+                GameObject gems = Path(prefab, "m_BaoShiChangePanel", false);
+                GameObject scroll = Path(prefab, "m_BaoShiScrollView", false);
+                scroll.transform.SetParent(gems.transform, false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_BaoShiGrid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_BaoShiGrid").GetComponent<UIGrid>().maxPerLine = 1;
+                scroll.transform.Find("m_BaoShiGrid").GetComponent<UIGrid>().cellHeight = 100;
+                gems.SetActive(false);
+            }
+            Prefab("UI/BaoShi/BaoShiCell", ": BaoShiCell", "m_NumDes: UILabel", "m_Btn: UIButton");
+            // The older enchant pop-up, which the equipment pop-up asks for before opening the enchant screen: hidden.
+            foreach (GameObject prefab in Prefab("UI/Enchant/EnChant", ": Enchant"))
+            {
+                Path(prefab, "MainObj", false).SetActive(false);
+            }
+            // The enchant screen: its three attribute buttons, "Type" with the index that the code reads back, each with
+            // its caption, bonus, level and highlight; the piece's two and three enchant stars; the materials, a grid of
+            // one a line inside its vertical scroll view (a 400x600 window); a material's row, its minus button hidden
+            // until one is chosen.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Equip Enchant", ": NewEquipEnchant"))
+            {
+                Type attr = Type.GetType("NewEquipEnchant+EnchantAttr, Game");
+                IList attrs = (IList)Field(prefab, "m_EnchantAttr").GetValue(Owner(prefab, "m_EnchantAttr"));
+                for (int i = 0; i < 3; i++)
+                {
+                    string type = "Attrs/Type" + i;
+                    Make(prefab, type + "/m_AttrDes: UILabel", type + "/m_AttrNum: UILabel", type + "/m_Level: UILabel", type + "/m_HightLight");
+                    object item = Activator.CreateInstance(attr);
+                    foreach (FieldInfo r in attr.GetFields())
+                    {
+                        GameObject part = Path(prefab, r.Name == "m_MainObj" ? type : type + "/" + r.Name, false);
+                        r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                    }
+                    attrs.Add(item);
+                }
+                Parts(prefab, "m_TwoStar", "m_Star2/Star0", "m_Star2/Star1");
+                Parts(prefab, "m_OneAndThree", "m_Star3/Star0", "m_Star3/Star1", "m_Star3/Star2");
+                GameObject scroll = Path(prefab, "m_ScrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 1;
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().cellHeight = 100;
+            }
+            foreach (GameObject prefab in Prefab("UI/Enchant/NewEnchantCell", ": NewEnchantCell"))
+            {
+                Path(prefab, "m_Reduce", false).SetActive(false);
+            }
+            // The decompose pop-up, shown and hidden through the scale tween on its root, with its two material rows.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipDecompose", ": EquipDecompose, TweenScale"))
+            {
+                Object.DestroyImmediate(((Component)Field(prefab, "MainTween").GetValue(Owner(prefab, "MainTween"))).gameObject);
+                Field(prefab, "MainTween").SetValue(Owner(prefab, "MainTween"), prefab.GetComponent<TweenScale>());
+                Items(prefab, "m_BagItem", "BagItem0", "BagItem1");
+            }
+            // The pop-up that decomposes all pieces of a quality: its quality buttons, "Button" with the index that the
+            // code reads back; the pieces, a grid of four a line inside its vertical scroll view (an 800x600 window); a
+            // piece's cell with its tick and its enchant stars.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/AllEquipDecompose", ": AllEquipDecompose"))
+            {
+                Make(prefab, "Buttons/Button0: UIButton", "Buttons/Button1: UIButton", "Buttons/Button2: UIButton",
+                    "Buttons/Button3: UIButton", "Buttons/Button4: UIButton", "Buttons/Button5: UIButton");
+                Parts(prefab, "m_EquipButton", "Buttons/Button0", "Buttons/Button1", "Buttons/Button2", "Buttons/Button3",
+                    "Buttons/Button4", "Buttons/Button5");
+                GameObject scroll = Path(prefab, "m_scrollView", false);
+                scroll.AddComponent<UIPanel>().SetRect(0, 0, 800, 600);
+                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
+                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 4;
+            }
+            foreach (GameObject prefab in Prefab("UI/UIControl/ItemNew", ": ItemBagStart", "Item/Icon: UITexture", "Item/ItemNameLabel: UILabel",
+                "Item/IconBG: UISprite", "Item/Frame: UISprite", "Item/Num: UILabel", "Item/DuiGou: UISprite", "Item/UseBtn"))
+            {
+                Parts(prefab, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
+                Parts(prefab, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
+            }
+            // The furnace: eight pattern slots, each a button with its name, colours, icon, count and background; the
+            // four quality tabs, "Toggle" with the number that the code reads back (1 for quality 2), each with its red
+            // dot; the three material rows, "MaterialRow" with the index, each with its button; the compose button's
+            // collider; the buy button on the missing-materials offer; the stove (the furnace's picture, whose material
+            // the stove's shader draws; a blank one here) with its press and release bound on its button.
+            GameObject combine = Resources.Load<GameObject>("UI/Panel/Combine");
+            Type slot = Type.GetType("Combine+ItemButton, Game");
+            IList slots = (IList)Field(combine, "m_ItemButton").GetValue(Owner(combine, "m_ItemButton"));
+            for (int i = 0; i < 8; i++)
+            {
+                string item = "Items/Item" + i;
+                Make(combine, item + ": UIButton", item + "/Background: UISprite");
+                object button = Activator.CreateInstance(slot);
+                foreach (FieldInfo r in slot.GetFields())
+                {
+                    if (r.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(r.FieldType))
+                    {
+                        GameObject part = Path(combine, r.Name == "Button" ? item : item + "/" + r.Name, true);
+                        r.SetValue(button, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                    }
+                }
+                slots.Add(button);
+            }
+            Type toggle = Type.GetType("Combine+ToggleObj, Game");
+            IList toggles = (IList)Field(combine, "m_QualityClick").GetValue(Owner(combine, "m_QualityClick"));
+            for (int i = 1; i <= 4; i++)
+            {
+                Make(combine, "Tabs/Toggle" + i + ": UIButton", "Tabs/Toggle" + i + "/RedPoint");
+                object tab = Activator.CreateInstance(toggle);
+                toggle.GetField("m_ToggleObj").SetValue(tab, Path(combine, "Tabs/Toggle" + i, false));
+                toggles.Add(tab);
+            }
+            Parts(combine, "m_RedPoint", "Tabs/Toggle1/RedPoint", "Tabs/Toggle2/RedPoint", "Tabs/Toggle3/RedPoint", "Tabs/Toggle4/RedPoint");
+            Type row = Type.GetType("Combine+MaterialView, Game");
+            IList rows = (IList)Field(combine, "m_MaterialView").GetValue(Owner(combine, "m_MaterialView"));
+            for (int i = 0; i < 3; i++)
+            {
+                string material = "Materials/MaterialRow" + i;
+                object view = Activator.CreateInstance(row);
+                foreach (FieldInfo r in row.GetFields())
+                {
+                    GameObject part = Path(combine, r.Name == "m_Material" ? material : material + "/" + r.Name, true);
+                    r.SetValue(view, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                }
+                rows.Add(view);
+            }
+            Make(combine, "Composebutton/Background: BoxCollider", "Exchange/ExchangeButton: UIButton");
+            Click(Path(combine, "Exchange/ExchangeButton", false), combine.GetComponent("Combine"), "ExchangeButton");
+            GameObject stove = Path(combine, "BackGroundStove", false);
+            Make(stove, ": StoveShift");
+            Settle(stove.transform);
+            stove.GetComponent<UITexture>().material = Resources.Load<Material>("UI/Combine/Stove");
+            GameObject stoveButton = ((Component)Field(stove, "stoveButtonCollider").GetValue(stove.GetComponent("StoveShift"))).gameObject;
+            UIEventTrigger trigger = stoveButton.AddComponent<UIEventTrigger>();
+            trigger.onPress.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onPress"));
+            trigger.onRelease.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onRelease"));
+        }
+
+        static partial void BuildGear(string scene)
+        {
+            if (scene == "MainCity" || scene == "DJC_day")
+            {
+                // The pop-up of a piece shown in the chat feed (hidden until a row that carries one is tapped): its two
+                // and three enchant stars, its five gem slots (each an icon on its slot) and its suit's five pieces.
+                Make(null, "UIMainCity/m_ChatEquipMenu: ChatEquipMenu");
+                GameObject menu = Path(null, "UIMainCity/m_ChatEquipMenu", false);
+                Parts(menu, "m_StarList2", "m_Star2/Star0", "m_Star2/Star1");
+                Parts(menu, "m_StarList13", "m_Star13/Star0", "m_Star13/Star1", "m_Star13/Star2");
+                Parts(menu, "m_BaoshiList", "Gems/Gem0/Icon", "Gems/Gem1/Icon", "Gems/Gem2/Icon", "Gems/Gem3/Icon", "Gems/Gem4/Icon");
+                Parts(menu, "m_SuitSingleName", "Suit/Piece0", "Suit/Piece1", "Suit/Piece2", "Suit/Piece3", "Suit/Piece4");
+                menu.SetActive(false);
+            }
+        }
+    }
+}
