@@ -1,4 +1,4 @@
-// P10-P13: the guild war, run from the main city as a player runs it (tests/data/<job>.script and .commands).
+// P5, P10-P13: a guild member's challenge and the guild war, run from the main city as a player runs it (tests/data/<job>.script and .commands).
 using Xunit;
 
 namespace Tests
@@ -84,6 +84,19 @@ namespace Tests
             Assert.Contains("game <- 1719", output);
             Assert.Contains("m_enemyName [UILabel \"Hilda\"]", dumps[4]);
             Assert.Contains("m_upDownVal [UILabel \"[A5FF44FF]+10[-]\"]", dumps[4]);
+        }
+
+        // In the guild hall (as in G3) every member but ourselves has a challenge button; Brina's (1665: player 1002)
+        // is answered with her heroes, masked, and the friendly fight's arena scene loads.
+        [Fact]
+        public void P5_ChallengeGuildMember()
+        {
+            string output = HostRun.Job("P5");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_SocialName [UILabel \"Brina\"]", dumps[1]);
+            Assert.Contains("m_ChallageBtn [UIEventListener]", dumps[1]);
+            Assert.Contains("game <- 1665 ea 03 00 00 00 00 00 00", output);
+            Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
         }
     }
 }
