@@ -1,9 +1,7 @@
 // The start (no Unity counterpart): the PvP area's part of the missing scene and prefab files (Scenes.cs): the arena
 // panel's buttons, the cross-server tournament's windows and the guild war's windows, as the code expects them.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -75,6 +73,7 @@ namespace Host
             {
                 PvpList(prefab, "m_ScrollView", "m_grid", 600, 1200);
             }
+            // An opponent's row is its own background sprite, lit while the opponent is still to be fought.
             Prefab("UI/GuildPVPUI/Rank_Competition", ": GuildRank_GuildCompetition, UISprite");
             Prefab("UI/GuildPVPUI/Rank_Guild", ": GuildRank_GUILD");
             Prefab("UI/GuildPVPUI/Rank_Point", ": GuildRank_POINT");
@@ -153,10 +152,6 @@ namespace Host
                     lineup.GetComponent<CrossFormation>().currentFormationPortraits = portraits;
                 }
             }
-        }
-
-        static partial void BuildPvp(string scene)
-        {
         }
     }
 }
