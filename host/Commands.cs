@@ -161,6 +161,10 @@ namespace Host
             {
                 return " \"" + ((UIPopupList)c).value + "\"";
             }
+            if (c is EasyFontTextMesh)
+            {
+                return " \"" + ((EasyFontTextMesh)c).Text + "\"";
+            }
             if (c is AudioSource)
             {
                 AudioSource source = (AudioSource)c;

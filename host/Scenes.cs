@@ -872,6 +872,8 @@ namespace Host
                 // in its plainest form: one clip of the action's name at speed 1.
                 ActionManager actions = prefab.AddComponent<ActionManager>();
                 List<string> names = new List<string> { "run", "dead", "stun", "Hurt" };
+                // And each skill action (the SkillAction table's names).
+                names.AddRange(SkillActionNames());
                 foreach (FieldInfo f in typeof(Global).GetFields(BindingFlags.Public | BindingFlags.Static))
                 {
                     if (f.Name.StartsWith("Action") && f.FieldType == typeof(string))
@@ -896,7 +898,10 @@ namespace Host
                 Refer(prefab, "m_shadow", Path(prefab, "shadow", false));
                 Set(prefab, "m_actionManagerPrefab", "asset: Manager/ActionManager");
                 Set(prefab, "m_battleEventAIPrefab", null);
+                ShapeSkillClips(prefab);
                 Settle(prefab.transform);
+                // A battle model's code asks it for components it may not carry (a Bullet on a skill's sender).
+                EngineHost.Complete(prefab);
             }
         }
 
@@ -915,7 +920,9 @@ namespace Host
                     s_ActorModels.Add(rows[i].Split('\t')[2]);
                 }
             }
-            return s_ActorModels.Exists(model => path == model || path.EndsWith("/" + model + "/" + model.Substring(model.LastIndexOf('/') + 1)));
+            // A bundle's model asked by its name, or by ABLoader's default name "loadouter" (Preloader's battle models).
+            return s_ActorModels.Exists(model => path == model || path.EndsWith("/" + model + "/" + model.Substring(model.LastIndexOf('/') + 1))
+                || path.EndsWith("/" + model + "/loadouter"));
         }
 
         static Component Owner(GameObject go, string field)

@@ -262,7 +262,7 @@ public partial class GlobalFunction
         }
     }
 
-    private static void addDamageCount(Actor attacker, float damage)
+    public static void addDamageCount(Actor attacker, float damage)
     {
         if (attacker == null || attacker.m_roleData == null || attacker.m_roleData.m_data == null || damage <= 0)
         {

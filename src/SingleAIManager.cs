@@ -127,7 +127,7 @@ public class SingleAIManager : BaseManager
 		{
 			int skillID = heroSkillCastData.m_PreSkillList[m_actor.m_nCanUsePreSkillNum];
 			useSkillResult = m_actor.m_skillManager.CanUseSkill(skillID);
-			if (useSkillResult == SkillManager.UseSkillResult.SKILL_USE_OK)
+			if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 			{
 				// A pre-skill is marked by setting m_preSkill on the SkillData returned by the
 				// table. That flag is never cleared in this class, so the same entry stays marked
@@ -136,8 +136,8 @@ public class SingleAIManager : BaseManager
 				skillData.m_preSkill = true;
 			}
 		}
-		// UseSkillResult 0 is SKILL_USE_OK here, as the later "!= 0" tests show. The battle
-		// sequence is only tried when no pre-skill is ready this frame.
+		// CanUseSkill gives SKILL_CAN_USE (0) for a usable skill, as the "!= 0" tests read it. The
+		// battle sequence is only tried when no pre-skill is ready this frame.
 		if (useSkillResult != 0)
 		{
 			if (m_actor.m_nUseSkillNum < heroSkillCastData.m_BattleSkillList.Count)
@@ -146,7 +146,7 @@ public class SingleAIManager : BaseManager
 				if (skillID2 > 0)
 				{
 					useSkillResult = m_actor.m_skillManager.CanUseSkill(skillID2);
-					if (useSkillResult == SkillManager.UseSkillResult.SKILL_USE_OK)
+					if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 					{
 						skillData = DataTables.GetSkillData(skillID2);
 					}
@@ -156,12 +156,12 @@ public class SingleAIManager : BaseManager
 			{
 				// Once the show-scene index has passed the end of the battle list, the role's main
 				// skill is used. If it is only on cooldown, its cooldown is refreshed and the
-				// result is treated as SKILL_CAN_USE, not SKILL_USE_OK.
+				// result is treated as SKILL_CAN_USE.
 				skillData = m_actor.m_roleData.m_mainSkillData.m_data;
 				if (skillData != null)
 				{
 					useSkillResult = m_actor.m_skillManager.CanUseSkill((int)skillData.m_ID);
-					if (useSkillResult == SkillManager.UseSkillResult.SKILL_USE_OK)
+					if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 					{
 						skillData = m_actor.MainSkillData;
 						m_actor.m_ContrlSkillCDTime = 0f;
@@ -176,8 +176,7 @@ public class SingleAIManager : BaseManager
 				}
 			}
 		}
-		// A main skill that was on cooldown leaves a nonzero result, so it returns here. The
-		// refreshed cooldown lets it pass on a later frame.
+		// A main skill that was only on cooldown has had it refreshed and goes on as usable.
 		if (useSkillResult != 0 || skillData == null || m_target == null)
 		{
 			return;
@@ -380,7 +379,7 @@ public class SingleAIManager : BaseManager
 		{
 			int skillID = heroSkillCastData.m_PreSkillList[m_actor.m_nCanUsePreSkillNum];
 			useSkillResult = m_actor.m_skillManager.CanUseSkill(skillID);
-			if (useSkillResult == SkillManager.UseSkillResult.SKILL_USE_OK)
+			if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 			{
 				skillData = DataTables.GetSkillData(skillID);
 				skillData.m_preSkill = true;
@@ -392,7 +391,7 @@ public class SingleAIManager : BaseManager
 			{
 				int skillID2 = heroSkillCastData.m_BattleSkillList[m_actor.m_nUseSkillNum];
 				useSkillResult = m_actor.m_skillManager.CanUseSkill(skillID2);
-				if (useSkillResult == SkillManager.UseSkillResult.SKILL_USE_OK)
+				if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 				{
 					skillData = DataTables.GetSkillData(skillID2);
 				}

@@ -9,9 +9,12 @@ namespace SOLLELIN
     /// seconds, 0 for the whole fight), how it stacks (m_BuffEffectType: 1 adds time, 2 adds layers
     /// up to m_OtCount, 0 and 3 add layers), the skill behaviours run when it is added or refreshed
     /// (m_BuffAddSuceefullEffect) and when it ends (m_BuffDestroySuceefullEffect), its looping
-    /// effects, and what it does (m_Type, with the numbers Param1 to Param3):
+    /// effects (the end behaviour on the carrier, or on the sender for m_destroyType 2), whether it
+    /// stays on a dead carrier (m_ActiveIfDead; its kind, m_SubType, is read by no code), and what it
+    /// does (m_Type, with the numbers Param1 to Param3):
     ///   1 attribute Param1 changes by Param2 for each layer, a percentage of it when Param3 is 1;
     ///   2 only its behaviours act (a stun or a freeze); 3 changes a skill elsewhere;
+    ///   4 damage over time: m_OtCount ticks over m_Time, each Param1 (Param2 1: percent of attack);
     ///   5 a shield that takes up to Param1 damage, then ends;
     ///   6 fires its behaviour once Param1 damage has been taken; 7 fires with a chance of Param1 in
     ///   100 on each hit (both with Param2 as the skill of the fired attack);
@@ -31,6 +34,7 @@ namespace SOLLELIN
     public class Buffer : MonoBehaviour
     {
         const int TYPE_ATTRIBUTE = 1;
+        const int TYPE_DAMAGE_OVER_TIME = 4;
         const int TYPE_SHIELD = 5;
         const int TYPE_HURT_NUM = 6;
         const int TYPE_HURT_RATE = 7;
@@ -60,6 +64,8 @@ namespace SOLLELIN
         /// </summary>
         public const int FreezeOverBehaviorID = -1;
 
+        const int DESTROY_ON_TARGET = 2;
+
         public BufferData m_BufferData;
         public bool m_isRemove = false;
         /// <summary>
@@ -79,6 +85,7 @@ namespace SOLLELIN
         private int m_LayerNum = 1;
         private float m_ShieldLeft;
         private float m_HpAtLastLayer;
+        private int m_TicksDone;
         private List<GameObject> m_LoopEffects = new List<GameObject>();
 
         public void InitBuffer(int bufferId, Actor owner, GameObject sender, ActorData actorData, GameObject accepter)
@@ -125,8 +132,13 @@ namespace SOLLELIN
 
         void DoBehavior(int behaviorId)
         {
+            DoBehavior(behaviorId, gameObject);
+        }
+
+        void DoBehavior(int behaviorId, GameObject target)
+        {
             ActorData data = m_ActorData != null ? m_ActorData : GlobalFunction.CreateActorData(m_Owner, m_Owner, 0);
-            GlobalFunction.DoSkillBehavior(m_Owner, m_Sender != null ? m_Sender : gameObject, data, behaviorId, gameObject);
+            GlobalFunction.DoSkillBehavior(m_Owner, m_Sender != null ? m_Sender : gameObject, data, behaviorId, target);
         }
 
         public void RefreshBuffer(GameObject sender, GameObject accepter, ActorData actorData)
@@ -164,16 +176,65 @@ namespace SOLLELIN
             }
         }
 
+        /// <summary>
+        /// Counts the buff down; a damage-over-time buff (type 4) deals its ticks on the way. A
+        /// carrier's death ends every buff that does not stay past it (m_ActiveIfDead 0), without its
+        /// end behaviour.
+        /// </summary>
         void Update()
         {
-            if (m_isRemove || m_BufferData == null || m_BufferData.m_Time <= 0)
+            if (m_isRemove || m_BufferData == null)
+            {
+                return;
+            }
+            if (m_Owner != null && m_Owner.IsDead() && m_BufferData.m_ActiveIfDead == 0)
+            {
+                DestroyWithoutDoBehavior();
+                return;
+            }
+            if (m_BufferData.m_Time <= 0)
             {
                 return;
             }
             m_BufferLifeTime -= Time.deltaTime;
+            if (Is(TYPE_DAMAGE_OVER_TIME))
+            {
+                UpdateDamageOverTime();
+            }
             if (m_BufferLifeTime <= 0)
             {
                 Destroy();
+            }
+        }
+
+        /// <summary>
+        /// Type 4 deals m_OtCount ticks spread evenly over m_Time (the first one interval after the
+        /// buff arrives): each Param1 damage, or Param1 percent of the sender's attack when Param2 is
+        /// 1, taken through OnApplyDamage from the sender, with the DOT effect on the carrier.
+        /// </summary>
+        void UpdateDamageOverTime()
+        {
+            int ticks = Mathf.Max(1, (int)m_BufferData.m_OtCount);
+            float interval = m_BufferData.m_Time / ticks;
+            while (m_TicksDone < ticks && m_BufferData.m_Time - m_BufferLifeTime >= interval * (m_TicksDone + 1))
+            {
+                m_TicksDone++;
+                Actor attacker = m_ActorData != null && m_ActorData.m_ownerActor != null ? m_ActorData.m_ownerActor : m_Owner;
+                float damage = Param(m_BufferData.m_Param1);
+                if ((int)Param(m_BufferData.m_Param2) == 1 && m_ActorData != null)
+                {
+                    damage = m_ActorData.m_maxAttack * damage / 100f;
+                }
+                if (m_BufferData.m_DOTEffect != 0)
+                {
+                    GlobalFunction.ProductAnimEffectToObj(gameObject, m_BufferData.m_DOTEffect, transform.localScale.x);
+                }
+                float dealt = m_Owner.OnApplyDamage(damage, attacker, m_ActorData, false);
+                GlobalFunction.addDamageCount(attacker, dealt);
+                if (m_isRemove || m_Owner.IsDead())
+                {
+                    break;
+                }
             }
         }
 
@@ -189,7 +250,7 @@ namespace SOLLELIN
             }
             if (BUFFER_DESTROY_EFFECT != 0)
             {
-                DoBehavior(BUFFER_DESTROY_EFFECT);
+                DoBehavior(BUFFER_DESTROY_EFFECT, m_BufferData.m_destroyType == DESTROY_ON_TARGET && m_Sender != null ? m_Sender : gameObject);
             }
             DestroyWithoutDoBehavior();
             return true;

@@ -24,6 +24,17 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; set; }
 
+        // A placeholder prefab that its shaper made whole (a model holding all that its art held): from now on it and
+        // its copies are as objects made by code, whose GetComponent finds only what they carry.
+        public static void Complete(GameObject prefab)
+        {
+            prefab.m_IsScene = false;
+            foreach (Transform child in prefab.m_Transform.m_Children)
+            {
+                Complete(child.m_GameObject);
+            }
+        }
+
         // Objects made now are scene objects (a scene being built, a placeholder prefab).
         internal static int s_Building;
         // Script messages wait (a scene being built, a tree being cloned); the objects are woken afterwards.

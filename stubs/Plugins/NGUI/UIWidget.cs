@@ -231,6 +231,8 @@ public class UILabel : UIWidget
         Outline8,
     }
 
+    // Serialized as NGUI's own text field is, so a prefab's label keeps its text in its copies.
+    [SerializeField]
     private string m_Text = string.Empty;
     private int m_FontSize = 16;
     private Overflow m_Overflow = Overflow.ShrinkContent;
