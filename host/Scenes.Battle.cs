@@ -69,8 +69,9 @@ namespace Host
             return names;
         }
 
-        // A model's skill actions take time as their clips did (a second each; guessed, the art is missing), so that a
-        // skill reaches its active times before its action ends.
+        // A battle model as its art held it: its skill actions take time as their clips did (a second each; guessed, the
+        // art is missing), so that a skill reaches its active times before its action ends; and its bind points (the
+        // head that the health bar stands over, the toes it sits between, the feet that moves start from).
         static void ShapeSkillClips(GameObject model)
         {
             GameObject mesh = Path(model, "m_meshObject", false);
@@ -85,10 +86,67 @@ namespace Host
                 clip.length = 1f;
                 animation.AddClip(clip, name);
             }
+            Actor actor = model.GetComponent<Actor>();
+            foreach (string node in new string[] { "Head", "Toe", "Toe1", "Toe2" })
+            {
+                BoxAndBindPoint point = new BoxAndBindPoint();
+                point.type = BoxAndBindPoint.TYPE.POINT;
+                point.Name = node;
+                point.go = Path(mesh, node, true);
+                actor.BoxAndPointList.Add(point);
+            }
+            Path(mesh, "Head", false).transform.localPosition = new Vector3(0f, 2f, 0f);
+            Path(mesh, "Toe1", false).transform.localPosition = new Vector3(-0.2f, 0f, 0f);
+            Path(mesh, "Toe2", false).transform.localPosition = new Vector3(0.2f, 0f, 0f);
         }
 
         static partial void ShapeBattlePrefabs()
         {
+            // An item's drop source: the stages that drop it (the world book's stage cells) and the stage's four drops.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/DropItem", ": UIInstanceItemDrop"))
+            {
+                Items(prefab, "m_ItemList", "m_Items/Item0", "m_Items/Item1", "m_Items/Item2", "m_Items/Item3");
+                // Each drop's count (what the bag holds of what is needed) is a part of its own.
+                foreach (UIInstanceItemDrop.UIItem item in prefab.GetComponent<UIInstanceItemDrop>().m_ItemList)
+                {
+                    item.m_ItemNum = Path(item.frame.transform.parent.gameObject, "m_ItemNum", true);
+                    item.m_CurrentNum.transform.SetParent(item.m_ItemNum.transform, false);
+                    item.m_Need.transform.SetParent(item.m_ItemNum.transform, false);
+                }
+            }
+            Prefab("UI/UIControl/Book/Instance", ": InstanceData, UIToggle, UIButton");
+            // The result: the team's portraits with their levels, the shield whose clips (a second each; guessed) end in
+            // the result's next step, the damage chart behind its button, and the chart's cells.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Result", ": UIFightResult", "shield: Animation, ShieldMats, AnimationCallbacks",
+                "DamageCountPanel: DamageCount", "DamageButton: UIButton", "DamageCountPanel/CloseButton: UIButton"))
+            {
+                string[] chars = { "portraitGrid/Char0", "portraitGrid/Char1", "portraitGrid/Char2", "portraitGrid/Char3", "portraitGrid/Char4" };
+                Items(prefab, "m_CharIconList", chars);
+                Parts(prefab, "charLvlList", Array.ConvertAll(chars, c => c + "/Lvl"));
+                AnimationCallbacks callbacks = Path(prefab, "shield", false).GetComponent<AnimationCallbacks>();
+                callbacks.target = prefab;
+                callbacks.msg = "shieldAnimationComplete";
+                Animation shield = Path(prefab, "shield", false).GetComponent<Animation>();
+                foreach (string clipName in new string[] { "ShieldShow", "ShieldStay" })
+                {
+                    AnimationClip clip = new AnimationClip();
+                    clip.length = 1f;
+                    AnimationEvent end = new AnimationEvent();
+                    end.functionName = "callBack";
+                    end.time = 1f;
+                    clip.AddEvent(end);
+                    shield.AddClip(clip, clipName);
+                }
+                UIFightResult result = prefab.GetComponent<UIFightResult>();
+                Click(Path(prefab, "DamageButton", false), result, "showDamageCount");
+                Click(Path(prefab, "DamageCountPanel/CloseButton", false), result, "hideDamageCount");
+                Path(prefab, "DamageCountPanel", false).SetActive(false);
+            }
+            Prefab("UI/Result/allyDmgCell", ": DamageCountCell");
+            Prefab("UI/Result/enemyDmgCell", ": DamageCountCell");
+            // The health bars over the units: the fill and its frame, for hit points and for energy.
+            Prefab("Effect/DynamicEffect/HPAndMP_Myself", "Hp", "HpBar", "Mp", "MpBar");
+            Prefab("Effect/DynamicEffect/HPAndMP_Enemy", "Hp", "HpBar", "Mp", "MpBar");
             foreach (string mountain in new string[] { "UI/UIRoot/BattleScene/UI Root Mountain (2D)", "UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)" })
             {
                 foreach (GameObject prefab in Prefab(mountain))

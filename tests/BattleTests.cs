@@ -1,0 +1,58 @@
+// B2, B4 (and B3): a story stage fought to its end and its result, each run from the main city as a player runs it
+// (tests/data/<job>.script and .commands), checked by what the client sent and what the screen shows.
+using System.IO;
+using Xunit;
+
+namespace Tests
+{
+    public class BattleTests
+    {
+        [Fact]
+        public void B2_FightAStoryStage()
+        {
+            string output = HostRun.Job("B2");
+            Assert.DoesNotContain("Exception", output);
+            // The Crypt Key's drop source: stage 1001, chosen; its fight button asks to enter it.
+            Assert.Matches(@"1001 \[InstanceData\] \[UIToggle True\][^\n]*\n\s+InstanceName \[UILabel ""The Crypt Gate""\]", output);
+            Assert.Contains("game <- 1538 e9 03 00 00", output);
+            Assert.Contains("E_CANINSTANCE_RESULT_SUCCESS", output);
+            // Hits land on both sides: the hero's losses over it, the skeletons' (a Fire Bolt, a tick of Frost Bolt's chill).
+            Assert.Matches(@"HPMfyselAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""-1""\]", output);
+            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""200""\]", output);
+            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""30""\]", output);
+            // The first wave falls, the second comes, and when it falls the stage's result goes to the server.
+            Assert.Contains("checkDlg, status: CameraMove nowBattleIndex; 1", output);
+            Assert.Contains("HuiHeNumLabel [UILabel \"2/2\"]", output);
+            Assert.Contains("checkDlg, status: Result nowBattleIndex; 2", output);
+            Assert.Contains("game <- 1537 e9 03 00 00", output);
+        }
+
+        [Fact]
+        public void B4_BattleResult()
+        {
+            string data = Path.GetFullPath(Path.Combine("tests", "data"));
+            string output = HostRun.Run("B4", File.ReadAllText(Path.Combine(data, "B2.script")),
+                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, "B4.commands")));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("game -> 2662", output);
+            // The won result: the team, the drops, exp, gold and skill points, the hero's exp, retry and continue.
+            Assert.Contains("FightResult [UILabel \"Victory\"]", output);
+            Assert.Matches(@"Char0 @\(0, -0\)\s+Icon \[UITexture Head_3000001\] \[TweenAlpha\]\s+Lvl \[UILabel ""Lv 5""\]", output);
+            Assert.Matches(@"icon \[UITexture Icon_6000001\]\s+countLabel \[UILabel ""2""\]", output);
+            Assert.Contains("icon [UITexture Icon_6010001]", output);
+            Assert.Contains("exp [UILabel \"10\"]", output);
+            Assert.Contains("gold [UILabel \"50\"]", output);
+            Assert.Contains("roleExp0 [UILabel \"10\"]", output);
+            Assert.Contains("m_RestartGame [UIButton]", output);
+            // The damage chart: the hero's damage against the skeletons', each with its share of the most.
+            Assert.Matches(@"AllyDamageCellGrid \[UIGrid\]\s+allyDmgCell\(Clone\) \[DamageCountCell\][^\n]*\n\s+PortraiTexture \[UITexture Head_3000001\]", output);
+            Assert.Matches(@"EnemyDamageCellGrid \[UIGrid\]\s+enemyDmgCell\(Clone\) \[DamageCountCell\][^\n]*\n\s+PortraiTexture \[UITexture Head_9000001\]", output);
+            Assert.Contains("PercentageBar [UIProgressBar 1]", output);
+            // Continue: back in the city, the drop source the fight came from is open again, the stage now with its stars.
+            string after = output.Substring(output.LastIndexOf("> scene"));
+            Assert.Contains("MainCity", after);
+            Assert.Matches(@"1001 \[InstanceData\][^\n]*\n(\s+.*\n)*?\s+DayLimited \[UILabel ""1/0""\]", after);
+            Assert.Contains("StarBright 2", after);
+        }
+    }
+}
