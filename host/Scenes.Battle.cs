@@ -31,6 +31,9 @@ namespace Host
             GameObject teamAI = sceneObj.GetComponent<BattleScene>().TeamAIPrefab;
             Set(teamAI, "m_protectMember", null);
             Set(teamAI, "m_baseTarget", null);
+            // The battle's own message box (a pause asks whether to leave), shown only when the code shows it.
+            Make(null, "MsgBox");
+            Path(null, "MsgBox/MainObj", false).SetActive(false);
             // A stage without an intro (its SceneAnimation) and the references that the code sets itself.
             foreach (string field in new string[] { "SceneAnimation", "m_BattleUI", "m_AnimationUI", "m_ProtectPos", "m_BasePos", "m_boxEffectPrefab" })
             {
@@ -70,8 +73,8 @@ namespace Host
         }
 
         // A battle model as its art held it: its skill actions take time as their clips did (a second each; guessed, the
-        // art is missing), so that a skill reaches its active times before its action ends; and its bind points (the
-        // head that the health bar stands over, the toes it sits between, the feet that moves start from).
+        // art is missing), so that a skill reaches its active times before its action ends; its body; and its bind
+        // points (the head that the health bar stands over, the toes it sits between, the feet that moves start from).
         static void ShapeSkillClips(GameObject model)
         {
             GameObject mesh = Path(model, "m_meshObject", false);
@@ -95,6 +98,9 @@ namespace Host
                 point.go = Path(mesh, node, true);
                 actor.BoxAndPointList.Add(point);
             }
+            // Its body, whose material fades a dead unit out before it goes.
+            Make(mesh, "body: SkinnedMeshRenderer");
+            actor.BodyMeshList.Add(Path(mesh, "body", false));
             Path(mesh, "Head", false).transform.localPosition = new Vector3(0f, 2f, 0f);
             Path(mesh, "Toe1", false).transform.localPosition = new Vector3(-0.2f, 0f, 0f);
             Path(mesh, "Toe2", false).transform.localPosition = new Vector3(0.2f, 0f, 0f);
@@ -144,13 +150,53 @@ namespace Host
             }
             Prefab("UI/Result/allyDmgCell", ": DamageCountCell");
             Prefab("UI/Result/enemyDmgCell", ": DamageCountCell");
+            // A unit's materials for each look it takes (plain, frozen, fading out, flashing, ...), blank ones.
+            foreach (GameObject prefab in Prefab("Manager/MeshRenderManager", ": MeshRenderManager"))
+            {
+                foreach (string material in new string[] { "Basic", "BasicOutLine", "IceBody", "FadeOut", "FlashLight", "StoneBody",
+                    "AnimationDiffuse", "LongSpecial", "LongSpecialIce" })
+                {
+                    Set(prefab, material, "asset: Materials/" + material);
+                }
+            }
             // The health bars over the units: the fill and its frame, for hit points and for energy.
-            Prefab("Effect/DynamicEffect/HPAndMP_Myself", "Hp", "HpBar", "Mp", "MpBar");
-            Prefab("Effect/DynamicEffect/HPAndMP_Enemy", "Hp", "HpBar", "Mp", "MpBar");
+            Prefab("Effect/DynamicEffect/HPAndMP_Myself", "Hp:", "HpBar:", "Mp:", "MpBar:");
+            Prefab("Effect/DynamicEffect/HPAndMP_Enemy", "Hp:", "HpBar:", "Mp:", "MpBar:");
             foreach (string mountain in new string[] { "UI/UIRoot/BattleScene/UI Root Mountain (2D)", "UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)" })
             {
                 foreach (GameObject prefab in Prefab(mountain))
                 {
+                    // A slot for each hero of the formation (five): its portrait, health and main skill's button, which
+                    // UIMountain finds by its name "Skill <slot>".
+                    UIMountain ui = prefab.GetComponent<UIMountain>();
+                    ui.m_attriList = new List<UIMountain.SimpleAttribute>();
+                    for (int i = 0; i < 5; i++)
+                    {
+                        GameObject slot = Path(prefab, "Heroes/Hero" + i, true);
+                        Make(slot, "headIcon: UITexture", "BackHeadIcon: UITexture", "HpIcon: UISprite", "Blood:", "SkillReady:", "SkillUse:",
+                            "Skill " + i + ": UIButton", "Skill " + i + "/frontCD: UITexture", "Skill " + i + "/SkillIcon: UITexture");
+                        // The button turns face up when the skill is ready (tween group 0) and back when it is used (1).
+                        GameObject button = Path(slot, "Skill " + i, false);
+                        for (int group = 0; group < 2; group++)
+                        {
+                            TweenRotation turn = button.AddComponent<TweenRotation>();
+                            turn.tweenGroup = group;
+                            turn.enabled = false;
+                        }
+                        UIMountain.SimpleAttribute attribute = new UIMountain.SimpleAttribute();
+                        attribute.panel = slot;
+                        attribute.headIcon = Path(slot, "headIcon", false).GetComponent<UITexture>();
+                        attribute.BackHeadIcon = Path(slot, "BackHeadIcon", false).GetComponent<UITexture>();
+                        attribute.HpIcon = Path(slot, "HpIcon", false).GetComponent<UISprite>();
+                        attribute.Blood = Path(slot, "Blood", false);
+                        attribute.SkillReady = Path(slot, "SkillReady", false);
+                        attribute.SkillUse = Path(slot, "SkillUse", false);
+                        attribute.skill = new UIMountain.ManualSkill();
+                        attribute.skill.panel = Path(slot, "Skill " + i, false);
+                        attribute.skill.frontCD = Path(slot, "Skill " + i + "/frontCD", false).GetComponent<UITexture>();
+                        attribute.skill.SkillIcon = Path(slot, "Skill " + i + "/SkillIcon", false).GetComponent<UITexture>();
+                        ui.m_attriList.Add(attribute);
+                    }
                     // The boss bar's count of bars as the prefab shows it before the first hit (UIMountain reads it back).
                     Path(prefab, "BossBloodNum", false).GetComponent<UILabel>().text = "x4";
                 }

@@ -34,8 +34,8 @@ public partial class GlobalFunction
         data.m_tag = owner.gameObject.tag;
         if (owner.m_roleData != null && owner.m_roleData.m_attrList.Count > (int)Actor.ActorAttribute.MAGIC_ATTACK)
         {
-            // The unit attacks with its stronger kind of attack (a mage's magic, a fighter's physical).
-            float attack = Mathf.Max(owner.GetAttribute((int)Actor.ActorAttribute.PHY_ATTACK), owner.GetAttribute((int)Actor.ActorAttribute.MAGIC_ATTACK));
+            // A unit attacks with its kind of damage: magic for a magic weapon, else physical.
+            float attack = owner.GetAttribute(IsMagic(owner) ? (int)Actor.ActorAttribute.MAGIC_ATTACK : (int)Actor.ActorAttribute.PHY_ATTACK);
             data.m_minAttack = attack;
             data.m_maxAttack = attack;
         }
@@ -79,8 +79,8 @@ public partial class GlobalFunction
     /// SkillBehaviorPara.m_FunctionId: what a behaviour does to each unit it takes. 44 (freeze) and
     /// 100004 (summon, its six parameters as Actor.SetCreatParam reads them) are the code's own; the
     /// other numbers are guessed, no code names them:
-    ///   1 damage: Param1 percent of the attacker's attack, Param2 its kind (0 physical, 1 magic),
-    ///     Param3 the seconds the hit staggers the target (0: none);
+    ///   1 damage: Param1 percent of the attacker's attack (of the attacker's kind), Param3 the seconds
+    ///     the hit staggers the target (0: none);
     ///   2 cure: Param1 percent of the attacker's attack;
     ///   3 adds buff Param1; 4 stuns for Param1 seconds; 5 knocks back for Param1 seconds;
     ///   10 missiles: Param1 Missile row, Param2 Bullet.Type, Param3 flight seconds, Param4 speed,
@@ -283,29 +283,60 @@ public partial class GlobalFunction
     }
 
     /// <summary>
-    /// A hit's damage: the attack of the snapshot times Param1 percent, cut by the target's
-    /// defence of its kind (defence d keeps 100 / (100 + d) of it), raised and lowered by the
-    /// attacker's deepen and the target's absorb percents, doubled by the attacker's crit damage
-    /// percent on a critical hit (a chance of crit rate less the target's crit defence, in 1000),
-    /// then the buffs: the attacker's damage-up, the target's damage cut, and for a missile the
-    /// ranged rise and fall. The formula is guessed; no code shows it.
+    /// Magic weapons (CDefine.DAMAGE_TYPE) deal magic damage, the rest physical.
+    /// </summary>
+    private static bool IsMagic(Actor actor)
+    {
+        return actor != null && actor.m_roleData != null && actor.m_roleData.m_data != null
+            && actor.m_roleData.m_data.m_WeaponType == (int)CDefine.DAMAGE_TYPE.DAMAGE_TYPE_MAGIC;
+    }
+
+    /// <summary>
+    /// The levelling curve of the battle's percentages as the role screens show them: a·k1 / (k2 + a·k1).
+    /// </summary>
+    private static float Curve(float value, float k1, float k2)
+    {
+        return value <= 0f ? 0f : value * k1 / (k2 + value * k1);
+    }
+
+    /// <summary>
+    /// A hit's damage, with the battle coefficients (DefineValue) as the role screens and the enemy
+    /// display read them: the snapshot's attack times Param1 percent and DamageCoefficient; cut by the
+    /// target's armour of the attacker's kind (the display's resist, d·k3 / (k4 + d·k3)); raised by
+    /// the attacker's deepen and lowered by the target's absorb of that kind (the same curve); raised
+    /// by its side's mage bonus (BattleScene's MageDamageRise); a critical hit (rate BaseCriticalRate
+    /// in 1000 plus the crit curve, the two-handed sword's bonus, less the target's crit defence
+    /// curve) takes the crit damage ratio (BaseCriticalDamageRatio plus crit damage, over
+    /// CriticalDamageMax, the archer's bonus added); then the buffs: the attacker's damage-up, for
+    /// a missile the ranged rise and the target's ranged fall, and the target's damage cut. How
+    /// the pieces join is guessed; the curves and coefficients are the code's.
     /// </summary>
     private static float HitDamage(Actor attacker, GameObject sender, ActorData data, SkillBehaviorParaData para, Actor target, out bool isCrit)
     {
-        bool magic = (int)ParaValue(para.m_Param2) == 1;
-        float damage = Random.Range((float)data.m_minAttack, (float)data.m_maxAttack) * ParaValue(para.m_Param1) / 100f;
-        float defence = Mathf.Max(0f, target.GetAttribute(magic ? (int)Actor.ActorAttribute.MAGIC_DEFENCE : (int)Actor.ActorAttribute.PHY_DEFENCE));
-        damage = damage * 100f / (100f + defence);
+        NewPlayerData k = ClientDataManager.CurrNewPlayerData;
+        bool magic = IsMagic(attacker);
+        float damage = Random.Range((float)data.m_minAttack, (float)data.m_maxAttack) * ParaValue(para.m_Param1) / 100f * k.DamageCoefficient;
+        float armour = target.GetAttribute(magic ? (int)Actor.ActorAttribute.MAGIC_DEFENCE : (int)Actor.ActorAttribute.PHY_DEFENCE);
+        damage *= 1f - Curve(armour, k.DamageCoefficient3, k.DamageCoefficient4);
+        isCrit = false;
         if (attacker != null && attacker.m_roleData != null)
         {
             float deepen = attacker.GetAttribute(magic ? (int)Actor.ActorAttribute.MAGIC_DEEPEN : (int)Actor.ActorAttribute.PHY_DEEPEN);
             float absorb = target.GetAttribute(magic ? (int)Actor.ActorAttribute.MAGIC_ABSORB : (int)Actor.ActorAttribute.PHY_ABSORB);
-            damage = damage * Mathf.Max(0f, 1f + (deepen - absorb) / 100f);
-            float critChance = attacker.GetAttribute((int)Actor.ActorAttribute.CRITICAL_RATE) - target.GetAttribute((int)Actor.ActorAttribute.CRITICAL_DEFENCE);
-            isCrit = Random.Range(0, 1000) < critChance;
+            damage *= Mathf.Max(0f, 1f + Curve(deepen, k.DamageCoefficient3, k.DamageCoefficient4) - Curve(absorb, k.DamageCoefficient3, k.DamageCoefficient4));
+            if (BattleScene.Active != null)
+            {
+                damage *= 1f + (attacker.CompareTag(Global.TAG_MYSELF) ? BattleScene.Active.m_myselfMageDamageRise : BattleScene.Active.m_enemyMageDamageRise);
+            }
+            int weapon = attacker.m_roleData.m_data.m_WeaponType;
+            float critRate = k.BaseCriticalRate / 1000f + (weapon == 4 ? k.TwoHandSwordWorriorCritical : 0f)
+                + Curve(attacker.GetAttribute((int)Actor.ActorAttribute.CRITICAL_RATE), k.BaseCriticalCoefficient1, k.BaseCriticalCoefficient2)
+                - Curve(target.GetAttribute((int)Actor.ActorAttribute.CRITICAL_DEFENCE), k.BaseCriticalCoefficient1, k.BaseCriticalCoefficient2);
+            isCrit = Random.value < critRate;
             if (isCrit)
             {
-                damage = damage * Mathf.Max(1f, attacker.GetAttribute((int)Actor.ActorAttribute.CRITICAL_DAMAGE) / 100f);
+                damage *= (k.BaseCriticalDamageRatio + attacker.GetAttribute((int)Actor.ActorAttribute.CRITICAL_DAMAGE)) / k.CriticalDamageMax
+                    + (weapon == 2 ? k.ArcherCriticalDamage : 0f);
             }
             damage += attacker.ShouldAddDamageByBuff(damage, target);
             if (sender != null && sender.GetComponent<Bullet>() != null)
@@ -313,10 +344,6 @@ public partial class GlobalFunction
                 damage += attacker.ShouldRemoteAddDamageImpact(damage);
                 damage -= target.ShouldRemoteReduceDamageImpact(damage);
             }
-        }
-        else
-        {
-            isCrit = false;
         }
         damage -= target.canReduceDamageByBuff(attacker, damage);
         return Mathf.Max(1f, damage);

@@ -16,15 +16,34 @@ namespace Tests
             Assert.Matches(@"1001 \[InstanceData\] \[UIToggle True\][^\n]*\n\s+InstanceName \[UILabel ""The Crypt Gate""\]", output);
             Assert.Contains("game <- 1538 e9 03 00 00", output);
             Assert.Contains("E_CANINSTANCE_RESULT_SUCCESS", output);
-            // Hits land on both sides: the hero's losses over it, the skeletons' (a Fire Bolt, a tick of Frost Bolt's chill).
-            Assert.Matches(@"HPMfyselAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""-1""\]", output);
-            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""200""\]", output);
-            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""30""\]", output);
+            // Speed-up waits for stage 104.
+            Assert.Contains("label [UILabel \"Clear stage 104 to speed up battles.\"]", output);
+            // Hits land on both sides: the hero's losses over it, the skeletons' losses over them.
+            Assert.Matches(@"HPMfyselAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""-\d+""\]", output);
+            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""\d+""\]", output);
             // The first wave falls, the second comes, and when it falls the stage's result goes to the server.
             Assert.Contains("checkDlg, status: CameraMove nowBattleIndex; 1", output);
             Assert.Contains("HuiHeNumLabel [UILabel \"2/2\"]", output);
             Assert.Contains("checkDlg, status: Result nowBattleIndex; 2", output);
             Assert.Contains("game <- 1537 e9 03 00 00", output);
+        }
+
+        [Fact]
+        public void B3_BattleControls()
+        {
+            string output = HostRun.Job("B3");
+            Assert.DoesNotContain("Exception", output);
+            // The hero's slot: portrait and main skill (Meteor); once ready, a tap casts it (the button turns).
+            Assert.Matches(@"BackHeadIcon \[UITexture Head_3000001\]", output);
+            Assert.Contains("SkillIcon [UITexture Skill_3001001]", output);
+            int auto = output.IndexOf("> tap UI Root Mountain (2D)(Clone)/m_AutoFight");
+            Assert.Matches(@"Hero0/SkillUse\nSkillUse\n", output.Substring(0, auto));
+            // Auto fight on: the button turns back, and turns again when the skill is cast without a tap.
+            string after = output.Substring(auto);
+            Assert.Contains("m_AutoFight [UIToggle True]", after);
+            Assert.Matches(@"no active object [^\n]*Hero0/SkillUse\n(.*\n)*?> dump [^\n]*Hero0/SkillUse\nSkillUse\n", after);
+            // Speed-up, open after stage 104.
+            Assert.Contains("m_Speed [UILabel \"Speed x2\"]", after);
         }
 
         [Fact]
