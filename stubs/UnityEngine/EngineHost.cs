@@ -24,6 +24,18 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; set; }
 
+        // An object (a placeholder prefab that its shaper made whole, or a scene object) whose components the host gave as
+        // the file held them: from now on it, its children and its copies are as objects made by code, whose GetComponent
+        // finds only what they carry (a scene object otherwise gets the component it is asked for).
+        public static void Complete(GameObject prefab)
+        {
+            prefab.m_IsScene = false;
+            foreach (Transform child in prefab.m_Transform.m_Children)
+            {
+                Complete(child.m_GameObject);
+            }
+        }
+
         // Objects made now are scene objects (a scene being built, a placeholder prefab).
         internal static int s_Building;
         // Script messages wait (a scene being built, a tree being cloned); the objects are woken afterwards.
@@ -73,13 +85,6 @@ namespace UnityEngine
                     yield return go;
                 }
             }
-        }
-
-        // An object whose components the host gave as the scene or prefab file held them: asking it for one it lacks
-        // gives nothing, as in the engine (a scene object otherwise gets the component it is asked for).
-        public static void Complete(GameObject go)
-        {
-            go.m_IsScene = false;
         }
 
         // One frame of the player loop.
