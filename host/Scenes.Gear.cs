@@ -180,6 +180,35 @@ namespace Host
             UIEventTrigger trigger = stoveButton.AddComponent<UIEventTrigger>();
             trigger.onPress.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onPress"));
             trigger.onRelease.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onRelease"));
+            // Artifact casting: the orange pieces, a grid of four a line inside its vertical scroll view (an 800x600
+            // window); the three material slots, each an icon on its slot in a grid that closes them up, with its
+            // background, frame and count; the two stat rows before and after, each a caption and a value on its row;
+            // a piece's cell with its background and its enchant stars.
+            GameObject casting = Resources.Load<GameObject>("UI/Panel/Casting");
+            GameObject list = Path(casting, "m_ScrollView", false);
+            list.AddComponent<UIPanel>().SetRect(0, 0, 800, 600);
+            list.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            Path(casting, "m_Grid", false).transform.SetParent(list.transform, false);
+            list.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 4;
+            Make(casting, "Needs: UIGrid");
+            foreach (string field in new string[] { "m_NeedItemIcon", "m_NeedItemBg", "m_NeedItemFram", "m_NeedItemNum" })
+            {
+                Slots(casting, field, "Needs/Need{0}/" + field, 3);
+            }
+            foreach (string field in new string[] { "m_BaseAttrName", "m_BaseAttrValue" })
+            {
+                Slots(casting, field, "m_BaseAttr/Row{0}/" + field, 2);
+            }
+            foreach (string field in new string[] { "m_NextBaseAttrName", "m_NextBaseAttrValue" })
+            {
+                Slots(casting, field, "m_BaseAttr/NextRow{0}/" + field, 2);
+            }
+            foreach (GameObject prefab in Prefab("UI/Enchant/CastingCell", ": CastingCell", "bg: UISprite", "m_Start: ItemBagStart"))
+            {
+                GameObject stars = Path(prefab, "m_Start", false);
+                Parts(stars, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
+                Parts(stars, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
+            }
         }
 
         static partial void BuildGear(string scene)

@@ -142,5 +142,27 @@ namespace Tests
             Assert.Contains("label [UILabel \"Forged!\"]", dumps[5]);
             Assert.DoesNotContain("Level", dumps[6]);
         }
+
+        // The bottom menu's artifact panel lists the orange pieces: both Dragon Blades (marked castable) and the Sun
+        // Helm. The first blade chosen, the helm cannot be used up with it; the second blade can: the panel shows the
+        // Dragonfire Blade to come, the stats before and after and the Rune Shards it takes. Casting sends both blades
+        // (671, 672, from the bag) and the list then holds the Dragonfire Blade and the helm.
+        [Fact]
+        public void E14_CastArtifact()
+        {
+            string output = HostRun.Job("E14");
+            string[] dumps = output.Split("> dump ");
+            Assert.Matches("672 \\[CastingCell\\][^>]*m_IconName \\[UILabel \"Dragon Blade\"\\]\\n *m_FightValue \\[UILabel \"Fight value:46\"\\]\\n *m_Selectbg \\[UISprite \\]\\n *m_advanced\\n", dumps[1]);
+            Assert.Contains("m_IconName [UILabel \"Sun Helm\"]", dumps[1]);
+            Assert.Contains("label [UILabel \"The second piece must be the same as the first.\"]", dumps[2]);
+            Assert.Contains("m_EquipName0 [UILabel \"Dragon Blade\"]", dumps[3]);
+            Assert.Contains("m_GetEquipName [UILabel \"Dragonfire Blade\"]", dumps[3]);
+            Assert.Contains("m_NextBaseAttrName [UILabel \"Physical Attack\"]\n      m_NextBaseAttrValue [UILabel \"+120\"]", dumps[3]);
+            Assert.Contains("m_NeedItemNum [UILabel \"[ECECEC]3[-]/[4DFECE]2\"]", dumps[3]);
+            Assert.Contains("game <- 1721 9f 02 00 00 00 00 00 00 00 00 00 00 a0 02 00 00 00 00 00 00 00 00 00 00", output);
+            Assert.Contains("m_IconName [UILabel \"Dragonfire Blade\"]", dumps[4]);
+            Assert.DoesNotContain("672", dumps[4]);
+            Assert.Contains("label [UILabel \"The artifact is cast.\"]", dumps[5]);
+        }
     }
 }
