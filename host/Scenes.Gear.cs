@@ -209,6 +209,49 @@ namespace Host
                 Parts(stars, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
                 Parts(stars, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
             }
+            // The hero panel's talent button and its talent panel (hidden until shown): the four attribute buttons,
+            // "Type" with the index that the code reads back, each with its selected, plain and check sprites; their
+            // four levels and level-up effects; the three material slots, each an icon on its slot in a grid that closes
+            // them up; the talent lists' grids; the offer to get more materials (hidden) and its two buttons. A talent
+            // row of either list: its five requirements, each a count on its row beside its icon (hidden until filled).
+            GameObject hero = Resources.Load<GameObject>("UI/Panel/RoleInfo");
+            Make(hero, "TalentBtn: UIButton", "m_Talent: TalentPanel");
+            Click(Path(hero, "TalentBtn", false), hero.GetComponent("RoleInfo"), "ShowMyTalentPanel");
+            GameObject talent = Path(hero, "m_Talent", false);
+            Settle(talent.transform);
+            string[] types = { "Attrs/Type0", "Attrs/Type1", "Attrs/Type2", "Attrs/Type3" };
+            foreach (string type in types)
+            {
+                Make(talent, type + "/Selected: UISprite", type + "/common: UISprite", type + "/Checkmark: UISprite");
+            }
+            Parts(talent, "m_Attr", types);
+            Slots(talent, "m_currentLevel", "Attrs/Type{0}/Level", 4);
+            Slots(talent, "m_effectIcon", "Attrs/Type{0}/Effect", 4);
+            Make(talent, "Needs: UIGrid", "m_LeftTalentGrid: UIGrid", "m_TalentListGrid: UIGrid");
+            foreach (string field in new string[] { "m_NeedItemIcon", "m_NeedItemBg", "m_NeedItemFram", "m_NeedItemNum" })
+            {
+                Slots(talent, field, "Needs/Need{0}/" + field, 3);
+            }
+            GameObject offer = Path(talent, "m_ChangeTheMaterialObj", false);
+            foreach (string part in new string[] { "m_ChangeDes", "m_ChangeOkBtn", "m_ChangeOkLabel", "m_ChangeCloseBtn", "m_ChangeCloseLabel" })
+            {
+                Path(talent, part, false).transform.SetParent(offer.transform, false);
+            }
+            offer.SetActive(false);
+            talent.SetActive(false);
+            foreach (string cell in new string[] { "UI/Role/LeftTalentCell", "UI/Role/TalentCell" })
+            {
+                foreach (GameObject prefab in Prefab(cell, ": " + cell.Substring(cell.LastIndexOf('/') + 1)))
+                {
+                    Slots(prefab, "m_label", "Needs/Need{0}/Count", 5);
+                    Slots(prefab, "attrIcon", "Needs/Need{0}/Icon", 5);
+                    // A row shows once the code fills it.
+                    for (int i = 0; i < 5; i++)
+                    {
+                        Path(prefab, "Needs/Need" + i, false).SetActive(false);
+                    }
+                }
+            }
         }
 
         static partial void BuildGear(string scene)

@@ -1,5 +1,5 @@
-// H1, H4, H8: the hero roster, levelling a hero up with exp potions and the formations, each run from the main city
-// as a player runs it (tests/data/<job>.script and .commands).
+// H1, H4, H7, H8: the hero roster, levelling a hero up with exp potions, talents and the formations, each run from
+// the main city as a player runs it (tests/data/<job>.script and .commands).
 using Xunit;
 
 namespace Tests
@@ -62,6 +62,29 @@ namespace Tests
             Assert.Matches("nameLabel \\[UILabel \"Aldric\"\\]\\n *LevelNum \\[UILabel \"5\"\\]", dumps[3]);
             Assert.Contains("Num1 [UILabel \"1\"]", dumps[3]);
             Assert.Contains("label [UILabel \"Item used.\"]", dumps[4]);
+        }
+
+        // The hero panel's talent button opens Corvin's talents: both talent rows and his health at level 0, the next
+        // level's +50 and the scroll it takes. Raising his attack (attribute 3, hero 3000001) brings it to level 1 (+20)
+        // and puts the attack row first; raising his health is refused for want of the right material, and the offer to
+        // look for more shows, then closes.
+        [Fact]
+        public void H7_RaiseTalents()
+        {
+            string output = HostRun.Job("H7");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("m_TName [UILabel \"Sturdy I\"]", dumps[1]);
+            Assert.Contains("m_TName [UILabel \"Arcane I\"]", dumps[1]);
+            Assert.Contains("m_CurrentTxt [UILabel \"Health[-]\"]\n  m_CurrentValue [UILabel \"+0\"]\n  m_NextLevel [UILabel \"LV1\"]\n  m_NextTxt [UILabel \"Health[-]\"]\n  m_NextValue [UILabel \"+50\"]", dumps[1]);
+            Assert.Contains("m_NeedItemNum [UILabel \"[ECECEC]3[-]/[4DFECE]1\"]", dumps[1]);
+            Assert.Contains("game <- 1686 03 00 00 00 c1 c6 2d 00", output);
+            Assert.Matches("m_LeftTalentGrid \\[UIGrid\\]\\n *10021 ", dumps[2]);
+            Assert.Contains("m_CurrentLevel [UILabel \"LV1\"]\n  m_CurrentTxt [UILabel \"Attack[-]\"]\n  m_CurrentValue [UILabel \"+20\"]", dumps[2]);
+            Assert.Contains("Checkmark [UISprite ]\n      Level [UILabel \"Lv1\"]", dumps[2]);
+            Assert.Contains("NewLabel [UILabel \"Attack+20\"]", dumps[3]);
+            Assert.Contains("game <- 1686 00 00 00 00 c1 c6 2d 00", output);
+            Assert.Contains("m_ChangeDes [UILabel \"You need more Talent Scrolls. Look for them in the events?\"]", dumps[4]);
+            Assert.Contains("no active object", dumps[5]);
         }
     }
 }
