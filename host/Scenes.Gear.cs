@@ -209,6 +209,10 @@ namespace Host
                 Parts(stars, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
                 Parts(stars, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
             }
+            // A hero of the recruit screen's list: a toggle and a button, its portrait, weapon icon, quality frame, its
+            // "recruited" caption and its new mark.
+            Prefab("UI/Recruit/RecruitItem", ": UIToggle, UIButton", "HeadIcon: UITexture", "WeaponIcon: UISprite",
+                "qualityBox: UISprite", "Recruited: UILabel", "NewContent");
             // The hero panel's talent button and its talent panel (hidden until shown): the four attribute buttons,
             // "Type" with the index that the code reads back, each with its selected, plain and check sprites; their
             // four levels and level-up effects; the three material slots, each an icon on its slot in a grid that closes
@@ -256,6 +260,47 @@ namespace Host
 
         static partial void BuildGear(string scene)
         {
+            if (scene == "RecruitScene")
+            {
+                // The recruit screen's four weapon tabs, "WeaponType" with the type that the code reads back, each with
+                // its new mark; the heroes' grid inside its scroll view; the preview button and the growth preview, the
+                // training result (shown and hidden through its own scale tween), each with their four stat rows.
+                GameObject recruit = Path(null, "UI Root Recruit(Clone)", false);
+                string[] tabs = { "WeaponType1", "WeaponType2", "WeaponType3", "WeaponType4" };
+                foreach (string tab in tabs)
+                {
+                    Make(recruit, "Tabs/" + tab + ": TweenScale, UIButton", "Tabs/" + tab + "/NewContent: UISprite");
+                }
+                Parts(recruit, "m_WeaponTypeList", Array.ConvertAll(tabs, tab => "Tabs/" + tab));
+                Path(recruit, "m_RoleGrid", false).transform.SetParent(Path(recruit, "m_ScrollView", false).transform, false);
+                Make(recruit, "m_previewBtn: UIButton", "m_PreviewObj: UITrainPreview", "m_TrainSuccess: UITrainSuccess, TweenScale");
+                Click(Path(recruit, "m_previewBtn", false), recruit.GetComponent("UIRecruit"), "Preview");
+                GameObject preview = Path(recruit, "m_PreviewObj", false);
+                Settle(preview.transform);
+                Parts(preview, "m_OldValueLabel", "Old0", "Old1", "Old2", "Old3");
+                Parts(preview, "m_CurrentLabel", "Next0", "Next1", "Next2", "Next3");
+                preview.SetActive(false);
+                GameObject trained = Path(recruit, "m_TrainSuccess", false);
+                Settle(trained.transform);
+                Set(trained, "m_MainTweenScale", "UI Root Recruit(Clone)/m_TrainSuccess");
+                Parts(trained, "m_OldValue", "Old0", "Old1", "Old2", "Old3");
+                Parts(trained, "m_CurrentLabel", "Now0", "Now1", "Now2", "Now3");
+                trained.SetActive(false);
+                // The 3D show of the chosen hero: one scene set (the melee one), its hero's stand and three enemy stands.
+                Make(null, "ShowScene: ShowScene", "ShowScene/Melee/Info", "ShowScene/Melee/ActorPos");
+                ShowScene show = Path(null, "ShowScene", false).GetComponent<ShowScene>();
+                ShowScene.SceneInfo set = new ShowScene.SceneInfo();
+                set.mode = ShowScene.Mode.Melee;
+                set.Info = Path(null, "ShowScene/Melee/Info", false);
+                set.ActorPos = Path(null, "ShowScene/Melee/ActorPos", false);
+                set.EnemyPosList = new List<GameObject>();
+                for (int i = 0; i < 3; i++)
+                {
+                    set.EnemyPosList.Add(Path(null, "ShowScene/Melee/EnemyPos" + i, true));
+                }
+                show.m_SceneInfoList.Add(set);
+                show.m_currSceneInfo = new ShowScene.SceneInfo();
+            }
             if (scene == "MainCity" || scene == "DJC_day")
             {
                 // The pop-up of a piece shown in the chat feed (hidden until a row that carries one is tapped): its two

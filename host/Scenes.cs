@@ -101,8 +101,10 @@ namespace Host
                         "MenuItem 17");
                     break;
                 case "RecruitScene":
+                    // The recruit screen, the stand of the hero shown, and the bag pop-ups' root (for where an item drops).
                     Make(null, "Main Camera: Camera #MainCamera", "UI Root Recruit(Clone): UIRecruit",
-                        "UI Root Recruit(Clone)/Camera/Video/Frame", "UI Root Recruit(Clone)/Camera/Info/Frame");
+                        "UI Root Recruit(Clone)/Camera/Video/Frame", "UI Root Recruit(Clone)/Camera/Info/Frame", "ShowScene_ActorPos:",
+                        "UI Root Bag Function Click(Clone): UIBagFuntionClick");
                     break;
                 case "DiscoveryScene":
                     Make(null, "Main Camera: Camera #MainCamera", "UI Root Discovery(Clone): UIDiscovery",
