@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -208,6 +209,35 @@ namespace Host
                 GameObject stars = Path(prefab, "m_Start", false);
                 Parts(stars, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
                 Parts(stars, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
+            }
+            // The refine panel: the piece to refine and the two to use up, each a cell whose parts show on its main
+            // object; the bag's pieces, a grid of cells (the cell prefab: its tick, mask and enchant stars hidden until shown).
+            GameObject refine = Resources.Load<GameObject>("UI/Panel/Refine");
+            Make(refine, "Chosen/Cell0: RefineCell", "Chosen/Cell1: RefineCell", "Chosen/Cell2: RefineCell");
+            Parts(refine, "m_Cells", "Chosen/Cell0", "Chosen/Cell1", "Chosen/Cell2");
+            Set(refine, "m_CellPrefab", "asset: UI/Refine/RefineCell");
+            List<GameObject> cells = new List<GameObject>(Prefab("UI/Refine/RefineCell", ": RefineCell"));
+            cells.AddRange(((IList<RefineCell>)Field(refine, "m_Cells").GetValue(refine.GetComponent("Refine"))).Select(c => c.gameObject));
+            foreach (GameObject cell in cells)
+            {
+                Settle(cell.transform);
+                foreach (string part in new string[] { "m_BackColor", "m_Icon", "m_Frame" })
+                {
+                    Path(cell, part, false).transform.SetParent(Path(cell, "m_MainObj", false).transform, false);
+                }
+                foreach (string part in new string[] { "m_DuiGou", "m_Mengban", "m_Start2", "m_Start13" })
+                {
+                    Path(cell, part, false).SetActive(false);
+                }
+            }
+            // The side menus of the panels the bottom menu opens, each a button "MenuItem" with the panel's index
+            // (which panel each shows, by its caption, is this list's guess): Heroes, Bag, Equipment (the refine
+            // panel) and Guild on the right, Quests, Mail and Forge (the furnace) on the left.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root PanelManager (3D)"))
+            {
+                Parts(prefab, "m_RighBtnList", "m_RightMenu/MenuItem 0", "m_RightMenu/MenuItem 1", "m_RightMenu/MenuItem 24",
+                    "m_RightMenu/MenuItem 3");
+                Parts(prefab, "m_LeftBtnList", "m_LeftMenu/MenuItem 7", "m_LeftMenu/MenuItem 4", "m_LeftMenu/MenuItem 9");
             }
             // A hero of the recruit screen's list: a toggle and a button, its portrait, weapon icon, quality frame, its
             // "recruited" caption and its new mark.

@@ -164,5 +164,25 @@ namespace Tests
             Assert.DoesNotContain("672", dumps[4]);
             Assert.Contains("label [UILabel \"The artifact is cast.\"]", dumps[5]);
         }
+
+        // The bag's side menu leads to the refine panel, which lists the bag's pieces. With the Iron Helm to refine and
+        // one cap only, refining tells to choose two pieces to use up; with both caps it asks first, then sends the helm
+        // and the caps (612; 611, 613, all from the bag); the caps go, the helm stays chosen.
+        [Fact]
+        public void E9_RefineEquipment()
+        {
+            string output = HostRun.Job("E9");
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("611 [RefineCell] [UIEventListener] @(0, -0)", dumps[1]);
+            Assert.Contains("612 [RefineCell] [UIEventListener] @(200, -0)\n      m_MainObj\n        m_BackColor [UISprite ItemBGGreen]\n        m_Icon [UITexture Icon_1200002]", dumps[1]);
+            Assert.Contains("613 [RefineCell]", dumps[1]);
+            Assert.Contains("label [UILabel \"Choose a piece to refine and two pieces to use up.\"]", dumps[2]);
+            Assert.Matches("Cell0 \\[RefineCell\\]\\n *m_MainObj\\n[^\\n]*\\n *m_Icon \\[UITexture Icon_1200002\\][^C]*Cell1 \\[RefineCell\\]\\n *m_MainObj\\n[^\\n]*\\n *m_Icon \\[UITexture Icon_1200001\\][^C]*Cell2 \\[RefineCell\\]\\n *m_MainObj", dumps[3]);
+            Assert.Contains("label [UILabel \"[312320]Refine Iron Helm? The two other pieces are used up.[-]\"]", dumps[4]);
+            Assert.Contains("game <- 1673 64 02 00 00 00 00 00 00 00 00 00 00 63 02 00 00 00 00 00 00 65 02 00 00 00 00 00 00", output);
+            Assert.DoesNotContain("Icon_1200001", dumps[5]);
+            Assert.Contains("Cell0 [RefineCell]\n      m_MainObj\n        m_BackColor [UISprite ItemBGGreen]", dumps[5]);
+            Assert.Contains("label [UILabel \"Refined!\"]", dumps[6]);
+        }
     }
 }
