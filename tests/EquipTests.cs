@@ -88,7 +88,7 @@ namespace Tests
             Assert.Contains("m_AttrDes [UILabel \"Health\"]\n      m_AttrNum [UILabel \"+0\"]\n      m_Level [UILabel \"0\"]", dumps[2]);
             Assert.Contains("m_Icon [UITexture Icon_8102]", dumps[2]);
             Assert.Contains("m_TotalNum [UILabel \"3\"]", dumps[2]);
-            Assert.Contains("label [UILabel \"You have no more of this material.\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"You do not have enough of the items needed.\"]", dumps[3]);
             Assert.Contains("m_CostGold [UILabel \"100\"]", dumps[4]);
             Assert.Contains("game <- 1592 6d 02 00 00 00 00 00 00 01 00 00 00 00 00 00 00 01 00 00 00 82 02 00 00 00 00 00 00 01 00 00 00", output);
             Assert.Contains("m_AttrNum [UILabel \"+3\"]\n      m_Level [UILabel \"1\"]", dumps[5]);

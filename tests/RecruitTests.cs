@@ -27,7 +27,7 @@ namespace Tests
             Assert.Contains("label [UILabel \"Aldric joins your team!\"]", dumps[5]);
             Assert.Contains("qualityBox [UISprite QualityBox_Blue]\n      Recruited [UILabel \"Recruited\"]", dumps[6]);
             Assert.Contains("ActorPos\n      Actor101(Clone)_Show [Actor]", dumps[7]);
-            Assert.Contains("label [UILabel \"[312320]A new hero has joined you. Look at your heroes?[-]\"]", dumps[8]);
+            Assert.Contains("label [UILabel \"[312320]A new hero has joined your team![-]\"]", dumps[8]);
             Assert.Contains("HeadIcon 1 [UITexture Head_1000001]", dumps[9]);
         }
 
