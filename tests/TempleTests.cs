@@ -22,7 +22,7 @@ namespace Tests
             Assert.Matches("Card0 \\[UITexture Icon_5000003\\]\\n.*\\n *num \\[UILabel \"4\"\\]", dumps[2]);
             Assert.Matches("Card1 \\[UITexture Icon_5000001\\]\\n.*\\n *num \\[UILabel \"2\"\\]", dumps[2]);
             Assert.Contains("game <- 1697 03 00 00 00", output);
-            Assert.Contains("label [UILabel \"You do not have enough to open this chest.\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"You do not have enough of the items needed.\"]", dumps[3]);
         }
 
         // The bag lists both hero cards; Decompose on the Aldric Card (3) opens its pop-up at 1 card for 5 Hero Essence,
