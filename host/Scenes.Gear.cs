@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -180,10 +181,156 @@ namespace Host
             UIEventTrigger trigger = stoveButton.AddComponent<UIEventTrigger>();
             trigger.onPress.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onPress"));
             trigger.onRelease.Add(new EventDelegate((MonoBehaviour)stove.GetComponent("StoveShift"), "onRelease"));
+            // Artifact casting: the orange pieces, a grid of four a line inside its vertical scroll view (an 800x600
+            // window); the three material slots, each an icon on its slot in a grid that closes them up, with its
+            // background, frame and count; the two stat rows before and after, each a caption and a value on its row;
+            // a piece's cell with its background and its enchant stars.
+            GameObject casting = Resources.Load<GameObject>("UI/Panel/Casting");
+            GameObject list = Path(casting, "m_ScrollView", false);
+            list.AddComponent<UIPanel>().SetRect(0, 0, 800, 600);
+            list.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            Path(casting, "m_Grid", false).transform.SetParent(list.transform, false);
+            list.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 4;
+            Make(casting, "Needs: UIGrid");
+            foreach (string field in new string[] { "m_NeedItemIcon", "m_NeedItemBg", "m_NeedItemFram", "m_NeedItemNum" })
+            {
+                Slots(casting, field, "Needs/Need{0}/" + field, 3);
+            }
+            foreach (string field in new string[] { "m_BaseAttrName", "m_BaseAttrValue" })
+            {
+                Slots(casting, field, "m_BaseAttr/Row{0}/" + field, 2);
+            }
+            foreach (string field in new string[] { "m_NextBaseAttrName", "m_NextBaseAttrValue" })
+            {
+                Slots(casting, field, "m_BaseAttr/NextRow{0}/" + field, 2);
+            }
+            foreach (GameObject prefab in Prefab("UI/Enchant/CastingCell", ": CastingCell", "bg: UISprite", "m_Start: ItemBagStart"))
+            {
+                GameObject stars = Path(prefab, "m_Start", false);
+                Parts(stars, "m_StartSprite", "Start0/Star0", "Start0/Star1", "Start0/Star2");
+                Parts(stars, "m_StartSprite1", "Start1/Star0", "Start1/Star1");
+            }
+            // The refine panel: the piece to refine and the two to use up, each a cell whose parts show on its main
+            // object; the bag's pieces, a grid of cells (the cell prefab: its tick, mask and enchant stars hidden until shown).
+            GameObject refine = Resources.Load<GameObject>("UI/Panel/Refine");
+            Make(refine, "Chosen/Cell0: RefineCell", "Chosen/Cell1: RefineCell", "Chosen/Cell2: RefineCell");
+            Parts(refine, "m_Cells", "Chosen/Cell0", "Chosen/Cell1", "Chosen/Cell2");
+            Set(refine, "m_CellPrefab", "asset: UI/Refine/RefineCell");
+            List<GameObject> cells = new List<GameObject>(Prefab("UI/Refine/RefineCell", ": RefineCell"));
+            cells.AddRange(((IList<RefineCell>)Field(refine, "m_Cells").GetValue(refine.GetComponent("Refine"))).Select(c => c.gameObject));
+            foreach (GameObject cell in cells)
+            {
+                Settle(cell.transform);
+                foreach (string part in new string[] { "m_BackColor", "m_Icon", "m_Frame" })
+                {
+                    Path(cell, part, false).transform.SetParent(Path(cell, "m_MainObj", false).transform, false);
+                }
+                foreach (string part in new string[] { "m_DuiGou", "m_Mengban", "m_Start2", "m_Start13" })
+                {
+                    Path(cell, part, false).SetActive(false);
+                }
+            }
+            // The side menus of the panels the bottom menu opens, each a button "MenuItem" with the panel's index
+            // (which panel each shows, by its caption, is this list's guess): Heroes, Bag, Equipment (the refine
+            // panel) and Guild on the right, Quests, Mail and Forge (the furnace) on the left.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root PanelManager (3D)"))
+            {
+                Parts(prefab, "m_RighBtnList", "m_RightMenu/MenuItem 0", "m_RightMenu/MenuItem 1", "m_RightMenu/MenuItem 24",
+                    "m_RightMenu/MenuItem 3");
+                Parts(prefab, "m_LeftBtnList", "m_LeftMenu/MenuItem 7", "m_LeftMenu/MenuItem 4", "m_LeftMenu/MenuItem 9");
+            }
+            // A hero of the recruit screen's list: a toggle and a button, its portrait, weapon icon, quality frame, its
+            // "recruited" caption and its new mark.
+            Prefab("UI/Recruit/RecruitItem", ": UIToggle, UIButton", "HeadIcon: UITexture", "WeaponIcon: UISprite",
+                "qualityBox: UISprite", "Recruited: UILabel", "NewContent");
+            // The hero panel's talent button and its talent panel (hidden until shown): the four attribute buttons,
+            // "Type" with the index that the code reads back, each with its selected, plain and check sprites; their
+            // four levels and level-up effects; the three material slots, each an icon on its slot in a grid that closes
+            // them up; the talent lists' grids; the offer to get more materials (hidden) and its two buttons. A talent
+            // row of either list: its five requirements, each a count on its row beside its icon (hidden until filled).
+            GameObject hero = Resources.Load<GameObject>("UI/Panel/RoleInfo");
+            Make(hero, "TalentBtn: UIButton", "m_Talent: TalentPanel");
+            Click(Path(hero, "TalentBtn", false), hero.GetComponent("RoleInfo"), "ShowMyTalentPanel");
+            GameObject talent = Path(hero, "m_Talent", false);
+            Settle(talent.transform);
+            string[] types = { "Attrs/Type0", "Attrs/Type1", "Attrs/Type2", "Attrs/Type3" };
+            foreach (string type in types)
+            {
+                Make(talent, type + "/Selected: UISprite", type + "/common: UISprite", type + "/Checkmark: UISprite");
+            }
+            Parts(talent, "m_Attr", types);
+            Slots(talent, "m_currentLevel", "Attrs/Type{0}/Level", 4);
+            Slots(talent, "m_effectIcon", "Attrs/Type{0}/Effect", 4);
+            Make(talent, "Needs: UIGrid", "m_LeftTalentGrid: UIGrid", "m_TalentListGrid: UIGrid");
+            foreach (string field in new string[] { "m_NeedItemIcon", "m_NeedItemBg", "m_NeedItemFram", "m_NeedItemNum" })
+            {
+                Slots(talent, field, "Needs/Need{0}/" + field, 3);
+            }
+            GameObject offer = Path(talent, "m_ChangeTheMaterialObj", false);
+            foreach (string part in new string[] { "m_ChangeDes", "m_ChangeOkBtn", "m_ChangeOkLabel", "m_ChangeCloseBtn", "m_ChangeCloseLabel" })
+            {
+                Path(talent, part, false).transform.SetParent(offer.transform, false);
+            }
+            offer.SetActive(false);
+            talent.SetActive(false);
+            foreach (string cell in new string[] { "UI/Role/LeftTalentCell", "UI/Role/TalentCell" })
+            {
+                foreach (GameObject prefab in Prefab(cell, ": " + cell.Substring(cell.LastIndexOf('/') + 1)))
+                {
+                    Slots(prefab, "m_label", "Needs/Need{0}/Count", 5);
+                    Slots(prefab, "attrIcon", "Needs/Need{0}/Icon", 5);
+                    // A row shows once the code fills it.
+                    for (int i = 0; i < 5; i++)
+                    {
+                        Path(prefab, "Needs/Need" + i, false).SetActive(false);
+                    }
+                }
+            }
         }
 
         static partial void BuildGear(string scene)
         {
+            if (scene == "RecruitScene")
+            {
+                // The recruit screen's four weapon tabs, "WeaponType" with the type that the code reads back, each with
+                // its new mark; the heroes' grid inside its scroll view; the preview button and the growth preview, the
+                // training result (shown and hidden through its own scale tween), each with their four stat rows.
+                GameObject recruit = Path(null, "UI Root Recruit(Clone)", false);
+                string[] tabs = { "WeaponType1", "WeaponType2", "WeaponType3", "WeaponType4" };
+                foreach (string tab in tabs)
+                {
+                    Make(recruit, "Tabs/" + tab + ": TweenScale, UIButton", "Tabs/" + tab + "/NewContent: UISprite");
+                }
+                Parts(recruit, "m_WeaponTypeList", Array.ConvertAll(tabs, tab => "Tabs/" + tab));
+                Path(recruit, "m_RoleGrid", false).transform.SetParent(Path(recruit, "m_ScrollView", false).transform, false);
+                Make(recruit, "m_previewBtn: UIButton", "m_PreviewObj: UITrainPreview", "m_TrainSuccess: UITrainSuccess, TweenScale");
+                Click(Path(recruit, "m_previewBtn", false), recruit.GetComponent("UIRecruit"), "Preview");
+                GameObject preview = Path(recruit, "m_PreviewObj", false);
+                Settle(preview.transform);
+                Parts(preview, "m_OldValueLabel", "Old0", "Old1", "Old2", "Old3");
+                Parts(preview, "m_CurrentLabel", "Next0", "Next1", "Next2", "Next3");
+                preview.SetActive(false);
+                GameObject trained = Path(recruit, "m_TrainSuccess", false);
+                Settle(trained.transform);
+                Set(trained, "m_MainTweenScale", "UI Root Recruit(Clone)/m_TrainSuccess");
+                Parts(trained, "m_OldValue", "Old0", "Old1", "Old2", "Old3");
+                Parts(trained, "m_CurrentLabel", "Now0", "Now1", "Now2", "Now3");
+                trained.SetActive(false);
+                // The 3D show of the chosen hero: one scene set (the melee one), its hero's stand and three enemy stands.
+                Make(null, "ShowScene: ShowScene", "ShowScene/Melee/Info", "ShowScene/Melee/ActorPos");
+                ShowScene show = Path(null, "ShowScene", false).GetComponent<ShowScene>();
+                ShowScene.SceneInfo set = new ShowScene.SceneInfo();
+                set.mode = ShowScene.Mode.Melee;
+                set.Info = Path(null, "ShowScene/Melee/Info", false);
+                set.ActorPos = Path(null, "ShowScene/Melee/ActorPos", false);
+                set.EnemyPosList = new List<GameObject>();
+                for (int i = 0; i < 3; i++)
+                {
+                    set.EnemyPosList.Add(Path(null, "ShowScene/Melee/EnemyPos" + i, true));
+                }
+                show.m_SceneInfoList.Add(set);
+                show.m_currSceneInfo = new ShowScene.SceneInfo();
+            }
             if (scene == "MainCity" || scene == "DJC_day")
             {
                 // The pop-up of a piece shown in the chat feed (hidden until a row that carries one is tapped): its two
