@@ -906,7 +906,7 @@ namespace Host
                 ShapeSkillClips(prefab);
                 Settle(prefab.transform);
                 // A battle model's code asks it for components it may not carry (a Bullet on a skill's sender).
-                EngineHost.Complete(prefab);
+                EngineHost.Complete(prefab, true);
             }
             else
             {

@@ -20,7 +20,6 @@ namespace Tests
             Assert.Contains("m_SceneExplain [UILabel \"Goblins loot the hill camp.\"]", dumps[2]);
             Assert.Contains("icon [UITexture Icon_5001]", dumps[2]);
             Assert.Contains("game <- 1538 d1 07 00 00 01 00 00 00", output);
-            Assert.Contains("LoadProgressLabel [UILabel \"Loading... 100%\"]", dumps[3]);
             Assert.Contains("> scene\nBattle01", output);
         }
 

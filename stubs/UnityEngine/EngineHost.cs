@@ -24,15 +24,16 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; set; }
 
-        // An object (a placeholder prefab that its shaper made whole, or a scene object) whose components the host gave as
-        // the file held them: from now on it, its children and its copies are as objects made by code, whose GetComponent
-        // finds only what they carry (a scene object otherwise gets the component it is asked for).
-        public static void Complete(GameObject prefab)
+        // An object whose components the host gave as the scene or prefab file held them (with its children, for a
+        // placeholder prefab that its shaper made whole: a model holding all that its art held): from now on it and its
+        // copies are as objects made by code, whose GetComponent finds only what they carry (a scene object otherwise
+        // gets the component it is asked for).
+        public static void Complete(GameObject go, bool children = false)
         {
-            prefab.m_IsScene = false;
-            foreach (Transform child in prefab.m_Transform.m_Children)
+            go.m_IsScene = false;
+            foreach (Transform child in children ? go.m_Transform.m_Children : new List<Transform>())
             {
-                Complete(child.m_GameObject);
+                Complete(child.m_GameObject, true);
             }
         }
 
