@@ -40,6 +40,14 @@ namespace Host
                 Set("BattleScene", field, null);
             }
             Make(null, "BattleScene/m_Spawner/InitPos0");
+            BattleSceneTutorial tutorial = sceneObj.GetComponent<BattleSceneTutorial>();
+            if (tutorial != null)
+            {
+                // A new account's first battle is set in its scene, not by the player's data: stage 1 (the field's
+                // default) with the heroes the scene lists (guessed: the three heroes the tables hold).
+                tutorial.m_isDebugModel = true;
+                tutorial.m_myselfIdList = new List<int> { 1000001, 2000001, 3000001 };
+            }
             BattleScene battle = sceneObj.GetComponent<BattleScene>();
             battle.m_InitPos = new List<Transform> { Path(null, "BattleScene/m_Spawner/InitPos0", false).transform };
             Transform spawner = Path(null, "BattleScene/m_Spawner", false).transform;
@@ -168,6 +176,17 @@ namespace Host
                 {
                     // A slot for each hero of the formation (five): its portrait, health and main skill's button, which
                     // UIMountain finds by its name "Skill <slot>".
+                    // The fight's countdown (minutes, colon, seconds) sits in a panel of its own, which the first battle hides.
+                    GameObject countdown = Path(prefab, "FightTime", true);
+                    foreach (string label in new string[] { "FenBossFightCDTime", "MaoHaoFightCDTime", "MiaoBossFightCDTime" })
+                    {
+                        Path(prefab, label, false).transform.SetParent(countdown.transform, false);
+                    }
+                    if (mountain.Contains("Tutorial"))
+                    {
+                        // The first battle's naming panel: the team's free first name, with a random name on its dice.
+                        Make(prefab, "Camera/NamePanel: ChangeNameFree");
+                    }
                     UIMountain ui = prefab.GetComponent<UIMountain>();
                     ui.m_attriList = new List<UIMountain.SimpleAttribute>();
                     for (int i = 0; i < 5; i++)

@@ -73,5 +73,28 @@ namespace Tests
             Assert.Matches(@"1001 \[InstanceData\][^\n]*\n(\s+.*\n)*?\s+DayLimited \[UILabel ""1/0""\]", after);
             Assert.Contains("StarBright 2", after);
         }
+
+        [Fact]
+        public void S8_FirstBattleAndFreeName()
+        {
+            string output = HostRun.Job("S8");
+            Assert.DoesNotContain("Exception", output);
+            // A new account (no tutorial step done) goes to the first battle, whose naming panel offers a random name;
+            // the dice gives another.
+            Assert.Contains("FirstBattle", output);
+            string[] dumps = output.Split("> dump ");
+            Assert.Matches(@"NamePanel \[ChangeNameFree\][^>]*m_Title \[UILabel ""Name your team""\]", dumps[1]);
+            Assert.Matches(@"nameInput \[UIInput ""[^""]+""\]", dumps[1]);
+            Assert.Matches(@"nameInput \[UIInput ""[^""]+""\]", dumps[2]);
+            // An empty name is refused; a typed one is sent (name type 1, free) and taken.
+            Assert.Contains("label [UILabel \"Please enter a name.\"]", dumps[3]);
+            Assert.Contains("game <- 1586 07 41 65 72 77 79 6e 00 01", output);
+            // Then the battle is fought: its heroes hit the skeletons until it is won, which saves tutorial step 200
+            // and goes to the city, under the new name.
+            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""\d+""\]", output);
+            Assert.Contains("checkDlg, status: Result nowBattleIndex; 1", output);
+            Assert.Contains("game <- 1587 c8 00 00 00", output);
+            Assert.Contains("m_TeamName [UILabel \"Aerwyn\"]", dumps[dumps.Length - 1]);
+        }
     }
 }
