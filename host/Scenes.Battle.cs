@@ -40,7 +40,7 @@ namespace Host
                 Set("BattleScene", field, null);
             }
             Make(null, "BattleScene/m_Spawner/InitPos0");
-            BattleSceneTutorial tutorial = sceneObj.GetComponent<BattleSceneTutorial>();
+            BattleSceneTutorial tutorial = sceneObj.GetComponent<BattleScene>() as BattleSceneTutorial;
             if (tutorial != null)
             {
                 // A new account's first battle is set in its scene, not by the player's data: stage 1 (the field's
