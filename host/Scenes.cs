@@ -135,6 +135,10 @@ namespace Host
             BuildSession(scene);
             BuildPvp(scene);
             BuildShop(scene);
+            BuildModes(scene);
+            BuildExplore(scene);
+            BuildFights(scene);
+            BuildSystems(scene);
             foreach (GameObject root in s_Roots)
             {
                 Settle(root.transform);
@@ -550,6 +554,10 @@ namespace Host
             ShapeSessionPrefabs();
             ShapePvpPrefabs();
             ShapeShopPrefabs();
+            ShapeModesPrefabs();
+            ShapeExplorePrefabs();
+            ShapeFightsPrefabs();
+            ShapeSystemsPrefabs();
         }
 
         static partial void BuildWorld(string scene);
@@ -559,6 +567,10 @@ namespace Host
         static partial void BuildSession(string scene);
         static partial void BuildPvp(string scene);
         static partial void BuildShop(string scene);
+        static partial void BuildModes(string scene);
+        static partial void BuildExplore(string scene);
+        static partial void BuildFights(string scene);
+        static partial void BuildSystems(string scene);
         static partial void ShapeWorldPrefabs();
         static partial void ShapeBattlePrefabs();
         static partial void ShapeGearPrefabs();
@@ -566,6 +578,10 @@ namespace Host
         static partial void ShapeSessionPrefabs();
         static partial void ShapePvpPrefabs();
         static partial void ShapeShopPrefabs();
+        static partial void ShapeModesPrefabs();
+        static partial void ShapeExplorePrefabs();
+        static partial void ShapeFightsPrefabs();
+        static partial void ShapeSystemsPrefabs();
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
         // Objects along the path are found or made (under root, or as roots of the scene when root is null).
