@@ -19,7 +19,8 @@ namespace Host
         static partial void BuildBattle(string scene)
         {
             GameObject sceneObj = Path(null, "BattleScene", false);
-            if (sceneObj == null || sceneObj.GetComponent<BattleScene>() == null)
+            // (GetComponents: GetComponent would add the component to a scene object that lacks it.)
+            if (sceneObj == null || sceneObj.GetComponents<BattleScene>().Length == 0)
             {
                 return;
             }
@@ -40,7 +41,7 @@ namespace Host
                 Set("BattleScene", field, null);
             }
             Make(null, "BattleScene/m_Spawner/InitPos0");
-            BattleSceneTutorial tutorial = sceneObj.GetComponent<BattleSceneTutorial>();
+            BattleSceneTutorial tutorial = sceneObj.GetComponent<BattleScene>() as BattleSceneTutorial;
             if (tutorial != null)
             {
                 // A new account's first battle is set in its scene, not by the player's data: stage 1 (the field's
