@@ -1,4 +1,5 @@
-// B2, B4 (and B3): a story stage fought to its end and its result, each run from the main city as a player runs it
+// B2, B3, B4, S8: a story stage fought to its end, its controls and its result, and a new account's first battle,
+// each run as a player runs it
 // (tests/data/<job>.script and .commands), checked by what the client sent and what the screen shows.
 using System.IO;
 using Xunit;
@@ -26,6 +27,10 @@ namespace Tests
             Assert.Contains("HuiHeNumLabel [UILabel \"2/2\"]", output);
             Assert.Contains("checkDlg, status: Result nowBattleIndex; 2", output);
             Assert.Contains("game <- 1537 e9 03 00 00", output);
+            // The result's retry asks for the stage again and fights it anew.
+            string retry = output.Substring(output.IndexOf("> tap UI Root Result(Clone)/m_RestartGame"));
+            Assert.Contains("game <- 1538 e9 03 00 00", retry);
+            Assert.Contains("> scene\nBattle01", retry);
         }
 
         [Fact]
