@@ -1,6 +1,6 @@
 // B2, B3, B4, S8: a story stage fought to its end, its controls and its result, and a new account's first battle,
-// each run as a player runs it
-// (tests/data/<job>.script and .commands), checked by what the client sent and what the screen shows.
+// each run as a player runs it (tests/data/<job>.script and .commands), checked by what the client sent and what the
+// screen shows.
 using System.IO;
 using Xunit;
 
