@@ -138,7 +138,7 @@ public partial class GlobalFunction
         SkillShapeData shape = DataTables.GetSkillShapeData(behavior.m_ShapeId);
         if (shape == null)
         {
-            Actor targetActor = target != null ? target.GetComponent<Actor>() : null;
+            Actor targetActor = ActorOf(target);
             if (targetActor != null && !targetActor.IsDead() && CheckLayer(checkLayer, targetActor.gameObject.layer) && IsTaken(behavior, targetActor))
             {
                 targets.Add(targetActor);
@@ -205,6 +205,15 @@ public partial class GlobalFunction
                 ApplyFunction(owner, sender, data, para, targets[i]);
             }
         }
+    }
+
+    /// <summary>
+    /// The unit an object is, if it is one (a missile may hit anything it touches).
+    /// </summary>
+    private static Actor ActorOf(GameObject obj)
+    {
+        Actor[] actors = obj != null ? obj.GetComponents<Actor>() : new Actor[0];
+        return actors.Length > 0 ? actors[0] : null;
     }
 
     private static bool IsTaken(SkillBehaviorData behavior, Actor actor)
@@ -362,9 +371,9 @@ public partial class GlobalFunction
             return;
         }
         List<Actor> aims = new List<Actor>(targets);
-        if (aims.Count == 0 && target != null && target.GetComponent<Actor>() != null)
+        if (aims.Count == 0 && ActorOf(target) != null)
         {
-            aims.Add(target.GetComponent<Actor>());
+            aims.Add(ActorOf(target));
         }
         GameObject node = owner != null && !string.IsNullOrEmpty(missile.m_targetNode) ? owner.GetNodeListByNameFirst(missile.m_targetNode) : null;
         if (node == null)
