@@ -19,7 +19,8 @@ namespace Host
         static partial void BuildBattle(string scene)
         {
             GameObject sceneObj = Path(null, "BattleScene", false);
-            if (sceneObj == null || sceneObj.GetComponent<BattleScene>() == null)
+            // (GetComponents: GetComponent would add the component to a scene object that lacks it.)
+            if (sceneObj == null || sceneObj.GetComponents<BattleScene>().Length == 0)
             {
                 return;
             }
