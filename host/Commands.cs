@@ -218,6 +218,13 @@ namespace Host
             {
                 // An object of the world that a tap picks, or a camera that shows the world: where it stands.
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##}, {2:0.##})", t.position.x, t.position.y, t.position.z));
+                Camera camera = Get<Camera>(t.gameObject);
+                if (camera != null && (camera.rect.x != 0f || camera.rect.y != 0f || camera.rect.width != 1f || camera.rect.height != 1f))
+                {
+                    // A camera that draws into a part of the screen: that part (x, y, width, height; the whole is 0, 0, 1, 1).
+                    Rect r = camera.rect;
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, " rect({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r.x, r.y, r.width, r.height));
+                }
             }
             sb.AppendLine();
             for (int i = 0; i < t.childCount; i++)
@@ -264,6 +271,11 @@ namespace Host
             if (c is EasyFontTextMesh)
             {
                 return " \"" + ((EasyFontTextMesh)c).Text + "\"";
+            }
+            if (c is PostProcessBase)
+            {
+                // An image effect on a camera: "on" while it works on the camera's picture.
+                return ((PostProcessBase)c).enabled ? " on" : string.Empty;
             }
             if (c is AudioSource)
             {

@@ -582,6 +582,7 @@ namespace Host
         static partial void ShapeExplorePrefabs();
         static partial void ShapeFightsPrefabs();
         static partial void ShapeSystemsPrefabs();
+        static partial void ShapeSystemsModel(string path, GameObject prefab);
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
         // Objects along the path are found or made (under root, or as roots of the scene when root is null).
@@ -920,6 +921,8 @@ namespace Host
                 Set(prefab, "m_actionManagerPrefab", "asset: Manager/ActionManager");
                 Set(prefab, "m_battleEventAIPrefab", null);
                 ShapeSkillClips(prefab);
+                // The weapon its art holds (Scenes.Systems.cs).
+                ShapeSystemsModel(path, prefab);
                 Settle(prefab.transform);
                 // A battle model's code asks it for components it may not carry (a Bullet on a skill's sender).
                 EngineHost.Complete(prefab, true);
@@ -927,6 +930,7 @@ namespace Host
             else
             {
                 ShapeTownsman(path, prefab);
+                ShapeSystemsModel(path, prefab);
             }
         }
 

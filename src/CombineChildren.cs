@@ -41,10 +41,32 @@ public class CombineChildren : MonoBehaviour {
 						hash.Add (materials[m], objects);						
 					}
 				}
-	
+				// The combined mesh draws it from now on.
+				curRenderer.enabled = false;
 
 			}
 
+		}
+
+		// One mesh for each material: on this object when there is one material, else on a child for each.
+		foreach (System.Collections.DictionaryEntry de in hash){
+			System.Collections.ArrayList elements = (System.Collections.ArrayList)de.Value;
+			MeshCombineUtility.MeshInstance[] instances = (MeshCombineUtility.MeshInstance[])elements.ToArray(typeof(MeshCombineUtility.MeshInstance));
+			GameObject go = gameObject;
+			if (hash.Count > 1){
+				go = new GameObject("Combined mesh");
+				go.transform.parent = transform;
+				go.transform.localScale = Vector3.one;
+				go.transform.localRotation = Quaternion.identity;
+				go.transform.localPosition = Vector3.zero;
+			}
+			if (go.GetComponent<MeshFilter>() == null)
+				go.AddComponent<MeshFilter>();
+			if (go.GetComponent<MeshRenderer>() == null)
+				go.AddComponent<MeshRenderer>();
+			go.GetComponent<MeshFilter>().mesh = MeshCombineUtility.Combine(instances, generateTriangleStrips);
+			go.GetComponent<MeshRenderer>().material = (Material)de.Key;
+			go.GetComponent<MeshRenderer>().enabled = true;
 		}
 	}
 }

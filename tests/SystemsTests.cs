@@ -1,5 +1,6 @@
-// N15, X3, N19 (issue 22): the engine-level systems that have a rule of their own, in the game's classes as the start
-// and the scenes call them: sound volumes, the graphics quality chosen for the device, values kept encoded.
+// N15, X3, N19, N12, N13 (issue 22): the engine-level systems that have a rule of their own, in the game's classes as
+// the start and the scenes call them: sound volumes, the graphics quality chosen for the device, values kept encoded, the
+// weapon a hero holds, textures that change over time.
 using System;
 using System.IO;
 using System.Linq;
@@ -63,6 +64,44 @@ namespace Tests
             byte[] encrypted = Utility.EncryptBytes(raw);
             Assert.False(encrypted.Take(raw.Length).SequenceEqual(raw));
             Assert.Equal(raw, Utility.DecryptBytes(encrypted));
+        }
+
+        // N12: a model's weapon is replaced by its hero's own (the hero's default here: the staff of Weapon3), placed
+        // under the hand bone that held the model's, and the model's goes.
+        [Fact]
+        public void N12_HeroHoldsItsWeaponInItsHand()
+        {
+            string output = HostRun.Job("N12");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Matches(@"\n\s+Bip01 R Hand\n\s+Weapon3 \[MeshRenderer\] \[WeaponParticalScale\]\n", output);
+            Assert.DoesNotContain("Weapon [MeshRenderer]", output);
+        }
+
+        // N13: a texture flows at its speed (UVAnimation: offset per second), and the light maps blend from night to day
+        // over their time (DayNight_LightMap: a second here), ending on the day's.
+        [Fact]
+        public void N13_TextureEffectsOverTime()
+        {
+            GameObject water = new GameObject("water");
+            water.AddComponent<MeshRenderer>();
+            water.AddComponent<UVAnimation>().OffsetPerSec = new Vector2(0.5f, 0f);
+            Texture2D day = new Texture2D(1, 1);
+            day.SetPixel(0, 0, Color.white);
+            Texture2D night = new Texture2D(1, 1);
+            night.SetPixel(0, 0, Color.black);
+            GameObject city = new GameObject("city");
+            city.SetActive(false);
+            DayNight_LightMap lightMaps = city.AddComponent<DayNight_LightMap>();
+            lightMaps.LightMapList_Day.Add(day);
+            lightMaps.LightMapList_Night.Add(night);
+            city.SetActive(true);
+            float start = Time.time;
+            Assert.True(Frames.Until(EngineHost.Frame, () => Time.time - start > 0.5f, 5));
+            Assert.Equal(0.5f * (Time.time - start), water.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 3);
+            float dusk = LightmapSettings.lightmaps[0].lightmapFar.GetPixel(0, 0).r;
+            Assert.InRange(dusk, 0.1f, 0.9f);
+            Assert.True(Frames.Until(EngineHost.Frame, () => Time.time - start > 1.5f, 5));
+            Assert.Equal(1f, LightmapSettings.lightmaps[0].lightmapFar.GetPixel(0, 0).r, 3);
         }
 
         public void Dispose()
