@@ -5,7 +5,8 @@
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
 //   key <KeyCode>                a device key pressed and released (the back key is Escape)
-// A dump line shows a grid cell's place in its grid, a world object's position in the world.
+// A dump line shows a grid cell's place in its grid, a world object's position in the world (and a camera's part of the
+// screen when it draws into a part), an image effect that is on.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 //   pinch <factor>               two fingers drawn apart (or together, below 1); a world camera dumps its position too
 using System;

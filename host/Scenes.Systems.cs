@@ -1,6 +1,7 @@
 // The start (no Unity counterpart): the engine-level systems' part of the missing scene and prefab files (Scenes.cs
-// says what a line means): the weapon a model's art holds in its hand and the weapons' art that takes its place, the
-// main city's final camera that the scene's cameras draw into, and the book map camera's part of the screen.
+// says what a line means): the weapon a model's art holds in its hand and the weapons' art that takes its place; in the
+// main city, its camera's menu blur, the final camera that the scene's cameras draw into, the scripts of its art
+// (combined meshes, flowing water, light maps) and the book map camera's part of the screen.
 using System.Collections.Generic;
 using UnityEngine;
 
