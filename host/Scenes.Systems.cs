@@ -31,9 +31,10 @@ namespace Host
             final.allNormalCams.Add(Path(null, "Main Camera", false).GetComponent<Camera>());
             final.clipMat = Resources.Load<Material>("Materials/ClipTo169");
             final.clippedAspect = new Vector2(16f, 9f);
-            // The city's art and its scripts (which art carries which is guessed, the art is missing): the houses, one
-            // material, combined into one mesh when the city starts; the gate's banner, whose cloth is joined into its
-            // own mesh; the fountain's water, its texture flowing; the city's light maps, blended from night to day.
+            // The city's art and its scripts (which art carries which, and the water's speed, are guessed; the art is
+            // missing): the houses, one material, combined into one mesh when the city starts; the gate's banner, whose
+            // cloth is joined into its own mesh; the fountain's water, its texture flowing; the city's light maps,
+            // blended from night to day.
             Make(null, "MaincityElements/MainCity/Houses: CombineChildren", "MaincityElements/MainCity/Houses/House0: MeshFilter, MeshRenderer",
                 "MaincityElements/MainCity/Houses/House1: MeshFilter, MeshRenderer", "MaincityElements/MainCity/Banner: MeshFilter, CombineMeshes",
                 "MaincityElements/MainCity/Banner/Cloth: MeshFilter", "MaincityElements/MainCity/Water: MeshRenderer, UVAnimation",
@@ -73,7 +74,7 @@ namespace Host
             else if (IsWeapon(path))
             {
                 // A weapon's art (the Equip table's Prefab of a piece with a weapon type): its mesh, named after the
-                // art, which WeaponInfo moves into the hand of the model that takes it; one mesh for every weapon type.
+                // art, which WeaponInfo moves into the hand of the model that takes it; one mesh for every weapon type (guessed).
                 string name = path.Substring(0, path.LastIndexOf('/'));
                 name = name.Substring(name.LastIndexOf('/') + 1);
                 Make(prefab, ": WeaponInfo", name + ": MeshRenderer");
