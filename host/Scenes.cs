@@ -116,8 +116,11 @@ namespace Host
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneTutorial");
                     break;
                 case "DynamicArena":
-                case "DJC_KF":
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneArena");
+                    break;
+                case "DJC_KF":
+                    // The cross-server arena: the arena's scene class in its later form, which nothing else names.
+                    Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneArenaNew");
                     break;
                 case "DynamicMine":
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneMine");

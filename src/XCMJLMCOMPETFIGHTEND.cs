@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityNetwork;
 
 /// <summary>
-/// Reply to the end of a competition fight. A zero result counts one more finished fight.
+/// Reply to the end of a competition fight. A zero result counts one more finished fight and shows the fight's
+/// result screen.
 /// </summary>
 public class XCMJLMCOMPETFIGHTEND: MessageStruct
 {
@@ -31,6 +32,7 @@ public class XCMJLMCOMPETFIGHTEND: MessageStruct
         if (m_Result == 0)
         {
             ClientDataManager.CurrNewPlayerData.m_GuildCombat.m_finishTimes++;
+            Arena.fightResultReceived();
         }
     }
 

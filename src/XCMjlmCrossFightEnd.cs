@@ -41,6 +41,7 @@ public class XCMjlmCrossFightEnd : UnityNetwork.MessageStruct
         Recv(bytes, offset);
         if (m_Result == 0)
         {
+            Arena.fightResultReceived();
         }
         else if (m_Result == 1)
         {

@@ -4,8 +4,8 @@ using static ClientDefine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Fight result reply. All three fields are read so the offset stays correct, but Execute acts on
-/// none of them.
+/// Fight result reply. All three fields are read so the offset stays correct; a taken result (code 0)
+/// shows the fight's result screen.
 /// </summary>
 public class XCMjlmGuildFightResult : UnityNetwork.MessageStruct
 {
@@ -37,6 +37,7 @@ public class XCMjlmGuildFightResult : UnityNetwork.MessageStruct
 
         if (Result == 0)
         {
+            Arena.fightResultReceived();
         }
     }
 

@@ -4,7 +4,7 @@ using static ClientDefine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Member duel result. Only the code is read, and Execute acts on none of it.
+/// Member duel result. Only the code is read; a taken result shows the fight's result screen.
 /// </summary>
 public class XCMjlmOrdGuildFightResult : UnityNetwork.MessageStruct
 {
@@ -30,6 +30,7 @@ public class XCMjlmOrdGuildFightResult : UnityNetwork.MessageStruct
 
         if (Result == 0)
         {
+            Arena.fightResultReceived();
         }
     }
 

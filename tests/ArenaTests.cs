@@ -1,4 +1,5 @@
-// P1-P4: the arena, run from the main city as a player runs it (tests/data/<job>.script and .commands).
+// P1-P4: the arena, run from the main city as a player runs it (tests/data/<job>.script and .commands); and what
+// every fight in an arena scene (P2, P5, P7, P12, G11) shows at its end.
 using Xunit;
 
 namespace Tests
@@ -29,10 +30,14 @@ namespace Tests
 
         // With no fights left, the "+" offers one for 20 diamonds; OK buys it (1556) and the box offers the next for 40;
         // a challenge of the first opponent (1559, one-based) is answered with its heroes and the arena scene loads.
+        // The fight is won and sent (1560: opponent 1, won); Continue leads back to the arena, asked for anew.
         [Fact]
         public void P2_ArenaRankedFight()
         {
             string output = HostRun.Job("P2");
+            ArenaFight.Won(output, "Arena");
+            Assert.Contains("game <- 1560 01 00 01 00", output);
+            Assert.Contains("challengesRemaining [UILabel \"0/5\"]", ArenaFight.Back(output));
             Assert.Contains("label [UILabel \"[312320]Spend 20 diamonds to buy 1 more arena fight? Bought today: 0/5[-]\"]", output);
             Assert.Contains("game <- 1556", output);
             Assert.Contains("challengesRemaining [UILabel \"1/5\"]", output);
@@ -70,6 +75,29 @@ namespace Tests
             Assert.Contains("victoryReward [UILabel \"30\"]", dumps[2]);
             Assert.DoesNotContain("victory [UIButton]", dumps[2]);
             Assert.Contains("diamondCount [UILabel \"120\"] [NGUILabelNumSpin]", dumps[3]);
+        }
+    }
+
+    // A fight in an arena scene, fought to its end by both sides' AI (the opponent's data gives it little health and
+    // attack): no exception on the way, the fight's caption, the won result with hits on both sides in its damage
+    // chart, and after Continue the city again.
+    static class ArenaFight
+    {
+        public static void Won(string output, string caption)
+        {
+            Assert.DoesNotContain("Exception", output);
+            string end = output.Substring(output.IndexOf("> dump UI Root Mountain (2D)(Clone)/m_FightType"));
+            Assert.Contains("m_FightType [UILabel \"" + caption + "\"]", end);
+            Assert.Contains("FightResult [UILabel \"Victory\"]", end);
+            Assert.Matches(@"allyDmgCell\(Clone\)[^\n]*\n(\s+.*\n)*?\s+DamageLabel \[UILabel ""[1-9]\d*""\]", end);
+            Assert.Matches(@"enemyDmgCell\(Clone\)[^\n]*\n(\s+.*\n)*?\s+DamageLabel \[UILabel ""[1-9]\d*""\]", end);
+            Assert.Contains("> scene\nMainCity", Back(output));
+        }
+
+        // From the return to the city on.
+        public static string Back(string output)
+        {
+            return output.Substring(output.LastIndexOf("> scene")).Replace("\r\n", "\n");
         }
     }
 }

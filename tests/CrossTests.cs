@@ -29,7 +29,8 @@ namespace Tests
         // The lineup button opens the attack and defence lineups; the first attack lineup shows its hero and power.
         // At VIP 3 "+" offers one more fight for 50 diamonds and OK buys it (1724, the fights used); a second is
         // refused with the VIP offer. The middle card's opponent is challenged (1725: line 2, player 4002), its heroes
-        // come masked, and the tournament's fight scene loads.
+        // come masked, and the tournament's fight scene loads. It is won and sent (1726: line 2, player 4002, won);
+        // Continue leads back to the tournament, asked for anew.
         [Fact]
         public void P7_CrossFightLineupAndBuy()
         {
@@ -44,6 +45,9 @@ namespace Tests
             Assert.Contains("label [UILabel \"[312320]A higher VIP level can buy more today.[-]\"]", dumps[5]);
             Assert.Contains("game <- 1725 02 00 a2 0f 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDJC_KF", output.Replace("\r\n", "\n"));
+            ArenaFight.Won(output, "Cross-Server Fight");
+            Assert.Contains("game <- 1726 02 00 a2 0f 00 00 00 00 00 00 01 00", output);
+            Assert.Contains("m_AbleCountContent [UILabel \"[69FFFD]4[-]/5\"]", ArenaFight.Back(output));
         }
 
         // The rank button asks for the leaderboard (1730): the king's header and row, then the own league's header and

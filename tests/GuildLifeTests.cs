@@ -89,8 +89,8 @@ namespace Tests
 
         // The training shows today's three challenges (their buffs and stars), the challenges left and the refresh's
         // price. Refreshing asks for new ones (1647); the star leaderboard (1648) lists the three players, us second.
-        // Taking on the first challenge sends it (1) and the reply loads the fight's scene. (The fight itself is the
-        // battle engine's: the test stops at its scene.)
+        // Taking on the third challenge sends it (3) and the reply loads the fight's scene; the fight is won and sent
+        // (1646: challenge 3, won), and Continue leads back to the training.
         [Fact]
         public void G11_TrainingChallenge()
         {
@@ -105,11 +105,11 @@ namespace Tests
             Assert.Contains("game <- 1648", output);
             Assert.Matches("m_RankNum \\[UILabel \"2\"\\]\\s+m_PlayerName \\[UILabel \"Tester\"\\]", dumps[3]);
             Assert.Contains("m_PlayerName [UILabel \"Cato\"]", dumps[3]);
-            Assert.Contains("game <- 1645 01 00 00 00", output);
-            int reply = output.IndexOf("XCMjlmGuildFight message");
-            Assert.True(reply > 0);
-            Assert.DoesNotContain("Exception", output.Substring(0, reply));
-            Assert.StartsWith("> scene\nDynamicArena", output.Substring(output.LastIndexOf("> scene")).Replace("\r", ""));
+            Assert.Contains("game <- 1645 03 00 00 00", output);
+            Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
+            ArenaFight.Won(output, "Guild Training");
+            Assert.Contains("game <- 1646 03 00 00 00 01 00 00 00", output);
+            Assert.Contains("m_CurrentChallageNum [UILabel \"2\"]", ArenaFight.Back(output));
         }
     }
 }

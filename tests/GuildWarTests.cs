@@ -1,4 +1,5 @@
 // P5, P10-P13: a guild member's challenge and the guild war, run from the main city as a player runs it (tests/data/<job>.script and .commands).
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -45,7 +46,9 @@ namespace Tests
         // In the fights the combat window lists this round's opponents, the one to fight first and the beaten one with
         // its points; its swap (1713: fight 2, player 6002, 10 diamonds) brings a new opponent; the player ranking
         // (1717) offers a challenge of another player for 30 diamonds, and OK (1714: from the ranking, player 6010)
-        // starts the fight in the arena scene.
+        // starts the fight in the arena scene. It is won and sent (1715: from the ranking, player 6010, the result 1
+        // masked with the client's two-byte key, which its base-info request (1536) ends with before the four- and
+        // eight-byte keys); Continue leads back to the guild war's fights.
         [Fact]
         public void P12_GuildWarFightsAndSwap()
         {
@@ -62,6 +65,11 @@ namespace Tests
             Assert.Contains("label [UILabel \"[312320]Spend 30 diamonds to challenge this player? You have 100.[-]\"]", dumps[4]);
             Assert.Contains("game <- 1714 02 00 00 00 7a 17 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
+            ArenaFight.Won(output, "Guild War");
+            Match key = Regex.Match(output, @"game <- 1536 .* (\w\w) (\w\w)(?: \w\w){12}\r?\n");
+            string won = (System.Convert.ToInt32(key.Groups[1].Value, 16) ^ 1).ToString("x2") + " " + key.Groups[2].Value;
+            Assert.Contains("game <- 1715 02 00 00 00 7a 17 00 00 00 00 00 00 " + won, output);
+            Assert.Contains("m_TodeyTimes [UILabel \"[69FFFD]3[-]/3\"]", ArenaFight.Back(output));
         }
 
         // The base info shows our guild's place (fourth) and that place's rewards (GvGReward); the guild ranking (1716)
@@ -87,7 +95,8 @@ namespace Tests
         }
 
         // In the guild hall (as in G3) every member but ourselves has a challenge button; Brina's (1665: player 1002)
-        // is answered with her heroes, masked, and the friendly fight's arena scene loads.
+        // is answered with her heroes, masked, and the friendly fight's arena scene loads. It is won and sent (1666:
+        // player 1002, won); Continue leads back to the guild hall.
         [Fact]
         public void P5_ChallengeGuildMember()
         {
@@ -97,6 +106,9 @@ namespace Tests
             Assert.Contains("m_ChallageBtn [UIEventListener]", dumps[1]);
             Assert.Contains("game <- 1665 ea 03 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
+            ArenaFight.Won(output, "Guild Duel");
+            Assert.Contains("game <- 1666 ea 03 00 00 00 00 00 00 01 00", output);
+            Assert.Contains("m_SocialName [UILabel \"Brina\"]", ArenaFight.Back(output));
         }
     }
 }
