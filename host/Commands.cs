@@ -103,20 +103,25 @@ namespace Host
 
         // A finger put down on the screen at the object's point, seen through the camera that shows it (the world's,
         // not NGUI's: the topmost of those whose view holds the point and whose mask its layer, the main camera
-        // first among equals), and lifted the frame after; the scene's scripts pick it (their rays) as on the device.
+        // first among equals; an NGUI camera that also shows a 3D scene only where no world camera shows the object),
+        // and lifted the frame after; the scene's scripts pick it (their rays) as on the device.
         // Misses when no camera shows the object or another collider covers it there.
         static string TapWorld(Player player, GameObject go, Collider collider, string path)
         {
             Vector3 center = collider.bounds.center;
             Camera camera = null;
+            bool cameraUi = false;
             foreach (Camera c in Camera.allCameras)
             {
                 Vector3 v = c.WorldToViewportPoint(center);
-                bool shows = c.gameObject.activeInHierarchy && c.GetComponents<UICamera>().Length == 0
+                bool ui = c.GetComponents<UICamera>().Length != 0;
+                bool shows = c.gameObject.activeInHierarchy
                     && (c.cullingMask & (1 << go.layer)) != 0 && v.z > c.nearClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
-                if (shows && (camera == null || c.depth > camera.depth || (c.depth == camera.depth && c.CompareTag("MainCamera"))))
+                if (shows && (camera == null || (cameraUi && !ui) || (cameraUi == ui && (c.depth > camera.depth
+                    || (c.depth == camera.depth && c.CompareTag("MainCamera"))))))
                 {
                     camera = c;
+                    cameraUi = ui;
                 }
             }
             if (camera == null)

@@ -178,9 +178,10 @@ namespace Host
                 string shop = "MaincityElements/UI Root Shop (3D)";
                 Make(null, shop + ": ShopPanel", shop + "/shopCam: Camera, UICamera", shop + "/doorAnimation: Animation",
                     shop + "/rewardCellContainer: BoxCollider, UIButton", shop + "/rewardCellContainer/SwipeFingerHint");
-                // A tap on the shown cards puts them away; the swipe hint waits among them, hidden.
+                // A tap on the shown cards puts them away; the swipe hint waits among them, hidden, and is no card.
                 Click(Path(null, shop + "/rewardCellContainer", false), Path(null, shop, false).GetComponent("ShopPanel"), "hideRewards");
                 Path(null, shop + "/rewardCellContainer/SwipeFingerHint", false).SetActive(false);
+                EngineHost.Complete(Path(null, shop + "/rewardCellContainer/SwipeFingerHint", false));
                 Path(null, shop + "/rewardCellContainer", false).GetComponent<BoxCollider>().enabled = false;
                 Set(shop, "closeContentButtonCollider", shop + "/rewardCellContainer");
                 Set(shop, "content", null);

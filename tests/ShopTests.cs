@@ -45,6 +45,13 @@ namespace Tests
             Assert.Contains("Name [UILabel \"Gold Pouch\"]", dumps[4]);
             Assert.Contains("m_DesLabel [UILabel \"Restores 60 stamina.\"]", dumps[4]);
             Assert.Contains("m_itemName [UILabel \"Large Exp Potion\"]", dumps[5]);
+            // The box tapped: the chest is bought, its card shows the item and count; a tap puts the cards away.
+            Assert.Contains("game <- 1552 00 00", output);
+            Assert.Contains("name [UILabel \"Stamina Potion\"]\n    itemCount [UILabel \"3\"]", Lf(dumps[6]));
+            Assert.DoesNotContain("ShopResultCell", dumps[7]);
+            // The next box with too little gold: the server refuses, the client says why; closed, the city shows the gold left.
+            Assert.Contains("label [UILabel \"Not enough gold or diamonds for this chest.\"]", dumps[8]);
+            Assert.Contains("m_GoldNum [UILabel \"11345\"]", dumps[9]);
         }
 
         [Fact]
