@@ -576,10 +576,11 @@ public class BookPageManager : MonoBehaviour
         ChangeState(BookPageAnimationState.PrePage);
     }
 
+    // A shortcut to the dungeons takes the mission's route: at the gate the book builds the dungeon page
+    // (CreatUIWhenMissionCilck) where it shows another.
     public void EnterNewActivityUI()
     {
-        GotoBookPageType = BookPageType.Dungeons;
-        NowBookPageType = BookPageType.Dungeons;
+        UIMainCity.Active.CilckInMissionUI = true;
     }
 
     public void SetBookPageType(BookPageType NowType)

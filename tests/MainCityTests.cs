@@ -79,9 +79,19 @@ namespace Tests
             Assert.Contains("m_ActivityName [UILabel \"Secret Merchant\"]", dumps[2]);
             Assert.Matches("m_ActivityName \\[UILabel \"Trials\"\\]\\s+(\\S+ \\[\\w+ ?\\]\\s+)*m_Icon \\[UITexture Icon_109\\]\\s+109 \\[UIEventListener\\]", dumps[2]);
             Assert.Contains("no active object", dumps[3]);
-            // Explore: the list closes and the discovery's data is asked for (CXGetDiscoveryInfo).
+            // The secret merchant: the hero walks to her (m_NPCTalk[5]) and her talk opens.
+            Assert.Contains("RoleName [UILabel \"Mira the Merchant\"]", dumps[4]);
+            // The dungeon: the hero walks to the battle gate and the book opens on the dungeon page, chapter 1's stages.
+            Assert.Contains("UI Root InstanceP(2D)(Clone) [Book_Dungeon]", dumps[5]);
+            Assert.Matches("1001 \\[InstanceData\\][^\\n]*\\n\\s+InstanceName \\[UILabel \"The Crypt Gate\"\\]", dumps[5]);
+            // The sweep and the trial (no trial data): the same gate, the book open again on that page.
+            Assert.Contains("m_ChapterName [UILabel \"Chapter 1  Chapter 1: The Old Crypt\"]", dumps[6]);
+            Assert.Contains("m_ChapterName [UILabel \"Chapter 1  Chapter 1: The Old Crypt\"]", dumps[7]);
+            // Explore: the list closes, the discovery's data is asked for (CXGetDiscoveryInfo) and its scene loads.
             Assert.Contains("game <- 1564", output);
-            Assert.Contains("no active object", dumps[4]);
+            Assert.Contains("no active object", dumps[8]);
+            Assert.Matches("> scene\\s+DiscoveryScene", dumps[8]);
+            Assert.DoesNotContain("Exception", output.Substring(0, output.IndexOf("game -> 2701")));
         }
     }
 }
