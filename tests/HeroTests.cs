@@ -67,7 +67,7 @@ namespace Tests
         // The hero panel's talent button opens Corvin's talents: both talent rows and his health at level 0, the next
         // level's +50 and the scroll it takes. Raising his attack (attribute 3, hero 3000001) brings it to level 1 (+20)
         // and puts the attack row first; raising his health is refused for want of the right material, and the offer to
-        // look for more shows, then closes.
+        // look for more shows, then closes; asked again, its OK opens the events on the one that gives the scrolls.
         [Fact]
         public void H7_RaiseTalents()
         {
@@ -85,6 +85,11 @@ namespace Tests
             Assert.Contains("game <- 1686 00 00 00 00 c1 c6 2d 00", output);
             Assert.Contains("m_ChangeDes [UILabel \"You need more Talent Scrolls. Look for them in the events?\"]", dumps[4]);
             Assert.Contains("no active object", dumps[5]);
+            // Refused again, the offer's OK: the ranks asked for (CXGetAllCharts) and the events open on the materials event.
+            Assert.Contains("game <- 1701", output);
+            Assert.Matches("NameLabel \\[UILabel \"Scroll Hunt\"\\](\\n.*){3}\\n\\s+Bright", dumps[6]);
+            Assert.Contains("m_nTitle [UILabel \"Clear 5 stages(1/5)\"]", dumps[7]);
+            Assert.DoesNotContain("Exception", output);
         }
     }
 }
