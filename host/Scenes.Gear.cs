@@ -20,27 +20,14 @@ namespace Host
             // back, holding its icon, background and owned/needed counts.
             foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/DropItem", ": UIInstanceItemDrop"))
             {
-                Type uiItem = Type.GetType("UIInstanceItemDrop+UIItem, Game");
                 IList items = (IList)Field(prefab, "m_ItemList").GetValue(Owner(prefab, "m_ItemList"));
                 for (int i = 0; i < 4; i++)
                 {
                     string frame = "Drops/SpoilsPropsBorder_" + i;
-                    Make(prefab, frame + ": UISprite", frame + "/icon: UITexture", frame + "/iconBG: UISprite", frame + "/m_ItemNum",
-                        frame + "/m_ItemNum/m_CurrentNum: UILabel", frame + "/m_ItemNum/m_Need: UILabel");
-                    object item = Activator.CreateInstance(uiItem);
-                    foreach (FieldInfo r in uiItem.GetFields())
-                    {
-                        GameObject part = r.Name == "frame" ? Path(prefab, frame, false)
-                            : Path(prefab, frame + (r.Name.StartsWith("m_") && r.Name != "m_ItemNum" ? "/m_ItemNum/" : "/") + r.Name, false);
-                        r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
-                    }
-                    items.Add(item);
+                    items.Add(Fill(prefab, Type.GetType("UIInstanceItemDrop+UIItem, Game"), name => name == "frame" ? frame
+                        : frame + (name == "m_CurrentNum" || name == "m_Need" ? "/m_ItemNum/" : "/") + name));
                 }
-                GameObject scroll = Path(prefab, "m_InstanceScrollView", false);
-                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
-                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                Path(prefab, "m_InstanceGrid", false).transform.SetParent(scroll.transform, false);
-                scroll.transform.Find("m_InstanceGrid").GetComponent<UIGrid>().maxPerLine = 1;
+                ScrollList(prefab, "m_InstanceScrollView", "m_InstanceGrid", 400, 1);
             }
             // A stage row of the drop list and of the dungeon book: a toggle and a button, named by the code after its stage.
             Prefab("UI/UIControl/Book/Instance", ": InstanceData, UIToggle, UIButton");
@@ -49,13 +36,8 @@ namespace Host
             foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipMenu"))
             {
                 GameObject gems = Path(prefab, "m_BaoShiChangePanel", false);
-                GameObject scroll = Path(prefab, "m_BaoShiScrollView", false);
-                scroll.transform.SetParent(gems.transform, false);
-                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
-                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                Path(prefab, "m_BaoShiGrid", false).transform.SetParent(scroll.transform, false);
-                scroll.transform.Find("m_BaoShiGrid").GetComponent<UIGrid>().maxPerLine = 1;
-                scroll.transform.Find("m_BaoShiGrid").GetComponent<UIGrid>().cellHeight = 100;
+                ScrollList(prefab, "m_BaoShiScrollView", "m_BaoShiGrid", 400, 1);
+                Path(prefab, "m_BaoShiScrollView", false).transform.SetParent(gems.transform, false);
                 gems.SetActive(false);
             }
             Prefab("UI/BaoShi/BaoShiCell", ": BaoShiCell", "m_NumDes: UILabel", "m_Btn: UIButton");
@@ -70,28 +52,15 @@ namespace Host
             // until one is chosen.
             foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Equip Enchant", ": NewEquipEnchant"))
             {
-                Type attr = Type.GetType("NewEquipEnchant+EnchantAttr, Game");
                 IList attrs = (IList)Field(prefab, "m_EnchantAttr").GetValue(Owner(prefab, "m_EnchantAttr"));
                 for (int i = 0; i < 3; i++)
                 {
                     string type = "Attrs/Type" + i;
-                    Make(prefab, type + "/m_AttrDes: UILabel", type + "/m_AttrNum: UILabel", type + "/m_Level: UILabel", type + "/m_HightLight");
-                    object item = Activator.CreateInstance(attr);
-                    foreach (FieldInfo r in attr.GetFields())
-                    {
-                        GameObject part = Path(prefab, r.Name == "m_MainObj" ? type : type + "/" + r.Name, false);
-                        r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
-                    }
-                    attrs.Add(item);
+                    attrs.Add(Fill(prefab, Type.GetType("NewEquipEnchant+EnchantAttr, Game"), name => name == "m_MainObj" ? type : type + "/" + name));
                 }
                 Parts(prefab, "m_TwoStar", "m_Star2/Star0", "m_Star2/Star1");
                 Parts(prefab, "m_OneAndThree", "m_Star3/Star0", "m_Star3/Star1", "m_Star3/Star2");
-                GameObject scroll = Path(prefab, "m_ScrollView", false);
-                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
-                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
-                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 1;
-                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().cellHeight = 100;
+                ScrollList(prefab, "m_ScrollView", "m_Grid", 400, 1);
             }
             foreach (GameObject prefab in Prefab("UI/Enchant/NewEnchantCell", ": NewEnchantCell"))
             {
@@ -113,11 +82,7 @@ namespace Host
                     "Buttons/Button3: UIButton", "Buttons/Button4: UIButton", "Buttons/Button5: UIButton");
                 Parts(prefab, "m_EquipButton", "Buttons/Button0", "Buttons/Button1", "Buttons/Button2", "Buttons/Button3",
                     "Buttons/Button4", "Buttons/Button5");
-                GameObject scroll = Path(prefab, "m_scrollView", false);
-                scroll.AddComponent<UIPanel>().SetRect(0, 0, 800, 600);
-                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
-                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 4;
+                ScrollList(prefab, "m_scrollView", "m_Grid", 800, 4);
             }
             foreach (GameObject prefab in Prefab("UI/UIControl/ItemNew", ": ItemBagStart", "Item/Icon: UITexture", "Item/ItemNameLabel: UILabel",
                 "Item/IconBG: UISprite", "Item/Frame: UISprite", "Item/Num: UILabel", "Item/DuiGou: UISprite", "Item/UseBtn"))
@@ -131,22 +96,12 @@ namespace Host
             // collider; the buy button on the missing-materials offer; the stove (the furnace's picture, whose material
             // the stove's shader draws; a blank one here) with its press and release bound on its button.
             GameObject combine = Resources.Load<GameObject>("UI/Panel/Combine");
-            Type slot = Type.GetType("Combine+ItemButton, Game");
             IList slots = (IList)Field(combine, "m_ItemButton").GetValue(Owner(combine, "m_ItemButton"));
             for (int i = 0; i < 8; i++)
             {
                 string item = "Items/Item" + i;
                 Make(combine, item + ": UIButton", item + "/Background: UISprite");
-                object button = Activator.CreateInstance(slot);
-                foreach (FieldInfo r in slot.GetFields())
-                {
-                    if (r.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(r.FieldType))
-                    {
-                        GameObject part = Path(combine, r.Name == "Button" ? item : item + "/" + r.Name, true);
-                        r.SetValue(button, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
-                    }
-                }
-                slots.Add(button);
+                slots.Add(Fill(combine, Type.GetType("Combine+ItemButton, Game"), name => name == "Button" ? item : item + "/" + name));
             }
             Type toggle = Type.GetType("Combine+ToggleObj, Game");
             IList toggles = (IList)Field(combine, "m_QualityClick").GetValue(Owner(combine, "m_QualityClick"));
@@ -158,18 +113,11 @@ namespace Host
                 toggles.Add(tab);
             }
             Parts(combine, "m_RedPoint", "Tabs/Toggle1/RedPoint", "Tabs/Toggle2/RedPoint", "Tabs/Toggle3/RedPoint", "Tabs/Toggle4/RedPoint");
-            Type row = Type.GetType("Combine+MaterialView, Game");
             IList rows = (IList)Field(combine, "m_MaterialView").GetValue(Owner(combine, "m_MaterialView"));
             for (int i = 0; i < 3; i++)
             {
                 string material = "Materials/MaterialRow" + i;
-                object view = Activator.CreateInstance(row);
-                foreach (FieldInfo r in row.GetFields())
-                {
-                    GameObject part = Path(combine, r.Name == "m_Material" ? material : material + "/" + r.Name, true);
-                    r.SetValue(view, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
-                }
-                rows.Add(view);
+                rows.Add(Fill(combine, Type.GetType("Combine+MaterialView, Game"), name => name == "m_Material" ? material : material + "/" + name));
             }
             Make(combine, "Composebutton/Background: BoxCollider", "Exchange/ExchangeButton: UIButton");
             Click(Path(combine, "Exchange/ExchangeButton", false), combine.GetComponent("Combine"), "ExchangeButton");
@@ -186,11 +134,7 @@ namespace Host
             // background, frame and count; the two stat rows before and after, each a caption and a value on its row;
             // a piece's cell with its background and its enchant stars.
             GameObject casting = Resources.Load<GameObject>("UI/Panel/Casting");
-            GameObject list = Path(casting, "m_ScrollView", false);
-            list.AddComponent<UIPanel>().SetRect(0, 0, 800, 600);
-            list.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-            Path(casting, "m_Grid", false).transform.SetParent(list.transform, false);
-            list.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 4;
+            ScrollList(casting, "m_ScrollView", "m_Grid", 800, 4);
             Make(casting, "Needs: UIGrid");
             foreach (string field in new string[] { "m_NeedItemIcon", "m_NeedItemBg", "m_NeedItemFram", "m_NeedItemNum" })
             {
@@ -343,6 +287,34 @@ namespace Host
                 Parts(menu, "m_SuitSingleName", "Suit/Piece0", "Suit/Piece1", "Suit/Piece2", "Suit/Piece3", "Suit/Piece4");
                 menu.SetActive(false);
             }
+        }
+
+        // A list inside its vertical scroll view (a window of the width by 600): the grid moved under the view, so many
+        // cells a line, each line 100 high.
+        static void ScrollList(GameObject go, string scroll, string grid, int width, int perLine)
+        {
+            GameObject view = Path(go, scroll, false);
+            view.AddComponent<UIPanel>().SetRect(0, 0, width, 600);
+            view.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            Path(go, grid, false).transform.SetParent(view.transform, false);
+            view.transform.Find(grid).GetComponent<UIGrid>().maxPerLine = perLine;
+            view.transform.Find(grid).GetComponent<UIGrid>().cellHeight = 100;
+        }
+
+        // One of the code's serializable items: each GameObject field the object at the path that the field's name
+        // gives, each component field that component on it (objects made when missing).
+        static object Fill(GameObject go, Type type, Func<string, string> path)
+        {
+            object item = Activator.CreateInstance(type);
+            foreach (FieldInfo r in type.GetFields())
+            {
+                if (r.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(r.FieldType))
+                {
+                    GameObject part = Path(go, path(r.Name), true);
+                    r.SetValue(item, r.FieldType == typeof(GameObject) ? part : (object)part.GetComponent(r.FieldType));
+                }
+            }
+            return item;
         }
     }
 }
