@@ -8,6 +8,7 @@
 // A dump line shows a grid cell's place in its grid, a world object's position in the world.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 //   pinch <factor>               two fingers drawn apart (or together, below 1); a world camera dumps its position too
+//   press <object path>, lift    a finger put down on a scene object and held there (a long press), then lifted
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -37,6 +38,12 @@ namespace Host
                     return string.Empty;
                 case "tap":
                     return Tap(player, rest);
+                case "press":
+                    return Press(player, rest);
+                case "lift":
+                    Input.SetTouch(0, false, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+                    player.Frame();
+                    return string.Empty;
                 case "type":
                     return Type(rest);
                 case "pinch":
@@ -75,9 +82,21 @@ namespace Host
             Collider collider = WorldCollider(go);
             if (collider != null)
             {
-                return TapWorld(player, go, collider, path);
+                return TapWorld(player, go, collider, path, false);
             }
             return UICamera.Tap(go) ? string.Empty : "the tap missed " + path;
+        }
+
+        // "press <path>": a finger put down on a scene object (as a tap's) and held there until "lift".
+        static string Press(Player player, string path)
+        {
+            GameObject go = GameObject.Find(path);
+            Collider collider = go == null ? null : WorldCollider(go);
+            if (collider == null)
+            {
+                return "no scene object to press " + path;
+            }
+            return TapWorld(player, go, collider, path, true);
         }
 
         // The enabled collider of a scene object that NGUI's touch does not reach: no widget, nothing that hears a press
@@ -103,9 +122,9 @@ namespace Host
 
         // A finger put down on the screen at the object's point, seen through the camera that shows it (the world's,
         // not NGUI's: the topmost of those whose view holds the point and whose mask its layer, the main camera
-        // first among equals), and lifted the frame after; the scene's scripts pick it (their rays) as on the device.
-        // Misses when no camera shows the object or another collider covers it there.
-        static string TapWorld(Player player, GameObject go, Collider collider, string path)
+        // first among equals), and lifted the frame after (unless held); the scene's scripts pick it (their rays) as on
+        // the device. Misses when no camera shows the object or another collider covers it there.
+        static string TapWorld(Player player, GameObject go, Collider collider, string path, bool hold)
         {
             Vector3 center = collider.bounds.center;
             Camera camera = null;
@@ -127,8 +146,11 @@ namespace Host
             RaycastHit[] hits = Physics.RaycastAll(camera.ScreenPointToRay(screen), float.PositiveInfinity, camera.cullingMask);
             Input.SetTouch(0, true, new Vector2(screen.x, screen.y));
             player.Frame();
-            Input.SetTouch(0, false, new Vector2(screen.x, screen.y));
-            player.Frame();
+            if (!hold)
+            {
+                Input.SetTouch(0, false, new Vector2(screen.x, screen.y));
+                player.Frame();
+            }
             return hits.Length > 0 && hits[0].collider == collider ? string.Empty : "the tap missed " + path;
         }
 

@@ -26,7 +26,9 @@ namespace Host
             }
             Make(null, "CameraGroup/Main Camera: CameraControl");
             Set("CameraGroup/Main Camera", "CameraGroup", "CameraGroup");
+            // Behind the team and above it, looking down on the field (guessed, no scene file says).
             Path(null, "CameraGroup/Main Camera", false).transform.localPosition = new Vector3(0f, 8f, -10f);
+            Path(null, "CameraGroup/Main Camera", false).transform.localRotation = Quaternion.Euler(30f, 0f, 0f);
             // The team AI that the scene makes for each side: its protected member and base target are the code's to set.
             Set("BattleScene", "TeamAIPrefab", "prefab: TeamAIManager");
             GameObject teamAI = sceneObj.GetComponent<BattleScene>().TeamAIPrefab;
@@ -45,9 +47,11 @@ namespace Host
             if (tutorial != null)
             {
                 // A new account's first battle is set in its scene, not by the player's data: stage 1 (the field's
-                // default) with the heroes the scene lists (guessed: the three heroes the tables hold).
+                // default) with the heroes the scene lists (guessed, after the code: five, the one whose main skill
+                // (10290) the first tutorial step waits for in slot 0 (1000002, whose cooldown the scene shortens), the
+                // one with the second (30390) in slot 4, whose slot the step after the target's names).
                 tutorial.m_isDebugModel = true;
-                tutorial.m_myselfIdList = new List<int> { 1000001, 2000001, 3000001 };
+                tutorial.m_myselfIdList = new List<int> { 1000002, 1000001, 2000001, 3000001, 3000002 };
             }
             BattleScene battle = sceneObj.GetComponent<BattleScene>();
             battle.m_InitPos = new List<Transform> { Path(null, "BattleScene/m_Spawner/InitPos0", false).transform };
@@ -158,6 +162,18 @@ namespace Host
                 Path(prefab, "DamageCountPanel", false).SetActive(false);
             }
             Prefab("UI/Result/allyDmgCell", ": DamageCountCell");
+            // The tutorial's overlay: its camera, off until a step shows, and under it the mask, whose nine shades frame
+            // the highlighted hole (the centre one, 4, takes the taps that a step blocks).
+            foreach (GameObject prefab in Prefab("UI/UIRoot/Tutorial", ": TutorialManager"))
+            {
+                TutorialManager manager = prefab.GetComponent<TutorialManager>();
+                GameObject mask = manager.bgMask.gameObject;
+                mask.transform.SetParent(manager.tutorialCam.transform, false);
+                Make(mask, ": UITexture", "shades4: UITexture, BoxCollider");
+                Refer(mask, "tutorialCam", manager.tutorialCam.gameObject);
+                Slots(mask, "shades", 9);
+                manager.tutorialCam.gameObject.SetActive(false);
+            }
             Prefab("UI/Result/enemyDmgCell", ": DamageCountCell");
             // A unit's materials for each look it takes (plain, frozen, fading out, flashing, ...), blank ones.
             foreach (GameObject prefab in Prefab("Manager/MeshRenderManager", ": MeshRenderManager"))
@@ -175,8 +191,9 @@ namespace Host
             {
                 foreach (GameObject prefab in Prefab(mountain))
                 {
-                    // A slot for each hero of the formation (five): its portrait, health and main skill's button, which
-                    // UIMountain finds by its name "Skill <slot>".
+                    // A slot for each hero of the formation (five; the tutorial's steps name them NewSimpleAttribute<slot>
+                    // under Camera/Anchor-Bottom): its portrait, health and main skill's button, which UIMountain finds by
+                    // its name "Skill <slot>".
                     // The fight's countdown (minutes, colon, seconds) sits in a panel of its own, which the first battle hides.
                     GameObject countdown = Path(prefab, "FightTime", true);
                     foreach (string label in new string[] { "FenBossFightCDTime", "MaoHaoFightCDTime", "MiaoBossFightCDTime" })
@@ -192,7 +209,7 @@ namespace Host
                     ui.m_attriList = new List<UIMountain.SimpleAttribute>();
                     for (int i = 0; i < 5; i++)
                     {
-                        GameObject slot = Path(prefab, "Heroes/Hero" + i, true);
+                        GameObject slot = Path(prefab, "Camera/Anchor-Bottom/NewSimpleAttribute" + i, true);
                         Make(slot, "headIcon: UITexture", "BackHeadIcon: UITexture", "HpIcon: UISprite", "Blood:", "SkillReady:", "SkillUse:",
                             "Skill " + i + ": UIButton", "Skill " + i + "/frontCD: UITexture", "Skill " + i + "/SkillIcon: UITexture");
                         // The button turns face up when the skill is ready (tween group 0) and back when it is used (1).
@@ -217,6 +234,8 @@ namespace Host
                         attribute.skill.SkillIcon = Path(slot, "Skill " + i + "/SkillIcon", false).GetComponent<UITexture>();
                         ui.m_attriList.Add(attribute);
                     }
+                    // The enemy's properties, shown only while a finger holds the enemy.
+                    Path(prefab, "EnemyDisplay", false).SetActive(false);
                     // The boss bar's count of bars as the prefab shows it before the first hit (UIMountain reads it back).
                     Path(prefab, "BossBloodNum", false).GetComponent<UILabel>().text = "x4";
                 }

@@ -213,7 +213,7 @@ public class UIMountain : MonoBehaviour
         mainPlotData = DataTables.GetMainPlotData(ClientDataManager.CurrNewPlayerData.InstanceID);
         // Story data is kept only when it belongs to this dungeon. Otherwise it is set to null,
         // and the icon code checks for null.
-        if (mainPlotData != null && mainPlotData.m_DungeonID != BattleScene.Active.DungeonID)
+        if (mainPlotData.m_DungeonID != BattleScene.Active.DungeonID)
         {
             mainPlotData = null;
         }
