@@ -47,9 +47,9 @@ namespace Host
             if (tutorial != null)
             {
                 // A new account's first battle is set in its scene, not by the player's data: stage 1 (the field's
-                // default) with the heroes the scene lists (guessed, after the code: five, the one whose main skill
-                // (10290) the first tutorial step waits for in slot 0 (1000002, whose cooldown the scene shortens), the
-                // one with the second (30390) in slot 4, whose slot the step after the target's names).
+                // default) with the heroes the scene lists (guessed after the code: five; in slot 0 the hero whose main
+                // skill, 10290, tutorial step 0 waits for (1000002, whose cooldown the scene shortens), in slot 4 the one
+                // whose main skill, 30390, step 2 asks for).
                 tutorial.m_isDebugModel = true;
                 tutorial.m_myselfIdList = new List<int> { 1000002, 1000001, 2000001, 3000001, 3000002 };
             }
