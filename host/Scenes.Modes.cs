@@ -1,5 +1,6 @@
 // The start (no Unity counterpart): the battle modes' part of the missing scene and prefab files (Scenes.cs says what
-// a line means): the sweep window and its result cells.
+// a line means): the sweep window and its result cells; the trial and challenge panels, their type cards and
+// difficulty rows.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,65 @@ namespace Host
             {
                 Items(prefab, "m_SweepOverItem", "Items/Grid/Item0", "Items/Grid/Item1", "Items/Grid/Item2", "Items/Grid/Item3");
             }
+            ShapeTrialPanel("Trial");
+            ShapeTrialPanel("Challenge");
+            // A trial type's card: its picture, name, tries today (or when it opens) and three drops; a challenge type's
+            // card: its picture, name and opening level, tapped through its box.
+            Prefab("UI/Trial/TrialType", "Icon: UITexture", "NameBg/Label: UILabel", "TimeBg/TimeValueLabel: UILabel", "TimeBg/OpenLabel: UILabel",
+                "TimeBg/CloseLabel: UILabel", "DropItem/DropItemLabel: UILabel", "DropItem/Item0/Frame: UISprite", "DropItem/Item0/Bg: UISprite",
+                "DropItem/Item0/Icon: UITexture", "DropItem/Item1/Frame: UISprite", "DropItem/Item1/Bg: UISprite", "DropItem/Item1/Icon: UITexture",
+                "DropItem/Item2/Frame: UISprite", "DropItem/Item2/Bg: UISprite", "DropItem/Item2/Icon: UITexture");
+            foreach (GameObject prefab in Prefab("UI/Challenge/ChallengeType", ": BoxCollider", "Icon: UITexture", "Name: UILabel", "openlvl: UILabel"))
+            {
+                Path(prefab, "openlvl", false).SetActive(false);
+            }
+            // A difficulty row (both panels): the skull icons while open, the lock text while locked, its name and stars.
+            Prefab("UI/Trial/Trial", ": UIToggle", "Enable/Icon1: UISprite", "Enable/Icon1BG: UISprite", "Enable/Icon2: UISprite",
+                "Enable/Icon3: UISprite", "Disable/LockTips: UILabel", "Name: UILabel", "Star");
+        }
+
+        // The trial and challenge panels (one layout): the type cards in a horizontal scroll view (a 900x300 window); the
+        // type's detail, moved off the screen while closed, with its title, tries, stamina, the difficulty rows in a
+        // vertical scroll view (a 300x400 window), the suggested lineup, the stamina a fight costs, five drops ("Item" with
+        // the index, each its frame, background and icon) and the buttons: fight, auto-clear, lineup, close; the trial's
+        // shop button.
+        static void ShapeTrialPanel(string name)
+        {
+            GameObject panel = Resources.Load<GameObject>("UI/Panel/" + name);
+            Component owner = panel.GetComponent(name);
+            Nest(panel, "TypeScrollView", "m_UITypeGrid");
+            Path(panel, "TypeScrollView", false).AddComponent<UIPanel>().SetRect(0, 0, 900, 300);
+            Path(panel, "TypeScrollView", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Horizontal;
+            Path(panel, "TypeScrollView/m_UITypeGrid", false).GetComponent<UIGrid>().maxPerLine = 0;
+            GameObject detail = Path(panel, "m_TrialDetailPanel", false);
+            Nest(panel, "m_TrialDetailPanel", "m_Title", "m_Times", "m_TimesLabel", "m_Tili", "m_TimesBtn", "m_TiliBtn",
+                "m_SuggestForamtion", "m_CostTili", "m_DropItemTimesLabel", "m_myScrollBar");
+            Nest(panel, "m_TrialDetailPanel/TrialScrollView", "m_UITrialGrid");
+            Path(detail, "TrialScrollView", false).AddComponent<UIPanel>().SetRect(0, 0, 300, 400);
+            Path(detail, "TrialScrollView", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+            Path(detail, "TrialScrollView/m_UITrialGrid", false).GetComponent<UIGrid>().maxPerLine = 1;
+            for (int i = 0; i < 5; i++)
+            {
+                Make(detail, "Functional/DropItem/Item" + i + "/Frame: UISprite", "Functional/DropItem/Item" + i + "/Bg: UISprite",
+                    "Functional/DropItem/Item" + i + "/Icon: UITexture");
+            }
+            string[,] buttons = { { "FightButton", "m_FightLabel", "BeginFight" }, { "FastSweepButton", "m_FastSweepLabel", "FastSweep" },
+                { "FormationButton", "m_ChangeFormationLabel", "ChangeFormation" } };
+            for (int i = 0; i < buttons.GetLength(0); i++)
+            {
+                Make(detail, "Functional/" + buttons[i, 0] + ": UIButton");
+                Nest(panel, "m_TrialDetailPanel/Functional/" + buttons[i, 0], buttons[i, 1]);
+                Click(Path(detail, "Functional/" + buttons[i, 0], false), owner, buttons[i, 2]);
+            }
+            Make(detail, "CloseButton: UIButton");
+            Click(Path(detail, "CloseButton", false), owner, "HideTrialDetail");
+            if (name == "Trial")
+            {
+                Make(panel, "ShopButton: UIButton");
+                Nest(panel, "ShopButton", "m_TrialShopLabel");
+                Click(Path(panel, "ShopButton", false), owner, "OpenTrialShop");
+            }
+            detail.transform.localPosition = new Vector3(0f, 2200f, 0f);
         }
 
         static partial void BuildModes(string scene)
