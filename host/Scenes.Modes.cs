@@ -1,6 +1,7 @@
 // The start (no Unity counterpart): the battle modes' part of the missing scene and prefab files (Scenes.cs says what
 // a line means): the sweep window and its result cells; the trial and challenge panels, their type cards and
-// difficulty rows.
+// difficulty rows; the book's arena page (its arena and mine entries), the tower page and its reward cell; the mine
+// battle scene's lifts, cameras and inner fight places.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -52,6 +53,38 @@ namespace Host
             {
                 Path(prefab, "openlvl", false).SetActive(false);
             }
+            // The book's arena page: its title and text, the arena's entry and the mine's.
+            foreach (GameObject prefab in Prefab("UI/UIControl/Book/UI Root ArenaP(2D)", ": Book_ArenaP", "ArenaButton: UIButton", "MineButton: UIButton"))
+            {
+                Nest(prefab, "ArenaButton", "m_ButtonEnterLabel");
+                Click(Path(prefab, "ArenaButton", false), prefab.GetComponent("Book_ArenaP"), "enterArena");
+                Click(Path(prefab, "MineButton", false), prefab.GetComponent("Book_ArenaP"), "enterMine");
+            }
+            // The tower page: the floor, its gold, exp, diamonds and stamina, the rewards of every tenth floor in a grid, the
+            // floor's six enemies (each a slot "Enemy" with the index holding its head, background, quality corner and
+            // level), the challenges left and their recovery timer, the challenge and sweep buttons with their captions.
+            foreach (GameObject prefab in Prefab("UI/UIControl/Book/UI Root TrialMine(2D)", ": Book_TrialMine"))
+            {
+                for (int i = 0; i < 6; i++)
+                {
+                    Make(prefab, "enmyHeadGroup/Enemy" + i + "/Head: UITexture", "enmyHeadGroup/Enemy" + i + "/Background: UISprite",
+                        "enmyHeadGroup/Enemy" + i + "/LeftQuality: UISprite", "enmyHeadGroup/Enemy" + i + "/Level: UILabel");
+                }
+                foreach (string field in new string[] { "m_HeadIcon", "m_Background", "m_LeftQuality", "m_Level" })
+                {
+                    foreach (Component blank in (Array)Field(prefab, field).GetValue(Owner(prefab, field)))
+                    {
+                        Object.DestroyImmediate(blank.gameObject);
+                    }
+                }
+                Slots(prefab, "m_HeadIcon", "enmyHeadGroup/Enemy{0}/Head", 6);
+                Slots(prefab, "m_Background", "enmyHeadGroup/Enemy{0}/Background", 6);
+                Slots(prefab, "m_LeftQuality", "enmyHeadGroup/Enemy{0}/LeftQuality", 6);
+                Slots(prefab, "m_Level", "enmyHeadGroup/Enemy{0}/Level", 6);
+                Nest(prefab, "ChallengeBtn", "m_CombatPKLabel");
+                Nest(prefab, "Combat_PK_Sweep", "m_Combat_PK_SweepLabel");
+            }
+            Prefab("UI/Book/mineRewardsCell", ": MineRewardsCell");
             // A difficulty row (both panels): the skull icons while open, the lock text while locked, its name and stars.
             Prefab("UI/Trial/Trial", ": UIToggle", "Enable/Icon1: UISprite", "Enable/Icon1BG: UISprite", "Enable/Icon2: UISprite",
                 "Enable/Icon3: UISprite", "Disable/LockTips: UILabel", "Name: UILabel", "Star");
@@ -101,8 +134,38 @@ namespace Host
             detail.transform.localPosition = new Vector3(0f, 2200f, 0f);
         }
 
+        // Where the mine battle's inner fight places stand (the formation's five slots) and how far the outer lift goes
+        // down are the code's; the places of the lifts and cameras are guessed, no scene file says.
         static partial void BuildModes(string scene)
         {
+            if (scene != "DynamicMine")
+            {
+                return;
+            }
+            BattleSceneMine mine = Path(null, "BattleScene", false).GetComponent<BattleSceneMine>();
+            // The fight's place (the spawner's start) away from where the models wait before they are placed; there the
+            // outer lift, where the team walks in (its trigger, under the scene, counts each hero arriving on it) and goes
+            // down; the inner lift, which the wall camera follows down to the fight, below it.
+            Vector3 place = new Vector3(0f, 0f, 30f);
+            Path(null, "BattleScene/m_Spawner/InitPos0", false).transform.position = place;
+            Path(null, "BattleScene/environment/outerLift", false).transform.position = place;
+            Make(null, "BattleScene/environment/outerLift/Trigger: BoxCollider, Rigidbody, OuterLiftTrigger");
+            GameObject trigger = Path(null, "BattleScene/environment/outerLift/Trigger", false);
+            trigger.GetComponent<Rigidbody>().isKinematic = true;
+            trigger.GetComponent<BoxCollider>().size = new Vector3(12f, 2f, 3f);
+            trigger.GetComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
+            Set("BattleScene/environment/outerLift/Trigger", "arenaScript", null);
+            Path(null, "BattleScene/environment/lift", false).transform.position = place + new Vector3(0f, -10f, 0f);
+            // The cameras: the outer one is the scene's main camera, which takes the inner one's view for the fight; the
+            // inner wall camera shows once the team is inside.
+            Set("BattleScene", "outer", "CameraGroup/Main Camera");
+            Path(null, "BattleScene/innerMain", false).SetActive(false);
+            Path(null, "BattleScene/innerWall", false).SetActive(false);
+            Path(null, "BattleScene/innerMain", false).transform.position = place + new Vector3(0f, 8f, -10f);
+            for (int i = 0; i < mine.innerFightPositions.Length; i++)
+            {
+                mine.innerFightPositions[i].position = place + Path(null, "BattleScene/m_Spawner/Self" + i, false).transform.localPosition;
+            }
         }
     }
 }

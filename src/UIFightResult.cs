@@ -329,7 +329,9 @@ public class UIFightResult : MonoBehaviour
             HeroUnlockPrompt.CheckCanRecruitNewRole();
         }
 
-        if (BattleScene.Active.m_result == BattleScene.Result.Win)
+        // The gains and levels are a stage's result (XCChangeInstanceData); an arena-scene fight before any stage's
+        // result has none to show.
+        if (BattleScene.Active.m_result == BattleScene.Result.Win && ciData.InstanceID > 0)
         {
             exp.gameObject.AddComponent<NGUILabelNumSpin>().beginSpinning(ciData.TeamAddExp, 30, 1);
             gold.gameObject.AddComponent<NGUILabelNumSpin>().beginSpinning(ciData.AddMoney, 30, 1);

@@ -27,6 +27,11 @@ public class XCMjlmClimbTowerFightResult : UnityNetwork.MessageStruct
     public override void Execute(byte[] bytes, uint offset)
     {
         Recv(bytes, offset);
+        // A fought floor's reply shows the battle's result, as the mine's does; a sweep's comes outside a battle.
+        if (ClientDataManager.CurrNewPlayerData.S_MjlmClimbTowerFightResult.m_Result == 0 && (BattleScene.Active as BattleSceneMine) != null)
+        {
+            Book_Mine.pveResultReceived();
+        }
     }
     // 获得类对象采用RegistMessage方法 
     public static UnityNetwork.MessageStruct Clone()
