@@ -37,5 +37,20 @@ namespace Tests
             Assert.Contains("game <- 1668 05 00 b9 0b 00 00", output);
             Assert.Contains("label [UILabel \"Not enough stamina.\"]", dumps[6]);
         }
+
+        // The mine's regions (pushed at login) gate its entry: with every region finished, the entry waits for the
+        // refresh and the book stays on the arena page. (The book's mine page is the tower's, B8: the regions' own page,
+        // Book_Mine, is not built by the book.)
+        [Fact]
+        public void B9_MineWaitsForItsRefresh()
+        {
+            string output = HostRun.Job("B9");
+            Assert.DoesNotContain("Exception", output);
+            string[] dumps = output.Split("> dump ");
+            Assert.Contains("game -> 2732", output);
+            Assert.Contains("label [UILabel \"The mine is cleared. Come back after its refresh.\"]", dumps[1]);
+            Assert.Contains("UI Root ArenaP(2D)(Clone) [Book_ArenaP]", dumps[2]);
+            Assert.DoesNotContain("Book_TrialMine", dumps[2]);
+        }
     }
 }
