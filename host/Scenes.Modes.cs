@@ -1,10 +1,8 @@
 // The start (no Unity counterpart): the battle modes' part of the missing scene and prefab files (Scenes.cs says what
 // a line means): the sweep window and its result cells; the trial and challenge panels, their type cards and
 // difficulty rows; the book's arena page (its arena and mine entries), the tower page and its reward cell; the mine
-// battle scene's lifts, cameras and inner fight places.
+// battle scene's lifts, cameras and inner fight places. The scroll views' windows are guessed sizes.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -91,7 +89,7 @@ namespace Host
         }
 
         // The trial and challenge panels (one layout): the type cards in a horizontal scroll view (a 900x300 window); the
-        // type's detail, moved off the screen while closed, with its title, tries, stamina, the difficulty rows in a
+        // type's detail, moved off the screen while closed (where the code's HideTrialDetail puts it), with its title, tries, stamina, the difficulty rows in a
         // vertical scroll view (a 300x400 window), the suggested lineup, the stamina a fight costs, five drops ("Item" with
         // the index, each its frame, background and icon) and the buttons: fight, auto-clear, lineup, close; the trial's
         // shop button.
