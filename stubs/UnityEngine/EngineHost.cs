@@ -297,7 +297,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    Array array = f.FieldType.IsArray ? f.GetValue(c) as Array : null;
+                    // (Unity serializes arrays of one dimension only.)
+                    Array array = f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 ? f.GetValue(c) as Array : null;
                     Type ft = array != null ? f.FieldType.GetElementType() : f.FieldType;
                     bool reference = ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract);
                     if (!reference || !IsSerialized(f) || (array == null && f.GetValue(c) != null) || ft.IsInstanceOfType(c)

@@ -1,0 +1,64 @@
+// The start (no Unity counterpart): the explore area's part of the missing scene and prefab files (Scenes.cs says what a
+// line means): the exploration board's scene (its camera over the board, the tiles' root, the board's screen) and the
+// board's prefabs: a tile with its ground and its click box, the piece, the chests, and the screen's cells.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void ShapeExplorePrefabs()
+        {
+            // A tile: its click box (the board's camera picks it), its ground whose texture the tile sets, the place its
+            // item stands on, the ground textures and the items (obstacles) that the DiscoveryAreaData table's TextureID
+            // and CellItemID pick (two of each; guessed, the art is missing).
+            foreach (GameObject prefab in Prefab("ScenePrefab/Discovery/TBCell", ": TBCell, BoxCollider", "SoilCube: MeshRenderer"))
+            {
+                // One board cell wide at the tile's scale of 5 (UIDiscovery: cells 1.19 apart).
+                prefab.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.02f, 0.2f);
+                // Its item and ground are the code's to set.
+                Set(prefab, "m_ItemObj", null);
+                Set(prefab, "m_groundObj", null);
+                TBCell cell = prefab.GetComponent<TBCell>();
+                cell.m_TextureList = new List<Texture> { Resources.Load<Texture>("ScenePrefab/Discovery/Soil_1"), Resources.Load<Texture>("ScenePrefab/Discovery/Soil_2") };
+                cell.m_ItemPrefabList = new List<GameObject> { Resources.Load<GameObject>("ScenePrefab/Discovery/TB_cell_stone"),
+                    Resources.Load<GameObject>("ScenePrefab/Discovery/TB_cell_tree") };
+            }
+            // The screen's parts: a zone's button on the zone list, a reward slot of the zone's drops, a chest of the chest
+            // bar, an item found.
+            Prefab("UI/Discovery/Discovery", ": UIButton, UIToggle", "Name: UILabel", "New", "Background: UISprite");
+            Prefab("UI/Discovery/RewardItem", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "ItemNum: UISprite",
+                "ItemNum/CurrentNum: UILabel", "ItemNum/Need: UILabel");
+            foreach (string box in new string[] { "GoldBox", "SilverBox", "CopperBox" })
+            {
+                Prefab("UI/Discovery/" + box, "IconBG: UISprite", "Frame: UISprite", "Icon: UITexture", "CloseBox", "OpenBox", "Finded");
+            }
+            Prefab("UI/Discovery/Item", ": TweenAlpha", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "Name: UILabel");
+        }
+
+        static partial void BuildExplore(string scene)
+        {
+            if (scene != "DiscoveryScene")
+            {
+                return;
+            }
+            // The board's camera looks down on the board (5 x 5 cells about the origin) from above.
+            Transform camera = Path(null, "Main Camera", false).transform;
+            camera.position = new Vector3(0f, 9f, 0f);
+            camera.rotation = Quaternion.Euler(90f, 0f, 0f);
+            // The piece's record, which the scene file holds (a serializable field).
+            string ui = "UI Root Discovery(Clone)";
+            Path(null, ui, false).GetComponent<UIDiscovery>().m_chess = new UIDiscovery.Chess();
+            // And the references that the code sets itself.
+            foreach (string field in new string[] { "m_CellArrayPos", "m_boxObj", "m_targetCell" })
+            {
+                Set(ui, field, null);
+            }
+            Make(null, "TBCellArray:", "MsgBox", "GoRecharge");
+            Path(null, "MsgBox/MainObj", false).SetActive(false);
+            Icons("GoRecharge/m_FirstRechargeObj", "GoRecharge", "ItemIcons", 5);
+            Path(null, "GoRecharge/MainObj", false).SetActive(false);
+        }
+    }
+}
