@@ -35,6 +35,50 @@ namespace Host
                 Prefab("UI/Discovery/" + box, "IconBG: UISprite", "Frame: UISprite", "Icon: UITexture", "CloseBox", "OpenBox", "Finded");
             }
             Prefab("UI/Discovery/Item", ": TweenAlpha", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "Name: UILabel");
+            ShapeWarPanel();
+        }
+
+        // The challenge panel (WarPanel): its tiles, the expedition's screen with its rival and blessing pop-ups, the world
+        // boss's screen. Each screen stands aside (at y 2200) until the code shows it.
+        static void ShapeWarPanel()
+        {
+            Prefab("UI/Challenge/WarType", "Name: UILabel", "Icon: UITexture", "Level: UILabel");
+            GameObject war = Resources.Load<GameObject>("UI/Panel/WarPanel");
+            Make(war, "m_WarExpedition: WarExpedition", "m_WowhitPanel: WowHitInfo");
+            // The expedition: six rivals (each its portrait, quality frame and beaten mark) and three chests (each its
+            // picture and its glow while it can be opened) on the page's background.
+            GameObject expedition = Path(war, "m_WarExpedition", false);
+            for (int i = 1; i <= 6; i++)
+            {
+                Make(expedition, "Functional/Content/Bg/Level" + i + ": UIButton", "Functional/Content/Bg/Level" + i + "/Role/Texture: UITexture",
+                    "Functional/Content/Bg/Level" + i + "/Role/Background: UISprite", "Functional/Content/Bg/Level" + i + "/Win: UISprite");
+            }
+            for (int i = 1; i <= 3; i++)
+            {
+                Make(expedition, "Functional/Content/Bg/Box" + i + ": UIButton", "Functional/Content/Bg/Box" + i + "/Texture: UITexture",
+                    "Functional/Content/Bg/Box" + i + "/CanCombine: ParticleSystem");
+            }
+            // A rival's pop-up: five heroes, each its portrait in its quality frame, its rank and level.
+            Make(expedition, "m_FightPanel: WarExpeditionFight");
+            GameObject fight = Path(expedition, "m_FightPanel", false);
+            for (int i = 1; i <= 5; i++)
+            {
+                Make(fight, "Frame/BG/Roles/Level" + i + "/Background: UISprite", "Frame/BG/Roles/Level" + i + "/Background/Texture: UITexture",
+                    "Frame/BG/Roles/Level" + i + "/Background/Quality: UISprite", "Frame/BG/Roles/Level" + i + "/Label: UILabel");
+            }
+            // The blessings' pop-up: five blessing buttons, each its rune and the light of the chosen one.
+            Make(expedition, "m_BlessPanel: WarExpeditionBless");
+            GameObject bless = Path(expedition, "m_BlessPanel", false);
+            Parts(bless, "m_BuffButtons", "Buff1", "Buff2", "Buff3", "Buff4", "Buff5");
+            for (int i = 1; i <= 5; i++)
+            {
+                Make(bless, "Buff" + i + ": UIEventListener", "Buff" + i + "/Background: UITexture", "Buff" + i + "/Light: UISprite");
+            }
+            Path(expedition, "m_Rule", false).SetActive(false);
+            foreach (GameObject aside in new GameObject[] { expedition, Path(war, "m_WowhitPanel", false), fight, bless })
+            {
+                aside.transform.localPosition = new Vector3(0f, 2200f, 0f);
+            }
         }
 
         static partial void BuildExplore(string scene)
