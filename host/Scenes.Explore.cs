@@ -3,6 +3,7 @@
 // board's prefabs: a tile with its ground and its click box, the piece, the chests, and the screen's cells.
 using System.Collections.Generic;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -79,10 +80,44 @@ namespace Host
             {
                 aside.transform.localPosition = new Vector3(0f, 2200f, 0f);
             }
+            // The world boss's screen: its rules and its rank rewards open on their buttons; the damage ranking's and
+            // the rewards' rows.
+            GameObject boss = Path(war, "m_WowhitPanel", false);
+            Path(boss, "m_GuizeObj", false).SetActive(false);
+            Path(boss, "m_RewardRankObj", false).SetActive(false);
+            Prefab("UI/WowhitUICell/WowhitRankCell", ": WowHitRankCell");
+            Prefab("UI/WowhitUICell/wowRewardCell", ": WowRewardCell");
+        }
+
+        // The battle scenes whose file holds another battle class than the default one (by the Dungeon table's scene
+        // names, guessed): the world boss's.
+        static readonly Dictionary<string, string> s_BattleClasses = new Dictionary<string, string>
+        {
+            { "WarComing01", "BattleSceneWarComing" },
+        };
+
+        // A battle scene of one of those: its BattleScene object holds that class, shaped as the default one (BuildBattle).
+        static void BuildBattleClass(string scene)
+        {
+            string battleClass;
+            if (!s_BattleClasses.TryGetValue(scene, out battleClass))
+            {
+                return;
+            }
+            // Made anew as the default battle scene is (Scenes.cs), the scene object with this class.
+            foreach (string root in new string[] { "BattleScene", "CameraGroup" })
+            {
+                GameObject old = Path(null, root, false);
+                s_Roots.Remove(old);
+                Object.DestroyImmediate(old);
+            }
+            Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: " + battleClass);
+            BuildBattle(scene);
         }
 
         static partial void BuildExplore(string scene)
         {
+            BuildBattleClass(scene);
             if (scene != "DiscoveryScene")
             {
                 return;

@@ -405,8 +405,7 @@ public class BattleScene : MonoBehaviour
 				}
 			}
 		}
-		// DungeonsInfo is used here without a null check, unlike the block above.
-		if (DungeonsInfo.m_BattleType == 2)
+		if (DungeonsInfo != null && DungeonsInfo.m_BattleType == 2)
 		{
 			m_BasePos = m_Spawner.transform.FindChild("battleSelfBase").gameObject;
 		}

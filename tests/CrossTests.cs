@@ -37,10 +37,10 @@ namespace Tests
             string[] dumps = output.Split("> dump ");
             Assert.Contains("m_Battle [UILabel \"500\"]", dumps[1]);
             Assert.Contains("m_HeadIcon [UITexture Head_3000001]", dumps[1]);
-            Assert.Contains("label [UILabel \"[312320]Spend 50 diamonds to buy a cross-server fight? Bought today: 0/1[-]\"]", dumps[2]);
+            Assert.Contains("label [UILabel \"[312320]Spend 50 diamonds to buy one more fight? Bought today: 0/1[-]\"]", dumps[2]);
             Assert.Contains("game <- 1724 01 00 00 00", output);
             Assert.Contains("m_AbleCountContent [UILabel \"[69FFFD]5[-]/5\"]", dumps[3]);
-            Assert.Contains("label [UILabel \"Cross-server fight bought.\"]", dumps[4]);
+            Assert.Contains("label [UILabel \"Fight bought.\"]", dumps[4]);
             Assert.Contains("label [UILabel \"[312320]A higher VIP level can buy more today.[-]\"]", dumps[5]);
             Assert.Contains("game <- 1725 02 00 a2 0f 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDJC_KF", output.Replace("\r\n", "\n"));
