@@ -90,10 +90,14 @@ namespace Host
         }
 
         // The battle scenes whose file holds another battle class than the default one (by the Dungeon table's scene
-        // names, guessed): the world boss's.
+        // names, guessed): the world boss's and the special stages'.
         static readonly Dictionary<string, string> s_BattleClasses = new Dictionary<string, string>
         {
             { "WarComing01", "BattleSceneWarComing" },
+            { "BattleProtect01", "BattleSceneProtect" },
+            { "BattleDefence01", "BattleSceneDefence" },
+            { "BattleAttack01", "BattleSceneAttack" },
+            { "Goblin01", "BattleSceneGoblin" },
         };
 
         // A battle scene of one of those: its BattleScene object holds that class, shaped as the default one (BuildBattle).
@@ -113,6 +117,8 @@ namespace Host
             }
             Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: " + battleClass);
             BuildBattle(scene);
+            // A defended stage's base stands behind the team (guessed: 3 behind the line).
+            Path(null, "BattleScene/m_Spawner/battleSelfBase", true).transform.localPosition = new Vector3(0f, 0f, -3f);
         }
 
         static partial void BuildExplore(string scene)

@@ -1,0 +1,50 @@
+// B13: the special stages, each a separate short run from the main city as a player runs it (tests/data/B13.script
+// and B13.<stage>.commands, run side by side), checked by what the client sent and what the screen shows.
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Tests
+{
+    public class SpecialStageTests
+    {
+        [Fact]
+        public void B13_SpecialStages()
+        {
+            string data = Path.GetFullPath(Path.Combine("tests", "data"));
+            string[] stages = { "protect", "defence" };
+            string[] outputs = stages.Select(stage => Task.Run(() => HostRun.Run("B13-" + stage, File.ReadAllText(Path.Combine(data, "B13.script")),
+                File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, "B13." + stage + ".commands")))))
+                .ToArray().Select(run => run.Result).ToArray();
+            foreach (string output in outputs)
+            {
+                Assert.DoesNotContain("Exception", output);
+            }
+
+            // The escort (stage 3001, a protect stage in its own scene): as the fight begins its driver speaks (the battle
+            // waits); a tap goes on with the driver to protect beside the team; the skeletons fall and the stage's
+            // result goes to the server.
+            string protect = outputs[0];
+            Assert.Contains("game <- 1538 b9 0b 00 00", protect);
+            Assert.Contains("> scene\nBattleProtect01", protect);
+            Assert.Matches(@"RoleName \[UILabel ""Caravan Driver""\]\s+TalkText \[UILabel ""Bones on the road! Keep them off me and my cart!""\]", protect);
+            Assert.Contains("checkDlg, status: Pause nowBattleIndex; 1", protect);
+            Assert.Contains("NameLabel [UILabel \"Brena\"]", protect);
+            Assert.Contains("LevelLabel [UILabel \"3\"]", protect);
+            Assert.Contains("ProtectIcon [UITexture Head_2000001]", protect);
+            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""\d+""\]", protect);
+            Assert.Contains("checkDlg, status: Result nowBattleIndex; 1", protect);
+            Assert.Contains("game <- 1537 b9 0b 00 00", protect);
+
+            // The rampart (stage 3002, a defended stage in its own scene): its keeper stands at the base behind the team;
+            // the skeletons take hits and fall; the result goes to the server.
+            string defence = outputs[1];
+            Assert.Contains("game <- 1538 ba 0b 00 00", defence);
+            Assert.Contains("> scene\nBattleDefence01", defence);
+            Assert.Contains("NameLabel [UILabel \"Gareth\"]", defence);
+            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""\d+""\]", defence);
+            Assert.Contains("game <- 1537 ba 0b 00 00", defence);
+        }
+    }
+}
