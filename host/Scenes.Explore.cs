@@ -1,0 +1,149 @@
+// The start (no Unity counterpart): the explore area's part of the missing scene and prefab files (Scenes.cs says what a
+// line means): the exploration board's scene (its camera over the board, the tiles' root, the board's screen) and the
+// board's prefabs: a tile with its ground and its click box, the piece, the chests, and the screen's cells.
+using System.Collections.Generic;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static partial void ShapeExplorePrefabs()
+        {
+            // A tile: its click box (the board's camera picks it), its ground whose texture the tile sets, the place its
+            // item stands on, the ground textures and the items (obstacles) that the DiscoveryAreaData table's TextureID
+            // and CellItemID pick (two of each; guessed, the art is missing).
+            foreach (GameObject prefab in Prefab("ScenePrefab/Discovery/TBCell", ": TBCell, BoxCollider", "SoilCube: MeshRenderer"))
+            {
+                // One board cell wide at the tile's scale of 5 (UIDiscovery: cells 1.19 apart).
+                prefab.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.02f, 0.2f);
+                // Its item and ground are the code's to set.
+                Set(prefab, "m_ItemObj", null);
+                Set(prefab, "m_groundObj", null);
+                TBCell cell = prefab.GetComponent<TBCell>();
+                cell.m_TextureList = new List<Texture> { Resources.Load<Texture>("ScenePrefab/Discovery/Soil_1"), Resources.Load<Texture>("ScenePrefab/Discovery/Soil_2") };
+                cell.m_ItemPrefabList = new List<GameObject> { Resources.Load<GameObject>("ScenePrefab/Discovery/TB_cell_stone"),
+                    Resources.Load<GameObject>("ScenePrefab/Discovery/TB_cell_tree") };
+            }
+            // The screen's parts: a zone's button on the zone list, a reward slot of the zone's drops, a chest of the chest
+            // bar, an item found.
+            Prefab("UI/Discovery/Discovery", ": UIButton, UIToggle", "Name: UILabel", "New", "Background: UISprite");
+            Prefab("UI/Discovery/RewardItem", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "ItemNum: UISprite",
+                "ItemNum/CurrentNum: UILabel", "ItemNum/Need: UILabel");
+            foreach (string box in new string[] { "GoldBox", "SilverBox", "CopperBox" })
+            {
+                Prefab("UI/Discovery/" + box, "IconBG: UISprite", "Frame: UISprite", "Icon: UITexture", "CloseBox", "OpenBox", "Finded");
+            }
+            Prefab("UI/Discovery/Item", ": TweenAlpha", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "Name: UILabel");
+            ShapeWarPanel();
+        }
+
+        // The challenge panel (WarPanel): its tiles, the expedition's screen with its rival and blessing pop-ups, the world
+        // boss's screen. Each screen stands aside (at y 2200) until the code shows it.
+        static void ShapeWarPanel()
+        {
+            Prefab("UI/Challenge/WarType", "Name: UILabel", "Icon: UITexture", "Level: UILabel");
+            GameObject war = Resources.Load<GameObject>("UI/Panel/WarPanel");
+            Make(war, "m_WarExpedition: WarExpedition", "m_WowhitPanel: WowHitInfo");
+            // The expedition: six rivals (each its portrait, quality frame and beaten mark) and three chests (each its
+            // picture and its glow while it can be opened) on the page's background.
+            GameObject expedition = Path(war, "m_WarExpedition", false);
+            for (int i = 1; i <= 6; i++)
+            {
+                Make(expedition, "Functional/Content/Bg/Level" + i + ": UIButton", "Functional/Content/Bg/Level" + i + "/Role/Texture: UITexture",
+                    "Functional/Content/Bg/Level" + i + "/Role/Background: UISprite", "Functional/Content/Bg/Level" + i + "/Win: UISprite");
+            }
+            for (int i = 1; i <= 3; i++)
+            {
+                Make(expedition, "Functional/Content/Bg/Box" + i + ": UIButton", "Functional/Content/Bg/Box" + i + "/Texture: UITexture",
+                    "Functional/Content/Bg/Box" + i + "/CanCombine: ParticleSystem");
+            }
+            // A rival's pop-up: five heroes, each its portrait in its quality frame, its rank and level.
+            Make(expedition, "m_FightPanel: WarExpeditionFight");
+            GameObject fight = Path(expedition, "m_FightPanel", false);
+            for (int i = 1; i <= 5; i++)
+            {
+                Make(fight, "Frame/BG/Roles/Level" + i + "/Background: UISprite", "Frame/BG/Roles/Level" + i + "/Background/Texture: UITexture",
+                    "Frame/BG/Roles/Level" + i + "/Background/Quality: UISprite", "Frame/BG/Roles/Level" + i + "/Label: UILabel");
+            }
+            // The blessings' pop-up: five blessing buttons, each its rune and the light of the chosen one.
+            Make(expedition, "m_BlessPanel: WarExpeditionBless");
+            GameObject bless = Path(expedition, "m_BlessPanel", false);
+            Parts(bless, "m_BuffButtons", "Buff1", "Buff2", "Buff3", "Buff4", "Buff5");
+            for (int i = 1; i <= 5; i++)
+            {
+                Make(bless, "Buff" + i + ": UIEventListener", "Buff" + i + "/Background: UITexture", "Buff" + i + "/Light: UISprite");
+            }
+            Path(expedition, "m_Rule", false).SetActive(false);
+            foreach (GameObject aside in new GameObject[] { expedition, Path(war, "m_WowhitPanel", false), fight, bless })
+            {
+                aside.transform.localPosition = new Vector3(0f, 2200f, 0f);
+            }
+            // The world boss's screen: its rules and its rank rewards open on their buttons; the damage ranking's and
+            // the rewards' rows.
+            GameObject boss = Path(war, "m_WowhitPanel", false);
+            Path(boss, "m_GuizeObj", false).SetActive(false);
+            Path(boss, "m_RewardRankObj", false).SetActive(false);
+            Prefab("UI/WowhitUICell/WowhitRankCell", ": WowHitRankCell");
+            Prefab("UI/WowhitUICell/wowRewardCell", ": WowRewardCell");
+        }
+
+        // The battle scenes whose file holds another battle class than the default one (by the Dungeon table's scene
+        // names, guessed): the world boss's and the special stages'.
+        static readonly Dictionary<string, string> s_BattleClasses = new Dictionary<string, string>
+        {
+            { "WarComing01", "BattleSceneWarComing" },
+            { "BattleProtect01", "BattleSceneProtect" },
+            { "BattleDefence01", "BattleSceneDefence" },
+            { "BattleAttack01", "BattleSceneAttack" },
+            { "Goblin01", "BattleSceneGoblin" },
+        };
+
+        // A battle scene of one of those: its BattleScene object holds that class, shaped as the default one (BuildBattle).
+        static void BuildBattleClass(string scene)
+        {
+            string battleClass;
+            if (!s_BattleClasses.TryGetValue(scene, out battleClass))
+            {
+                return;
+            }
+            // Made anew as the default battle scene is (Scenes.cs), the scene object with this class.
+            foreach (string root in new string[] { "BattleScene", "CameraGroup" })
+            {
+                GameObject old = Path(null, root, false);
+                s_Roots.Remove(old);
+                Object.DestroyImmediate(old);
+            }
+            Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: " + battleClass);
+            BuildBattle(scene);
+            // A defended stage's base stands behind the team (guessed: 3 behind the line).
+            Path(null, "BattleScene/m_Spawner/battleSelfBase", true).transform.localPosition = new Vector3(0f, 0f, -3f);
+        }
+
+        static partial void BuildExplore(string scene)
+        {
+            BuildBattleClass(scene);
+            if (scene != "DiscoveryScene")
+            {
+                return;
+            }
+            // The board's camera looks down on the board (5 x 5 cells about the origin) from above.
+            Transform camera = Path(null, "Main Camera", false).transform;
+            camera.position = new Vector3(0f, 9f, 0f);
+            camera.rotation = Quaternion.Euler(90f, 0f, 0f);
+            // The piece's record, which the scene file holds (a serializable field).
+            string ui = "UI Root Discovery(Clone)";
+            Path(null, ui, false).GetComponent<UIDiscovery>().m_chess = new UIDiscovery.Chess();
+            // And the references that the code sets itself.
+            foreach (string field in new string[] { "m_CellArrayPos", "m_boxObj", "m_targetCell" })
+            {
+                Set(ui, field, null);
+            }
+            Make(null, "TBCellArray:", "MsgBox", "GoRecharge");
+            Path(null, "MsgBox/MainObj", false).SetActive(false);
+            Icons("GoRecharge/m_FirstRechargeObj", "GoRecharge", "ItemIcons", 5);
+            Path(null, "GoRecharge/MainObj", false).SetActive(false);
+        }
+    }
+}
