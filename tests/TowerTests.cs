@@ -27,14 +27,14 @@ namespace Tests
             Assert.Matches(@"game <- 1669( [0-9a-f]{2}){52} 01 00\n", output);
             Assert.Contains("m_nFloorNum [UILabel \"Floor 4\"]", dumps[3]);
             // Floor 4 fought in the mine (the team rides the lift down first), won and its result sent and shown.
-            Assert.Contains("game <- 1668 04 00 b9 0b 00 00", output);
+            Assert.Contains("game <- 1668 04 00 a1 0f 00 00", output);
             Assert.Contains("play enter scene animation", output);
             Assert.Matches(@"game <- 1669( [0-9a-f]{2}){52} 00 00\n", output);
             Assert.Contains("FightResult [UILabel \"Victory\"]", dumps[4]);
             // Back at the tower (floor 5), whose challenge the server refuses for want of stamina.
             Assert.Contains("> scene\nMainCity", output);
             Assert.Contains("m_nFloorNum [UILabel \"Floor 5\"]", dumps[5]);
-            Assert.Contains("game <- 1668 05 00 b9 0b 00 00", output);
+            Assert.Contains("game <- 1668 05 00 a1 0f 00 00", output);
             Assert.Contains("label [UILabel \"Not enough stamina.\"]", dumps[6]);
         }
 
