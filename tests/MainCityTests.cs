@@ -84,9 +84,9 @@ namespace Tests
             // The dungeon: the hero walks to the battle gate and the book opens on the dungeon page, chapter 1's stages.
             Assert.Contains("UI Root InstanceP(2D)(Clone) [Book_Dungeon]", dumps[5]);
             Assert.Matches("1001 \\[InstanceData\\][^\\n]*\\n\\s+InstanceName \\[UILabel \"The Crypt Gate\"\\]", dumps[5]);
-            // The sweep and the trial (no trial data): the same gate, the book open again on that page.
+            // The sweep: the same gate, the book open again on that page. The trial, with tries today: the trial.
             Assert.Contains("m_ChapterName [UILabel \"Chapter 1  Chapter 1: The Old Crypt\"]", dumps[6]);
-            Assert.Contains("m_ChapterName [UILabel \"Chapter 1  Chapter 1: The Old Crypt\"]", dumps[7]);
+            Assert.Matches("Label \\[UILabel \"Trial of Bones\"\\]\\s+TimeBg\\s+TimeValueLabel \\[UILabel \"2/3\"\\]", dumps[7]);
             // Explore: the list closes, the discovery's data is asked for (CXGetDiscoveryInfo) and its scene loads.
             Assert.Contains("game <- 1564", output);
             Assert.Contains("no active object", dumps[8]);
