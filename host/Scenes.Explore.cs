@@ -37,6 +37,33 @@ namespace Host
             }
             Prefab("UI/Discovery/Item", ": TweenAlpha", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "Name: UILabel");
             ShapeWarPanel();
+            // The gold run's coins: the coins a goblin drops, which fly to the gold counter of the battle screen.
+            foreach (GameObject prefab in Prefab("UI/Trial/ThrowGold", ": ThrowGold"))
+            {
+                Set(prefab, "GoldPrefab", null);
+                Set(prefab, "GoldIcon", null);
+            }
+            Prefab("UI/Trial/GoldNew", ": Rigidbody");
+            Make(Resources.Load<GameObject>("UI/UIRoot/BattleScene/UI Root Mountain (2D)"), "GoblinPointInfo/GoldIcon: GoldTarget");
+            // The gold goblin's model (monster 8000007) carries its own battle AI, which drops its gold when it falls.
+            foreach (GameObject prefab in Prefab("Manager/MonsterAI/AI_8000007", ": MonsterAIBase", "AI: AI_8000007"))
+            {
+                Settle(prefab.transform);
+            }
+            System.Action<string, GameObject> shaper = EngineHost.PrefabShaper;
+            EngineHost.PrefabShaper = (path, prefab) =>
+            {
+                shaper(path, prefab);
+                if (path.Contains("ActorPrefab/NPC/Goblin01/"))
+                {
+                    prefab.GetComponent<Actor>().m_battleEventAIPrefab = Resources.Load<GameObject>("Manager/MonsterAI/AI_8000007");
+                }
+            };
+            // The cutscene's skip button, which ends it.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Animation End", ": UIAnimationEnd", "Skip: UIButton"))
+            {
+                Click(Path(prefab, "Skip", false), prefab.GetComponent<UIAnimationEnd>(), "AnimationEnd");
+            }
         }
 
         // The challenge panel (WarPanel): its tiles, the expedition's screen with its rival and blessing pop-ups, the world
@@ -119,6 +146,33 @@ namespace Host
             BuildBattle(scene);
             // A defended stage's base stands behind the team (guessed: 3 behind the line).
             Path(null, "BattleScene/m_Spawner/battleSelfBase", true).transform.localPosition = new Vector3(0f, 0f, -3f);
+            if (scene == "Goblin01")
+            {
+                // The goblins' two lines: each runs from its start across the field, past the team, to its end beyond
+                // the field's edge, where a goblin that got away leaves the fight (its trigger's scene is the one above it;
+                // places guessed).
+                BattleSceneGoblin goblin = Path(null, "BattleScene", false).GetComponent<BattleSceneGoblin>();
+                for (int i = 0; i < 2; i++)
+                {
+                    float x = i == 0 ? -3f : 3f;
+                    GameObject start = Path(null, "BattleScene/GoblinStart" + i, true);
+                    start.transform.localPosition = new Vector3(x, 0f, 8f);
+                    start.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+                    Path(null, "BattleScene/GoblinEnd" + i, true).transform.localPosition = new Vector3(x, 0f, -14f);
+                    goblin.GoblinStartPosList.Add(start.transform);
+                    goblin.GoblinEndPosList.Add(Path(null, "BattleScene/GoblinEnd" + i, false).transform);
+                }
+                Make(null, "BattleScene/GoblinTrigger: BoxCollider, GoblinTrigger");
+                Path(null, "BattleScene/GoblinTrigger", false).GetComponent<BoxCollider>().size = new Vector3(20f, 5f, 20f);
+            }
+            if (scene == "BattleDefence01")
+            {
+                // The rampart's intro (guessed: this stage's scene holds one), shown while the stage begins: its
+                // cutscene's director, heard through its own listener.
+                Make(null, "SceneAnimation: Animation_MD, Animation, AudioListener");
+                Set("BattleScene", "SceneAnimation", "SceneAnimation");
+                Path(null, "SceneAnimation", false).SetActive(false);
+            }
         }
 
         static partial void BuildExplore(string scene)
