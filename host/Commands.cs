@@ -5,9 +5,11 @@
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
 //   key <KeyCode>                a device key pressed and released (the back key is Escape)
-// A dump line shows a grid cell's place in its grid, a world object's position in the world.
+// A dump line shows a grid cell's place in its grid, a world object's position in the world (and a camera's part of the
+// screen when it draws into a part), an image effect that is on.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 //   pinch <factor>               two fingers drawn apart (or together, below 1); a world camera dumps its position too
+//   press <object path>, lift    a finger put down on a scene object and held there (a long press), then lifted
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -37,6 +39,12 @@ namespace Host
                     return string.Empty;
                 case "tap":
                     return Tap(player, rest);
+                case "press":
+                    return Press(player, rest);
+                case "lift":
+                    Input.SetTouch(0, false, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+                    player.Frame();
+                    return string.Empty;
                 case "type":
                     return Type(rest);
                 case "pinch":
@@ -75,9 +83,21 @@ namespace Host
             Collider collider = WorldCollider(go);
             if (collider != null)
             {
-                return TapWorld(player, go, collider, path);
+                return TapWorld(player, go, collider, path, false);
             }
             return UICamera.Tap(go) ? string.Empty : "the tap missed " + path;
+        }
+
+        // "press <path>": a finger put down on a scene object (as a tap's) and held there until "lift".
+        static string Press(Player player, string path)
+        {
+            GameObject go = GameObject.Find(path);
+            Collider collider = go == null ? null : WorldCollider(go);
+            if (collider == null)
+            {
+                return "no scene object to press " + path;
+            }
+            return TapWorld(player, go, collider, path, true);
         }
 
         // The enabled collider of a scene object that NGUI's touch does not reach: no widget, nothing that hears a press
@@ -103,20 +123,25 @@ namespace Host
 
         // A finger put down on the screen at the object's point, seen through the camera that shows it (the world's,
         // not NGUI's: the topmost of those whose view holds the point and whose mask its layer, the main camera
-        // first among equals), and lifted the frame after; the scene's scripts pick it (their rays) as on the device.
+        // first among equals; an NGUI camera that also shows a 3D scene only where no world camera shows the object),
+        // and lifted the frame after (unless held); the scene's scripts pick it (their rays) as on the device.
         // Misses when no camera shows the object or another collider covers it there.
-        static string TapWorld(Player player, GameObject go, Collider collider, string path)
+        static string TapWorld(Player player, GameObject go, Collider collider, string path, bool hold)
         {
             Vector3 center = collider.bounds.center;
             Camera camera = null;
+            bool cameraUi = false;
             foreach (Camera c in Camera.allCameras)
             {
                 Vector3 v = c.WorldToViewportPoint(center);
-                bool shows = c.gameObject.activeInHierarchy && c.GetComponents<UICamera>().Length == 0
+                bool ui = c.GetComponents<UICamera>().Length != 0;
+                bool shows = c.gameObject.activeInHierarchy
                     && (c.cullingMask & (1 << go.layer)) != 0 && v.z > c.nearClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
-                if (shows && (camera == null || c.depth > camera.depth || (c.depth == camera.depth && c.CompareTag("MainCamera"))))
+                if (shows && (camera == null || (cameraUi && !ui) || (cameraUi == ui && (c.depth > camera.depth
+                    || (c.depth == camera.depth && c.CompareTag("MainCamera"))))))
                 {
                     camera = c;
+                    cameraUi = ui;
                 }
             }
             if (camera == null)
@@ -127,8 +152,11 @@ namespace Host
             RaycastHit[] hits = Physics.RaycastAll(camera.ScreenPointToRay(screen), float.PositiveInfinity, camera.cullingMask);
             Input.SetTouch(0, true, new Vector2(screen.x, screen.y));
             player.Frame();
-            Input.SetTouch(0, false, new Vector2(screen.x, screen.y));
-            player.Frame();
+            if (!hold)
+            {
+                Input.SetTouch(0, false, new Vector2(screen.x, screen.y));
+                player.Frame();
+            }
             return hits.Length > 0 && hits[0].collider == collider ? string.Empty : "the tap missed " + path;
         }
 
@@ -218,6 +246,13 @@ namespace Host
             {
                 // An object of the world that a tap picks, or a camera that shows the world: where it stands.
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.##}, {1:0.##}, {2:0.##})", t.position.x, t.position.y, t.position.z));
+                Camera camera = Get<Camera>(t.gameObject);
+                if (camera != null && (camera.rect.x != 0f || camera.rect.y != 0f || camera.rect.width != 1f || camera.rect.height != 1f))
+                {
+                    // A camera that draws into a part of the screen: that part (x, y, width, height; the whole is 0, 0, 1, 1).
+                    Rect r = camera.rect;
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, " rect({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r.x, r.y, r.width, r.height));
+                }
             }
             sb.AppendLine();
             for (int i = 0; i < t.childCount; i++)
@@ -264,6 +299,11 @@ namespace Host
             if (c is EasyFontTextMesh)
             {
                 return " \"" + ((EasyFontTextMesh)c).Text + "\"";
+            }
+            if (c is PostProcessBase)
+            {
+                // An image effect on a camera: "on" while it works on the camera's picture.
+                return ((PostProcessBase)c).enabled ? " on" : string.Empty;
             }
             if (c is AudioSource)
             {

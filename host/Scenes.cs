@@ -116,8 +116,11 @@ namespace Host
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneTutorial");
                     break;
                 case "DynamicArena":
-                case "DJC_KF":
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneArena");
+                    break;
+                case "DJC_KF":
+                    // The cross-server arena: the arena's scene class in its later form, which nothing else names.
+                    Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneArenaNew");
                     break;
                 case "DynamicMine":
                     Make(null, "CameraGroup/Main Camera: Camera, Animation #MainCamera", "BattleScene: BattleSceneMine");
@@ -582,6 +585,7 @@ namespace Host
         static partial void ShapeExplorePrefabs();
         static partial void ShapeFightsPrefabs();
         static partial void ShapeSystemsPrefabs();
+        static partial void ShapeSystemsModel(string path, GameObject prefab);
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
         // Objects along the path are found or made (under root, or as roots of the scene when root is null).
@@ -920,6 +924,8 @@ namespace Host
                 Set(prefab, "m_actionManagerPrefab", "asset: Manager/ActionManager");
                 Set(prefab, "m_battleEventAIPrefab", null);
                 ShapeSkillClips(prefab);
+                // The weapon its art holds (Scenes.Systems.cs).
+                ShapeSystemsModel(path, prefab);
                 Settle(prefab.transform);
                 // A battle model's code asks it for components it may not carry (a Bullet on a skill's sender).
                 EngineHost.Complete(prefab, true);
@@ -927,6 +933,7 @@ namespace Host
             else
             {
                 ShapeTownsman(path, prefab);
+                ShapeSystemsModel(path, prefab);
             }
         }
 
