@@ -13,7 +13,7 @@ namespace Tests
         public void B13_SpecialStages()
         {
             string data = Path.GetFullPath(Path.Combine("tests", "data"));
-            string[] stages = { "protect", "defence" };
+            string[] stages = { "protect", "defence", "goblin", "attack" };
             string[] outputs = stages.Select(stage => Task.Run(() => HostRun.Run("B13-" + stage, File.ReadAllText(Path.Combine(data, "B13.script")),
                 File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, "B13." + stage + ".commands")))))
                 .ToArray().Select(run => run.Result).ToArray();
@@ -37,14 +37,38 @@ namespace Tests
             Assert.Contains("checkDlg, status: Result nowBattleIndex; 1", protect);
             Assert.Contains("game <- 1537 b9 0b 00 00", protect);
 
-            // The rampart (stage 3002, a defended stage in its own scene): its keeper stands at the base behind the team;
-            // the skeletons take hits and fall; the result goes to the server.
+            // The rampart (stage 3002, a defended stage in its own scene): its intro plays first, the battle's camera and
+            // screen hidden, with a skip button that ends it; then its keeper stands at the base behind the team; the
+            // skeletons take hits and fall; the result goes to the server.
             string defence = outputs[1];
             Assert.Contains("game <- 1538 ba 0b 00 00", defence);
             Assert.Contains("> scene\nBattleDefence01", defence);
+            Assert.Contains("> dump SceneAnimation\nSceneAnimation [Animation_MD]", defence);
+            Assert.Contains("> dump CameraGroup\nno active object CameraGroup", defence);
+            Assert.Contains("UI Root Animation End(Clone) [UIAnimationEnd]\n  Skip [UIButton]", defence);
+            Assert.Contains("> dump CameraGroup\nCameraGroup\n  Main Camera [Camera]", defence);
             Assert.Contains("NameLabel [UILabel \"Gareth\"]", defence);
             Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""\d+""\]", defence);
             Assert.Contains("game <- 1537 ba 0b 00 00", defence);
+
+            // The gold run (stage 3003, in its own scene): of the two goblins that run past, the one caught drops its
+            // gold, whose coins (ThrowGold) fly to the counter, which lights the first star; the other gets away; the
+            // gold decides the result.
+            string goblin = outputs[2];
+            Assert.Contains("game <- 1538 bb 0b 00 00", goblin);
+            Assert.Contains("> scene\nGoblin01", goblin);
+            Assert.Matches(@"GoblinGoldPoint \[UILabel ""(5|10)/10""\]", goblin);
+            Assert.Contains("StarIcon1 [UISprite star_gold]", goblin);
+            Assert.Contains("game <- 1537 bb 0b 00 00", goblin);
+
+            // The storming (stage 3004, an attack on a boss in its own scene): the fort's king's health on the screen; he
+            // falls, the result goes to the server and the battle is won.
+            string attack = outputs[3];
+            Assert.Contains("game <- 1538 bc 0b 00 00", attack);
+            Assert.Contains("> scene\nBattleAttack01", attack);
+            Assert.Contains("BossName [UILabel \"Skeleton King\"]", attack);
+            Assert.Contains("game <- 1537 bc 0b 00 00", attack);
+            Assert.Contains("FightResult [UILabel \"Victory\"]", attack);
         }
     }
 }
