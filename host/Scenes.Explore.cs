@@ -45,18 +45,34 @@ namespace Host
             }
             Prefab("UI/Trial/GoldNew", ": Rigidbody");
             Make(Resources.Load<GameObject>("UI/UIRoot/BattleScene/UI Root Mountain (2D)"), "GoblinPointInfo/GoldIcon: GoldTarget");
-            // The gold goblin's model (monster 8000007) carries its own battle AI, which drops its gold when it falls.
-            foreach (GameObject prefab in Prefab("Manager/MonsterAI/AI_8000007", ": MonsterAIBase", "AI: AI_8000007"))
+            // The models that carry their own battle AI (its prefab, Manager/MonsterAI/AI_<monster>): the gold goblin
+            // (8000007), which drops its gold when it falls; the bone dragon (5000003), which lays its eggs when wounded;
+            // its egg (7000004), which hatches a whelp when it breaks; the whelp (7000003), which the dragon counts as it
+            // falls.
+            Dictionary<string, string> monsterAIs = new Dictionary<string, string>
             {
-                Settle(prefab.transform);
+                { "ActorPrefab/NPC/Goblin01/", "AI_8000007" },
+                { "ActorPrefab/Actor/Boss_5000003/", "AI_5000003" },
+                { "ActorPrefab/NPC/DragonEgg01/", "AI_7900003" },
+                { "ActorPrefab/NPC/DragonBaby01/", "AI_7000003" },
+            };
+            foreach (string ai in monsterAIs.Values)
+            {
+                foreach (GameObject prefab in Prefab("Manager/MonsterAI/" + ai, ": MonsterAIBase", "AI: " + ai))
+                {
+                    Settle(prefab.transform);
+                }
             }
             System.Action<string, GameObject> shaper = EngineHost.PrefabShaper;
             EngineHost.PrefabShaper = (path, prefab) =>
             {
                 shaper(path, prefab);
-                if (path.Contains("ActorPrefab/NPC/Goblin01/"))
+                foreach (KeyValuePair<string, string> model in monsterAIs)
                 {
-                    prefab.GetComponent<Actor>().m_battleEventAIPrefab = Resources.Load<GameObject>("Manager/MonsterAI/AI_8000007");
+                    if (path.Contains(model.Key))
+                    {
+                        prefab.GetComponent<Actor>().m_battleEventAIPrefab = Resources.Load<GameObject>("Manager/MonsterAI/" + model.Value);
+                    }
                 }
             };
             // The cutscene's skip button, which ends it.
@@ -125,6 +141,7 @@ namespace Host
             { "BattleDefence01", "BattleSceneDefence" },
             { "BattleAttack01", "BattleSceneAttack" },
             { "Goblin01", "BattleSceneGoblin" },
+            { "DragonBoss01", "DargonBossScene_1" },
         };
 
         // A battle scene of one of those: its BattleScene object holds that class, shaped as the default one (BuildBattle).
@@ -164,6 +181,29 @@ namespace Host
                 }
                 Make(null, "BattleScene/GoblinTrigger: BoxCollider, GoblinTrigger");
                 Path(null, "BattleScene/GoblinTrigger", false).GetComponent<BoxCollider>().size = new Vector3(20f, 5f, 20f);
+            }
+            if (scene == "DragonBoss01")
+            {
+                // The dragon's nest: the places where its eggs fall (two, beside the team; guessed), its two flight
+                // paths, each heard by its listener, and the battle camera's fade to black (off until the brood falls).
+                DargonBossScene_1 dragon = Path(null, "BattleScene", false).GetComponent<DargonBossScene_1>();
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject egg = Path(null, "BattleScene/EggPos" + i, true);
+                    egg.transform.localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 3f);
+                    dragon.TransformList.Add(egg.transform);
+                }
+                foreach (string path in new string[] { "Path1", "Path2" })
+                {
+                    Make(null, "BattleScene/" + path + ": CameraPathBezierAnimator, PathEventListener_Dragon1");
+                    // The listener hears its own path (its private serialized field).
+                    GameObject flight = Path(null, "BattleScene/" + path, false);
+                    Object.DestroyImmediate(Path(flight, "animator", false));
+                    typeof(PathEventListener_Dragon1).GetField("animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .SetValue(flight.GetComponent<PathEventListener_Dragon1>(), flight.GetComponent<CameraPathBezierAnimator>());
+                }
+                Make(null, "CameraGroup/Main Camera: PP_Black");
+                Path(null, "CameraGroup/Main Camera", false).GetComponent<PP_Black>().enabled = false;
             }
             if (scene == "BattleDefence01")
             {

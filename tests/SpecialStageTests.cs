@@ -13,7 +13,7 @@ namespace Tests
         public void B13_SpecialStages()
         {
             string data = Path.GetFullPath(Path.Combine("tests", "data"));
-            string[] stages = { "protect", "defence", "goblin", "attack" };
+            string[] stages = { "protect", "defence", "goblin", "attack", "dragon" };
             string[] outputs = stages.Select(stage => Task.Run(() => HostRun.Run("B13-" + stage, File.ReadAllText(Path.Combine(data, "B13.script")),
                 File.ReadAllText(Path.Combine(data, "login.commands")) + File.ReadAllText(Path.Combine(data, "B13." + stage + ".commands")))))
                 .ToArray().Select(run => run.Result).ToArray();
@@ -69,6 +69,21 @@ namespace Tests
             Assert.Contains("BossName [UILabel \"Skeleton King\"]", attack);
             Assert.Contains("game <- 1537 bc 0b 00 00", attack);
             Assert.Contains("FightResult [UILabel \"Victory\"]", attack);
+
+            // The dragon's nest (stage 3005, the dragon boss's own scene): wounded, the dragon lays an egg on each of the
+            // nest's two places; each egg hatches a whelp; when the whelps have fallen the screen goes dark and the dragon
+            // is set back down at its place from above (the nest's camera box put away); it falls, and the battle is won.
+            string dragon = outputs[4];
+            Assert.Contains("game <- 1538 bd 0b 00 00", dragon);
+            Assert.Contains("> scene\nDragonBoss01", dragon);
+            Assert.Contains("BossName [UILabel \"Bone Dragon\"]", dragon);
+            Assert.Contains("ActorBorn name=DragonEgg01(Clone) pos[ -2,0,3 ]", dragon);
+            Assert.Contains("ActorBorn name=DragonEgg01(Clone) pos[ 2,0,3 ]", dragon);
+            Assert.Equal(2, dragon.Split("ActorBorn name=DragonBaby01(Clone)").Length - 1);
+            Assert.Contains("> dump BattleScene/CameraBox1\nCameraBox1", dragon);
+            Assert.Contains("> dump BattleScene/CameraBox1\nno active object BattleScene/CameraBox1", dragon);
+            Assert.Contains("game <- 1537 bd 0b 00 00", dragon);
+            Assert.Contains("FightResult [UILabel \"Victory\"]", dragon);
         }
     }
 }
