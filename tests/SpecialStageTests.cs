@@ -61,10 +61,12 @@ namespace Tests
             Assert.Contains("StarIcon1 [UISprite star_gold]", goblin);
             Assert.Contains("game <- 1537 bb 0b 00 00", goblin);
 
-            // The storming (stage 3004, an attack on a boss in its own scene): the fort's king's health on the screen; he
-            // falls, the result goes to the server and the battle is won.
+            // The storming (stage 3004, an attack on a boss in its own scene): with today's tries used up, the server's
+            // refusal offers the reset; declined, the next try enters: the fort's king's health on the screen; he falls,
+            // the result goes to the server and the battle is won.
             string attack = outputs[3];
-            Assert.Contains("game <- 1538 bc 0b 00 00", attack);
+            Assert.Equal(2, attack.Split("game <- 1538 bc 0b 00 00").Length - 1);
+            Assert.Contains("label [UILabel \"[312320]Spend 20 diamonds to reset today's tries? Resets today: 0/0[-]\"]", attack);
             Assert.Contains("> scene\nBattleAttack01", attack);
             Assert.Contains("BossName [UILabel \"Skeleton King\"]", attack);
             Assert.Contains("game <- 1537 bc 0b 00 00", attack);
