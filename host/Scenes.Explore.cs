@@ -37,6 +37,49 @@ namespace Host
             }
             Prefab("UI/Discovery/Item", ": TweenAlpha", "Icon: UITexture", "Frame: UISprite", "IconBG: UISprite", "Name: UILabel");
             ShapeWarPanel();
+            // The gold run's coins: the coins a goblin drops, which fly to the gold counter of the battle screen.
+            foreach (GameObject prefab in Prefab("UI/Trial/ThrowGold", ": ThrowGold"))
+            {
+                Set(prefab, "GoldPrefab", null);
+                Set(prefab, "GoldIcon", null);
+            }
+            Prefab("UI/Trial/GoldNew", ": Rigidbody");
+            Make(Resources.Load<GameObject>("UI/UIRoot/BattleScene/UI Root Mountain (2D)"), "GoblinPointInfo/GoldIcon: GoldTarget");
+            // The models that carry their own battle AI (its prefab, Manager/MonsterAI/AI_<monster>): the gold goblin
+            // (8000007), which drops its gold when it falls; the bone dragon (5000003), which lays its eggs when wounded;
+            // its egg (7000004), which hatches a whelp when it breaks; the whelp (7000003), which the dragon counts as it
+            // falls.
+            Dictionary<string, string> monsterAIs = new Dictionary<string, string>
+            {
+                { "ActorPrefab/NPC/Goblin01/", "AI_8000007" },
+                { "ActorPrefab/Actor/Boss_5000003/", "AI_5000003" },
+                { "ActorPrefab/NPC/DragonEgg01/", "AI_7900003" },
+                { "ActorPrefab/NPC/DragonBaby01/", "AI_7000003" },
+            };
+            foreach (string ai in monsterAIs.Values)
+            {
+                foreach (GameObject prefab in Prefab("Manager/MonsterAI/" + ai, ": MonsterAIBase", "AI: " + ai))
+                {
+                    Settle(prefab.transform);
+                }
+            }
+            System.Action<string, GameObject> shaper = EngineHost.PrefabShaper;
+            EngineHost.PrefabShaper = (path, prefab) =>
+            {
+                shaper(path, prefab);
+                foreach (KeyValuePair<string, string> model in monsterAIs)
+                {
+                    if (path.Contains(model.Key))
+                    {
+                        prefab.GetComponent<Actor>().m_battleEventAIPrefab = Resources.Load<GameObject>("Manager/MonsterAI/" + model.Value);
+                    }
+                }
+            };
+            // The cutscene's skip button, which ends it.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Animation End", ": UIAnimationEnd", "Skip: UIButton"))
+            {
+                Click(Path(prefab, "Skip", false), prefab.GetComponent<UIAnimationEnd>(), "AnimationEnd");
+            }
         }
 
         // The challenge panel (WarPanel): its tiles, the expedition's screen with its rival and blessing pop-ups, the world
@@ -98,6 +141,7 @@ namespace Host
             { "BattleDefence01", "BattleSceneDefence" },
             { "BattleAttack01", "BattleSceneAttack" },
             { "Goblin01", "BattleSceneGoblin" },
+            { "DragonBoss01", "DargonBossScene_1" },
         };
 
         // A battle scene of one of those: its BattleScene object holds that class, shaped as the default one (BuildBattle).
@@ -119,6 +163,56 @@ namespace Host
             BuildBattle(scene);
             // A defended stage's base stands behind the team (guessed: 3 behind the line).
             Path(null, "BattleScene/m_Spawner/battleSelfBase", true).transform.localPosition = new Vector3(0f, 0f, -3f);
+            if (scene == "Goblin01")
+            {
+                // The goblins' two lines: each runs from its start across the field, past the team, to its end beyond
+                // the field's edge, where a goblin that got away leaves the fight (its trigger's scene is the one above it;
+                // places guessed).
+                BattleSceneGoblin goblin = Path(null, "BattleScene", false).GetComponent<BattleSceneGoblin>();
+                for (int i = 0; i < 2; i++)
+                {
+                    float x = i == 0 ? -3f : 3f;
+                    GameObject start = Path(null, "BattleScene/GoblinStart" + i, true);
+                    start.transform.localPosition = new Vector3(x, 0f, 8f);
+                    start.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+                    Path(null, "BattleScene/GoblinEnd" + i, true).transform.localPosition = new Vector3(x, 0f, -14f);
+                    goblin.GoblinStartPosList.Add(start.transform);
+                    goblin.GoblinEndPosList.Add(Path(null, "BattleScene/GoblinEnd" + i, false).transform);
+                }
+                Make(null, "BattleScene/GoblinTrigger: BoxCollider, GoblinTrigger");
+                Path(null, "BattleScene/GoblinTrigger", false).GetComponent<BoxCollider>().size = new Vector3(20f, 5f, 20f);
+            }
+            if (scene == "DragonBoss01")
+            {
+                // The dragon's nest: the places where its eggs fall (two, beside the team; guessed), its two flight
+                // paths, each heard by its listener, and the battle camera's fade to black (off until the brood falls).
+                DargonBossScene_1 dragon = Path(null, "BattleScene", false).GetComponent<DargonBossScene_1>();
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject egg = Path(null, "BattleScene/EggPos" + i, true);
+                    egg.transform.localPosition = new Vector3(i == 0 ? -2f : 2f, 0f, 3f);
+                    dragon.TransformList.Add(egg.transform);
+                }
+                foreach (string path in new string[] { "Path1", "Path2" })
+                {
+                    Make(null, "BattleScene/" + path + ": CameraPathBezierAnimator, PathEventListener_Dragon1");
+                    // The listener hears its own path (its private serialized field).
+                    GameObject flight = Path(null, "BattleScene/" + path, false);
+                    Object.DestroyImmediate(Path(flight, "animator", false));
+                    typeof(PathEventListener_Dragon1).GetField("animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .SetValue(flight.GetComponent<PathEventListener_Dragon1>(), flight.GetComponent<CameraPathBezierAnimator>());
+                }
+                Make(null, "CameraGroup/Main Camera: PP_Black");
+                Path(null, "CameraGroup/Main Camera", false).GetComponent<PP_Black>().enabled = false;
+            }
+            if (scene == "BattleDefence01")
+            {
+                // The rampart's intro (guessed: this stage's scene holds one), shown while the stage begins: its
+                // cutscene's director, heard through its own listener.
+                Make(null, "SceneAnimation: Animation_MD, Animation, AudioListener");
+                Set("BattleScene", "SceneAnimation", "SceneAnimation");
+                Path(null, "SceneAnimation", false).SetActive(false);
+            }
         }
 
         static partial void BuildExplore(string scene)
