@@ -45,40 +45,40 @@ namespace Host
             }
             Prefab("UI/Trial/GoldNew", ": Rigidbody");
             Make(Resources.Load<GameObject>("UI/UIRoot/BattleScene/UI Root Mountain (2D)"), "GoblinPointInfo/GoldIcon: GoldTarget");
-            // The models that carry their own battle AI (its prefab, Manager/MonsterAI/AI_<monster>): the gold goblin
-            // (8000007), which drops its gold when it falls; the bone dragon (5000003), which lays its eggs when wounded;
-            // its egg (7000004), which hatches a whelp when it breaks; the whelp (7000003), which the dragon counts as it
-            // falls.
-            Dictionary<string, string> monsterAIs = new Dictionary<string, string>
-            {
-                { "ActorPrefab/NPC/Goblin01/", "AI_8000007" },
-                { "ActorPrefab/Actor/Boss_5000003/", "AI_5000003" },
-                { "ActorPrefab/NPC/DragonEgg01/", "AI_7900003" },
-                { "ActorPrefab/NPC/DragonBaby01/", "AI_7000003" },
-            };
-            foreach (string ai in monsterAIs.Values)
+            foreach (string ai in s_MonsterAIs.Values)
             {
                 foreach (GameObject prefab in Prefab("Manager/MonsterAI/" + ai, ": MonsterAIBase", "AI: " + ai))
                 {
                     Settle(prefab.transform);
                 }
             }
-            System.Action<string, GameObject> shaper = EngineHost.PrefabShaper;
-            EngineHost.PrefabShaper = (path, prefab) =>
-            {
-                shaper(path, prefab);
-                foreach (KeyValuePair<string, string> model in monsterAIs)
-                {
-                    if (path.Contains(model.Key))
-                    {
-                        prefab.GetComponent<Actor>().m_battleEventAIPrefab = Resources.Load<GameObject>("Manager/MonsterAI/" + model.Value);
-                    }
-                }
-            };
             // The cutscene's skip button, which ends it.
             foreach (GameObject prefab in Prefab("UI/UIRoot/UI Root Animation End", ": UIAnimationEnd", "Skip: UIButton"))
             {
                 Click(Path(prefab, "Skip", false), prefab.GetComponent<UIAnimationEnd>(), "AnimationEnd");
+            }
+        }
+
+        // The models that carry their own battle AI (its prefab, Manager/MonsterAI/AI_<monster>): the gold goblin
+        // (8000007), which drops its gold when it falls; the bone dragon (5000003), which lays its eggs when wounded;
+        // its egg (7000004), which hatches a whelp when it breaks; the whelp (7000003), which the dragon counts as it
+        // falls.
+        static readonly Dictionary<string, string> s_MonsterAIs = new Dictionary<string, string>
+        {
+            { "ActorPrefab/NPC/Goblin01/", "AI_8000007" },
+            { "ActorPrefab/Actor/Boss_5000003/", "AI_5000003" },
+            { "ActorPrefab/NPC/DragonEgg01/", "AI_7900003" },
+            { "ActorPrefab/NPC/DragonBaby01/", "AI_7000003" },
+        };
+
+        static partial void ShapeExploreModel(string path, GameObject prefab)
+        {
+            foreach (KeyValuePair<string, string> model in s_MonsterAIs)
+            {
+                if (path.Contains(model.Key))
+                {
+                    prefab.GetComponent<Actor>().m_battleEventAIPrefab = Resources.Load<GameObject>("Manager/MonsterAI/" + model.Value);
+                }
             }
         }
 

@@ -586,6 +586,7 @@ namespace Host
         static partial void ShapeFightsPrefabs();
         static partial void ShapeSystemsPrefabs();
         static partial void ShapeSystemsModel(string path, GameObject prefab);
+        static partial void ShapeExploreModel(string path, GameObject prefab);
 
         // Each line: "path: Component, Component #tag"; a bare name holds the component of that name, a bare path nothing.
         // Objects along the path are found or made (under root, or as roots of the scene when root is null).
@@ -923,6 +924,8 @@ namespace Host
                 Refer(prefab, "m_shadow", Path(prefab, "shadow", false));
                 Set(prefab, "m_actionManagerPrefab", "asset: Manager/ActionManager");
                 Set(prefab, "m_battleEventAIPrefab", null);
+                // Or the model's own (Scenes.Explore.cs).
+                ShapeExploreModel(path, prefab);
                 ShapeSkillClips(prefab);
                 // The weapon its art holds (Scenes.Systems.cs).
                 ShapeSystemsModel(path, prefab);
