@@ -17,10 +17,7 @@ namespace Host
             foreach (GameObject prefab in Prefab("UI/Sweep/Sweep", ": Sweep"))
             {
                 Refer(prefab, "MainObj", prefab);
-                Nest(prefab, "m_Scrollview", "m_Grid");
-                Path(prefab, "m_Scrollview", false).AddComponent<UIPanel>().SetRect(0, 0, 600, 400);
-                Path(prefab, "m_Scrollview", false).GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                Path(prefab, "m_Scrollview/m_Grid", false).GetComponent<UIGrid>().maxPerLine = 1;
+                GuildList(prefab, "m_Scrollview", "m_Grid", 600, 400);
             }
             // A run's cell: its exp, gold, skill points and five drops (each its frame, background, icon and count, and the
             // owned/needed count of a shard); the bonus cell's four items, each named "Item" with its index three levels

@@ -516,12 +516,7 @@ namespace Host
                 Parts(prefab, "m_BaoShiAdd", "Gems/BaoshiItem0/Add", "Gems/BaoshiItem1/Add", "Gems/BaoshiItem2/Add", "Gems/BaoshiItem3/Add", "Gems/BaoshiItem4/Add");
                 Parts(prefab, "m_RedPoint", "Gems/BaoshiItem0/RedPoint", "Gems/BaoshiItem1/RedPoint", "Gems/BaoshiItem2/RedPoint", "Gems/BaoshiItem3/RedPoint", "Gems/BaoshiItem4/RedPoint");
                 // The replacement list: a grid of one row a line inside its vertical scroll view (a 400x600 window).
-                GameObject scroll = Path(prefab, "m_ScrollView", false);
-                scroll.AddComponent<UIPanel>().SetRect(0, 0, 400, 600);
-                scroll.GetComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
-                Path(prefab, "m_Grid", false).transform.SetParent(scroll.transform, false);
-                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().maxPerLine = 1;
-                scroll.transform.Find("m_Grid").GetComponent<UIGrid>().cellHeight = 100;
+                ScrollList(prefab, "m_ScrollView", "m_Grid", 400, 1);
             }
             // A row of the replacement list: the piece's icon, frame, name, level, power and enchant stars, and its wear button.
             Prefab("UI/Equip/Intensify", "Button/Label: UILabel", "Label/LV: UILabel", "Label/FightValue: UILabel", "Label/Name: UILabel",
