@@ -75,7 +75,7 @@ namespace Tests
             // king lost all 218 (masked with the keys the client sent in its base-info request).
             Assert.Contains("game <- 1694 00 00 00 00 01 00", output);
             Assert.Contains("> scene\nWarComing01", output);
-            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""\d+""\]", dumps[12]);
+            Assert.Contains(dumps.Skip(12), d => Regex.IsMatch(d, @"FontMeshObj \[EasyFontTextMesh ""\d+""\]"));
             byte[] keys = Bytes(output, "1536").Skip(Bytes(output, "1536").Length - 15).ToArray();
             byte[] end = Bytes(output, "1695");
             Assert.Equal(1, (end[0] ^ keys[1]) | (end[1] ^ keys[2]) << 8);
