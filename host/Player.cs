@@ -102,14 +102,18 @@ namespace Host
         }
 
         /// <summary>
-        /// Runs frames for the given seconds, or until the game quits.
+        /// Runs frames for the given seconds, or until the game quits. The seconds are counted as the game's clock
+        /// counts them: a frame of a busy machine counts at most a third of a second (Time's maximum delta).
         /// </summary>
         public void Wait(float seconds)
         {
-            double end = m_Clock.Elapsed.TotalSeconds + seconds;
-            while (m_Clock.Elapsed.TotalSeconds < end && !EngineHost.QuitRequested)
+            double waited = 0, last = m_Clock.Elapsed.TotalSeconds;
+            while (waited < seconds && !EngineHost.QuitRequested)
             {
                 Frame();
+                double now = m_Clock.Elapsed.TotalSeconds;
+                waited += Math.Min(now - last, 1.0 / 3);
+                last = now;
             }
         }
 
