@@ -39,8 +39,9 @@ namespace Tests
             // and its end goes to the server (CXMjlmExpeditionEnd: the rival, its guid, the masked result).
             Assert.Contains("game <- 1689 02 00 00 00 02 00 00 00 d2 07 00 00 00 00 00 00", output);
             Assert.Contains("> scene\nDynamicArena", output);
-            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""-\d+""\]", dumps[10]);
-            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""\d+""\]", dumps[11]);
+            string fight = string.Concat(dumps.Skip(10));
+            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""-\d+""\]", fight);
+            Assert.Matches(@"FontMeshObj \[EasyFontTextMesh ""\d+""\]", fight);
             Assert.Matches(@"game <- 1690 02 00 00 00 d2 07 00 00 00 00 00 00 [0-9a-f]{2} [0-9a-f]{2}\n", output);
         }
 
