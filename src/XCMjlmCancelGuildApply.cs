@@ -45,11 +45,11 @@ public class XCMjlmCancelGuildApply : MessageStruct
 		}
 		else if(Result==1)
 		{
-            TextLabel.Active.getTextLabel(Global.GetErrorString("28240"));
+            TextLabel.Active.getTextLabel("28240");
 		}
         else if (Result == 2)
         {
-            TextLabel.Active.getTextLabel(Global.GetErrorString("28241"));
+            TextLabel.Active.getTextLabel("28241");
         }
 	}
 
