@@ -41,15 +41,16 @@ namespace Tests
             Assert.Contains("game <- 1651 bd 1b 00 00 00 00 00 00", output);
         }
 
-        // With the launch conf opening sharing (its page for the like), the main city's button asks for the state
-        // (type 0) and lists the two like rewards. A like opens the page and is sent (type 1, one like): the first
-        // reward can be claimed, is claimed (type 1, row 1) and shows claimed; the second is refused, too few likes.
-        // On the share tab the share's reward is claimed (type 2, row 1) and its items pop up.
+        // With the launch conf opening sharing (its pages for the like and the share), the main city's button asks for
+        // the state (type 0) and lists the two like rewards. A like opens the page and is sent (type 1, one like): the
+        // first reward can be claimed, is claimed (type 1, row 1) and shows claimed; the second is refused, too few
+        // likes. On the share tab a share goes to the device's SDK, whose answer (shared) is reported (type 2, once); the
+        // reply turns the button to the claim, the reward is claimed (type 2, row 1) and its items pop up.
         [Fact]
         public void G15_LikeAndShareRewards()
         {
-            string output = HostRun.Job("G15", "--conf",
-                "{\"sdk\":{\"fb\":{\"open\":1,\"2\":{\"like\":\"https://like.invalid/\",\"share\":\"https://share.invalid/\"}}},\"gm\":0}");
+            string output = HostRun.Job("G15", "--conf", "{\"sdk\":{\"fb\":{\"open\":1,\"2\":{\"like\":\"https://like.invalid/\","
+                + "\"share\":\"https://share.invalid/\",\"title\":\"Play with me\",\"content\":\"A new guild awaits.\"}}},\"gm\":0}");
             string[] dumps = output.Split("> dump ");
             Assert.Contains("game <- 1702 00 00 00 00 00 00 00 00", output);
             Assert.Contains("m_NeedPraiseNum [UILabel \"Needs 10 likes\"]", dumps[1]);
@@ -59,10 +60,12 @@ namespace Tests
             Assert.Contains("m_ReceiveBtnLabel [UILabel \"Claimed\"]", dumps[2]);
             Assert.Contains("game <- 1703 01 00 00 00 02 00 00 00", output);
             Assert.Contains("label [UILabel \"Not enough likes yet.\"]", dumps[3]);
-            Assert.Contains("m_ShareButtonLabel [UILabel \"Claim\"]", dumps[4]);
+            Assert.Contains("m_ShareButtonLabel [UILabel \"Share\"]", dumps[4]);
+            Assert.Equal(1, output.Split("game <- 1702 02 00 00 00 01 00 00 00").Length - 1);
+            Assert.Contains("m_ShareButtonLabel [UILabel \"Claim\"]", dumps[5]);
             Assert.Contains("game <- 1703 02 00 00 00 01 00 00 00", output);
-            Assert.Contains("m_ShareButtonLabel [UILabel \"Claimed\"]", dumps[5]);
-            Assert.Contains("nameAndCount [UILabel \"Stamina Potion x 1\"]", dumps[6]);
+            Assert.Contains("m_ShareButtonLabel [UILabel \"Claimed\"]", dumps[6]);
+            Assert.Contains("nameAndCount [UILabel \"Stamina Potion x 1\"]", dumps[7]);
         }
 
         // The online rewards' button asks for the red packets (1734) and lists them first. Dara's, taken by us, shows who

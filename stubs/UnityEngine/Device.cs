@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's device side: Screen, SystemInfo, Handheld, the Android bridge (AndroidJavaObject/Class,
-// calls logged to the console, defaults returned), GUILayout, GUIText, Terrain, ScriptableObject.
+// calls logged to the console, defaults returned; the channel SDK answers a share), GUILayout, GUIText, Terrain,
+// ScriptableObject.
 using System;
+using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine
@@ -109,10 +111,14 @@ namespace UnityEngine
     public delegate void AndroidJavaRunnable();
 
     // A Java object of the device: each call is logged and returns the default of its type (a Java object result is a
-    // new stand-in named after the call). runOnUiThread runs its runnable at once, as the UI thread would.
+    // new stand-in named after the call). runOnUiThread runs its runnable at once, as the UI thread would. The channel
+    // SDK (com.mysdk) answers as the phone's does once the user has shared: its init names the object and the share
+    // callback, and a share is answered "0" (shared) through UnitySendMessage. A purchase is never answered.
     public class AndroidJavaObject : IDisposable
     {
         private readonly string m_ClassName;
+        private static string s_SdkObject;
+        private static string s_SdkShareCallBack;
 
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -158,6 +164,15 @@ namespace UnityEngine
                     }
                 }
             }
+            else if (m_ClassName == "com.mysdk" && methodName == "init" && args.Length == 5)
+            {
+                s_SdkObject = args[1] as string;
+                s_SdkShareCallBack = args[4] as string;
+            }
+            else if (m_ClassName == "com.mysdk" && methodName == "share" && s_SdkObject != null)
+            {
+                EngineHost.UnitySendMessage(s_SdkObject, s_SdkShareCallBack, "0");
+            }
         }
 
         public T Call<T>(string methodName, params object[] args)
@@ -181,6 +196,35 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className)
         {
+        }
+    }
+
+    public static partial class EngineHost
+    {
+        static List<string[]> s_DeviceMessages = new List<string[]>();
+
+        // The device's UnityPlayer.UnitySendMessage: the message waits for the next frame, then goes to the active
+        // object of that name as SendMessage with the text.
+        internal static void UnitySendMessage(string objectName, string methodName, string message)
+        {
+            Console.WriteLine("AndroidJava UnitySendMessage(" + objectName + ", " + methodName + ", " + message + ")");
+            s_DeviceMessages.Add(new string[] { objectName, methodName, message });
+        }
+
+        static void RunDeviceMessages()
+        {
+            string[][] messages = s_DeviceMessages.ToArray();
+            s_DeviceMessages.Clear();
+            foreach (string[] m in messages)
+            {
+                GameObject go = GameObject.Find(m[0]);
+                if (go == null)
+                {
+                    Debug.LogError("UnitySendMessage: object " + m[0] + " not found");
+                    continue;
+                }
+                go.SendMessage(m[1], m[2]);
+            }
         }
     }
 

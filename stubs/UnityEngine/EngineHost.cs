@@ -97,6 +97,7 @@ namespace UnityEngine
                 Time.BeginFrame();
                 RunLevelLoads();
                 RunStarts();
+                RunDeviceMessages();
                 s_FixedAccumulator += Time.deltaTime;
                 for (int i = 0; i < 5 && s_FixedAccumulator >= Time.fixedDeltaTime; i++)
                 {
