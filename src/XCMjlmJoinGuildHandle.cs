@@ -72,14 +72,14 @@ public class XCMjlmJoinGuildHandle : UnityNetwork.MessageStruct
         S_Player player_info = ClientDataManager.CurrNewPlayerData.PlayerInfo;
         if (Result == 0)
         {
-            // 已加入军团申请列表，因此他已入军团
-            if (ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_CurrentPeopleNum < ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_TotalPeopleNum)
-            {
-                ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_CurrentPeopleNum++;
-            }
-
             if (m_ApplyType == 1)
             {
+                // 已加入军团申请列表，因此他已入军团
+                if (ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_CurrentPeopleNum < ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_TotalPeopleNum)
+                {
+                    ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_CurrentPeopleNum++;
+                }
+
                 // When the accepted player is the local player, only the guild panel is refreshed
                 // and nothing is added to the member list.
                 if (player_info.m_guid == SingleMember.m_nPlayerID)

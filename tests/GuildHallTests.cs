@@ -34,9 +34,10 @@ namespace Tests
             Assert.Contains("m_SocialIconShade [UITexture guild_frame_shield]", dumps[6]);
         }
 
-        // The management lists the applicants (1659); accepting the first sends its application (9001), Dara joins.
-        // In the member list Brina (1002) is made an elite; expelling the elite Cato is refused with its message;
-        // Dara (1004) is expelled; handing the presidency to Brina makes us a member and hides the management.
+        // The management lists the applicants (1659); accepting the first sends its application (9001), Dara joins (3
+        // members become 4); refusing the second sends its (9002, type 2) and leaves the count at 4. In the member list
+        // Brina (1002) is made an elite; expelling the elite Cato is refused with its message; Dara (1004) is expelled;
+        // handing the presidency to Brina makes us a member and hides the management.
         [Fact]
         public void G4_ManageMembers()
         {
@@ -46,17 +47,19 @@ namespace Tests
             Assert.Contains("m_PlayerName [UILabel \"Dara\"]", dumps[1]);
             Assert.Contains("m_PlayerName [UILabel \"Eri\"]", dumps[1]);
             Assert.Contains("game <- 1656 01 00 29 23 00 00 00 00 00 00", output);
+            Assert.Contains("game <- 1656 02 00 2a 23 00 00 00 00 00 00", output);
+            Assert.Contains("m_JoinCurrentNum [UILabel \"4\"]", dumps[2]);
             Assert.Contains("game <- 1661 ea 03 00 00 00 00 00 00 02 00", output);
-            Assert.Matches("m_PlayerName \\[UILabel \"Brina\"\\]\\s+m_GuildPosition \\[UILabel \"Elite\"\\]", dumps[2]);
-            Assert.Contains("m_PlayerName [UILabel \"Dara\"]", dumps[2]);
+            Assert.Matches("m_PlayerName \\[UILabel \"Brina\"\\]\\s+m_GuildPosition \\[UILabel \"Elite\"\\]", dumps[3]);
+            Assert.Contains("m_PlayerName [UILabel \"Dara\"]", dumps[3]);
             Assert.Contains("game <- 1662 eb 03 00 00 00 00 00 00", output);
-            Assert.Contains("label [UILabel \"This member cannot be expelled.\"]", dumps[3]);
+            Assert.Contains("label [UILabel \"This member cannot be expelled.\"]", dumps[4]);
             Assert.Contains("game <- 1662 ec 03 00 00 00 00 00 00", output);
             Assert.Contains("game <- 1660 ea 03 00 00 00 00 00 00", output);
-            Assert.Matches("m_SocialName \\[UILabel \"Brina\"\\]\\s+m_Profession \\[UILabel \"President\"\\]", dumps[4]);
-            Assert.Matches("m_SocialName \\[UILabel \"Tester\"\\]\\s+m_Profession \\[UILabel \"Member\"\\]", dumps[4]);
-            Assert.DoesNotContain("\"Dara\"", dumps[4]);
-            Assert.DoesNotContain("m_SocialManger", dumps[4]);
+            Assert.Matches("m_SocialName \\[UILabel \"Brina\"\\]\\s+m_Profession \\[UILabel \"President\"\\]", dumps[5]);
+            Assert.Matches("m_SocialName \\[UILabel \"Tester\"\\]\\s+m_Profession \\[UILabel \"Member\"\\]", dumps[5]);
+            Assert.DoesNotContain("\"Dara\"", dumps[5]);
+            Assert.DoesNotContain("m_SocialManger", dumps[5]);
         }
 
         // The president's leave is confirmed and sent (1657); the server refuses it with its message. Dismissing is
