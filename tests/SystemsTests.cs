@@ -1,6 +1,6 @@
-// N15, X3, N19, N12, N13 (issue 22): the engine-level systems that have a rule of their own, in the game's classes as
-// the start and the scenes call them: sound volumes, the graphics quality chosen for the device, values kept encoded, the
-// weapon a hero holds, textures that change over time.
+// N15, X3, N19, N12, N13 (issue 22), N11: the engine-level systems that have a rule of their own, in the game's classes
+// as the start and the scenes call them: sound volumes, the graphics quality chosen for the device, values kept encoded,
+// the weapon a hero holds, textures that change over time, the image effect over the city under a menu.
 using System;
 using System.IO;
 using System.Linq;
@@ -64,6 +64,17 @@ namespace Tests
             byte[] encrypted = Utility.EncryptBytes(raw);
             Assert.False(encrypted.Take(raw.Length).SequenceEqual(raw));
             Assert.Equal(raw, Utility.DecryptBytes(encrypted));
+        }
+
+        // N11: a menu opened over the city (the bag) turns the city camera's menu blur on (PP_MenuOpenBlur), and closing
+        // the menu turns it off.
+        [Fact]
+        public void N11_MenuBlursTheCity()
+        {
+            string[] dumps = HostRun.Job("N11").Split("> dump ");
+            Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] ", dumps[1]);
+            Assert.Contains("[PP_MenuOpenBlur on]", dumps[2]);
+            Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] ", dumps[3]);
         }
 
         // N12: a model's weapon is replaced by its hero's own (the hero's default here: the staff of Weapon3), placed
