@@ -436,6 +436,17 @@ namespace Host
             {
                 Path(prefab, "m_RedPoint", false).SetActive(false);
             }
+            // The chat's table holds its lines; a private chat line, the player's or the friend's: its text is the label
+            // "ChatDes", whose bubble "chatbg" the code sizes around it.
+            Refer(friends, "m_ChatContainer", Path(friends, "ChatTable", false));
+            foreach (string line in new string[] { "PlayerChatRecord", "FriendsChatRecord" })
+            {
+                foreach (GameObject prefab in Prefab("UI/UIRoot/AddressBook/" + line, ": AddressBookChatCell", "ChatDes: UILabel",
+                    "ChatDes/chatbg: UISprite"))
+                {
+                    Refer(prefab, "m_Des", Path(prefab, "ChatDes", false));
+                }
+            }
             // The guild panel without a guild: its join, create and search pages, the join page's grid (one guild a row)
             // inside the list's vertical scroll view (a 600x600 window), and a guild row with its apply button.
             GameObject social = Resources.Load<GameObject>("UI/Panel/Social");

@@ -42,9 +42,10 @@ namespace Tests
             Assert.Contains("Des [UILabel \"[00FFE4][Tester][-] Hello!\"]", dumps[4]);
         }
 
-        // The friends panel lists the one friend the server holds; searching with no name shows the hint and sends
-        // nothing; a name search (type 2, "Mira\0") shows the player found; adding her sends her id (2002) and the list
-        // then holds both friends, the new one first.
+        // The friends panel lists the one friend the server holds and his chat (the player's line, then his); a line
+        // sent to him (his id 2003, size 6, "Deal!\0") comes back below them; searching with no name shows the hint and
+        // sends nothing; a name search (type 2, "Mira\0") shows the player found; adding her sends her id (2002), the list
+        // then holds both friends, the new one first, and her chat (empty) replaces his.
         [Fact]
         public void G13_SearchAndAddFriend()
         {
@@ -52,12 +53,16 @@ namespace Tests
             string[] dumps = output.Split("> dump ");
             Assert.Contains("game <- 1709", output);
             Assert.Contains("m_HeroName [UILabel \"Bram\"]", dumps[1]);
-            Assert.Contains("label [UILabel \"Please enter a name.\"]", dumps[2]);
+            Assert.Matches("m_HeroName \\[UILabel \"Tester\"\\][^>]*ChatDes \\[UILabel \"Crypt tonight\\?\"\\][^>]*m_HeroName \\[UILabel \"Bram\"\\][^>]*ChatDes \\[UILabel \"Count me in.\"\\]", dumps[2]);
+            Assert.Contains("game <- 1704 d3 07 00 00 00 00 00 00 06 00 44 65 61 6c 21 00", output);
+            Assert.Matches("Count me in.\"\\][^>]*m_HeroName \\[UILabel \"Tester\"\\][^>]*ChatDes \\[UILabel \"Deal!\"\\]", dumps[3]);
+            Assert.Contains("label [UILabel \"Please enter a name.\"]", dumps[4]);
             Assert.Contains("game <- 1707 02 00 00 00 00 00 00 00 00 00 05 4d 69 72 61 00", output);
             Assert.Equal(1, output.Split("game <- 1707").Length - 1);
-            Assert.Contains("m_FriendName [UILabel \"Mira\"]", dumps[3]);
+            Assert.Contains("m_FriendName [UILabel \"Mira\"]", dumps[5]);
             Assert.Contains("game <- 1705 d2 07 00 00 00 00 00 00", output);
-            Assert.Matches("m_HeroName \\[UILabel \"Mira\"\\][^>]*m_HeroName \\[UILabel \"Bram\"\\]", dumps[4]);
+            Assert.Matches("m_HeroName \\[UILabel \"Mira\"\\][^>]*m_HeroName \\[UILabel \"Bram\"\\]", dumps[6]);
+            Assert.DoesNotContain("ChatDes", dumps[7]);
         }
     }
 }
