@@ -190,7 +190,7 @@ namespace Host
             Prefab("UI/Login/SelectServerCell", ": SelectServerCell", "Button: UIToggle");
             Prefab("UI/SystemFuntion/TextLabel", ": TextLabel");
             // The settings pop-up's four switches (music, effects, system, notices): each a slider with its caption and
-            // the button that flips it.
+            // the button that flips it; a slider's change refreshes its switch (SystemSet.RefreshSlider0 to 3).
             foreach (GameObject prefab in Prefab("UI/UIRoot/TeamInfoAndSystem/SystemSet", ": SystemSet"))
             {
                 Make(prefab, "MainObj/Switch0: UISlider", "MainObj/Switch1: UISlider", "MainObj/Switch2: UISlider", "MainObj/Switch3: UISlider");
@@ -200,6 +200,11 @@ namespace Host
                 Parts(prefab, "m_LabelList", "MainObj/Switch0/Label", "MainObj/Switch1/Label", "MainObj/Switch2/Label", "MainObj/Switch3/Label");
                 Parts(prefab, "m_SliderBtn", "MainObj/Switch0/Button", "MainObj/Switch1/Button", "MainObj/Switch2/Button", "MainObj/Switch3/Button");
                 Grow(prefab, "m_StateList", 4);
+                for (int i = 0; i < 4; i++)
+                {
+                    Path(prefab, "MainObj/Switch" + i, false).GetComponent<UISlider>().onChange.Add(
+                        new EventDelegate((MonoBehaviour)prefab.GetComponent("SystemSet"), "RefreshSlider" + i));
+                }
             }
             Prefab("UI/UIRoot/UI Root LoadScene (2D)", ": LoadScene", "Camera: AudioListener");
             Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel", "m_AutoFight/Label: UILabel");

@@ -13,16 +13,18 @@ namespace Tests
             string[] dumps = output.Split("> dump ");
             // The city's music plays; music and effects off: the music stops and both switches show it.
             Assert.Contains("[AudioSource MJLM_MainCity_1]", dumps[1]);
-            Assert.Contains("m_Label0 [UILabel \"Music\"]", dumps[2]);
-            Assert.Contains("Switch0 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[2]);
-            Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[2]);
-            Assert.DoesNotContain("MJLM_MainCity_1", dumps[3]);
+            // On first open, the system switch (off on a new device) shows its state through its slider's change.
+            Assert.Contains("Switch2 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[2]);
+            Assert.Contains("m_Label0 [UILabel \"Music\"]", dumps[3]);
+            Assert.Contains("Switch0 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[3]);
+            Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[3]);
+            Assert.DoesNotContain("MJLM_MainCity_1", dumps[4]);
             // Closed, and opened again from what was saved; music on again: it plays.
-            Assert.Contains("no active object", dumps[4]);
-            Assert.Contains("Switch0 [UISlider 0]", dumps[5]);
-            Assert.Contains("Switch0 [UISlider 1]\n      Label [UILabel \"On\"]", dumps[6]);
-            Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[6]);
-            Assert.Contains("[AudioSource MJLM_MainCity_1]", dumps[7]);
+            Assert.Contains("no active object", dumps[5]);
+            Assert.Contains("Switch0 [UISlider 0]", dumps[6]);
+            Assert.Contains("Switch0 [UISlider 1]\n      Label [UILabel \"On\"]", dumps[7]);
+            Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[7]);
+            Assert.Contains("[AudioSource MJLM_MainCity_1]", dumps[8]);
         }
 
         [Fact]
