@@ -190,7 +190,7 @@ namespace Host
             Prefab("UI/Login/SelectServerCell", ": SelectServerCell", "Button: UIToggle");
             Prefab("UI/SystemFuntion/TextLabel", ": TextLabel");
             // The settings pop-up's four switches (music, effects, system, notices): each a slider with its caption and
-            // the button that flips it.
+            // the button that flips it; a slider's change refreshes its switch (SystemSet.RefreshSlider0 to 3).
             foreach (GameObject prefab in Prefab("UI/UIRoot/TeamInfoAndSystem/SystemSet", ": SystemSet"))
             {
                 Make(prefab, "MainObj/Switch0: UISlider", "MainObj/Switch1: UISlider", "MainObj/Switch2: UISlider", "MainObj/Switch3: UISlider");
@@ -200,6 +200,11 @@ namespace Host
                 Parts(prefab, "m_LabelList", "MainObj/Switch0/Label", "MainObj/Switch1/Label", "MainObj/Switch2/Label", "MainObj/Switch3/Label");
                 Parts(prefab, "m_SliderBtn", "MainObj/Switch0/Button", "MainObj/Switch1/Button", "MainObj/Switch2/Button", "MainObj/Switch3/Button");
                 Grow(prefab, "m_StateList", 4);
+                for (int i = 0; i < 4; i++)
+                {
+                    Path(prefab, "MainObj/Switch" + i, false).GetComponent<UISlider>().onChange.Add(
+                        new EventDelegate((MonoBehaviour)prefab.GetComponent("SystemSet"), "RefreshSlider" + i));
+                }
             }
             Prefab("UI/UIRoot/UI Root LoadScene (2D)", ": LoadScene", "Camera: AudioListener");
             Prefab("UI/UIRoot/BattleScene/UI Root Mountain Tutorial(2D)", ": UIMountain", "Camera/NamePanel", "m_AutoFight/Label: UILabel");
@@ -362,6 +367,8 @@ namespace Host
             Field(shop, "m_MoveItem").SetValue(Owner(shop, "m_MoveItem"),
                 ((List<GameObject>)Field(shop, "m_Toptransform").GetValue(Owner(shop, "m_Toptransform"))).ConvertAll(top => top.AddComponent<TweenPosition>()));
             Grow(shop, "m_Position", 8);
+            // The soul shop's shard count, whose icon "Sprite" the code scales.
+            Make(shop, "m_SoulShardObj/Sprite");
             Prefab("UI/UIRoot/SecretShop/SecretShopItem", ": UIButton", "Item/BackColor: UISprite", "Item/Texture: UITexture",
                 "Item/FrameColor: UISprite", "Item/ItemNum: UISprite", "Item/ItemNum/CurrentNum: UILabel", "Item/ItemNum/Need: UILabel",
                 "GoodsNameLabel: UILabel", "Num: UILabel", "zhejiao", "ZheKouLabel: UILabel", "Coin: UISprite", "MengBan: UISprite",
@@ -435,6 +442,17 @@ namespace Host
             foreach (GameObject prefab in Prefab("UI/UIRoot/AddressBook/AddressBookItem", ": AddressBookCell", "Close"))
             {
                 Path(prefab, "m_RedPoint", false).SetActive(false);
+            }
+            // The chat's table holds its lines; a private chat line, the player's or the friend's: its text is the label
+            // "ChatDes", whose bubble "chatbg" the code sizes around it.
+            Refer(friends, "m_ChatContainer", Path(friends, "ChatTable", false));
+            foreach (string line in new string[] { "PlayerChatRecord", "FriendsChatRecord" })
+            {
+                foreach (GameObject prefab in Prefab("UI/UIRoot/AddressBook/" + line, ": AddressBookChatCell", "ChatDes: UILabel",
+                    "ChatDes/chatbg: UISprite"))
+                {
+                    Refer(prefab, "m_Des", Path(prefab, "ChatDes", false));
+                }
             }
             // The guild panel without a guild: its join, create and search pages, the join page's grid (one guild a row)
             // inside the list's vertical scroll view (a 600x600 window), and a guild row with its apply button.
