@@ -13,8 +13,10 @@ namespace Tests
             string[] dumps = output.Split("> dump ");
             // The city's music plays; music and effects off: the music stops and both switches show it.
             Assert.Contains("[AudioSource MJLM_MainCity_1]", dumps[1]);
-            // On first open, the system switch (off on a new device) shows its state through its slider's change.
+            // On first open, each switch shows its state through its slider's change (the system switch off on a new device).
+            Assert.Contains("Switch0 [UISlider 1]\n      Label [UILabel \"On\"]", dumps[2]);
             Assert.Contains("Switch2 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[2]);
+            Assert.Contains("Switch3 [UISlider 1]\n      Label [UILabel \"On\"]", dumps[2]);
             Assert.Contains("m_Label0 [UILabel \"Music\"]", dumps[3]);
             Assert.Contains("Switch0 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[3]);
             Assert.Contains("Switch1 [UISlider 0]\n      Label [UILabel \"Off\"]", dumps[3]);

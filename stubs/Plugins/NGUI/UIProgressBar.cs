@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a value from 0 to 1; each change runs
+// Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar: a value from 0 to 1; Start and each change run
 // onChange with UIProgressBar.current set.
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,17 +22,27 @@ public class UIProgressBar : MonoBehaviour
                 return;
             }
             m_Value = v;
-            if (current == null)
+            Notify();
+        }
+    }
+
+    void Start()
+    {
+        Notify();
+    }
+
+    void Notify()
+    {
+        if (current == null)
+        {
+            current = this;
+            try
             {
-                current = this;
-                try
-                {
-                    EventDelegate.Execute(onChange);
-                }
-                finally
-                {
-                    current = null;
-                }
+                EventDelegate.Execute(onChange);
+            }
+            finally
+            {
+                current = null;
             }
         }
     }
