@@ -5,6 +5,7 @@
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
 //   key <KeyCode>                a device key pressed and released (the back key is Escape)
+//   type <object path> "<text>"  a text in quotes may hold spaces
 // A dump line shows a grid cell's place in its grid, a world object's position in the world (and a camera's part of the
 // screen when it draws into a part), an image effect that is on.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
@@ -180,10 +181,17 @@ namespace Host
             return string.Empty;
         }
 
-        // "type <path> <text>": the text is the last word, the path what comes before it; "" types an empty text.
+        // "type <path> <text>": the text is the last word, the path what comes before it; a text in quotes (from the first
+        // ' "' to the closing quote at the end) may hold spaces, and "" types an empty text.
         static string Type(string rest)
         {
             int space = rest.LastIndexOf(' ');
+            int quote = rest.IndexOf(" \"");
+            bool quoted = rest.EndsWith("\"") && quote >= 0 && quote + 2 < rest.Length;
+            if (quoted)
+            {
+                space = quote;
+            }
             if (space < 0)
             {
                 return "type <object path> <text>";
@@ -196,7 +204,7 @@ namespace Host
                 return "no active input " + path;
             }
             string text = rest.Substring(space + 1);
-            input.value = text == "\"\"" ? string.Empty : text;
+            input.value = quoted ? text.Substring(1, text.Length - 2) : text;
             return string.Empty;
         }
 

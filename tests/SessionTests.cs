@@ -89,6 +89,8 @@ namespace Tests
             Assert.Contains("m_GoldNum [UILabel \"1001W\"]", dumps[3]);
             // The typed command, as typed ("resetday").
             Assert.Contains("game <- 1094 08 72 65 73 65 74 64 61 79", output);
+            // One with spaces, typed in quotes ("additem = 802=50").
+            Assert.Contains("game <- 1094 10 61 64 64 69 74 65 6d 20 3d 20 38 30 32 3d 35 30", output);
             Assert.Contains("no active object UIMainCity/GMuiRoot", dumps[4]);
         }
     }
