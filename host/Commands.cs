@@ -10,7 +10,8 @@
 // screen when it draws into a part), an image effect that is on.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 //   pinch <factor>               two fingers drawn apart (or together, below 1); a world camera dumps its position too
-//   press <object path>, lift    a finger put down on a scene object and held there (a long press), then lifted
+//   press <object path>, lift    a finger put down on a widget or a scene object and held there (a long press), then
+//                                lifted
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -43,9 +44,7 @@ namespace Host
                 case "press":
                     return Press(player, rest);
                 case "lift":
-                    Input.SetTouch(0, false, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
-                    player.Frame();
-                    return string.Empty;
+                    return Lift(player);
                 case "type":
                     return Type(rest);
                 case "pinch":
@@ -89,16 +88,76 @@ namespace Host
             return UICamera.Tap(go) ? string.Empty : "the tap missed " + path;
         }
 
-        // "press <path>": a finger put down on a scene object (as a tap's) and held there until "lift".
+        // The widget that "press" holds a finger on until "lift" (null when none, or when the finger is on a scene object).
+        static GameObject s_Pressed;
+        static UICamera.MouseOrTouch s_PressedTouch;
+
+        // "press <path>": a finger put down on a scene object (as a tap's) or a widget (as UICamera.Tap's OnPress(true))
+        // and held there until "lift".
         static string Press(Player player, string path)
         {
             GameObject go = GameObject.Find(path);
-            Collider collider = go == null ? null : WorldCollider(go);
-            if (collider == null)
+            if (go == null)
             {
-                return "no scene object to press " + path;
+                return "no active object " + path;
             }
-            return TapWorld(player, go, collider, path, true);
+            Collider collider = WorldCollider(go);
+            if (collider != null)
+            {
+                return TapWorld(player, go, collider, path, true);
+            }
+            Collider widgetCollider = Get<Collider>(go);
+            if (widgetCollider != null && !widgetCollider.enabled)
+            {
+                return "the press missed " + path;
+            }
+            s_Pressed = go;
+            s_PressedTouch = new UICamera.MouseOrTouch();
+            s_PressedTouch.current = go;
+            RaycastHit hit = new RaycastHit();
+            hit.collider = widgetCollider;
+            hit.point = go.transform.position;
+            UICamera.lastHit = hit;
+            UICamera.selectedObject = go;
+            Notify(go, "OnPress", true);
+            return string.Empty;
+        }
+
+        // "lift": the held finger lifted: off a widget as NGUI's release (OnPress(false), then OnClick unless the touch
+        // no longer counts as a click), else off the screen.
+        static string Lift(Player player)
+        {
+            if (s_Pressed == null)
+            {
+                Input.SetTouch(0, false, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+                player.Frame();
+                return string.Empty;
+            }
+            GameObject go = s_Pressed;
+            s_Pressed = null;
+            Notify(go, "OnPress", false);
+            if (s_PressedTouch.clickNotification != UICamera.ClickNotification.None)
+            {
+                Notify(go, "OnClick", null);
+            }
+            return string.Empty;
+        }
+
+        // A message to the held widget with its touch as UICamera's current one meanwhile.
+        static void Notify(GameObject go, string message, object value)
+        {
+            UICamera.currentTouch = s_PressedTouch;
+            UICamera.currentTouchID = -1;
+            if (value == null)
+            {
+                go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            }
+            else
+            {
+                go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+            }
+            UICamera.currentTouch = null;
+            UICamera.currentTouchID = -100;
         }
 
         // The enabled collider of a scene object that NGUI's touch does not reach: no widget, nothing that hears a press

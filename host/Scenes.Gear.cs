@@ -41,6 +41,26 @@ namespace Host
                 gems.SetActive(false);
             }
             Prefab("UI/BaoShi/BaoShiCell", ": BaoShiCell", "m_NumDes: UILabel", "m_Btn: UIButton");
+            // The equipment pop-up's compare pop-up, hidden until a finger is held on a row of the replacement list: the
+            // worn piece's side (its labels in it, hidden with it when nothing is worn) and the row's, each with its five
+            // attribute rows (name and value); the row's five changes with their rise or fall arrows.
+            foreach (GameObject prefab in Prefab("UI/UIRoot/BagClickProfab/EquipMenu", "m_CompareEquipObj: CompareEquip"))
+            {
+                GameObject compare = Path(prefab, "m_CompareEquipObj", false);
+                foreach (string label in new[] { "m_WearName", "m_WearFightValue", "WearTzName", "WearTzCurNum", "WearTzTotalNum",
+                    "WearXieGang", "m_WearStatus", "m_WearFighting" })
+                {
+                    Path(compare, label, false).transform.SetParent(Path(compare, "m_Wear", false).transform, false);
+                }
+                Func<string, string[]> five = path => Enumerable.Range(0, 5).Select(i => string.Format(path, i)).ToArray();
+                Parts(compare, "m_WearShuXingName", five("m_Wear/Attr{0}/Name"));
+                Parts(compare, "m_WearShuXingValue", five("m_Wear/Attr{0}/Value"));
+                Parts(compare, "m_NoWearShuXingName", five("m_NoWear/Attr{0}/Name"));
+                Parts(compare, "m_NOWearShuXingValue", five("m_NoWear/Attr{0}/Value"));
+                Parts(compare, "m_ChangeValue", five("m_NoWear/Attr{0}/Change"));
+                Parts(compare, "m_Increase", five("m_NoWear/Attr{0}/Change/Arrow"));
+                compare.SetActive(false);
+            }
             // The older enchant pop-up, which the equipment pop-up asks for before opening the enchant screen: hidden.
             foreach (GameObject prefab in Prefab("UI/Enchant/EnChant", ": Enchant"))
             {

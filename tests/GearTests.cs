@@ -8,7 +8,8 @@ namespace Tests
     {
         // Corvin's empty head slot lists both caps in the bag, the better first; wearing the Iron Helm (guid 612, bag
         // position 2, hero 1) puts it in the slot, and the slot then shows it with the Leather Cap left to replace it.
-        // The cap is refused (level too low); taking the helm off (operation 1, slot 302) empties the slot.
+        // A finger held on the cap's row compares it with the worn helm. The cap is refused (level too low); taking the
+        // helm off (operation 1, slot 302) empties the slot.
         [Fact]
         public void E6_WearEquipment()
         {
@@ -22,10 +23,15 @@ namespace Tests
             Assert.Contains("Name [UILabel \"Iron Helm\"]\n    Level [UILabel \"4\"]", dumps[3]);
             Assert.Contains("m_XieXiaAndDisCompose [UILabel \"Take Off\"]", dumps[3]);
             Assert.DoesNotContain("Icon_1200002", dumps[3].Split("m_equipInfo")[0]);
-            Assert.Contains("label [UILabel \"Your level is too low to wear this piece.\"]", dumps[4]);
+            // Held on the Leather Cap: the worn Iron Helm beside it, each attribute's fall; gone once lifted.
+            Assert.Contains("m_WearName [UILabel \"Iron Helm\"]", dumps[4]);
+            Assert.Contains("m_NoWearName [UILabel \"Leather Cap\"]", dumps[4]);
+            Assert.Contains("Value [UILabel \"15\"]\n      Change [UILabel \"10\"]\n        Arrow [UISprite decrease]", dumps[4]);
+            Assert.Contains("no active object", dumps[5]);
+            Assert.Contains("label [UILabel \"Your level is too low to wear this piece.\"]", dumps[6]);
             Assert.Contains("game <- 1551 01 00 2e 01 00 00 01 00 00 00 64 02 00 00 00 00 00 00", output);
-            Assert.DoesNotContain("Icon_1200002", dumps[5]);
-            Assert.Contains("ShowAddTween [TweenAlpha]", dumps[5]);
+            Assert.DoesNotContain("Icon_1200002", dumps[7]);
+            Assert.Contains("ShowAddTween [TweenAlpha]", dumps[7]);
         }
 
         // Strengthening the Knight Sword (guid 601, bag position 1, no hero) from its pop-up in the bag raises it from
