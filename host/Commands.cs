@@ -5,13 +5,14 @@
 //   tap <object path>            type <object path> <text>      wait <seconds>
 //   dump [object path]           scene                          quit
 //   key <KeyCode>                a device key pressed and released (the back key is Escape)
+//   tap <object path> <x> <y>    a scene object touched at that point of the screen (pixels from the bottom left)
 //   type <object path> "<text>"  a text in quotes may hold spaces
 // A dump line shows a grid cell's place in its grid, a world object's position in the world (and a camera's part of the
 // screen when it draws into a part), an image effect that is on.
 // An object path is root/child/child as GameObject.Find takes it, among the active objects. '#' starts a comment line.
 //   pinch <factor>               two fingers drawn apart (or together, below 1); a world camera dumps its position too
 //   press <object path>, lift    a finger put down on a widget or a scene object and held there (a long press), then
-//                                lifted
+//                                lifted; "press <object path> <x> <y>" on a scene object at that point of the screen
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -73,8 +74,10 @@ namespace Host
             return "unknown command: " + verb;
         }
 
-        static string Tap(Player player, string path)
+        static string Tap(Player player, string rest)
         {
+            Vector2? point;
+            string path = PathAndPoint(rest, out point);
             GameObject go = GameObject.Find(path);
             if (go == null)
             {
@@ -83,9 +86,28 @@ namespace Host
             Collider collider = WorldCollider(go);
             if (collider != null)
             {
-                return TapWorld(player, go, collider, path, false);
+                return TapWorld(player, go, collider, path, false, point);
+            }
+            if (point != null)
+            {
+                return "no scene object " + path;
             }
             return UICamera.Tap(go) ? string.Empty : "the tap missed " + path;
+        }
+
+        // "<path> <x> <y>": when the last two words are numbers, the path before them and that point of the screen.
+        static string PathAndPoint(string rest, out Vector2? point)
+        {
+            point = null;
+            string[] words = rest.Split(' ');
+            float x, y;
+            if (words.Length >= 3 && float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+            {
+                point = new Vector2(x, y);
+                return string.Join(" ", words, 0, words.Length - 2).TrimEnd();
+            }
+            return rest;
         }
 
         // The widget that "press" holds a finger on until "lift" (null when none, or when the finger is on a scene object).
@@ -94,8 +116,10 @@ namespace Host
 
         // "press <path>": a finger put down on a scene object (as a tap's) or a widget (as UICamera.Tap's OnPress(true))
         // and held there until "lift".
-        static string Press(Player player, string path)
+        static string Press(Player player, string rest)
         {
+            Vector2? point;
+            string path = PathAndPoint(rest, out point);
             GameObject go = GameObject.Find(path);
             if (go == null)
             {
@@ -104,10 +128,10 @@ namespace Host
             Collider collider = WorldCollider(go);
             if (collider != null)
             {
-                return TapWorld(player, go, collider, path, true);
+                return TapWorld(player, go, collider, path, true, point);
             }
             Collider widgetCollider = Get<Collider>(go);
-            if (widgetCollider != null && !widgetCollider.enabled)
+            if (point != null || (widgetCollider != null && !widgetCollider.enabled))
             {
                 return "the press missed " + path;
             }
@@ -181,12 +205,12 @@ namespace Host
             return found;
         }
 
-        // A finger put down on the screen at the object's point, seen through the camera that shows it (the world's,
-        // not NGUI's: the topmost of those whose view holds the point and whose mask its layer, the main camera
-        // first among equals; an NGUI camera that also shows a 3D scene only where no world camera shows the object),
-        // and lifted the frame after (unless held); the scene's scripts pick it (their rays) as on the device.
-        // Misses when no camera shows the object or another collider covers it there.
-        static string TapWorld(Player player, GameObject go, Collider collider, string path, bool hold)
+        // A finger put down on the screen at the object's point (or at the given point of the screen), seen through the
+        // camera that shows it (the world's, not NGUI's: the topmost of those whose view holds the point and whose mask
+        // its layer, the main camera first among equals; an NGUI camera that also shows a 3D scene only where no world
+        // camera shows the object), and lifted the frame after (unless held); the scene's scripts pick it (their rays)
+        // as on the device. Misses when no camera shows the object or another collider covers it there.
+        static string TapWorld(Player player, GameObject go, Collider collider, string path, bool hold, Vector2? point)
         {
             Vector3 center = collider.bounds.center;
             Camera camera = null;
@@ -194,6 +218,11 @@ namespace Host
             foreach (Camera c in Camera.allCameras)
             {
                 Vector3 v = c.WorldToViewportPoint(center);
+                if (point != null)
+                {
+                    Rect r = c.pixelRect;
+                    v = new Vector3((point.Value.x - r.x) / r.width, (point.Value.y - r.y) / r.height, float.PositiveInfinity);
+                }
                 bool ui = c.GetComponents<UICamera>().Length != 0;
                 bool shows = c.gameObject.activeInHierarchy
                     && (c.cullingMask & (1 << go.layer)) != 0 && v.z > c.nearClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f;
@@ -208,7 +237,7 @@ namespace Host
             {
                 return "no camera shows " + path;
             }
-            Vector3 screen = camera.WorldToScreenPoint(center);
+            Vector3 screen = point != null ? (Vector3)point.Value : camera.WorldToScreenPoint(center);
             RaycastHit[] hits = Physics.RaycastAll(camera.ScreenPointToRay(screen), float.PositiveInfinity, camera.cullingMask);
             Input.SetTouch(0, true, new Vector2(screen.x, screen.y));
             player.Frame();

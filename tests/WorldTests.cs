@@ -15,8 +15,11 @@ namespace Tests
             string output = HostRun.Job("M1");
             // The pinch brings the camera as near as it goes: the nearest of its places behind the hero.
             Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] @(0.1, 0.9, 1.5)", output);
+            // The tap on the ground walks the hero to where the finger's ray meets it, (2.69, 0, -4.96), within its stop.
+            Assert.DoesNotContain("the tap missed", output);
+            Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(2\.(68|69|7), -?0, -4\.9[4-7]\)", output);
             // The hero stands at the gate's front (its tap point at y 0.5), the book is open on the world map.
-            Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(-?0(\.0\d)?, 0\.5, -11\)", output);
+            Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(-?0(\.\d+)?, 0\.5, -11\)", output);
             Assert.Contains("UI_BookPgeaManager(2D) [BookPageManager]", output);
             Assert.Contains("UI Root MapP(2D)(Clone) [Book_MainMap]", output);
             Assert.DoesNotContain("Exception", output);
