@@ -47,10 +47,19 @@ namespace Tests
             Assert.Contains("EliteButton [UIEventListener]", output);
             Assert.Contains("Name [UILabel \"The Old Crypt\"]", output);
             // Chapter 1's three stages, each with its stars (3, 2 and none), the last one chosen.
-            string list = output.Substring(output.LastIndexOf("> dump"));
+            int elite = output.IndexOf("> tap UI Root Book(2D)(Clone)/EliteButton");
+            string list = output.Substring(0, elite);
+            list = list.Substring(list.LastIndexOf("> dump"));
             Assert.Matches(@"1001 \[InstanceData\] \[UIToggle False\][^\n]*\n\s+InstanceName \[UILabel ""The Crypt Gate""\]", list);
             Assert.Matches(@"1003 \[InstanceData\] \[UIToggle True\][^\n]*\n\s+InstanceName \[UILabel ""The Bone Throne""\]", list);
             Assert.Equal(new[] { 3, 2, 0 }, new[] { "1001", "1002", "1003" }.Select(id => Stars(list, id)));
+            // The elite switch: the map shows chapter 51 as its first chapter, with the elite mark; its stages 6001-6003
+            // with their own names and the stars the server gave (3, 1 and none).
+            Assert.Matches(@"Chapter0 \[UIButton\][^\n]*\n(\s+.*\n)*?\s+Name \[UILabel ""Elite\s*The Old Crypt""\]", output.Substring(elite));
+            list = output.Substring(output.LastIndexOf("> dump"));
+            Assert.Matches(@"6001 \[InstanceData\][^\n]*\n\s+InstanceName \[UILabel ""The Restless Gate""\]", list);
+            Assert.Matches(@"6003 \[InstanceData\] \[UIToggle True\][^\n]*\n\s+InstanceName \[UILabel ""The King's Wrath""\]", list);
+            Assert.Equal(new[] { 3, 1, 0 }, new[] { "6001", "6002", "6003" }.Select(id => Stars(list, id)));
             Assert.DoesNotContain("Exception", output);
         }
 
