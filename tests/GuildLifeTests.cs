@@ -89,8 +89,9 @@ namespace Tests
 
         // The training shows today's three challenges (their buffs and stars), the challenges left and the refresh's
         // price. Refreshing asks for new ones (1647); the star leaderboard (1648) lists the three players, us second.
-        // Taking on the third challenge sends it (3) and the reply loads the fight's scene; the fight is won and sent
-        // (1646: challenge 3, won), and Continue leads back to the training.
+        // Taking on the second, challenge 1 (whose dungeon held two enemy groups and threw), sends its place (2) and the
+        // reply loads the fight's scene; the fight is won and sent (1646: place 2, won), and Continue leads back to the
+        // training.
         [Fact]
         public void G11_TrainingChallenge()
         {
@@ -105,10 +106,10 @@ namespace Tests
             Assert.Contains("game <- 1648", output);
             Assert.Matches("m_RankNum \\[UILabel \"2\"\\]\\s+m_PlayerName \\[UILabel \"Tester\"\\]", dumps[3]);
             Assert.Contains("m_PlayerName [UILabel \"Cato\"]", dumps[3]);
-            Assert.Contains("game <- 1645 03 00 00 00", output);
+            Assert.Contains("game <- 1645 02 00 00 00", output);
             Assert.Contains("> scene\nDynamicArena", output.Replace("\r\n", "\n"));
             ArenaFight.Won(output, "Guild Training");
-            Assert.Contains("game <- 1646 03 00 00 00 01 00 00 00", output);
+            Assert.Contains("game <- 1646 02 00 00 00 01 00 00 00", output);
             Assert.Contains("m_CurrentChallageNum [UILabel \"2\"]", ArenaFight.Back(output));
         }
     }
