@@ -85,7 +85,7 @@ namespace Tests
             Assert.Contains("UI Root InstanceP(2D)(Clone) [Book_Dungeon]", dumps[5]);
             Assert.Matches("1001 \\[InstanceData\\][^\\n]*\\n\\s+InstanceName \\[UILabel \"The Crypt Gate\"\\]", dumps[5]);
             // The sweep: the same gate, the book open again on that page. The trial, with tries today: the trial.
-            Assert.Contains("m_ChapterName [UILabel \"Chapter 1  Chapter 1: The Old Crypt\"]", dumps[6]);
+            Assert.Contains("m_ChapterName [UILabel \"Chapter 1  The Old Crypt\"]", dumps[6]);
             Assert.Matches("Label \\[UILabel \"Trial of Bones\"\\]\\s+TimeBg\\s+TimeValueLabel \\[UILabel \"2/3\"\\]", dumps[7]);
             // Explore: the list closes, the discovery's data is asked for (CXGetDiscoveryInfo) and its scene loads.
             Assert.Contains("game <- 1564", output);
