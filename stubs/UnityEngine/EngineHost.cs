@@ -99,7 +99,7 @@ namespace UnityEngine
                 RunStarts();
                 RunDeviceMessages();
                 s_FixedAccumulator += Time.deltaTime;
-                for (int i = 0; i < 5 && s_FixedAccumulator >= Time.fixedDeltaTime; i++)
+                while (s_FixedAccumulator >= Time.fixedDeltaTime)
                 {
                     s_FixedAccumulator -= Time.fixedDeltaTime;
                     Time.s_InFixedUpdate = true;
@@ -107,7 +107,6 @@ namespace UnityEngine
                     Physics.Step();
                     Time.s_InFixedUpdate = false;
                 }
-                s_FixedAccumulator = Math.Min(s_FixedAccumulator, Time.fixedDeltaTime);
                 CallAll(m => m.Update);
                 RunInvokes();
                 RunCoroutines(Phase.Update);
