@@ -108,7 +108,7 @@ namespace Tests
             city.SetActive(true);
             float start = Time.time;
             Assert.True(Frames.Until(EngineHost.Frame, () => Time.time - start > 0.5f, 5));
-            Assert.Equal(0.5f * (Time.time - start), water.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 3);
+            Assert.Equal(0.5f * (Time.time - start), water.GetComponent<MeshRenderer>().material.mainTextureOffset.x, 0.001f);
             float dusk = LightmapSettings.lightmaps[0].lightmapFar.GetPixel(0, 0).r;
             Assert.InRange(dusk, 0.1f, 0.9f);
             Assert.True(Frames.Until(EngineHost.Frame, () => Time.time - start > 1.5f, 5));
