@@ -267,7 +267,9 @@ public partial class GlobalFunction
                 float dealt = target.OnApplyDamage(damage, attacker, data, isCrit, isCrit);
                 addDamageCount(attacker, dealt);
                 float hitTime = ParaValue(para.m_Param3);
-                if (hitTime > 0f && !target.IsDead())
+                // A unit casting a skill that its row marks unbreakable (CanBeBreak 0, as Skill.IsCanBeBreak reads it)
+                // takes the damage but is not staggered off it.
+                if (hitTime > 0f && !target.IsDead() && !castsUnbreakableSkill(target))
                 {
                     target.ApplyHit(attacker, hitTime);
                 }
@@ -441,6 +443,12 @@ public partial class GlobalFunction
         actor.m_creatBySkillParam.level = (short)owner.m_roleData.m_level;
         s_createdSkeletons.Add(actor);
         BattleScene.Active.m_battleSkillMonsterList.Add(actor);
+    }
+
+    private static bool castsUnbreakableSkill(Actor target)
+    {
+        SkillData skill = target.m_skillManager == null ? null : DataTables.GetSkillData(target.m_skillManager.GetCurrentSkillId());
+        return skill != null && skill.m_CanBeBreak <= 0;
     }
 
     private static IEnumerable<Actor> battleActors()
