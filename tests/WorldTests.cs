@@ -18,8 +18,9 @@ namespace Tests
             // The tap on the ground walks the hero to where the finger's ray meets it, (2.69, 0, -4.96), within its stop.
             Assert.DoesNotContain("the tap missed", output);
             Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(2\.(68|69|7), -?0, -4\.9[4-7]\)", output);
-            // The hero stands at the gate's front (its tap point at y 0.5), the book is open on the world map.
-            Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(-?0(\.\d+)?, 0\.5, -11\)", output);
+            // The hero stands at the gate's front (its tap point at y 0.5 and z -11), stopped on the road's side within its
+            // stop of 0.01 (z -11 to -10.99); the book is open on the world map.
+            Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\(-?0(\.\d+)?, 0\.5, -1(1|0\.99)\)", output);
             Assert.Contains("UI_BookPgeaManager(2D) [BookPageManager]", output);
             Assert.Contains("UI Root MapP(2D)(Clone) [Book_MainMap]", output);
             Assert.DoesNotContain("Exception", output);
