@@ -367,8 +367,10 @@ namespace Host
             Field(shop, "m_MoveItem").SetValue(Owner(shop, "m_MoveItem"),
                 ((List<GameObject>)Field(shop, "m_Toptransform").GetValue(Owner(shop, "m_Toptransform"))).ConvertAll(top => top.AddComponent<TweenPosition>()));
             Grow(shop, "m_Position", 8);
-            // The soul shop's shard count, whose icon "Sprite" the code scales.
+            // The soul shop's shard count, whose icon "Sprite" the code scales, its label beside the icon (the code hides
+            // the count for the other shops).
             Make(shop, "m_SoulShardObj/Sprite");
+            Nest(shop, "m_SoulShardObj", "m_SoulShardnum");
             Prefab("UI/UIRoot/SecretShop/SecretShopItem", ": UIButton", "Item/BackColor: UISprite", "Item/Texture: UITexture",
                 "Item/FrameColor: UISprite", "Item/ItemNum: UISprite", "Item/ItemNum/CurrentNum: UILabel", "Item/ItemNum/Need: UILabel",
                 "GoodsNameLabel: UILabel", "Num: UILabel", "zhejiao", "ZheKouLabel: UILabel", "Coin: UISprite", "MengBan: UISprite",

@@ -21,10 +21,11 @@ namespace Tests
             string[] dumps = output.Split("> dump ");
             Assert.Contains("JinBiLabel [UILabel \"11345\"]", dumps[5]);
             Assert.Matches("GoodsNameLabel \\[UILabel \"Gold Pouch\\*5\"\\]\\s+Num \\[UILabel \"1000\"\\]\\s+Coin \\[UISprite gold\\]\\s+MengBan", dumps[5]);
-            // The previous arrow: the soul shop (type 4), its goods priced in soul stones, the player's count of them.
+            // The previous arrow: the soul shop (type 4), its goods priced in soul stones, the player's count of them beside
+            // their icon.
             Assert.Contains("game <- 1561 04 00 00 00", output);
             Assert.Contains("TitleLabel [UILabel \"Soul Shop\"]", dumps[6]);
-            Assert.Contains("m_SoulShardnum [UILabel \"0\"]", dumps[6]);
+            Assert.Matches("m_SoulShardObj\\s+Sprite\\s+m_SoulShardnum \\[UILabel \"0\"\\]", dumps[6]);
             Assert.Matches("GoodsNameLabel \\[UILabel \"Gareth Soul Stone\\*20\"\\]\\s+Num \\[UILabel \"600\"\\]\\s+Coin \\[UISprite SoulStone\\]", dumps[6]);
 
             // Goods dearer than the player's gold: the server refuses, the client says why.
