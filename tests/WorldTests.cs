@@ -59,7 +59,7 @@ namespace Tests
             Assert.Equal(new[] { 3, 2, 0 }, new[] { "1001", "1002", "1003" }.Select(id => Stars(list, id)));
             // The elite switch: the map shows chapter 51 as its first chapter, with the elite mark; its stages 6001-6003
             // with their own names and the stars the server gave (3, 1 and none).
-            Assert.Matches(@"Chapter0 \[UIButton\][^\n]*\n(\s+.*\n)*?\s+Name \[UILabel ""Elite\s*The Old Crypt""\]", output.Substring(elite));
+            Assert.Matches(@"Chapter0 \[UIButton\][^\n]*\n(\s+.*\n)*?\s+Name \[UILabel ""Elite The Old Crypt""\]", output.Substring(elite));
             list = output.Substring(output.LastIndexOf("> dump"));
             Assert.Matches(@"6001 \[InstanceData\][^\n]*\n\s+InstanceName \[UILabel ""The Restless Gate""\]", list);
             Assert.Matches(@"6003 \[InstanceData\] \[UIToggle True\][^\n]*\n\s+InstanceName \[UILabel ""The King's Wrath""\]", list);
