@@ -110,12 +110,11 @@ namespace Host
             return rest;
         }
 
-        // The widget that "press" holds a finger on until "lift" (null when none, or when the finger is on a scene object).
-        static GameObject s_Pressed;
-        static UICamera.MouseOrTouch s_PressedTouch;
+        // The touch that "press" holds on a widget until "lift" (null when none, or when the finger is on a scene object).
+        static UICamera.MouseOrTouch s_Pressed;
 
-        // "press <path>": a finger put down on a scene object (as a tap's) or a widget (as UICamera.Tap's OnPress(true))
-        // and held there until "lift".
+        // "press <path>": a finger put down on a scene object (as a tap's) or a widget (as UICamera.Press) and held there
+        // until "lift".
         static string Press(Player player, string rest)
         {
             Vector2? point;
@@ -130,25 +129,16 @@ namespace Host
             {
                 return TapWorld(player, go, collider, path, true, point);
             }
-            Collider widgetCollider = Get<Collider>(go);
-            if (point != null || (widgetCollider != null && !widgetCollider.enabled))
+            UICamera.MouseOrTouch touch = point == null ? UICamera.Press(go) : null;
+            if (touch == null)
             {
                 return "the press missed " + path;
             }
-            s_Pressed = go;
-            s_PressedTouch = new UICamera.MouseOrTouch();
-            s_PressedTouch.current = go;
-            RaycastHit hit = new RaycastHit();
-            hit.collider = widgetCollider;
-            hit.point = go.transform.position;
-            UICamera.lastHit = hit;
-            UICamera.selectedObject = go;
-            Notify(go, "OnPress", true);
+            s_Pressed = touch;
             return string.Empty;
         }
 
-        // "lift": the held finger lifted: off a widget as NGUI's release (OnPress(false), then OnClick unless the touch
-        // no longer counts as a click), else off the screen.
+        // "lift": the held finger lifted: off a widget as UICamera.Release, else off the screen.
         static string Lift(Player player)
         {
             if (s_Pressed == null)
@@ -157,31 +147,10 @@ namespace Host
                 player.Frame();
                 return string.Empty;
             }
-            GameObject go = s_Pressed;
+            UICamera.MouseOrTouch touch = s_Pressed;
             s_Pressed = null;
-            Notify(go, "OnPress", false);
-            if (s_PressedTouch.clickNotification != UICamera.ClickNotification.None)
-            {
-                Notify(go, "OnClick", null);
-            }
+            UICamera.Release(touch.current, touch);
             return string.Empty;
-        }
-
-        // A message to the held widget with its touch as UICamera's current one meanwhile.
-        static void Notify(GameObject go, string message, object value)
-        {
-            UICamera.currentTouch = s_PressedTouch;
-            UICamera.currentTouchID = -1;
-            if (value == null)
-            {
-                go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
-            }
-            else
-            {
-                go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
-            }
-            UICamera.currentTouch = null;
-            UICamera.currentTouchID = -100;
         }
 
         // The enabled collider of a scene object that NGUI's touch does not reach: no widget, nothing that hears a press

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UICamera and UIEventListener. There is no screen to ray-cast: the host's
-// Tap(go) is the touch, delivered as NGUI delivers one, by the messages OnPress(true),
-// OnPress(false) and OnClick to the touched object, with the current touch set meanwhile.
+// Tap(go) (or Press(go), then Release) is the touch, delivered as NGUI delivers one, by the messages
+// OnPress(true), OnPress(false) and OnClick to the touched object, with the current touch set meanwhile.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -26,19 +26,33 @@ public class UICamera : MonoBehaviour
     public bool allowMultiTouch = true;
 
     /// <summary>
-    /// A tap on go: nothing when go is inactive or its collider is off, as a ray-cast would miss
-    /// it; lastHit is the hit on go. Returns whether the tap reached go.
+    /// A tap on go: its press and release at once. Returns whether the tap reached go.
     /// </summary>
     public static bool Tap(GameObject go)
     {
-        if (go == null || !go.activeInHierarchy)
+        MouseOrTouch touch = Press(go);
+        if (touch == null)
         {
             return false;
+        }
+        Release(go, touch);
+        return true;
+    }
+
+    /// <summary>
+    /// A finger put down on go (OnPress(true)): nothing when go is inactive or its collider is off, as a ray-cast would
+    /// miss it; lastHit is the hit on go. Returns the touch that Release lifts, or null when it missed go.
+    /// </summary>
+    public static MouseOrTouch Press(GameObject go)
+    {
+        if (go == null || !go.activeInHierarchy)
+        {
+            return null;
         }
         Collider col = go.GetComponent<Collider>();
         if (col != null && !col.enabled)
         {
-            return false;
+            return null;
         }
         MouseOrTouch touch = new MouseOrTouch();
         touch.current = go;
@@ -50,6 +64,18 @@ public class UICamera : MonoBehaviour
         hit.point = go.transform.position;
         lastHit = hit;
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        currentTouch = null;
+        currentTouchID = -100;
+        return touch;
+    }
+
+    /// <summary>
+    /// The finger of Press's touch lifted off go: OnPress(false), then OnClick unless the touch no longer counts as a click.
+    /// </summary>
+    public static void Release(GameObject go, MouseOrTouch touch)
+    {
+        currentTouch = touch;
+        currentTouchID = -1;
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         if (touch.clickNotification != ClickNotification.None)
         {
@@ -57,7 +83,6 @@ public class UICamera : MonoBehaviour
         }
         currentTouch = null;
         currentTouchID = -100;
-        return true;
     }
 }
 
