@@ -66,15 +66,32 @@ namespace Tests
             Assert.Equal(raw, Utility.DecryptBytes(encrypted));
         }
 
-        // N11: a menu opened over the city (the bag) turns the city camera's menu blur on (PP_MenuOpenBlur), and closing
-        // the menu turns it off.
+        // N11: a menu opened over the city (the bag) turns the city camera's menu blur on (PP_MenuOpenBlur), whose picture
+        // pauses the city (MainCityScene.PauseAnimations): the townsfolk stand still, the hero is frozen and a tap on the
+        // ground walks him nowhere, over two seconds; closing the menu turns the blur off and the city goes on: the same
+        // tap walks the hero.
         [Fact]
         public void N11_MenuBlursTheCity()
         {
-            string[] dumps = HostRun.Job("N11").Split("> dump ");
+            string output = HostRun.Job("N11");
+            string[] dumps = output.Split("> dump ");
             Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] ", dumps[1]);
             Assert.Contains("[PP_MenuOpenBlur on]", dumps[2]);
-            Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] ", dumps[3]);
+            Assert.Contains("Main Camera [Camera] [AudioListener] [PP_MenuOpenBlur] ", dumps[7]);
+            // Paused once, from the bag's opening to its closing, and resumed after.
+            int open = output.IndexOf("> tap UIMainCity/MenuItem 1");
+            int close = output.IndexOf("> tap UI Root PanelManager (3D)(Clone)/m_Camera/Bag(Clone)/m_CloseBtn");
+            Assert.InRange(output.IndexOf("pause npc"), open, close);
+            Assert.Equal(output.IndexOf("pause npc"), output.LastIndexOf("pause npc"));
+            Assert.True(output.IndexOf("resume npc") > close);
+            // Under the menu the hero stands where he stood and a townsman where he stood, before and after the tap.
+            Assert.Contains("Actor103(Clone) [Actor] [BoxCollider] [NavMeshAgent] @(0, 0, 0)", dumps[3]);
+            Assert.Contains("Actor103(Clone) [Actor] [BoxCollider] [NavMeshAgent] @(0, 0, 0)", dumps[5]);
+            Assert.Contains("loadouter(Clone) [NpcNormal] [CapsuleCollider] [NavMeshAgent] @(-5, 0, -5)", dumps[4]);
+            Assert.Contains("loadouter(Clone) [NpcNormal] [CapsuleCollider] [NavMeshAgent] @(-5, 0, -5)", dumps[6]);
+            // Closed, the tap walks him towards where the finger's ray meets the ground, (3.13, 0, -2.5) within his stop.
+            Assert.Matches(@"Actor103\(Clone\) \[Actor\].* @\([23]\.\d+, -?0, -2\.\d+\)", dumps[8]);
+            Assert.DoesNotContain("Exception", output);
         }
 
         // N12: a model's weapon is replaced by its hero's own (the hero's default here: the staff of Weapon3), placed

@@ -1,10 +1,12 @@
 // Stand-in for the Unity player itself (no Unity counterpart): the host's API (run folder, assets folder, scene
 // builder, prefab shaper, one player-loop frame, the root objects) and the engine's inside: the object registry, the
-// call order of script messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy), Destroy
-// after the frame, Instantiate of an object tree, scene loading and the filling of scene and prefab references.
+// call order of script messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnRenderImage, OnDisable,
+// OnDestroy), Destroy after the frame, Instantiate of an object tree, scene loading and the filling of scene and prefab
+// references.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -52,7 +54,7 @@ namespace UnityEngine
         static List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
         static List<LevelLoad> s_LevelLoads = new List<LevelLoad>();
         static Dictionary<Type, Messages> s_Messages = new Dictionary<Type, Messages>();
-        static Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        static Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly object s_Skip = new object();
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
@@ -64,6 +66,7 @@ namespace UnityEngine
             public MethodInfo Update;
             public MethodInfo LateUpdate;
             public MethodInfo FixedUpdate;
+            public MethodInfo OnRenderImage;
             public MethodInfo OnDisable;
             public MethodInfo OnDestroy;
             public MethodInfo OnLevelWasLoaded;
@@ -113,6 +116,7 @@ namespace UnityEngine
                 Simulation.Update(Time.deltaTime);
                 CallAll(m => m.LateUpdate);
                 RunDestroys();
+                RenderCameras();
                 if (s_PendingLevel != null)
                 {
                     string level = s_PendingLevel;
@@ -145,9 +149,11 @@ namespace UnityEngine
             }
         }
 
-        internal static MethodInfo FindMessage(Type type, string name)
+        // The script's method of that name (public or not, its own or inherited) with no parameter or one; or, where a
+        // count is given, with exactly that many parameters.
+        internal static MethodInfo FindMessage(Type type, string name, int parameters = -1)
         {
-            KeyValuePair<Type, string> key = new KeyValuePair<Type, string>(type, name);
+            (Type, string, int) key = (type, name, parameters);
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found))
             {
@@ -157,7 +163,8 @@ namespace UnityEngine
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition)
+                    int count = m.GetParameters().Length;
+                    if (m.Name == name && (parameters < 0 ? count <= 1 : count == parameters) && !m.IsGenericMethodDefinition)
                     {
                         found = m;
                         break;
@@ -186,6 +193,7 @@ namespace UnityEngine
                 m.Update = FindLifecycle(type, "Update");
                 m.LateUpdate = FindLifecycle(type, "LateUpdate");
                 m.FixedUpdate = FindLifecycle(type, "FixedUpdate");
+                m.OnRenderImage = FindMessage(type, "OnRenderImage", 2);
                 m.OnDisable = FindLifecycle(type, "OnDisable");
                 m.OnDestroy = FindLifecycle(type, "OnDestroy");
                 m.OnLevelWasLoaded = FindMessage(type, "OnLevelWasLoaded");
@@ -195,7 +203,7 @@ namespace UnityEngine
             return m;
         }
 
-        static void Call(MonoBehaviour mb, MethodInfo m, object arg = null)
+        static void Call(MonoBehaviour mb, MethodInfo m, params object[] args)
         {
             if (m == null)
             {
@@ -203,7 +211,7 @@ namespace UnityEngine
             }
             try
             {
-                object r = m.Invoke(mb, arg == null || m.GetParameters().Length == 0 ? null : new object[] { arg });
+                object r = m.Invoke(mb, args.Length == 0 || m.GetParameters().Length == 0 ? null : args);
                 if (r is IEnumerator && !mb.m_Destroyed)
                 {
                     mb.StartCoroutine((IEnumerator)r);
@@ -223,6 +231,29 @@ namespace UnityEngine
                 if (mb.m_Started && mb.m_Live && !mb.m_Destroyed)
                 {
                     Call(mb, message(mb.m_Messages));
+                }
+            }
+        }
+
+        // The cameras draw, after the scripts' updates and the frame's destroys: each enabled camera of an active object,
+        // the lowest depth first, hands the picture it took to the image effects of its object (each started, enabled
+        // script with an OnRenderImage, in the object's order): a render texture of the screen's size and one to draw it
+        // into. Nothing is drawn.
+        static void RenderCameras()
+        {
+            // (OrderBy is stable: cameras of one depth draw in the scene's order.)
+            foreach (Camera camera in Camera.allCameras.OrderBy(c => c.depth))
+            {
+                foreach (Component c in camera.m_GameObject.m_Components.ToArray())
+                {
+                    // (An effect drawn before may have turned a camera off.)
+                    MonoBehaviour mb = c as MonoBehaviour;
+                    if (mb != null && mb.m_Messages.OnRenderImage != null && mb.m_Started && mb.m_Live && !mb.m_Destroyed
+                        && camera.isActiveAndEnabled)
+                    {
+                        RenderTexture source = new RenderTexture(Screen.width, Screen.height, 0);
+                        Call(mb, mb.m_Messages.OnRenderImage, source, new RenderTexture(Screen.width, Screen.height, 0));
+                    }
                 }
             }
         }
@@ -251,7 +282,16 @@ namespace UnityEngine
             return AddComponent(go, type, fill, 0);
         }
 
-        static Component AddComponent(GameObject go, Type type, bool fill, int depth)
+        // The component that code asks a scene object for and that the object lacks: the one the missing file held. An
+        // image effect (a script with OnRenderImage) comes off there, as a scene holds the effects that its code turns
+        // on and off (Awake runs, as for a disabled script of a scene): one that only a look-up finds (TutorialBG asks
+        // each camera for its menu blur) blurs no camera.
+        internal static Component AddMissing(GameObject go, Type type)
+        {
+            return AddComponent(go, type, true, 0, true);
+        }
+
+        static Component AddComponent(GameObject go, Type type, bool fill, int depth, bool missing = false)
         {
             if (go.m_Destroyed || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
             {
@@ -269,6 +309,10 @@ namespace UnityEngine
             if (mb != null)
             {
                 mb.m_Messages = GetMessages(type);
+                if (missing && mb.m_Messages.OnRenderImage != null)
+                {
+                    mb.m_Enabled = false;
+                }
                 s_Behaviours.Add(mb);
             }
             if (fill && go.m_IsScene)

@@ -137,7 +137,7 @@ namespace UnityEngine
             }
             if (m_IsScene && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
-                return EngineHost.AddComponent(this, type, true);
+                return EngineHost.AddMissing(this, type);
             }
             return null;
         }
