@@ -774,6 +774,9 @@ public class SingleAIManager : BaseManager
 	public void ReceiveTeamRequest(TeamCommand tCommand, object param)
 	{
 		CommandFinish();
+		// The mark of a forced skill goes with its order; left set, a SkillOver or Stop turned the
+		// next manual skill into Attack before it was cast.
+		m_isbeginForceUseSkill = false;
 		m_currCommand = new Command();
 		m_currCommand.type = tCommand;
 		m_currCommand.param = param;
