@@ -46,7 +46,8 @@ namespace Tests
             Assert.Contains("SkillIcon [UITexture Skill_3001001]", output);
             int auto = output.IndexOf("> tap UI Root Mountain (2D)(Clone)/m_AutoFight");
             Assert.Matches(@"NewSimpleAttribute0/SkillUse\nSkillUse\n", output.Substring(0, auto));
-            // Auto fight on: the button turns back, and turns again when the skill is cast without a tap.
+            // Auto fight on: the button turns back, and turns again when the skill is cast without a tap (in the second
+            // wave, once the cooldown the hand's cast began is over; the button shows it for two seconds).
             string after = output.Substring(auto);
             Assert.Contains("m_AutoFight [UIToggle True]", after);
             Assert.Matches(@"no active object [^\n]*NewSimpleAttribute0/SkillUse\n(.*\n)*?> dump [^\n]*NewSimpleAttribute0/SkillUse\nSkillUse\n", after);
