@@ -18,9 +18,10 @@ namespace Tests
             Assert.Contains("E_CANINSTANCE_RESULT_SUCCESS", output);
             // Speed-up waits for stage 104.
             Assert.Contains("label [UILabel \"Clear stage 104 to speed up battles.\"]", output);
-            // Hits land on both sides: the hero's losses over it, the skeletons' losses over them.
-            Assert.Matches(@"HPMfyselAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""-\d+""\]", output);
-            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""\d+""\]", output);
+            // Hits land on both sides: the hero's losses over it, the skeletons' losses over them (a plain hit's number or a
+            // critical one's, by chance).
+            Assert.Matches(@"HPMfysel\w*-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""-\d+""\]", output);
+            Assert.Matches(@"HPEnemy\w*-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""\d+""\]", output);
             // The first wave falls, the second comes, and when it falls the stage's result goes to the server.
             Assert.Contains("checkDlg, status: CameraMove nowBattleIndex; 1", output);
             Assert.Contains("HuiHeNumLabel [UILabel \"2/2\"]", output);

@@ -23,11 +23,11 @@ namespace Tests
             Assert.Contains("label [UILabel \"Please enter a name.\"]", dumps[3]);
             Assert.Contains("game <- 1586 07 41 65 72 77 79 6e 00 01", output);
             // The battle starts; when the first hero's skill is ready the battle stops on tutorial step 0, the skeletons'
-            // king already hit; the skill's tap goes on to step 1, the king as the next spell's target; his tap to step 2;
-            // the fifth hero's spell ends the battle's steps.
+            // king already hit (a plain or a critical hit); the skill's tap goes on to step 1, the king as the next
+            // spell's target; his tap to step 2; the fifth hero's spell ends the battle's steps.
             Assert.Contains("showstep: 0", dumps[3]);
             Assert.Contains("speakContent [UILabel \"Your hero's skill is ready. Tap it!\"]", dumps[4]);
-            Assert.Matches(@"HPEnemyAnimation-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""\d+""\]", dumps[5]);
+            Assert.Matches(@"HPEnemy\w*-\(Clone\) \[TextAnimation\]\s+FontMeshObj \[EasyFontTextMesh ""\d+""\]", dumps[5]);
             Assert.Contains("stepComplete: 0\nshowstep: 1", dumps[5]);
             Assert.Contains("speakContent [UILabel \"Tap the Skeleton King to aim the next spell at him.\"]", dumps[6]);
             Assert.Contains("stepComplete: 1\nshowstep: 2", dumps[6]);
