@@ -150,9 +150,9 @@ public class ABLoader
             WWW request = WWWRequests[url];
             if (loadedDelegates.ContainsKey(request))
             {
-                // A delegate entry stored as null makes this call throw, since load stores null
+                // A delegate entry stored as null counts as no other listener, since load stores null
                 // before any listener is added.
-                if (loadedDelegates[request].GetInvocationList().Length == 1)
+                if (loadedDelegates[request] == null || loadedDelegates[request].GetInvocationList().Length == 1)
                 {
                     DisposeBundleRequestWWW(url);
                 }
