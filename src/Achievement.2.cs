@@ -142,10 +142,10 @@ public class Achievement : BasePanel
             if (button != null)
             {
                 button.enabled = cell.status == Status.Finished;
-                // Adds the click handler again on every update. Each add is another subscription
-                // to the same delegate, so a cell updated several times runs loginCellOnClick
-                // several times per click; the Finished check in that handler keeps a Taken entry
-                // from sending.
+                // Re-registers the click handler on every update. Any earlier subscription is
+                // removed first, so a cell runs loginCellOnClick once per click; the Finished
+                // check in that handler keeps a Taken entry from sending.
+                UIEventListener.Get(button.gameObject).onClick -= loginCellOnClick;
                 UIEventListener.Get(button.gameObject).onClick += loginCellOnClick;
             }
 
@@ -168,6 +168,8 @@ public class Achievement : BasePanel
             var tableData = DataTables.GetAchievementData(playerData.m_nTableID);
             if (tableData.m_Type == (int) Type.ContinuousLogin)
             {
+                if (loginCellPrefab == null)
+                    loginCellPrefab = Resources.Load("UI/Achiev/DailyData") as GameObject;
                 addAchievementCell(tableData, playerData);
 
                 loginGrid.repositionNow = true;
