@@ -63,6 +63,7 @@ public class ActionManager : BaseManager {
 	public override void Reset()
 	{
 		//清理原有状态信息
+		m_meshObjectList.Clear();
 		AssignMesh();
 		this.Stop();
 		m_currentActionIdx = -1;
@@ -103,7 +104,16 @@ public class ActionManager : BaseManager {
 			for(int i = 0; i < m_meshObjectList.Count; i++)
 			{
 				GameObject meshObject = m_meshObjectList[i];
-				if(meshObject.GetComponent<Animation>().isPlaying)
+				if(meshObject == null)
+				{
+					continue;
+				}
+				Animation animation = meshObject.GetComponent<Animation>();
+				if(animation == null)
+				{
+					animation = meshObject.GetComponentInChildren<Animation>();
+				}
+				if(animation != null && animation.isPlaying)
 				{
 					hasPlaying = true;
 					break;
@@ -298,7 +308,7 @@ public class ActionManager : BaseManager {
 		if(!succFlag)
 		{
 			// This line is reached only when no action name matched.
-			Debug.LogWarning("Error! No action name or wrong animation clip name in: " + m_actor.name + " " + gameObject.name + ", ActionName:" + actionName);
+			Debug.LogWarning("Error! No action name or wrong animation clip name in: " + (m_actor != null ? m_actor.name : string.Empty) + " " + gameObject.name + ", ActionName:" + actionName);
 		}
 		return false;
 	}
@@ -318,7 +328,7 @@ public class ActionManager : BaseManager {
 	{
 		// Resume does nothing while the mesh render manager reports a freeze, so the suspend stays
 		// in force until a later call.
-		if(m_isSuspended && !m_actor.m_meshRenderManager.IsFrezz())
+		if(m_isSuspended && (m_actor == null || !m_actor.m_meshRenderManager.IsFrezz()))
 		{
 			m_isSuspended = false;
 			RecoverCurrAnimationSpeed();
@@ -522,6 +532,10 @@ public class ActionManager : BaseManager {
 					if(m_actor != null)
 					{
 						m_actor.m_eventManager.RespondEvent(EventManager.Event_Type.Action_Over,ActionList[m_currentActionIdx].Name);
+					}
+					else if(m_npcBase != null)
+					{
+						m_npcBase.m_eventManager.RespondEvent(EventManager.Event_Type.Action_Over,ActionList[m_currentActionIdx].Name);
 					}
 					m_isPlaying = false;
 					m_playingActionName = string.Empty;
