@@ -359,18 +359,23 @@ public class Activities : BasePanel
 		ClientDefine.S_AllActivityData s_AllActivityData2 = new ClientDefine.S_AllActivityData();
 		for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_nActivityNum; i++)
 		{
+			bool hasStatus1 = false;
 			for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_nTaskNum; j++)
 			{
-				// An activity is added once per task, so one with several tasks appears several
-				// times in the rebuilt list, and one with no tasks is dropped.
+				// An activity is added once, to the first group when any of its tasks has status 1,
+				// and to the second group otherwise.
 				if (ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_aTaskData[j].m_nTaskStatus == 1)
 				{
-					s_AllActivityData.m_Activity.Add(ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i]);
+					hasStatus1 = true;
 				}
-				else
-				{
-					s_AllActivityData2.m_Activity.Add(ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i]);
-				}
+			}
+			if (hasStatus1)
+			{
+				s_AllActivityData.m_Activity.Add(ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i]);
+			}
+			else
+			{
+				s_AllActivityData2.m_Activity.Add(ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i]);
 			}
 		}
 		ClientDefine.S_ActivityData value = default(ClientDefine.S_ActivityData);
