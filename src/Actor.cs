@@ -1631,9 +1631,12 @@ public class Actor : MonoBehaviour
             {
                 ActorDieBuffEvent(attacker);
                 ChangeState(Actor_State.DIE);
-                attacker.KillActorEvent();
+                if (attacker != null)
+                {
+                    attacker.KillActorEvent();
+                }
                 m_battleEventAIManager.BroadcastOnDie(attacker);
-                if (attacker.CompareTag("Myself"))
+                if (attacker != null && attacker.CompareTag("Myself"))
                 {
                     ActorData actorData = GlobalFunction.CreateActorData(this, null, 0);
                     GlobalFunction.DoSkillBehavior(this, this.gameObject, actorData, 2000024, attacker.gameObject);
@@ -1670,8 +1673,11 @@ public class Actor : MonoBehaviour
             m_lastBeHurtTime = m_hpBarTime;
         }
         shouldReduceBloodToIncreaseAttribute();
-        // Called with no null check on attacker, so a null attacker would throw here.
-        attacker.shouldAttackVampire((int)finalDamage);
+        // Skipped when there is no attacker, such as buff or environment damage.
+        if (attacker != null)
+        {
+            attacker.shouldAttackVampire((int)finalDamage);
+        }
         return finalDamage;
     }
 
