@@ -118,6 +118,12 @@ public class ArenaProgress : MonoBehaviour
 			vicSprite.SetActive( vic < currentData[(int)0].target );
 			victoryRedHint.gameObject.SetActive (vic >= currentData[(int)0].target );
 		}
+		else
+		{
+			victory.gameObject.SetActive( false );
+			vicSprite.SetActive( true );
+			victoryRedHint.gameObject.SetActive( false );
+		}
 
 		// rank
 		rankCount.text = string.Format( "{0}/{1}", ( rank > 0 ) ? Arena.info.m_nMaxRanking.ToString () : Global.GetErrorString( "3000060" ),  currentData[(int)1].target );
@@ -146,6 +152,12 @@ public class ArenaProgress : MonoBehaviour
 			this.def.gameObject.SetActive( def >= currentData[(int)2].target );
 			defSprite.SetActive( def < currentData[(int)2].target );
 			defRedHint.gameObject.SetActive( def >= currentData[(int)2].target );
+		}
+		else
+		{
+			this.def.gameObject.SetActive( false );
+			defSprite.SetActive( true );
+			defRedHint.gameObject.SetActive( false );
 		}
 		
 		// record
