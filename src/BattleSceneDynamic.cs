@@ -853,11 +853,11 @@ public class BattleSceneDynamic : BattleScene {
         if (m_IsRandModule)
         {
             int randNextSceneIndex = Random.Range(0, m_SceneModuleList.Count);
-            // A repeated pick is mirrored to Count-1-index. Example: Count 4 and pick 1 gives 2.
-            // With an odd count the middle index maps to itself, so a repeat there stays a repeat.
-            if (randNextSceneIndex == m_nextSceneIndex)
+            // A pick equal to the current module moves to the following index, wrapping to 0.
+            // Example: Count 4 and pick 1 gives 2.
+            if (randNextSceneIndex == m_currSceneIndex)
             {
-                m_nextSceneIndex = m_SceneModuleList.Count - 1 - randNextSceneIndex;
+                m_nextSceneIndex = (randNextSceneIndex + 1) % m_SceneModuleList.Count;
             }
             else
             {
