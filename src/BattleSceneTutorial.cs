@@ -154,10 +154,13 @@ public class BattleSceneTutorial : BattleScene
         {
             frodo.HP = frodo.MAX_HP;
         }
-        // Both heroes must be present; only frodo is null-checked before this swap.
-        var tempPosition = alagon.transform.position;
-        alagon.m_navMeshAgent.Warp(frodo.transform.position);
-        frodo.m_navMeshAgent.Warp(tempPosition);
+        // The swap runs only when both heroes are present.
+        if (frodo != null && alagon != null)
+        {
+            var tempPosition = alagon.transform.position;
+            alagon.m_navMeshAgent.Warp(frodo.transform.position);
+            frodo.m_navMeshAgent.Warp(tempPosition);
+        }
 
         // The ally AI is reinitialised so the newly spawned allies are included.
         m_myselfTeamAI.InitMemberList(m_myselfObjList);
