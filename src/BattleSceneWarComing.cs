@@ -68,7 +68,10 @@ public class BattleSceneWarComing : BattleScene
             foreach (ClientDefine.S_Role roleData in formation.unitMap.Values)
             {
                 if (roleData == null)
+                {
+                    index++;
                     continue;
+                }
 
 
                 for (int j = 0; j < m_myselfActorList.Count; ++j )
