@@ -346,7 +346,6 @@ public class BookPageManager : MonoBehaviour
         }
         else if (GroundCamera != null && mRenderFrame == 4)
         {
-            mRenderFrame = -1;
             GroundCamera.GetComponent<Camera>().Render();
             
             FixPercent = 0.0f;
