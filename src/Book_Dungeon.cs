@@ -127,8 +127,8 @@ public class Book_Dungeon : PageBase {
 		    }
 		}, m_Illustration));
 
-        // m_ItemList needs at least as many slots as the drop list; unused slots keep their
-        // earlier state.
+        // m_ItemList needs at least as many slots as the drop list; unused slots are hidden
+        // below.
         for (int i = 0; i < dungeonsData.m_ItemIDList.Count; i++)
         {
             int ItemID = (int)dungeonsData.m_ItemIDList[i];
@@ -147,6 +147,11 @@ public class Book_Dungeon : PageBase {
             {
                 m_ItemList[i].frame.gameObject.SetActive(false);
             }
+        }
+
+        for (int i = dungeonsData.m_ItemIDList.Count; i < m_ItemList.Count; i++)
+        {
+            m_ItemList[i].frame.gameObject.SetActive(false);
         }
 
         OnlyRefreshInstanceData();
