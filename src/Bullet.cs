@@ -522,7 +522,7 @@ public class Bullet : MonoBehaviour
 				if (collider.gameObject.GetComponent<Actor>() != null)
 				{
 					// Actors sharing the creator's tag are skipped, as are dead actors.
-					if (!collider.gameObject.CompareTag(m_creatActor.m_tag) && !collider.gameObject.GetComponent<Actor>().IsDead())
+					if ((m_creatActor == null || !collider.gameObject.CompareTag(m_creatActor.m_tag)) && !collider.gameObject.GetComponent<Actor>().IsDead())
 					{
 						Hit(collider.gameObject);
 					}
@@ -829,9 +829,8 @@ public class Bullet : MonoBehaviour
         // step would reach or pass the target, or it is within about 0.45 units (0.2 squared).
         var dot = Vector3.Dot(_direction, _dir);
         dot = Mathf.Clamp01(dot);
-        // _direction equals _dir here, so dot is 1 and the step is scaled by speed twice; with
-        // speed 4 the per-step move is 16 times fixedDeltaTime.
-        _dir = _direction * m_Speed * dot * dot;
+        // _direction equals _dir here, so dot is 1 and the step is speed times fixedDeltaTime.
+        _dir = _direction * dot * dot;
         var _delta = (_dir * m_Speed * Time.fixedDeltaTime).sqrMagnitude;
         if (_delta >= _distance || _distance <= 0.2f)
         {
@@ -844,13 +843,13 @@ public class Bullet : MonoBehaviour
     }
 
 	public void Explode(bool destroyRightNow){
-		// Fires at most once per target, and never without a target actor.
-		if (m_isExplode || m_targetActor == null)
+		// Fires at most once per target; only the no-target parabola fires without a target actor.
+		if (m_isExplode || (m_targetActor == null && m_type != Type.PARABOLA_MOTION_NO_TARGET))
 			return;
 		if (m_data != null)
 		{
 			m_isExplode = true;
-			GlobalFunction.DoSkillBehavior(m_data.m_ownerActor, m_sendObj, m_data, m_explodeBehaviorId, m_targetActor.gameObject);
+			GlobalFunction.DoSkillBehavior(m_data.m_ownerActor, m_sendObj, m_data, m_explodeBehaviorId, m_targetActor != null ? m_targetActor.gameObject : null);
 
 			GlobalFunction.GetSoundManager().PlaySoundEffect(DestoySound, transform.position);
 			
