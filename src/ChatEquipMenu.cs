@@ -634,7 +634,32 @@ public class ChatEquipMenu : MonoBehaviour
 		if (IsOver)
 		{
 			// An object that matches no gem slot falls back to index 0.
-			ItemData itemData = DataTables.GetItemData(m_chatEquipInfo.m_equip.m_nGemTableID[num]);
+			int gemCount = 0;
+			int gemIndex = num;
+			for (int j = 0; j < m_chatEquipInfo.m_equip.m_nGemTableID.Count; j++)
+			{
+				if (m_chatEquipInfo.m_equip.m_nGemTableID[j] > 0)
+				{
+					gemCount++;
+				}
+			}
+			if (gemCount == 2)
+			{
+				// Two gems are shown in slots 1 and 2, so map the slot back to its gem.
+				int slot = 1;
+				for (int j = 0; j < m_chatEquipInfo.m_equip.m_nGemTableID.Count; j++)
+				{
+					if (m_chatEquipInfo.m_equip.m_nGemTableID[j] > 0)
+					{
+						if (slot == num)
+						{
+							gemIndex = j;
+						}
+						slot++;
+					}
+				}
+			}
+			ItemData itemData = DataTables.GetItemData(m_chatEquipInfo.m_equip.m_nGemTableID[gemIndex]);
 			if (itemData != null)
 			{
 				ItemToolTips.Active.ShowTips(obj, itemData);
