@@ -146,7 +146,7 @@ public class ChatMsg : BasePanel
                  // fade-in starts from 0.
                  ChatBackWidget.alpha = 0;
                  UIMainCity.Active.ChatBackGround.SetActive(false);
-                 m_DestoryChat = SleepDestroySelfTime;
+                 m_DestoryChat = Mathf.Min(m_DestoryChat, SleepDestroySelfTime);
              }
 
              // m_DestoryChat counts down in seconds. The ChatMenu clone is destroyed once it
@@ -290,18 +290,19 @@ public class ChatMsg : BasePanel
              if (null != baseRole)
              {
                  // The portrait is set only when the role table has a row. The quality sprites
-                 // below read baseRole without this check.
+                 // below also read baseRole only when it has a row.
                  ABLoader.setPortrait(msgCell.Icon, baseRole.m_HeadIcon);
              }
 
              msgCell.m_Playerid = ClientDataManager.CurrNewPlayerData.m_sChatMsgList[i].m_Playerid;
-             msgCell.m_RoleQuality.spriteName = UIGlobal.RoleQuality(baseRole.m_Quality);
+             if (null != baseRole)
+                 msgCell.m_RoleQuality.spriteName = UIGlobal.RoleQuality(baseRole.m_Quality);
              msgCell.m_RoleLeftQuality.spriteName = UIGlobal.RoleQualityLeft(ClientDataManager.CurrNewPlayerData.m_sChatMsgList[i].m_nAdvanceLevel);
              UIEventListener.Get(msgCell.m_AddFriend).onClick = AddFriend;
             
              // For a positive role table id this repeats the two quality sprite assignments made
              // just above.
-             if (ClientDataManager.CurrNewPlayerData.m_sChatMsgList[i].m_RoleTableID > 0)
+             if (ClientDataManager.CurrNewPlayerData.m_sChatMsgList[i].m_RoleTableID > 0 && null != baseRole)
              {
                  msgCell.m_RoleQuality.spriteName = UIGlobal.RoleQuality(baseRole.m_Quality);
                  msgCell.m_RoleLeftQuality.spriteName = UIGlobal.RoleQualityLeft(ClientDataManager.CurrNewPlayerData.m_sChatMsgList[i].m_nAdvanceLevel);
@@ -463,11 +464,12 @@ public class ChatMsg : BasePanel
              msgCell.m_AddFriend.SetActive(true);
          }
          msgCell.m_PlayerName = ClientDataManager.CurrNewPlayerData.m_sChatMsgList[currIndex].m_Name;
-         msgCell.m_RoleQuality.spriteName = UIGlobal.RoleQuality(baseRole.m_Quality);
+         if (null != baseRole)
+             msgCell.m_RoleQuality.spriteName = UIGlobal.RoleQuality(baseRole.m_Quality);
          msgCell.m_RoleLeftQuality.spriteName = UIGlobal.RoleQualityLeft(ClientDataManager.CurrNewPlayerData.m_sChatMsgList[currIndex].m_nAdvanceLevel);
          UIEventListener.Get(msgCell.m_AddFriend).onClick = AddFriend;
         
-         if (ClientDataManager.CurrNewPlayerData.m_sChatMsgList[currIndex].m_RoleTableID > 0)
+         if (ClientDataManager.CurrNewPlayerData.m_sChatMsgList[currIndex].m_RoleTableID > 0 && null != baseRole)
          {
              msgCell.m_RoleQuality.spriteName = UIGlobal.RoleQuality(baseRole.m_Quality);
              msgCell.m_RoleLeftQuality.spriteName = UIGlobal.RoleQualityLeft(ClientDataManager.CurrNewPlayerData.m_sChatMsgList[currIndex].m_nAdvanceLevel);
