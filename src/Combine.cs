@@ -2549,6 +2549,13 @@ public class Combine : BasePanel {
                         }
                     }
                 }
+                for (int key = 0; key < m_sItemMap[3].m_itemMapType.Count; key++)
+                {
+                    if (m_sItemMap[3].m_itemMapType.ContainsKey(key + 1))
+                    {
+                        m_NoFormulaItem.Remove(DataTables.GetItemData(m_sItemMap[3].m_itemMapType[(key + 1)].m_tableID));
+                    }
+                }
             }else{
                 for(int i = 0; i < ClientDataManager.CurrNewPlayerData.m_CombineFormulaData.Count; i++)
                 {
