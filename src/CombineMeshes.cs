@@ -13,7 +13,7 @@ public class CombineMeshes : MonoBehaviour
         while (i < meshFilters.Length)
         {
             combine[i].mesh = meshFilters[i].mesh;
-            combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
+            combine[i].transform = transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
             i++;
         }
         transform.GetComponent<MeshFilter>().sharedMesh = new Mesh();
