@@ -177,6 +177,7 @@ public class CompareEquip : MonoBehaviour {
 		{
 			m_ChangeValue[n].gameObject.SetActive(false);
 		}
+		m_NoWear.SetActive( m_NoWearEquip != null );
 		if( m_NoWearEquip != null )
 		{
 			
