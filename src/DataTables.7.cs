@@ -597,7 +597,7 @@ public partial class DataTables
 	/// </summary>
 	public static AttributeLvUpData GetAttributeLvUpData(int Level)
 	{
-		for (int i = 1; i < AttributeLvUpTable.Count; i++)
+		for (int i = 0; i < AttributeLvUpTable.Count; i++)
 		{
 			AttributeLvUpData data = AttributeLvUpTable[i];
 			if (data != null && data.m_Level == Level)
