@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public partial class DataTables
@@ -711,17 +712,16 @@ public partial class DataTables
 					sd.m_CommandID			= int.Parse(contents[7]);
 					sd.m_PassiveType		= int.Parse(contents[8]);
 					sd.m_AIDataID			= int.Parse(contents[9]);
-					// float.Parse uses the current culture. On a device whose decimal separator is
-					// a comma, a value like "1.5" throws or parses differently, which aborts the
-					// rest of this table.
-					sd.m_CDTime				= float.Parse(contents[10]);
+					// float.Parse uses the invariant culture, so a value like "1.5" reads the same
+					// on every device whatever its decimal separator.
+					sd.m_CDTime				= float.Parse(contents[10], CultureInfo.InvariantCulture);
 					sd.m_CanBeBreak 		= int.Parse(contents[11]);
 					sd.m_MPCost				= int.Parse(contents[12]);
 					sd.m_ConditionType		= int.Parse(contents[13]);
 					sd.m_Operation			= contents[14];
 					sd.m_OperationData		= int.Parse(contents[15]);
-					sd.m_MinDistance		= float.Parse(contents[16]);
-					sd.m_MaxDistance		= float.Parse(contents[17]);
+					sd.m_MinDistance		= float.Parse(contents[16], CultureInfo.InvariantCulture);
+					sd.m_MaxDistance		= float.Parse(contents[17], CultureInfo.InvariantCulture);
                     // A duplicate skill id keeps the last row.
                     SkillTable[IndexID] = sd;
                 }
