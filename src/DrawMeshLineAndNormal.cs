@@ -22,16 +22,16 @@ public class DrawMeshLineAndNormal : MonoBehaviour
         Mesh mesh = mf.sharedMesh;
         vertices = mesh.vertices;
 
-        Vector3[] newNormals = new Vector3[mesh.normals.Length];
-        for (int i = 0; i < mesh.normals.Length; i++)
+        Vector3[] meshNormals = mesh.normals;
+        Vector3[] newNormals = new Vector3[meshNormals.Length];
+        for (int i = 0; i < meshNormals.Length; i++)
         {
-            newNormals[i] = new Vector3(1, 1, 1);
+            newNormals[i] = meshNormals[i];
         }
-        mesh.normals = newNormals;
 
 
 
-        normals = mesh.normals;
+        normals = newNormals;
         int[] triangles = mesh.triangles;
         for (int i = 0; i < triangles.Length / 3; i++)
         {
