@@ -184,9 +184,8 @@ public class EnterBattleUI : MonoBehaviour
             {
                 if (m_CurrentObjList.Count == 0)
                 {
-                    // With an empty list the hit goes into m_PreObjList, so the restore below does
-                    // not run for it.
-                    m_PreObjList.Add(hitObj);
+                    // With an empty list the hit is recorded so the restore below runs for it.
+                    m_CurrentObjList.Add(hitObj);
                 }
                 else
                 {
