@@ -530,8 +530,7 @@ public class EquipDecompose : MonoBehaviour
                 return;
             }
 
-            // Never increased here, so only the table base count of each material adds up per
-            // piece.
+            // Enchant materials of this piece, summed below the same way as a single breakdown.
             int ItemNum1 = 0;
 
             int ItemNum2 = 0;
@@ -546,6 +545,45 @@ public class EquipDecompose : MonoBehaviour
 
             //刷新分解物品信息
             EquipDecomposeData DecomposeData = DataTables.GetEquipDecomposeData(EquipItem.m_Quality);
+
+            for (int k = 2; k <= itemData.m_equip.m_nEnchantLevel1; k++)
+            {
+                EquipEnchantData EquipEnchant = DataTables.GetEquipEnchantData(k > 10 ? 10 : k);
+                if (DecomposeData.m_ItemID1 == EquipEnchant.m_ItemID3)
+                {
+                    ItemNum1 += (int)EquipEnchant.m_ItemNum3;
+                }
+                else if (DecomposeData.m_ItemID2 == EquipEnchant.m_ItemID3)
+                {
+                    ItemNum2 += (int)EquipEnchant.m_ItemNum3;
+                }
+            }
+
+            for (int k = 2; k <= itemData.m_equip.m_nEnchantLevel2; k++)
+            {
+                EquipEnchantData EquipEnchant = DataTables.GetEquipEnchantData(k > 10 ? 10 : k);
+                if (DecomposeData.m_ItemID1 == EquipEnchant.m_ItemID4)
+                {
+                    ItemNum1 += (int)EquipEnchant.m_ItemNum4;
+                }
+                else if (DecomposeData.m_ItemID2 == EquipEnchant.m_ItemID4)
+                {
+                    ItemNum2 += (int)EquipEnchant.m_ItemNum4;
+                }
+            }
+
+            for (int k = 2; k <= itemData.m_equip.m_nEnchantLevel3; k++)
+            {
+                EquipEnchantData EquipEnchant = DataTables.GetEquipEnchantData(k > 10 ? 10 : k);
+                if (DecomposeData.m_ItemID1 == EquipEnchant.m_ItemID5)
+                {
+                    ItemNum1 += (int)EquipEnchant.m_ItemNum5;
+                }
+                else if (DecomposeData.m_ItemID2 == EquipEnchant.m_ItemID5)
+                {
+                    ItemNum2 += (int)EquipEnchant.m_ItemNum5;
+                }
+            }
 
             //分解的费用要在之前消耗掉的大圣币上叠加
             int LevelUpNum = 0;
