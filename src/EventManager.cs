@@ -211,6 +211,18 @@ public class EventManager : BaseManager {
 		case Event_Type.Movement_Completed:
 			RemoveEventFromAction(ref MovementCompletedEvent,obj);
 			break;
+
+		case Event_Type.Movement_Interrupted:
+			RemoveEventFromAction(ref MovementInterruptedEvent,obj);
+			break;
+
+		case Event_Type.Movement_Suspended:
+			RemoveEventFromAction(ref MovementSuspendedEvent,obj);
+			break;
+
+		case Event_Type.Movement_Resumed:
+			RemoveEventFromAction(ref MovementResumedEvent,obj);
+			break;
 			
 		case Event_Type.BeHit:
 			RemoveEventFromAction(ref BeHitEvent,obj);
