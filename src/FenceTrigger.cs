@@ -14,7 +14,7 @@ public class FenceTrigger : MonoBehaviour {
 
     /// <summary>
     /// Counts exits of objects tagged "Myself" and fires once the count reaches
-    /// arenaScript.myCharCount. The check runs on every exit, and the count is never reset.
+    /// arenaScript.myCharCount. The check runs only on exits of such objects, and the count is never reset.
     /// </summary>
     void OnTriggerExit(Collider c)
     {
@@ -23,7 +23,7 @@ public class FenceTrigger : MonoBehaviour {
         	exitCount ++;
 		}
 
-		if(exitCount == arenaScript.myCharCount)
+		if(c.gameObject.CompareTag("Myself") && exitCount == arenaScript.myCharCount)
 		{       
         	Debug.Log("Triggered");
 			trigger();
