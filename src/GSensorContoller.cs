@@ -85,9 +85,9 @@ public class GSensorContoller : MonoBehaviour {
 
 
         Vector3 accel = new Vector3(InputX, InputY, -InputZ);
-        // The gravity estimate only changes when the new reading differs by more than 1 degree,
-        // which filters sensor jitter.
-        if (Vector3.Angle(g, accel) > 1) {
+        // The gravity estimate is taken from the first reading, then only changes when the new
+        // reading differs by more than 1 degree, which filters sensor jitter.
+        if (g == Vector3.zero || Vector3.Angle(g, accel) > 1) {
             g = accel;
         }
         // The angle to forward is held within 80..100 degrees, i.e. at most 10 degrees of pitch
