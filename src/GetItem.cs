@@ -46,20 +46,21 @@ public class GetItem : MonoBehaviour
         }
     }
     //为发现里面，因为发现的2d相机，其他使用的是3d相机
+    static GetItem _discoveryInstance = null;
     public static GetItem instanceInDiscovery
     {
         get {
-            if (_instance == null)
+            if (_discoveryInstance == null)
             {
                 if (prefab == null)
                 {
                     prefab = Resources.Load<GameObject>("UI/Mail/GetItemContainer");
                 }
-                _instance = NGUITools.AddChild(UIDiscovery.Active.m_UICamera.gameObject, prefab).GetComponent<GetItem>();
-                _instance.transform.localScale = Vector3.one;
+                _discoveryInstance = NGUITools.AddChild(UIDiscovery.Active.m_UICamera.gameObject, prefab).GetComponent<GetItem>();
+                _discoveryInstance.transform.localScale = Vector3.one;
 
             }
-            return _instance;
+            return _discoveryInstance;
         }
     }
 
