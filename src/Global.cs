@@ -1208,7 +1208,7 @@ public class Global
 			{
 				int tindex = talentGroup * 10 + index;
 				TalentGroupData groupData = DataTables.GetTalentGroupData(tindex);
-				if (!buffidlist.Contains(groupData.m_BuffID))
+				if (groupData != null && !buffidlist.Contains(groupData.m_BuffID))
 				{
 					buffidlist.Add(groupData.m_BuffID);
 				}
