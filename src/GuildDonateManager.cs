@@ -66,10 +66,13 @@ public class GuildDonateManager : MonoBehaviour
         // Goes through Active, not this, so the full-list request is sent by the first registered
         // instance.
         Active.GetAllGuildDonateData();
-        // Each pass overwrites the same cell's display, so only the last entry's id is left on it.
+        // Only the entry whose id matches this cell updates the cell's display.
         foreach (var guildDonateData in ClientDataManager.CurrNewPlayerData.m_AllGuildDonateData.m_GuildDonateData)
         {
-            cell.HaveNum(guildDonateData.m_nID);
+            if (guildDonateData.m_nID == id)
+            {
+                cell.HaveNum(guildDonateData.m_nID);
+            }
         }
     }
     /// <summary>
