@@ -248,8 +248,10 @@ public class GuildStoreManager : MonoBehaviour {
 
         foreach (ClientDefine.S_GuildShopData S_GuildStoreData in ClientDataManager.CurrNewPlayerData.m_AllGuildShopData.m_GuildShopData)
         {
-            // Every entry is looked up in the donate table, and item is used without a null check.
+            // Every entry is looked up in the donate table; entries with no row there are skipped.
             ClientDefine.S_GuildShopData item = DataTables.GetShopDonateData(S_GuildStoreData.m_nID);
+            if (item == null)
+                continue;
             int mGuildLevel = ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_GuildLevel;
             int residue = item.m_nTimesLimit - S_GuildStoreData.m_nCurTimes;
             // Each tier is set once and then stays true; a tier lights up when any one good is in
