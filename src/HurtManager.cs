@@ -61,6 +61,7 @@ public class HurtManager : BaseManager
 
     private void ChangeHurtState(HurtType type, object param)
     {
+        if (m_curType != HurtType.Stun) m_stunTime = 0.0f;
         m_curType = type;
 
         switch (type)
