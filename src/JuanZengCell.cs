@@ -96,6 +96,8 @@ public class JuanZengCell : MonoBehaviour {
             m_HaveNum.text = m_HaveNum.text;
             m_Btn.transform.FindChild("Label").GetComponent<UILabel>().text = Global.GetErrorString("28272");
             m_Btn.GetComponent<UISprite>().spriteName = "Button-Blue";
+            m_Btn.GetComponent<BoxCollider>().enabled = true;
+            m_DonatedCount.gameObject.SetActive(true);
         }
 
         ClientDefine.S_Player playerinfo = ClientDataManager.CurrNewPlayerData.PlayerInfo;
@@ -105,6 +107,10 @@ public class JuanZengCell : MonoBehaviour {
         {
             m_DonatedCount.gameObject.SetActive(false);
             m_Btn.gameObject.SetActive(false);
+        }
+        else
+        {
+            m_Btn.gameObject.SetActive(true);
         }
     }
 
