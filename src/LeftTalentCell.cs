@@ -111,7 +111,9 @@ public class LeftTalentCell : MonoBehaviour {
 				sTalentGroupData = sTalentGroupData_1;
 				m_TName.alpha =180f/255f;
 				m_TName.effectColor = new Color(91f/255f, 54f/255f, 1f/255f,180f/255f);
-				NextLevel.alpha =76f/255f;
+				if (NextLevel != null) {
+					NextLevel.alpha =76f/255f;
+				}
 			}
 			// No next group exists, so this is the top level: the next-level block hides, the
 			// max-level hint shows, and the current group's requirements are listed.
