@@ -71,13 +71,16 @@ public class LoadSceneNew : MonoBehaviour
 			}
 			else
 			{
-				currentTime += Time.deltaTime;
+				if (async.progress >= 0.85)
+				{
+					currentTime += Time.deltaTime;
+				}
 				time -= Time.deltaTime;
-				if (time < 0 && EndTime - currentTime - 1 > 0 && 85 - displayProgress > 0)
+				if (time < 0 && 85 - displayProgress > 0)
 				{
 					// Example: EndTime 4, currentTime 2, displayProgress 45 gives (4-2-1)/40 =
 					// 0.025 s per step.
-					time = (EndTime - currentTime -1)/(85f-displayProgress);
+					time = Mathf.Max(EndTime - currentTime -1, 0f)/(85f-displayProgress);
                     float val = displayProgress / 100;
 					sprite.transform.localScale = new Vector3(LoadScale.x * val, LoadScale.y, LoadScale.z);
 					LoadLabel.text = displayProgress.ToString() + "%";
