@@ -189,7 +189,7 @@ public class MailPanel : BasePanel
             // way.
             return _m.tag == currentMailTag && (!_m.hasAttachment || _m.attachmentsTaken);
         });
-        clearMailCells();
+        filterMails(currentMailTag);
     }
 
     //使用tagID 来过滤邮件
@@ -223,6 +223,7 @@ public class MailPanel : BasePanel
             Debug.LogError("cell not found!");
         }
         recycleCell(toDelete);
+        mailCellList.Remove(toDelete);
         mailGrid.Reposition();
         mailList.RemoveAll(_m =>
             {
@@ -276,8 +277,11 @@ public class MailPanel : BasePanel
             mc.init(mails[i]);
             // attachmentsTaken follows status on every rebuild, which clearTagBehaviour relies on.
             mails[i].attachmentsTaken = (mails[i].status == (short)Mail.Status.hasget);
-            // md is initialised for each mail, so it ends holding the last sorted mail.
-            md.init(mails[i]);
+            // md is initialised for each mail only while the detail view is closed.
+            if (!md.gameObject.activeSelf)
+            {
+                md.init(mails[i]);
+            }
             mailCellList.Add(mc);
             mc.transform.parent = mailContainer.transform;
             NGUITools.SetActive(mc.gameObject, true);
