@@ -119,9 +119,9 @@ public class MeshRenderManager : BaseManager
 			}
 			if(weaponId > 0)
 			{
-     			// Equip data already taken from the equipped item is kept. A table lookup happens
-     			// only when there was none.
-     			if (null == weapon)
+     			// Equip data already taken from the equipped item is kept when it matches the chosen
+     			// id. A table lookup happens otherwise.
+     			if (null == weapon || (int)weapon.m_ID != weaponId)
 				    weapon = DataTables.GetEquipData(weaponId);
 	        	if (null == weapon)
                     yield break;
@@ -227,7 +227,7 @@ public class MeshRenderManager : BaseManager
     {
         if (null != weapon && 0 < weapon.m_tableID)
         {
-            StartCoroutine(changeWeaponCoroutine(weapon.m_data));
+            ChangeWeapon(weapon.m_data ?? DataTables.GetEquipData(weapon.m_tableID));
         }
     }
 
