@@ -478,8 +478,9 @@ public class Mission : BasePanel
                 {
                     continue;
                 }
-                // Turned-in side quests are skipped, so they do not use up a row number.
-                if(ClientDataManager.CurrNewPlayerData.m_sQuestData[i].m_nStatus == (int)E_MJLM_QUEST_STATUS.E_MJLM_QUEST_STATUS_HASAWARD)
+                // Turned-in and empty side quests are skipped, so they do not use up a row number.
+                if(ClientDataManager.CurrNewPlayerData.m_sQuestData[i].m_nStatus == (int)E_MJLM_QUEST_STATUS.E_MJLM_QUEST_STATUS_HASAWARD ||
+                   ClientDataManager.CurrNewPlayerData.m_sQuestData[i].m_nStatus == (int)E_MJLM_QUEST_STATUS.E_MJLM_QUEST_STATUS_NULL)
                 {
                     continue;
                 }
