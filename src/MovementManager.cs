@@ -213,6 +213,11 @@ public class MovementManager : BaseManager {
 		} else if (m_movement == Movement.MoveToActor_MainCity) {
 
 
+			if (m_target == null) {
+				StayIdle(Mathf.Infinity);
+				return;
+			}
+
 			m_navMeshAgent.stoppingDistance = 0.15f;
 			
 			// 每帧定位目标位置
@@ -595,6 +600,11 @@ public class MovementManager : BaseManager {
 					break;
 				case Movement.MoveToPoint:
 				case Movement.MoveToActor:
+				case Movement.MoveToActor_MainCity:
+					if (m_navMeshAgent) {
+						m_navMeshAgent.updatePosition = true;
+						m_navMeshAgent.updateRotation = true;
+					}
 					Play("run");
 					break;
 				default:
