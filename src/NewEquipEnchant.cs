@@ -332,19 +332,6 @@ public class NewEquipEnchant : MonoBehaviour
 				}
 			}
 		}
-		for (int i = 0; i < item.m_equip.m_nGemTableID.Count; i++) {
-			GemData gemData = DataTables.GetGemData (item.m_equip.m_nGemTableID [i]);
-			if (gemData != null) {
-				AttrEnumData attrEnumData7 = DataTables.GetAttrEnumData (gemData.AttIndex1);
-				if (attrEnumData7 != null) {
-					fight += gemData.AttNum1 * attrEnumData7.m_FightValueParam;
-				}
-				AttrEnumData attrEnumData8 = DataTables.GetAttrEnumData (gemData.AttIndex2);
-				if (attrEnumData8 != null) {
-					fight += gemData.AttNum2 * attrEnumData8.m_FightValueParam;
-				}
-			}
-		}
 		// The displayed power is the weighted attribute total divided by 10 and truncated.
 		m_EnchantItemFightValue.text = ((int)(fight / 10.0f)).ToString ();
 	}
