@@ -1674,7 +1674,7 @@ public class NewPlayerData  {
                         {
                             continue;
                         }
-                        else if (type > roleData.m_attrList.Count)
+                        else if (type >= roleData.m_attrList.Count)
                         {
                             continue;
                         }
