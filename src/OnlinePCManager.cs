@@ -49,14 +49,14 @@ public class OnlinePCManager : MonoBehaviour
         {
             agent.enabled = false;
             agent.enabled = true;
+            agent.Warp(MainCityScene.Active.PlayerInitPos.transform.position);
+            agent.speed = 1.8f;
+            // The very large angular speed makes turning effectively instant.
+            agent.angularSpeed = 144000;
+            agent.stoppingDistance = 0.45f;
+            agent.radius = 0.1f;
+            actor.m_navMeshAgent = agent;
         }
-        agent.Warp(MainCityScene.Active.PlayerInitPos.transform.position);
-        agent.speed = 1.8f;
-        // The very large angular speed makes turning effectively instant.
-        agent.angularSpeed = 144000;
-        agent.stoppingDistance = 0.45f;
-        agent.radius = 0.1f;
-        actor.m_navMeshAgent = agent;
 
         activePCs.Add(actor);
 
@@ -91,6 +91,7 @@ public class OnlinePCManager : MonoBehaviour
 		{
             foreach(Actor actor in activePCs)
             {
+                actor.m_eventManager.MovementCompletedEvent -= new System.Action<object>(actor.MoveCompleted);
                 actor.m_eventManager.MovementCompletedEvent += new System.Action<object>(actor.MoveCompleted);
                 // m_NPCTalk must not be empty, or this index throws.
                 UIMainCity.NPCTalk npc_talk = UIMainCity.Active.m_NPCTalk[Random.Range(0, UIMainCity.Active.m_NPCTalk.Count)];
