@@ -126,7 +126,10 @@ public class OtherLeftTalentCell : MonoBehaviour
 				nextTalentGroupData = currTalentGroupData;
 				m_TName.alpha = 180f / 255f;
 				m_TName.effectColor = new Color(91f / 255f, 54f / 255f, 1f / 255f, 180f / 255f);
-				NextLevel.alpha = 76f / 255f;
+				if (NextLevel != null)
+				{
+					NextLevel.alpha = 76f / 255f;
+				}
 				
 				
 			}
