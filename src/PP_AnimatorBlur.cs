@@ -39,10 +39,13 @@ public class PP_AnimatorBlur : PostProcessBase
         material.SetFloat("_Remain", Remain);
         material.SetTexture("_MainTex_1", LastCamera);
 
-        // The history is updated before the on-screen blit; both use the same history texture as
+        // The new history is rendered before the on-screen blit; both use the same history texture as
         // input.
-        Graphics.Blit(source, LastCamera, material);
+        RenderTexture nextHistory = RenderTexture.GetTemporary(LastCamera.width, LastCamera.height, 0);
+        Graphics.Blit(source, nextHistory, material);
         Graphics.Blit(source, destination, material);
+        Graphics.Blit(nextHistory, LastCamera);
+        RenderTexture.ReleaseTemporary(nextHistory);
     }
 
     void OnDisable()
