@@ -77,8 +77,8 @@ public class PP_LoadFinish : PostProcessBase
 
     public static void BegineLoadTextureFadeOut()
     {
-        // If the object is tracked, it is deactivated. OnDisable then clears Active.
-        if (Active != null)
+        // If the object is tracked and the fade has already started, it is deactivated. OnDisable then clears Active.
+        if (Active != null && start)
         {
             Active.SetActive(false);
             return;
