@@ -88,6 +88,7 @@ public class PP_MenuOpenBlur : PostProcessBase
 
             Graphics.Blit(rt, destination);
             Graphics.Blit(rt, SceneTexture);
+            RenderTexture.ReleaseTemporary(rt);
             m_isBlur = true;
 
             if (shouldModifyCullingMask)
