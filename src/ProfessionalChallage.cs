@@ -564,7 +564,7 @@ public class ProfessionalChallage : MonoBehaviour {
 
     /// <summary>
     /// Every page but the last is full. On the last page the row count is the remainder, or 10 when
-    /// the remainder is zero. For example, 23 players gives 3 rows on page 3.
+    /// the remainder is zero or there are more than 100 players. For example, 23 players gives 3 rows on page 3.
     /// </summary>
     void SetPageInfo()
     {
@@ -575,7 +575,7 @@ public class ProfessionalChallage : MonoBehaviour {
             int _TotalPlayerNum = ClientDataManager.CurrNewPlayerData.m_GuildAllFightStarRankInfo.m_PlayerNum;
 
             int _tmpNum = _TotalPlayerNum % 10;
-            if (_TotalPlayerNum > 0)
+            if (_TotalPlayerNum > 0 && _TotalPlayerNum <= 100)
             {
                 _CellNum = _tmpNum == 0 ? 10 : _tmpNum;
             }
