@@ -353,9 +353,9 @@ public class Promote : MonoBehaviour {
 			if( m_Herograde.m_ItemID[i] > 0 ) 
 				NumItem ++;
 		}
-		// Counts of 1, 3, 5 or 6 fill slots in index order; a count of 4 is shifted one slot
-		// right, leaving slot 0 empty. Other counts (0, 2) leave the slots unchanged here.
-		if(NumItem == 1 || NumItem == 3 || NumItem == 5 || NumItem == 6)
+		// Counts other than 4 fill slots in index order; a count of 4 is shifted one slot
+		// right, leaving slot 0 empty.
+		if(NumItem != 4)
 		{
 			for(int i = 0; i < m_PromoteNeedRuneItem.Count; i++)
 			{
