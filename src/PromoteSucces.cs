@@ -185,9 +185,8 @@ public class PromoteSucces : MonoBehaviour {
 			if (description[description.IndexOf(percentSearch) + percentSearch.Length] == '_')
 			{
 				int from = description.IndexOf(percentSearch) + percentSearch.Length + 1;
-				// The flag ends at the first "}" in the whole string, so it is correct only when
-				// this placeholder is the first closing brace.
-				string flag = description.Substring(from, description.IndexOf("}") - from);
+				// The flag ends at the first "}" after this placeholder's flag separator.
+				string flag = description.Substring(from, description.IndexOf("}", from) - from);
 				percentFlags[i] = float.Parse(flag);
 				string percentString = percentSearch + "_" + flag + "}";
 				description = description.Replace(percentString, ((int)(numbers[i] * percentFlags[i])).ToString());
