@@ -339,9 +339,8 @@ public class QuestAndTalk : MonoBehaviour
                         { 
                             m_questdata.Add(mQuestData.m_Type);
                         }
-                        // mQuestData is not null-checked here, unlike the line above, so a quest
-                        // ID missing from the table throws.
-                        if (mQuestData.m_Type == 0)
+                        // A quest ID missing from the table is skipped, as in the line above.
+                        if (mQuestData != null && mQuestData.m_Type == 0)
                         {
                             if (ClientDataManager.CurrNewPlayerData.m_sQuestData[i].m_nStatus == (int)TaskStatus.NOT_COMPLETED)
                             {
@@ -503,8 +502,8 @@ public class QuestAndTalk : MonoBehaviour
         for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_sQuestData.Count; i++)
         {
             QuestData mQuestData = DataTables.GetQuestData(ClientDataManager.CurrNewPlayerData.m_sQuestData[i].m_nQuestID);
-            // mQuestData is used without a null check, so an unknown quest ID throws here.
-            if (mQuestData.m_Type == 0)
+            // An unknown quest ID is skipped.
+            if (mQuestData != null && mQuestData.m_Type == 0)
             {
                 if (ClientDataManager.CurrNewPlayerData.m_sQuestData[i].m_nStatus == 1)//任务条件满足
                 {
