@@ -242,7 +242,7 @@ public class RoleAtlasDecompose : MonoBehaviour {
         }
         else
         {
-            if (m_itemData != null)
+            if (m_itemData != null || IsAllRole == 1)
             {
                 SendDecomposeRoleAtlas();
             }    
@@ -273,8 +273,8 @@ public class RoleAtlasDecompose : MonoBehaviour {
         pak.m_ItemType = 1;//1图鉴
 
         // 1 breaks down every card passed to OpenAllRoleAtlasDecompose, 0 uses the single-card
-        // count. In all-cards mode the ID lists are not filled here, so whatever the last
-        // single-card refresh left is sent.
+        // count. In all-cards mode the ID lists hold the cards and counts that
+        // AllRoleDecompose.AllDecompose filled in before opening it.
         pak.m_IsAllDecompose = IsAllRole;//0一键分解1
        
         // Count of IDs; this matches m_ItemNumList because both lists are filled together.
@@ -421,8 +421,8 @@ public class RoleAtlasDecompose : MonoBehaviour {
 
     public void Close(GameObject closeBtn)
     {
-        // Does nothing unless a single card was ever loaded, even in the other modes.
-        if (m_itemData == null)
+        // In single-card mode this does nothing unless a single card was ever loaded.
+        if (m_itemData == null && IsAllRole == 0 && !ISRole)
         {
             return;
         }
