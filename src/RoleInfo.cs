@@ -167,6 +167,7 @@ public class RoleInfo : BasePanel
 
     int ScaleCurrentIndex = 0;
     Dictionary<string, int> m_EquipAttrValue = null;
+    Dictionary<TweenAlpha, IEnumerator> m_AddTweenRoutines = new Dictionary<TweenAlpha, IEnumerator>();
 
     override public bool hasReceivedMsg()
     {
@@ -631,7 +632,7 @@ public class RoleInfo : BasePanel
             m_SkillRedPoint.SetActive(UIMainCity.Active.CheckOneRoleSkillRedPoint(currRole));
         }
 
-        if (currRole != null)
+        if (currRole != null && currRole.m_data != null)
         {
             bool isMage = currRole.m_data.m_WeaponType == 3;
 
@@ -1259,14 +1260,13 @@ public class RoleInfo : BasePanel
             {
                 if (CheckBagEquip(Pos, currRole))
                 {
-                    StopCoroutine("ShowAnimateAn");
-                    StopCoroutine("ShowAnimateBright");
+                    StopAddTweenAnimate(m_RoleEquipList[Pos].ShowAddTween);
                     m_RoleEquipList[Pos].ShowAddTween.gameObject.SetActive(true);
                     m_RoleEquipList[Pos].ShowAddTween.enabled = true;
                     m_RoleEquipList[Pos].ShowAddTween.PlayForward();
                     // ShowAnimateAn and ShowAnimateBright start each other after one second each,
                     // so the alpha keeps fading out and in.
-                    StartCoroutine(ShowAnimateAn(m_RoleEquipList[Pos].ShowAddTween, 1.0f));
+                    RunAddTweenAnimate(m_RoleEquipList[Pos].ShowAddTween, ShowAnimateAn(m_RoleEquipList[Pos].ShowAddTween, 1.0f));
 
                 }
                 else
@@ -1277,8 +1277,7 @@ public class RoleInfo : BasePanel
             else
             {
                 m_RoleEquipList[Pos].ShowAddTween.enabled = false;
-                StopCoroutine("ShowAnimateAn");
-                StopCoroutine("ShowAnimateBright");
+                StopAddTweenAnimate(m_RoleEquipList[Pos].ShowAddTween);
                 m_RoleEquipList[Pos].ShowAddTween.gameObject.SetActive(false);
             }
         }
@@ -1945,7 +1944,7 @@ public class RoleInfo : BasePanel
         yield return new WaitForSeconds(DelayTime);
         alpha.enabled = true;
         alpha.PlayForward();
-        StartCoroutine(ShowAnimateAn(alpha, 1.0f));
+        RunAddTweenAnimate(alpha, ShowAnimateAn(alpha, 1.0f));
     }
 
     IEnumerator ShowAnimateAn(TweenAlpha alpha, float DelayTime)
@@ -1953,7 +1952,23 @@ public class RoleInfo : BasePanel
         yield return new WaitForSeconds(DelayTime);
         alpha.enabled = true;
         alpha.PlayReverse();
-        StartCoroutine(ShowAnimateBright(alpha, 1.0f));
+        RunAddTweenAnimate(alpha, ShowAnimateBright(alpha, 1.0f));
+    }
+
+    private void RunAddTweenAnimate(TweenAlpha alpha, IEnumerator routine)
+    {
+        m_AddTweenRoutines[alpha] = routine;
+        StartCoroutine(routine);
+    }
+
+    private void StopAddTweenAnimate(TweenAlpha alpha)
+    {
+        IEnumerator running;
+        if (m_AddTweenRoutines.TryGetValue(alpha, out running) && running != null)
+        {
+            StopCoroutine(running);
+        }
+        m_AddTweenRoutines.Remove(alpha);
     }
 
     /// <summary>
