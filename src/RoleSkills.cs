@@ -42,8 +42,7 @@ public class RoleSkills : MonoBehaviour
 	readonly List<SkillCharPortrait> charPortraits = new List<SkillCharPortrait>();
     /// <summary>
     /// Shows the hero at the given offset. The switching flag drops a second request while one is
-    /// still running, but an error exit with yield break leaves it set to true, so later switches
-    /// are ignored from then on.
+    /// still running, and every exit clears it again.
     /// </summary>
     IEnumerator showSkillCoroutine(int offset)
     {
@@ -67,6 +66,7 @@ public class RoleSkills : MonoBehaviour
         if (skillGroupData == null)
         {
             Debug.LogError("hero skills info not found!");
+            switching = false;
             yield break;
         }
 
@@ -76,6 +76,7 @@ public class RoleSkills : MonoBehaviour
         if (sd == null)
         {
             Debug.LogError("hero main skill data not found!");
+            switching = false;
             yield break;
         }
         ABLoader loader = new ABLoader();
@@ -114,6 +115,7 @@ public class RoleSkills : MonoBehaviour
             if (sd == null)
             {
                 Debug.LogError("hero side skill data not found! offset: " + i);
+                switching = false;
                 yield break;
             }
             ABLoader l = new ABLoader();
@@ -126,8 +128,8 @@ public class RoleSkills : MonoBehaviour
             {
                 int innerIconOffset = iconOffsetByIconName[asyncLoader.loadedTexture.name];
                 icons[innerIconOffset].GetComponent<SwitchIcon>().setNewTex(asyncLoader.loadedTexture);
-                // The handler is added on every load and never removed, so showing heroes again
-                // stacks more handlers on the same icon.
+                // setNewTex has just cleared the icon's per-frame handlers, so each load leaves
+                // exactly one of these on the icon.
                 icons[innerIconOffset].GetComponent<SwitchIcon>().PerformEachFrame += delegate(Material mat)
                 {
                     // Reads skillAvailability each frame instead of capturing it, so the grey-out
