@@ -3,7 +3,7 @@ using UnityEngine;
 public class ServerCell : MonoBehaviour
 {
 	/// <summary>
-	/// Distance in world units; if the cell moved this far or more between press and release, it
+	/// Distance in UI root units; if the cell moved this far or more between press and release, it
 	/// counts as a scroll, not a click.
 	/// </summary>
 	const float ScrollingThreshold = 20f;
@@ -42,7 +42,8 @@ public class ServerCell : MonoBehaviour
 	{
 		// Compares the cell's own position, so dragging the scroll view moves it and cancels the
 		// click.
-		if (Vector3.Distance(onPressedPosition, this.transform.position) < ScrollingThreshold)
+		Transform root = this.transform.root;
+		if (Vector3.Distance(root.InverseTransformPoint(onPressedPosition), root.InverseTransformPoint(this.transform.position)) < ScrollingThreshold)
 		{
 			OnClick();
 		}
