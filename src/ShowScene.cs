@@ -141,6 +141,7 @@ public class ShowScene : MonoBehaviour
     {
         BeginStatus(Status.None); //战斗状态初始化        
         UnLoadAllRole();
+        m_currSceneInfo.heroData = null;
     }
 
     public IEnumerator RefreshShowScene(HeroData heroData)
