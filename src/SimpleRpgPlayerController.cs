@@ -87,6 +87,8 @@ public class SimpleRpgPlayerController : MonoBehaviour
                         SelectedObj = hit.collider.gameObject;
 
                         PlayerActor.MoveToBattleSelfPoint(destination, PlayerActor);
+                        movementTriggered = true;
+                        break;
                     }
                 }
 
