@@ -48,6 +48,7 @@ public class Skill {
 	private Actor m_actor;
 	private Actor m_skillTarget;
 	private float m_activeTime;
+	private float m_activeTimeJump;
 	private float m_soundTime;
 	private float BaseSkillCDParam = 500.0f;
 	
@@ -348,6 +349,7 @@ public class Skill {
 	public void StartUseSkill(Actor target)
 	{
 		m_skillTarget = target;
+		basePosUpdateBegin = false;
 
 		m_state = STATE.EXECUTE;
 		InitSkillExecute(m_skillData.m_CommandID);
@@ -589,7 +591,7 @@ public class Skill {
 			}
 			else
 			{
-				UpdateProgramMove(m_CurExecuteCommandData.m_SpellActionID, Time.deltaTime);
+				UpdateProgramMove(m_CurExecute_ActionId[(int)m_executeState], Time.deltaTime);
 				
 				List<float> activeTimeList = new List<float>();
 				executeIndex = (int)m_executeState;
@@ -608,7 +610,7 @@ public class Skill {
 					}
 				}
 				
-				m_activeTime += Time.deltaTime;
+				m_activeTime += Time.deltaTime + m_activeTimeJump;
 
 				effectIdList.Clear();
 				delayTimeList.Clear();
@@ -801,6 +803,7 @@ public class Skill {
 
                     // Arriving ends the current phase at once, without waiting for the animation.
                     ++m_executeState;
+                    m_executeSubState = EXECUTE_SUB_STATE.STAR;
                 }
                 else
                 {
@@ -949,8 +952,9 @@ public class Skill {
             int executeIndex = (int)m_executeState;
             if (GetActionName(m_CurExecute_ActionId[executeIndex]).Equals(actionName))
             {
-                m_activeTime += 100;
+                m_activeTimeJump = 100;
                 ExecuteActionUpdate();
+                m_activeTimeJump = 0f;
 
                 m_executeState = m_executeState + 1;
                 m_executeSubState = EXECUTE_SUB_STATE.STAR;
