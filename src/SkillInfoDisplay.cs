@@ -104,7 +104,7 @@ public class SkillInfoDisplay : MonoBehaviour
 			// Placeholders are {valueN} or {valueN_factor}. The factor form is replaced by value ×
 			// factor, truncated. For example, {value1_0.5} with value 140 gives 70.
 			string target = "{" + string.Format("value{0}", i + 1);
-			if (desc[desc.IndexOf(target) + target.Length] == '_')
+			if (desc.IndexOf(target) >= 0 && desc.IndexOf(target) + target.Length < desc.Length && desc[desc.IndexOf(target) + target.Length] == '_')
 			{
 				int split_pos = desc.IndexOf(target) + target.Length + 1;
 				string replaced = desc.Substring(split_pos, desc.IndexOf("}", split_pos) - split_pos);
@@ -223,6 +223,13 @@ public class SkillInfoDisplay : MonoBehaviour
 
     private void Press(GameObject ClickObj,bool IsPress)
     {
+        if (!IsPress)
+        {
+            m_IsPress = false;
+            itemTime = 0f;
+            itemTimebase = 0f;
+            return;
+        }
         // Upgrading goes ahead if there are enough points, or if no items could give more points.
         // Otherwise, a box offers to use those items.
         if (hasEnoughSP || RoleSkills.potentialSkillPoints()<=0)
