@@ -267,9 +267,8 @@ public class SkillManager : BaseManager
                 return false;
             }
 
-            // Indexing [0] assumes a manual skill exists; with an empty manual list this throws
-            // before the null check can help.
-            if (m_ManualSkillList[0] == null)
+            // A missing or empty manual slot means the range cannot be enough.
+            if (m_ManualSkillList.Count <= 0 || m_ManualSkillList[0] == null)
             {
                 return false;
             }
@@ -540,7 +539,7 @@ public class SkillManager : BaseManager
 
     public bool IsManualSkillNow()
     {
-        if (m_CurActiveSkill != null && m_ManualSkillList[0] != null &&
+        if (m_CurActiveSkill != null && m_ManualSkillList.Count > 0 && m_ManualSkillList[0] != null &&
             m_CurActiveSkill.GetSkillId() == m_ManualSkillList[0].GetSkillId())
         {
             return true;
@@ -550,15 +549,18 @@ public class SkillManager : BaseManager
 
     public void RecudeMainSkillCdByBuff(float time)
     {
-        m_ManualSkillList[0].RecudeMainSkillCdByBuff(time);
+        if (m_ManualSkillList.Count > 0 && m_ManualSkillList[0] != null)
+        {
+            m_ManualSkillList[0].RecudeMainSkillCdByBuff(time);
+        }
     }
 
     /// <summary>
-    /// Returns 0 when the manual slot holds null; an empty manual list throws instead.
+    /// Returns 0 when the manual list is empty or its slot holds null.
     /// </summary>
     public int GetManualSkillID()
     {
-        if (m_ManualSkillList[0] != null)
+        if (m_ManualSkillList.Count > 0 && m_ManualSkillList[0] != null)
         {
             return m_ManualSkillList[0].GetSkillId();
         }
@@ -566,7 +568,7 @@ public class SkillManager : BaseManager
     }
 
     /// <summary>
-    /// Only this entry point guards against a missing manual skill before reducing its cooldown.
+    /// Guards against a missing manual skill before reducing its cooldown.
     /// </summary>
     public void ReduceManualSkillCD(float time)
     {
