@@ -126,11 +126,11 @@ public class SocialCollege : MonoBehaviour
     {
         
         ArrayList types = SocialCollege.getAllTypeByList(m_SkillList);
-        // isUp is never reset between professions. Once one tab qualifies, every later tab is also
-        // marked.
+        // isUp is reset for each profession, so every tab is marked on its own skills only.
         bool isUp = false;
         for (int i = 1; i <= types.Count; i++)
         {
+            isUp = false;
              ArrayList list = getSkillListByType(i);
            
             for (int j = 0; j < list.Count; j++)
@@ -242,8 +242,8 @@ public class SocialCollege : MonoBehaviour
     void AddRightItems()
     {
         ArrayList list = getSkillListByType(m_selectProfessionId);
-        // These placeholder icon paths are only read into fileName, which is never used. More than
-        // six skills in one profession would still index past the end of the list.
+        // These placeholder icon paths are only read into fileName, which is never used. Skills
+        // past the sixth get an empty fileName.
         ArrayList icons = new ArrayList() { "UI/UITexture/ItemIcon/Cailiao_mucai", "UI/UITexture/ItemIcon/Cailiao_kuangshi", "UI/UITexture/ItemIcon/Cailiao_buliao", "UI/UITexture/ItemIcon/Cailiao_baoshiyuanshi", "UI/UITexture/ItemIcon/Cailiao_heitiekuangshi", "UI/UITexture/ItemIcon/Cailiao_sichou" };       
       
         if (m_rightList != null)
@@ -255,8 +255,8 @@ public class SocialCollege : MonoBehaviour
             }
         }
         m_rightList = new ArrayList();
-        // The icon loads asynchronously. The callback finds its button through the stored "index",
-        // so m_rightList must not be rebuilt while loads are still pending.
+        // The icon loads asynchronously. The callback uses the button it was created for and
+        // skips it if that button has since been destroyed.
         for (int i = 0; i < list.Count; i++)
         {
             SocialSkillInfo data = (SocialSkillInfo)list[i];
@@ -293,7 +293,7 @@ public class SocialCollege : MonoBehaviour
             UITexture tex = myObj.GetComponentInChildren<UITexture>();
             
             string path = "UI/UITexture/Guild/Class" + 1.ToString();
-            string fileName=icons[i].ToString();
+            string fileName=i < icons.Count ? icons[i].ToString() : "";
             string filePath=mGuildData.m_Icon;
         
             var loader=new ABLoader();
@@ -304,7 +304,9 @@ public class SocialCollege : MonoBehaviour
             StartCoroutine(loader.loadGuildIcon(mGuildData.m_Icon, delegate(ABLoader asyncLoader, UITexture targetTex)
             {
                 int idx=(int)asyncLoader.info["index"];
-                GameObject myObjInner = (GameObject)m_rightList[idx];
+                GameObject myObjInner = myObj;
+                if (myObjInner == null)
+                    return;
                 //获取绑定纹理
                 UITexture tex2 = myObjInner.GetComponentInChildren<UITexture>();
                 tex2.mainTexture = asyncLoader.loadedTexture;
