@@ -133,9 +133,9 @@ public class SocialDelegation : MonoBehaviour
         if (m_resultData == null)
             return;
 
-        // No attempts left blocks every action, including claiming a finished task.
+        // No attempts left blocks starting a new task.
         int taskCount = m_resultData.m_MaxTaskCount - m_resultData.m_TaskCount;
-        if (taskCount <= 0)
+        if (taskCount <= 0 && Type == State.start)
         {
             TextLabel.Active.getTextLabel("27777");
             return;
@@ -249,11 +249,12 @@ public class SocialDelegation : MonoBehaviour
 
             ItemData itemData2 = DataTables.GetItemData(guildBountyData.m_ItemID2);
             ItemData itemData3 = DataTables.GetItemData(guildBountyData.m_ItemID3);
-            // GetItemData is looked up again here without a null check, even though itemData2 and
-            // itemData3 are checked further down.
-            ABLoader.setItemIcon(m_Reward1Icon, DataTables.GetItemData(guildBountyData.m_ItemID2).m_Icon);
+            // Icons are only set when the item record exists.
+            if (itemData2 != null)
+                ABLoader.setItemIcon(m_Reward1Icon, itemData2.m_Icon);
             m_Reward1Num.text = guildBountyData.m_ItemNum2.ToString();
-            ABLoader.setItemIcon(m_Reward2Icon, DataTables.GetItemData(guildBountyData.m_ItemID3).m_Icon);
+            if (itemData3 != null)
+                ABLoader.setItemIcon(m_Reward2Icon, itemData3.m_Icon);
             m_Reward2Num.text = guildBountyData.m_ItemNum3.ToString();
 
 		UIEventListener reward1 = UIEventListener.Get(m_Button1.gameObject);
