@@ -442,8 +442,8 @@ public class TGGrid : UIGrid
         }
         else
         {
-            var min = lb1.x + m_cellBounds.min.x;   // 从左边界开始,到第一个cell尾部的距离
-            var max = rt1.x + m_cellBounds.max.x;   // 从左边界开始,到最后一个cell头部的距离
+            var min = lb1.x - m_cellBounds.max.x;   // 从左边界开始,到第一个cell尾部的距离
+            var max = rt1.x - m_cellBounds.min.x;   // 从左边界开始,到最后一个cell头部的距离
             cur_min = min < 0 ? 0 : Mathf.CeilToInt(min / cellWidth);
             cur_max = max < 0 ? -1 : Mathf.FloorToInt(max / cellWidth);
         }
