@@ -89,7 +89,7 @@ public class SoundManager : MonoBehaviour
             int _scListLength = clipList.soundList.Length;
             if (_scListLength > 0)
             {
-                if (soundName == string.Empty || !bgSoundClipMap.ContainsKey(soundName))
+                if (string.IsNullOrEmpty(soundName) || !bgSoundClipMap.ContainsKey(soundName))
                 {
                     Debug.LogError("the error music name is : " + soundName);
                     return;
@@ -278,7 +278,7 @@ public class SoundManager : MonoBehaviour
         }
         if (enableBGM)
         {
-            PlayBGMWithFade(clipName, fadeOutTime, fadeInTime);
+            PlayBGMWithFade(clipName, fadeInTime, fadeOutTime);
         }
         else
         {
