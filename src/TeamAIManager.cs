@@ -87,9 +87,9 @@ public class TeamAIManager : MonoBehaviour
             for (int i = 0; i < enemyObjList.Count; i++)
             {
                 GameObject enemyObj = enemyObjList[i];
-                Actor enemyActor = enemyObj.GetComponent<Actor>();
-                // enemyActor is read before the null check on enemyObj, so the check does not
-                // protect the GetComponent call.
+                Actor enemyActor = enemyObj != null ? enemyObj.GetComponent<Actor>() : null;
+                // enemyActor is read only when enemyObj is not null, so a destroyed entry is
+                // skipped by the check below.
                 if (enemyObj == null || enemyActor.IsDead() || !enemyActor.canBeTarget)
                 {
                     continue;
