@@ -1220,6 +1220,16 @@ public class TempleManager : BasePanel
                                                       "oncomplete", "BoxToPre", "oncompletetarget", this.gameObject));
             iTween.RotateTo(m_SelectObj, iTween.Hash("rotation", new Vector3(0f, -180f, 0f), "time", 0.4f,
                                                         "easetype", iTween.EaseType.easeInOutQuad, "islocal", true));
+            for (int i = 0; i < m_BoxArray.Count; i++)
+            {
+                if (m_BoxArray[i] != m_SelectObj)
+                {
+                    Vector3 _temp = m_BoxArray[i].transform.localPosition;
+                    _temp.z = 0f;
+                    TweenPosition.Begin(m_BoxArray[i], 0.2f, _temp, false);
+                    SetPartical(m_BoxArray[i].transform, 3901);
+                }
+            }
         }
     }
 
