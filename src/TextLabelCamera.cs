@@ -69,10 +69,12 @@ public class TextLabelCamera : MonoBehaviour
         if (NewAcquireQueue.Count > 0)
             return;
         acquireQueue.Enqueue(new AcquireData(str));
-        // The flag stops a second repeating invoke from starting while one is running. The
-        // wrong-kind check above keeps the flag from being held by another loop.
-        if (!invoking)
+        // A second repeating invoke is not started while one is running. Another kind's loop,
+        // whose queue the check above found empty, is stopped before this one starts.
+        if (!IsInvoking("ShowAnimation"))
         {
+            CancelInvoke("NewFastShowAnimation");
+            CancelInvoke("setShowAnimation");
             InvokeRepeating("ShowAnimation", 0.001f, SHOW_INTERVAL);
             invoking = true;
         }
@@ -158,8 +160,10 @@ public class TextLabelCamera : MonoBehaviour
         if (NewAcquireQueue.Count > 0)
             return;
         SetAcquireQueue.Enqueue(new AcquireData(str));
-        if(!invoking)
+        if(!IsInvoking("setShowAnimation"))
         {
+            CancelInvoke("ShowAnimation");
+            CancelInvoke("NewFastShowAnimation");
             InvokeRepeating("setShowAnimation", 0.001f, SHOW_INTERVAL);
             invoking = true;
         }
@@ -210,8 +214,10 @@ public class TextLabelCamera : MonoBehaviour
         if (acquireQueue.Count > 0)
             return;
         NewAcquireQueue.Enqueue(new AcquireData(str));
-        if (!invoking)
+        if (!IsInvoking("NewFastShowAnimation"))
         {
+            CancelInvoke("ShowAnimation");
+            CancelInvoke("setShowAnimation");
             InvokeRepeating("NewFastShowAnimation", 0.001f, NEW_SHOW_INTERVAL);
             invoking = true;
         }
