@@ -92,7 +92,7 @@ public class Tips : MonoBehaviour
 
         // Reads m_itemData in Start. That relies on RefreshUI having set it before the first frame
         // of this component.
-        if (m_itemData.m_data.m_ClassID == 9999)
+        if (m_itemData != null && m_itemData.m_data.m_ClassID == 9999)
         {
             m_DecomposeLabel.text = Global.GetErrorString("3000077");
         }
@@ -207,6 +207,7 @@ public class Tips : MonoBehaviour
         
 		
 		m_itemData = itemData;
+		m_DecomposeLabel.text = Global.GetErrorString(MyItemData.m_ClassID == 9999 ? "3000077" : "28013");
 		// m_itemData is assigned before this call, which may read the current item.
 		Bag.Active.SelectButton();
 		//根据Quality切背景颜色
@@ -429,7 +430,7 @@ public class Tips : MonoBehaviour
                 Close();
                 BackGroundonClick();
                 // Shop type 4 is requested only if panel 10 actually opened.
-                if (UIPanelManager.Active.OpenPanel(10) == true)
+                if ((bool)UIPanelManager.Active && UIPanelManager.Active.OpenPanel(10) == true)
                 {
                     UIMainCity.Active.HideButtonList();
                     if (SecretShop.Active != null)
@@ -439,7 +440,7 @@ public class Tips : MonoBehaviour
                     }
                     
                     CXMjlmShopInfo pak = new CXMjlmShopInfo();
-                    pak.m_ShopType = SecretShop.Active.m_ShopType;
+                    pak.m_ShopType = 4;
                     pak.SetHeaderData();
                     ClientDataManager.SendGamePacket(pak);
                 }
