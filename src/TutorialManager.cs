@@ -1172,8 +1172,12 @@ public class TutorialManager : MonoBehaviour
 		// and hint do not linger during the delay.
 		bgMask.showRect(new Vector2(2000f, 2000f), 0f, 0f);		
 		bgMask.setCharElementsActive(false);
+		int step = currentStep;
 		yield return new WaitForSeconds(delay);
-		function();
+		if (currentStep == step)
+		{
+			function();
+		}
 	}
 	
 	
