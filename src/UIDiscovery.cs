@@ -99,6 +99,7 @@ public class UIDiscovery : MonoBehaviour
     protected GameObject m_copperBoxPrefab;
     public GameObject m_boxObj = null;
     public TBCell m_targetCell = null;
+    private bool m_fightRequested = false;
 
     //state
     public State m_currState = State.Born;
@@ -225,6 +226,7 @@ public class UIDiscovery : MonoBehaviour
         }
         else if (state == State.OpenBoxEnd)
         {
+            m_fightRequested = false;
         }
         else if (state == State.GetBoxReward)
         {
@@ -351,7 +353,7 @@ public class UIDiscovery : MonoBehaviour
         else if (m_currState == State.OpenBoxEnd)
         {
             //播放动画时点击，不做处理
-            if (m_boxObj.GetComponent<Animation>().IsPlaying("Birth") == false)
+            if (m_boxObj.GetComponent<Animation>().IsPlaying("Birth") == false && m_fightRequested == false)
             {
                 ClientDataManager.CurrNewPlayerData.m_currFightPos = m_targetCell.m_pos;
                 // The position and box type are stored on the shared player data so the fight
@@ -364,6 +366,7 @@ public class UIDiscovery : MonoBehaviour
                 msg.m_Pos = ClientDataManager.CurrNewPlayerData.m_currFightPos;
                 msg.SetHeaderData();
                 ClientDataManager.SendGamePacket(msg);
+                m_fightRequested = true;
             }
         }
         else if (m_currState == State.GetBoxReward)
@@ -755,7 +758,7 @@ public class UIDiscovery : MonoBehaviour
         // When diamonds are short, no confirmation box is shown and nothing is sent from here.
         if (ClientDataManager.CurrNewPlayerData.PlayerInfo.m_Diamond < ClientDataManager.CurrNewPlayerData.m_sGameInfo.m_RefreshDiscoveryCost[n])
         {
-            if (TextLabel.Active)
+            if (GoRecharge.Active)
             {
                 GoRecharge.Active.RefreshUI();
             }
@@ -831,6 +834,11 @@ public class UIDiscovery : MonoBehaviour
         if (m_reviewDiscoveryData == null)
         {
             return;
+        }
+
+        foreach (RewardItem rewardItem in m_rewardList)
+        {
+            NGUITools.SetActive(rewardItem.panel, false);
         }
 
         // Open zones show real icons. Locked zones show "Item_unknown" with the real quality frame
@@ -968,6 +976,11 @@ public class UIDiscovery : MonoBehaviour
     }
     private void ChooseDiscovery(int discoveryID)
     {
+        if (m_currState == State.Fresh)
+        {
+            return;
+        }
+
         // The current ID is stored before the zone is looked up. RefreshBoxInfo reads it for the
         // table data.
         ClientDataManager.CurrNewPlayerData.m_currDiscoveryID = discoveryID;
@@ -1461,7 +1474,7 @@ public class UIDiscovery : MonoBehaviour
             }
             else if(box.m_type == 2)
             {
-                boxUIObj = NGUITools.AddChild(m_BoxListPos, m_uiGoldBoxPrefab);
+                boxUIObj = NGUITools.AddChild(m_BoxListPos, m_uiSilverBoxPrefab);
                 boxUIObj.name = dcData.m_SilverBoxDropID.ToString();
                 if (dcData != null)
                 {
@@ -1477,7 +1490,7 @@ public class UIDiscovery : MonoBehaviour
             }
             else if(box.m_type == 3)
             {
-                boxUIObj = NGUITools.AddChild(m_BoxListPos, m_uiGoldBoxPrefab);
+                boxUIObj = NGUITools.AddChild(m_BoxListPos, m_uiCopperBoxPrefab);
                 boxUIObj.name = dcData.m_CopperBoxDropID.ToString();
                 if (dcData != null)
                 {
@@ -1748,14 +1761,18 @@ public class UIDiscovery : MonoBehaviour
 
     private void DeleteOneShowItem(ShowItem showItem)
     {
-        // The item being faded is kept in a single field, which DeleteOneShowItemOver reads when
-        // the fade ends.
+        // The item being faded is put in a single field just before DeleteOneShowItemOver reads it
+        // when its own fade ends.
         m_autoDelShowItem = showItem;
         TweenAlpha tweenAlpha = showItem.panel.GetComponent<TweenAlpha>();
         tweenAlpha.enabled = true;
         tweenAlpha.PlayForward();
 
-        tweenAlpha.AddOnFinished(DeleteOneShowItemOver);
+        tweenAlpha.AddOnFinished(delegate()
+        {
+            m_autoDelShowItem = showItem;
+            DeleteOneShowItemOver();
+        });
     }
 
     private void DeleteOneShowItemOver()
