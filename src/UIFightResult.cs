@@ -453,11 +453,20 @@ public class UIFightResult : MonoBehaviour
         {
             ClientDefine.S_ChangeInstanceData ChangeInstanceData = ClientDataManager.CurrNewPlayerData.m_ChangeInstanceData;
             List<Transform> itemList = itemsGrid.GetChildList();
-            // This maps the grid child position back to m_nItemTableID. Skipped zero-ID entries
-            // shift the two out of line, and the grid's child order must match the order the items
-            // were added in.
+            // This maps the grid child position back to the matching non-zero entry of
+            // m_nItemTableID, since zero-ID entries get no icon. The grid's child order must match
+            // the order the items were added in.
             int index = itemList.IndexOf(btn.transform);
-            ItemData itemData = DataTables.GetItemData(ChangeInstanceData.m_nItemTableID[index].ItemTableID);
+            int tableID = 0;
+            foreach (ClientDefine.S_ItemTableID id in ChangeInstanceData.m_nItemTableID)
+            {
+                if (id.ItemTableID != 0 && index-- == 0)
+                {
+                    tableID = id.ItemTableID;
+                    break;
+                }
+            }
+            ItemData itemData = DataTables.GetItemData(tableID);
             if (itemData != null)
             {
                 ItemToolTips.Active.ShowTips(btn, itemData);
