@@ -1009,24 +1009,6 @@ public class UIGlobal
 			}
 		}
 		
-		for (int k = 0; k < itemData.m_equip.m_nGemTableID.Count; k++)
-		{
-			GemData nGemData = DataTables.GetGemData(itemData.m_equip.m_nGemTableID[k]);
-			if (nGemData != null)
-			{
-				AttrEnumData nAttrEnumData1 = DataTables.GetAttrEnumData(nGemData.AttIndex1);
-				if (nAttrEnumData1 != null)
-				{
-					val += nGemData.AttNum1 * nAttrEnumData1.m_FightValueParam;
-				}
-				AttrEnumData nAttrEnumData2 = DataTables.GetAttrEnumData(nGemData.AttIndex2);
-				if (nAttrEnumData2 != null)
-				{
-					val += nGemData.AttNum2 * nAttrEnumData2.m_FightValueParam;
-				}
-			}
-		}
-		
 		return val;
 		
 	}
