@@ -570,9 +570,13 @@ public class UIInstanceItemDrop : MonoBehaviour {
             return;
         }
 
-        // Only the first m_ItemIDList.Count slots are touched, so slots past that count keep
-        // whatever they showed for the previous stage. m_ItemList must have at least as many
+        // Slots past m_ItemIDList.Count are hidden, so nothing from the previous stage stays
+        // shown. m_ItemList must have at least as many
         // entries as any stage's item list.
+        for (int i = m_currDungenData.m_ItemIDList.Count; i < m_ItemList.Count; i++)
+        {
+            m_ItemList[i].frame.gameObject.SetActive(false);
+        }
         for (int i = 0; i < m_currDungenData.m_ItemIDList.Count; i++)
         {
             int itemID = (int)m_currDungenData.m_ItemIDList[i];
