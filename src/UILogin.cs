@@ -150,9 +150,9 @@ public class UILogin : MonoBehaviour
             // inside '0'..'9' and 'a'..'z'.
             int num = System.BitConverter.ToInt32(buffer, 0) & int.MaxValue;
             if (num % 2 == 0) {
-                c = (char)('0' + (ushort)(num % ('9'-'0'+1)));
+                c = (char)('0' + (ushort)((num / 2) % ('9'-'0'+1)));
             } else {
-                c = (char)('a' + (ushort)(num % ('z'-'a'+1)));
+                c = (char)('a' + (ushort)((num / 2) % ('z'-'a'+1)));
             }
             randString += c.ToString();
         }        
