@@ -636,9 +636,21 @@ public class UIMountain : MonoBehaviour
 
                     if (actorEnemy == null)
                     {
-                        // This takes the enemy at position i in the enemy list, the group's index
-                        // in the dungeon. It is only set the first time, while actorEnemy is null.
-                        actorEnemy = BattleScene.Active.m_enemyActorList[i];
+                        // This takes the enemy whose formation position matches the group's boss
+                        // position. It is only set the first time, while actorEnemy is null.
+                        for (int k = 0; k < BattleScene.Active.m_enemyActorList.Count; k++)
+                        {
+                            Actor candidate = BattleScene.Active.m_enemyActorList[k];
+                            if (candidate.m_indexInFormation == EnemyGoupInfo.m_BossPos)
+                            {
+                                actorEnemy = candidate;
+                                break;
+                            }
+                        }
+                        if (actorEnemy == null)
+                        {
+                            return;
+                        }
                     }
 
                     ABLoader.setPortrait(BossHeadIcon, actorEnemy.m_roleData.m_data.m_HeadIcon);
@@ -1170,8 +1182,8 @@ public class UIMountain : MonoBehaviour
                     SetGoblinInfo();
                 }
 
-                // This reads m_skillManager before the null check that follows.
-                RangeEnough = myselfActor.m_skillManager.GetManualSkillRangeEnough();
+                // A missing m_skillManager counts as out of range.
+                RangeEnough = myselfActor.m_skillManager != null && myselfActor.m_skillManager.GetManualSkillRangeEnough();
 
 				if (myselfActor.m_skillManager != null)
 				{
