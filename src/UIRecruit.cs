@@ -1028,17 +1028,16 @@ public class UIRecruit : MonoBehaviour {
                 phyDefence = growthData.m_PhyDefence;
                 magicDefence = growthData.m_MagicDefence;
             }
-            // Weapon type 3 shows the magic attack icon. Both branches pass phyAttack as the
-            // displayed value.
+            // Weapon type 3 shows the magic attack icon and the magic attack value.
             if (roleIcon.bData.m_WeaponType == 3)
             {
                 m_AttackIcon.GetComponent<UISprite>().spriteName = "MagicAttackIcon";
-                UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, roleIcon.heroData.m_PhyAttack);
+                UIGlobal.SetValueListColor(m_AttackValueList, magicAttack, roleIcon.heroData.m_MagicAttack);
             }
             else
             {
                 m_AttackIcon.GetComponent<UISprite>().spriteName = "PhyAttackIcon";
-                UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, roleIcon.heroData.m_MagicAttack);
+                UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, roleIcon.heroData.m_PhyAttack);
             }
             UIGlobal.SetValueListColor(m_PhyDefValueList, phyDefence, roleIcon.heroData.m_PhyDefence);
             UIGlobal.SetValueListColor(m_MagicDefValueList, magicDefence, roleIcon.heroData.m_MagicDefence);
@@ -1272,12 +1271,12 @@ public class UIRecruit : MonoBehaviour {
             if (roleIcon.bData.m_WeaponType == 3)
             {
                 m_AttackIcon.GetComponent<UISprite>().spriteName = "MagicAttackIcon";
-                UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, roleIcon.heroData.m_PhyAttack);
+                UIGlobal.SetValueListColor(m_AttackValueList, magicAttack, roleIcon.heroData.m_MagicAttack);
             }
             else
             {
                 m_AttackIcon.GetComponent<UISprite>().spriteName = "PhyAttackIcon";
-                UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, roleIcon.heroData.m_MagicAttack);
+                UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, roleIcon.heroData.m_PhyAttack);
             }
             UIGlobal.SetValueListColor(m_PhyDefValueList, phyDefence, roleIcon.heroData.m_PhyDefence);
             UIGlobal.SetValueListColor(m_MagicDefValueList, magicDefence, roleIcon.heroData.m_MagicDefence);
@@ -1509,6 +1508,15 @@ public class UIRecruit : MonoBehaviour {
             {
                 roleIcon.IsRecruited = true;
                 NGUITools.SetActive(roleIcon.recruited, true);
+                foreach (RoleIcon shown in m_recruitRole)
+                {
+                    if (shown.bData.m_ID == tabID)
+                    {
+                        shown.IsRecruited = true;
+                        shown.recruited.GetComponent<UILabel>().text = Global.GetErrorString("Recruited");
+                        NGUITools.SetActive(shown.recruited, true);
+                    }
+                }
                 UpdateRoleData(false);
                 if (m_role != null)
                 {
