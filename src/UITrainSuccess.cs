@@ -165,12 +165,12 @@ public class UITrainSuccess : MonoBehaviour {
 		}
 		
 		for (int i=0; i<m_OldValue.Count; ++i) {
-			m_OldValue [i].text = UIRecruit.Active.m_OldValueNum[i].ToString();
+			m_OldValue [i].text = i < UIRecruit.Active.m_OldValueNum.Count ? UIRecruit.Active.m_OldValueNum[i].ToString() : "";
 		}
-		// This indexes m_CurrentValue by label count. It throws if fewer stats were added, for
-		// example when trainLevel is 0 or a stat was skipped.
+		// This indexes m_CurrentValue by label count. Labels beyond the stats added, for
+		// example when trainLevel is 0 or a stat was skipped, are left blank.
 		for (int i=0; i<m_CurrentLabel.Count; ++i) {
-			m_CurrentLabel [i].text = m_CurrentValue[i].ToString();
+			m_CurrentLabel [i].text = i < m_CurrentValue.Count ? m_CurrentValue[i].ToString() : "";
 		}
 
 	}
