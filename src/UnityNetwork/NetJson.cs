@@ -196,16 +196,32 @@ public class NetJsonHandler
 	public int handle(byte[] buf, int offset, int count)
 	{
 		JsonData msg = null;
+		bool decodeFailed = false;
 
 		do
 		{
+			decodeFailed = false;
 			if(!m_client.connected)
 			{
 				return -1;
 			}
 
-			int size;
-			msg = m_parser.Decode(buf, offset, count, out size);
+			int size = 0;
+			try
+			{
+				msg = m_parser.Decode(buf, offset, count, out size);
+			}
+			catch (Exception e)
+			{
+				Debug.LogException( e );
+				msg = null;
+				if (size > 0)
+				{
+					offset += size;
+					count -= size;
+					decodeFailed = true;
+				}
+			}
 			if (msg != null)
 			{
 				try
@@ -230,7 +246,7 @@ public class NetJsonHandler
 				count -= size;
 			}
 			
-		} while (msg != null);
+		} while (msg != null || decodeFailed);
 
 		return offset;
 
