@@ -10,6 +10,8 @@ using LitJson;
 
 public class Utility
 {
+    private class CoroutineStarter : MonoBehaviour { }
+
     private static MonoBehaviour _starter;
     public static MonoBehaviour CoroutineContainer
     {
@@ -17,7 +19,7 @@ public class Utility
         {
             if (_starter == null)
             {
-                _starter = new GameObject("starter").AddComponent<MonoBehaviour>();
+                _starter = new GameObject("starter").AddComponent<CoroutineStarter>();
                 GameObject.DontDestroyOnLoad(_starter.gameObject);
             }
             return _starter;
@@ -43,7 +45,7 @@ public class Utility
     public static long DateTimeToUnixTime(DateTime date)
     {
         DateTime anchor = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        return Convert.ToInt64((date - anchor).TotalSeconds);
+        return Convert.ToInt64((date.ToUniversalTime() - anchor).TotalSeconds);
     }
 
     public static void SetLayerRecursively(GameObject obj, int newLayer)
