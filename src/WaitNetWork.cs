@@ -39,6 +39,10 @@ public class WaitNetWork : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
+		if(!IsShowing)
+		{
+			return;
+		}
 		if(TimeWait < TimeWaitMax)
 		{
 			TimeWait += Time.deltaTime;
