@@ -233,11 +233,12 @@ public class WarExpeditionBless : MonoBehaviour {
             var data = DataTables.GetBlessingBuffData(id);
             m_Content.text = Global.GetString(data.m_Describe);
             m_BuffName.text = Global.GetString(data.m_Name);
+            m_Content.gameObject.SetActive(true);
+            m_BuffName.gameObject.SetActive(true);
         }
         else
         {
-            // These labels are only deactivated here and are never reactivated by the code shown,
-            // so once hidden they stay hidden while the panel is reused.
+            // These labels are hidden here and shown again once a slot is selected.
             m_Content.gameObject.SetActive(false);
             m_BuffName.gameObject.SetActive(false);
         }
