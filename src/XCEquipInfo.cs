@@ -53,10 +53,14 @@ public class XCEquipInfo : MessageStruct
 		    for (int j = 0; j < 3; ++j)
 		    {
 		        ItemData refItemData = DataTables.GetItemData(SEquip.m_tableID);
-                // If the item data is missing, no level is added and the index below fails.
+                // If the item data is missing, level 0 is added.
                 if (refItemData != null)
                 {
                     SEquip.m_EnchantLevel.Add(DataTables.GetEnchantLevelFromEnchantExp(SEquip.m_EnchantExp[j], j, refItemData.m_Quality));
+                }
+                else
+                {
+                    SEquip.m_EnchantLevel.Add(0);
                 }
 
 		        switch (j)
