@@ -89,7 +89,10 @@ public class XCMJLMCOMPETCHANGEOPPO: MessageStruct
         {
             // A diamond shortage also refreshes the recharge screen.
             TextLabel.Active.getTextLabel("270042");
-            GoRecharge.Active.RefreshUI();
+            if (GoRecharge.Active != null)
+            {
+                GoRecharge.Active.RefreshUI();
+            }
         }
         else if (ClientDataManager.CurrNewPlayerData.m_ChangeOppo.m_nResult == (int)(MjlmCompetitionChangeOppoResult.E_MJLM_COMPET_CODE_CHANGE_OPPOS_ILLEGAL))
         {
