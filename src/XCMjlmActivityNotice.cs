@@ -15,10 +15,11 @@ public class XCMjlmActivityNotice:UnityNetwork.MessageStruct
         uint byteOffset = offset;
         uint count = 0;
 
-        // The count is read straight into stored player data, and the loop below appends to the
-        // stored list without clearing it.
+        // The count is read straight into stored player data, and the stored list is cleared
+        // before the loop below refills it.
         ReadInt(bytes, byteOffset, ref ClientDataManager.CurrNewPlayerData.m_AllNewActivity.m_Num, out count);
         byteOffset += count;
+        ClientDataManager.CurrNewPlayerData.m_AllNewActivity.m_SingleNewActivity.Clear();
 
         // Stops early if the bytes run out, so m_Num can be larger than the number of entries
         // actually added.
