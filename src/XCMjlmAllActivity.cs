@@ -251,9 +251,9 @@ public class XCMjlmAllActivity : UnityNetwork.MessageStruct
             for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_nActivityNum; i++)
             {
                 if (UIMainCity.Active.IsActivitiesIcon) break;
-                // This loops over m_nTaskNum, which can exceed m_aTaskData.Count when the task cap
+                // This loops over the kept tasks, which can be fewer than m_nTaskNum when the task cap
                 // was hit.
-                for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_nTaskNum; j++)
+                for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_aTaskData.Count; j++)
                 {
                     if (UIMainCity.Active.IsActivitiesIcon) break;
                     for (int n = 0; n < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_aTaskData[j].m_RawardDataID.Count;n++ )
