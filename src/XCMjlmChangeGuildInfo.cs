@@ -98,7 +98,10 @@ public class XCMjlmChangeGuildInfo : MessageStruct
             // picture, shade, join type and level limit.
             if (m_GuildSet.m_ModifyType == 1)
             {
-                SocialManger.Active.m_ChangeNameObj.SetActive(false);
+                if (SocialManger.Active != null)
+                {
+                    SocialManger.Active.m_ChangeNameObj.SetActive(false);
+                }
                 // Uses the name only when the name length byte is above zero. Otherwise the stored
                 // name becomes null.
                 ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_GuildName = m_GuildSet.m_GuildName;
@@ -110,7 +113,10 @@ public class XCMjlmChangeGuildInfo : MessageStruct
             }
             else if (m_GuildSet.m_ModifyType == 2)
             {
-                SocialManger.Active.m_ChangePositionObj.SetActive(false);
+                if (SocialManger.Active != null)
+                {
+                    SocialManger.Active.m_ChangePositionObj.SetActive(false);
+                }
                 ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_GuildHuiZhang = m_GuildSet.m_ChangeHuiZhang;
                 ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_GuildJingYing = m_GuildSet.m_ChangeJingYing;
                 ClientDataManager.CurrNewPlayerData.m_SelfSocialAllInfo.m_GuildHuiYuan = m_GuildSet.m_ChangeHuiYuan;
