@@ -49,12 +49,16 @@ public class XCMjlmEquip : MessageStruct
         equip.m_EnchantLevel.Clear();
         for (int i = 0; i < 3; ++i)
         {
-            // If the item table has no entry, no level is added and indexing m_EnchantLevel below
-            // raises an out-of-range exception.
+            // If the item table has no entry, level 0 is added so m_EnchantLevel below stays
+            // indexable.
             ItemData AA = DataTables.GetItemData(equip.m_tableID);
             if (null != AA)
             {
                 equip.m_EnchantLevel.Add(DataTables.GetEnchantLevelFromEnchantExp(equip.m_EnchantExp[i], i, AA.m_Quality));
+            }
+            else
+            {
+                equip.m_EnchantLevel.Add(0);
             }
 
             switch (i)
