@@ -38,7 +38,7 @@ public class XCMjlmGetQuestAward : MessageStruct
 			// of granting rewards.
 			if(questData.m_nStatus != 4)   //状态不是完成领取
 			{
-				bool isNeedAdd = false;
+				bool isNeedAdd = ClientDataManager.CurrNewPlayerData.m_sQuestData.Count == 0;
 				// The scan stops at the list length or MAX_MJLM_QUEST_NUM, whichever is smaller,
 				// so entries past that cap are never matched.
 				for(int i = 0; i < ClientDataManager.CurrNewPlayerData.m_sQuestData.Count && i < ClientDefine.MAX_MJLM_QUEST_NUM; ++i)
