@@ -51,9 +51,12 @@ public class XCMjlmGuildSkillLevelUp : MessageStruct
     	if(Result == 0)
 		{
 			SocialCollege.m_updateSkill = m_updateSkill;
-			// The college screen is used without a null check here, unlike the main city screen
+			// The college screen is only updated when it is open, like the main city screen
 			// below.
-			SocialCollege.Active.updateSkill(m_updateSkill);
+			if(SocialCollege.Active != null)
+			{
+				SocialCollege.Active.updateSkill(m_updateSkill);
+			}
 
             if(UIMainCity.Active != null)
             {
