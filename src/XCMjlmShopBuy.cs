@@ -53,12 +53,15 @@ public class XCMjlmShopBuy : UnityNetwork.MessageStruct
 			{
 				//将可使用次数设置为0
 				ClientDataManager.CurrNewPlayerData.m_AllShopInfo.m_allShopInfo[ShopType].m_ShopItem[Num].m_nBuyType = 1;		
-				//购买完成后，将购买正在播放中变为假
-				SecretShop.Active.m_IsCanShowBuy = false;
-				//刷新当前界面数据
-				SecretShop.Active.RefreshUI();
-				//关闭购买确认界面
-				SecretShop.Active.Close();
+				if(SecretShop.Active != null)
+				{
+					//购买完成后，将购买正在播放中变为假
+					SecretShop.Active.m_IsCanShowBuy = false;
+					//刷新当前界面数据
+					SecretShop.Active.RefreshUI();
+					//关闭购买确认界面
+					SecretShop.Active.Close();
+				}
 			}
 			
 			// The quantity granted comes from the stored listing slot, not from the message.
