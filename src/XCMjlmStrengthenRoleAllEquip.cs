@@ -108,7 +108,7 @@ public class XCMjlmStrengthenRoleAllEquip : UnityNetwork.MessageStruct
 				RoleInfo.Active.CanShowRedPoint();
 			}
 			
-			RoleInfo.Active.CalculateTotalEquipFight();
+			if (RoleInfo.Active != null) RoleInfo.Active.CalculateTotalEquipFight();
 			
 			//刷新主城队伍按钮
 			if(UIMainCity.Active)
