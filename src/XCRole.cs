@@ -30,8 +30,10 @@ public class XCRole : MessageStruct
         if (cachedRole != null)
         {
             // Copies fields one by one so the cached object's identity is kept for anything that
-            // holds it; m_nAdvanceLevel and m_data are not copied.
+            // holds it.
             cachedRole.m_objID = _role.m_objID;
+            cachedRole.m_nAdvanceLevel = _role.m_nAdvanceLevel;
+            cachedRole.m_data = _role.m_data;
             cachedRole.m_tableID = _role.m_tableID;
             cachedRole.m_status = _role.m_status;
             cachedRole.m_evolutionStage = _role.m_evolutionStage;
