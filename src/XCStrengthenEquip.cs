@@ -77,10 +77,10 @@ public class XCStrengthenEquip : MessageStruct
 
             // Hero-screen refreshes run only when the strengthen did not start from the bag. The
             // bag case is refreshed separately just below.
-            if (RoleInfo.Active != null && !EquipP.Active.IsBagClick)
+            if (RoleInfo.Active != null && (EquipP.Active == null || !EquipP.Active.IsBagClick))
             {
                 RoleInfo.Active.UpdateRoleData(false, true);
-                if (strengItem != null)
+                if (strengItem != null && EquipP.Active != null)
                 {
                     EquipP.Active.RefreshEquipInfo(strengItem, true);
                 }
