@@ -92,9 +92,10 @@ public class XCMJLMGUILDCOMPETINSPIRE : MessageStruct
             // The history is replaced, not merged. It ends up as a copy of the logs parsed in this
             // reply.
             ClientDataManager.CurrNewPlayerData.m_GuildInspire.m_historyInfo.AddRange(ClientDataManager.CurrNewPlayerData.m_GuildInspireData.m_InspireLogs);
-            // RecvWinState is called without checking GuildPVPRank.Active, unlike the other UI
+            // RecvWinState is called only when GuildPVPRank.Active exists, like the other view
             // calls in this method.
-            GuildPVPRank.Active.RecvWinState((byte)1);
+            if (GuildPVPRank.Active != null)
+                GuildPVPRank.Active.RecvWinState((byte)1);
             if (GuildWin_BaseInfo.Active != null)
                 GuildWin_BaseInfo.Active.UpdateBattle(ClientDataManager.CurrNewPlayerData.m_GuildInspire.m_battle);
         }
