@@ -1479,7 +1479,7 @@ public class Actor : MonoBehaviour
                 {
                     m_DamageCount = 0;
                     ActorData actorData = GlobalFunction.CreateActorData(this, attacker, int.Parse(buff.m_BufferData.m_Param2));
-                    buff.RefreshBuffer(attacker.gameObject, gameObject, actorData);
+                    buff.RefreshBuffer(attacker != null ? attacker.gameObject : null, gameObject, actorData);
                 }
             }          
             else if (buff.isHurtRateBound())
@@ -1488,7 +1488,7 @@ public class Actor : MonoBehaviour
                 if (rateToTriggerSkill <= int.Parse(buff.m_BufferData.m_Param1))
                 {
                     ActorData actorData = GlobalFunction.CreateActorData(this, attacker, int.Parse(buff.m_BufferData.m_Param2));
-                    buff.RefreshBuffer(attacker.gameObject, gameObject, actorData);
+                    buff.RefreshBuffer(attacker != null ? attacker.gameObject : null, gameObject, actorData);
                 }
             }
         }
