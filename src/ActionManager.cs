@@ -96,6 +96,21 @@ public class ActionManager : BaseManager {
 		}
 	}
 
+	// The mesh's own Animation, else one in its children, as PlayBase finds it; null when there is none.
+	private Animation MeshAnimation(GameObject meshObject)
+	{
+		if(meshObject == null)
+		{
+			return null;
+		}
+		Animation animation = meshObject.GetComponent<Animation>();
+		if(animation == null)
+		{
+			animation = meshObject.GetComponentInChildren<Animation>();
+		}
+		return animation;
+	}
+
 	// Update is called once per frame
 	void Update () {
 		if(m_isPlaying)
@@ -349,7 +364,8 @@ public class ActionManager : BaseManager {
 			{
 				GameObject meshObject = m_meshObjectList[j];
 
-				Animation animation = meshObject.GetComponent<Animation>();
+				Animation animation = MeshAnimation(meshObject);
+				if(animation == null) continue;
 
 				for(int k=0; k<ActionList[i].animationSequence.Count; k++)
 				{
@@ -376,7 +392,8 @@ public class ActionManager : BaseManager {
 			for(int j = 0; j < m_meshObjectList.Count; j++)
 			{
 				GameObject meshObject = m_meshObjectList[j];
-				Animation animation = meshObject.GetComponent<Animation>();
+				Animation animation = MeshAnimation(meshObject);
+				if(animation == null) continue;
 				for(int k=0; k<ActionList[i].animationSequence.Count; k++)
 				{
 					if(animation[ActionList[i].animationSequence[k]] != null)
@@ -405,7 +422,8 @@ public class ActionManager : BaseManager {
 			for(int j = 0; j < m_meshObjectList.Count; j++)
 			{
 				GameObject meshObject = m_meshObjectList[j];
-				Animation animation = meshObject.GetComponent<Animation>();
+				Animation animation = MeshAnimation(meshObject);
+				if(animation == null) continue;
 				for(int k=0; k<ActionList[i].animationSequence.Count; k++)
 				{
 					if(animation[ActionList[i].animationSequence[k]] != null)
@@ -430,7 +448,8 @@ public class ActionManager : BaseManager {
 			{
 				GameObject meshObject = m_meshObjectList[j];
 
-				Animation animation = meshObject.GetComponent<Animation>();
+				Animation animation = MeshAnimation(meshObject);
+				if(animation == null) continue;
 
 				for(int k=0; k<ActionList[i].animationSequence.Count; k++)
 				{
@@ -459,7 +478,8 @@ public class ActionManager : BaseManager {
 				for(int j = 0; j < m_meshObjectList.Count; j++)
 				{
 					GameObject meshObject = m_meshObjectList[j];
-					Animation animation = meshObject.GetComponent<Animation>();
+					Animation animation = MeshAnimation(meshObject);
+					if(animation == null) continue;
 					AnimationState animstate = animation[ActionList[m_currentActionIdx].animationSequence[m_currentAnimIdx]];
 					if(animstate != null)
 					{
@@ -503,7 +523,8 @@ public class ActionManager : BaseManager {
 						GameObject meshObject = m_meshObjectList[j];
 						if(meshObject != null)
 						{
-							animation = meshObject.GetComponent<Animation>();
+							animation = MeshAnimation(meshObject);
+							if(animation == null) continue;
 							// A single-clip looping action is left to the Loop wrap mode set in
 							// PlayBase; only multi-clip sequences restart from clip 0.
 							if(ActionList[m_currentActionIdx].animationSequence.Count == 1)
@@ -546,7 +567,8 @@ public class ActionManager : BaseManager {
 					for(int i = 0; i < m_meshObjectList.Count; i++)
 					{
 						GameObject meshObject = m_meshObjectList[i];
-						Animation animation = meshObject.GetComponent<Animation>();
+						Animation animation = MeshAnimation(meshObject);
+						if(animation == null) continue;
 						animation.Stop();
 						// Repeats restart at clip 0 without setting its speed again, so the speed
 						// from the last setter or PlayBase call stays in force.
