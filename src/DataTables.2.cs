@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 using static Utility;
 
@@ -67,11 +68,11 @@ public partial class DataTables  {
 					//连接技能
 					sd.m_LinkCommand = int.Parse(contents[10]);
 					//场景变黑
-					sd.m_SceneBlack = float.Parse(contents[11]);
+					sd.m_SceneBlack = float.Parse(contents[11], CultureInfo.InvariantCulture);
 					//黑场时长
-                    sd.m_BlackTime = float.Parse(contents[12]);
+                    sd.m_BlackTime = float.Parse(contents[12], CultureInfo.InvariantCulture);
 					//场景冻结时间
-					sd.m_FreezeTime = float.Parse(contents[13]);
+					sd.m_FreezeTime = float.Parse(contents[13], CultureInfo.InvariantCulture);
 					// The indexer assignment lets a later row with the same id overwrite an
 					// earlier one instead of throwing.
 					SkillCommondTable[IndexiD] = sd;
@@ -150,13 +151,13 @@ public partial class DataTables  {
 					//播放遍数
 					SD.m_PlayCount = int.Parse(contents[3]);
 					//速率
-					SD.m_PlayRate = float.Parse (contents[4]);
+					SD.m_PlayRate = float.Parse (contents[4], CultureInfo.InvariantCulture);
 					//移动方式
 					SD.m_MoveType = int.Parse (contents[5]);
 					//曲线类型
 					SD.m_MotionCurveType = int.Parse (contents[6]);
 					//移动速度
-					SD.m_MoveSpeed = float.Parse (contents[7]);
+					SD.m_MoveSpeed = float.Parse (contents[7], CultureInfo.InvariantCulture);
 					SD.m_IsNeedSlowInHit = int.Parse (contents[8]);
 					//锁定目标
 					SD.m_TargetLock = int.Parse (contents[9]);
@@ -453,9 +454,6 @@ public partial class DataTables  {
         try {
 			if(txt)
 			{
-			    // All shape parameters are parsed with float.Parse, which follows the current
-			    // culture. A culture that uses a comma as the decimal separator reads these cells
-			    // differently.
 			    string[] strLines = txt.text.Replace("\r\n", "\r").Split('\r');
 				if (strLines == null) {
 					throw new System.Exception();
@@ -476,17 +474,17 @@ public partial class DataTables  {
 					//范围样式
 					s.m_shapType = int.Parse(contents[2]);
 					//X方向中心偏移
-					s.m_OffsetX = float.Parse(contents[3]);
+					s.m_OffsetX = float.Parse(contents[3], CultureInfo.InvariantCulture);
 					//Y方向中心偏移
-					s.m_OffsetY = float.Parse(contents[4]);
+					s.m_OffsetY = float.Parse(contents[4], CultureInfo.InvariantCulture);
 					//Z方向中心偏移
-					s.m_OffsetZ = float.Parse(contents[5]);
+					s.m_OffsetZ = float.Parse(contents[5], CultureInfo.InvariantCulture);
 					//参数1
-					s.m_Param1 = float.Parse(contents[6]);
+					s.m_Param1 = float.Parse(contents[6], CultureInfo.InvariantCulture);
 					//参数2
-					s.m_Param2 = float.Parse(contents[7]);
+					s.m_Param2 = float.Parse(contents[7], CultureInfo.InvariantCulture);
 					//参数3
-					s.m_Param3 = float.Parse(contents[8]);
+					s.m_Param3 = float.Parse(contents[8], CultureInfo.InvariantCulture);
 					SkillShapeTable[kid] = s;
                 }
 			}
@@ -552,7 +550,7 @@ public partial class DataTables  {
 					//行为类型
 					b.m_Type = int.Parse(contents[2]);
 					//持续时间
-					b.m_Time = float.Parse(contents[3]);
+					b.m_Time = float.Parse(contents[3], CultureInfo.InvariantCulture);
 					//生效数
 					b.m_OtCount = int.Parse(contents[4]);
 					//子类型
@@ -815,14 +813,14 @@ public partial class DataTables  {
 					//方向模式
 					m.DirectionMode = int.Parse(contents[3]);
 					//碰撞范围
-					m.m_Radius = float.Parse(contents[4]);
+					m.m_Radius = float.Parse(contents[4], CultureInfo.InvariantCulture);
 					//行军方式
 					m.m_MoveType = int.Parse(contents[5]);
 					//能否穿透
 					m.m_Penetrate = int.Parse(contents[6]);
-					m.m_param1 = float.Parse(contents[7]);
-					m.m_param2 = float.Parse(contents[8]);
-					m.m_param3 = float.Parse(contents[9]);
+					m.m_param1 = float.Parse(contents[7], CultureInfo.InvariantCulture);
+					m.m_param2 = float.Parse(contents[8], CultureInfo.InvariantCulture);
+					m.m_param3 = float.Parse(contents[9], CultureInfo.InvariantCulture);
 					m.m_targetNode = contents[10];
 					MissileTable[kid] = m;
 				}
