@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -46,8 +47,8 @@ public partial class DataTables
 					S.m_Name = int.Parse(contents[3]);
 					S.m_Desc = int.Parse(contents[4]);
 					S.m_HeadIcon = contents[5];
-					S.m_AttackRange = float.Parse(contents[6]);
-					S.m_PublicCD = float.Parse(contents[7]);
+					S.m_AttackRange = float.Parse(contents[6], CultureInfo.InvariantCulture);
+					S.m_PublicCD = float.Parse(contents[7], CultureInfo.InvariantCulture);
 					S.m_HurtThreshold = int.Parse(contents[8]);
 					S.m_WeaponType = int.Parse(contents[9]);
 					S.m_RaceMark = int.Parse(contents[10]);
@@ -68,12 +69,12 @@ public partial class DataTables
 					S.m_MagicDefense=int.Parse(contents[25]);
 					S.m_Crit = int.Parse(contents[26]);
 					S.m_Tenacity = int.Parse(contents[27]);
-					S.m_HealthGrowth = float.Parse(contents[28]);
-					S.m_ArmorGrowth = float.Parse(contents[29]);
-					S.m_PhysicalAttackGrowth=float.Parse(contents[30]);
-					S.m_MagicAttackGrowth=float.Parse(contents[31]);
-					S.m_PhysicalDefenseGrowth=float.Parse(contents[32]);
-					S.m_MagicDefenseGrowth=float.Parse(contents[33]);
+					S.m_HealthGrowth = float.Parse(contents[28], CultureInfo.InvariantCulture);
+					S.m_ArmorGrowth = float.Parse(contents[29], CultureInfo.InvariantCulture);
+					S.m_PhysicalAttackGrowth=float.Parse(contents[30], CultureInfo.InvariantCulture);
+					S.m_MagicAttackGrowth=float.Parse(contents[31], CultureInfo.InvariantCulture);
+					S.m_PhysicalDefenseGrowth=float.Parse(contents[32], CultureInfo.InvariantCulture);
+					S.m_MagicDefenseGrowth=float.Parse(contents[33], CultureInfo.InvariantCulture);
 					S.m_PhysicalAttackDeepen = int.Parse(contents[34]);
 					S.m_PhysicalDefenseDeepen = int.Parse(contents[35]);
 					S.m_MagicAttackDeepen = int.Parse(contents[36]);
@@ -81,7 +82,7 @@ public partial class DataTables
 					S.m_CritDamage = int.Parse(contents[38]);
 					S.m_EnergySpeed=int.Parse(contents[39]);
 					S.m_SkillDamage=int.Parse(contents[40]);
-					S.m_Scale = float.Parse(contents[41]);
+					S.m_Scale = float.Parse(contents[41], CultureInfo.InvariantCulture);
 					S.m_AutoSkill = int.Parse(contents[42]);
 					S.m_HideWeaponWhenDie = int.Parse(contents[43]);
 					S.m_Quality=int.Parse(contents[44]);
@@ -462,10 +463,10 @@ public partial class DataTables
 						HD.m_ShowEnemyList.Add(int.Parse(contents[8+j]));
 					}
 					HD.m_ShowType = int.Parse(contents[11]);
-					HD.m_PhyAttack = float.Parse(contents[12]);
-					HD.m_MagicAttack = float.Parse(contents[13]);
-					HD.m_PhyDefence = float.Parse(contents[14]);
-					HD.m_MagicDefence = float.Parse(contents[15]);
+					HD.m_PhyAttack = float.Parse(contents[12], CultureInfo.InvariantCulture);
+					HD.m_MagicAttack = float.Parse(contents[13], CultureInfo.InvariantCulture);
+					HD.m_PhyDefence = float.Parse(contents[14], CultureInfo.InvariantCulture);
+					HD.m_MagicDefence = float.Parse(contents[15], CultureInfo.InvariantCulture);
 
 					if(!HeroTable.ContainsKey(iD))
 						HeroTable.Add(iD, HD);
@@ -708,13 +709,13 @@ public partial class DataTables
 					//激活角色物品对应的数量
 					growthData.m_ActiveItemNum = int.Parse(contents[3]);
 					//物攻
-					growthData.m_PhyAttack = float.Parse(contents[4]);
+					growthData.m_PhyAttack = float.Parse(contents[4], CultureInfo.InvariantCulture);
 					//魔攻
-					growthData.m_MagicAttack = float.Parse(contents[5]);
+					growthData.m_MagicAttack = float.Parse(contents[5], CultureInfo.InvariantCulture);
 					//物防
-					growthData.m_PhyDefence = float.Parse(contents[6]);
+					growthData.m_PhyDefence = float.Parse(contents[6], CultureInfo.InvariantCulture);
 					//魔防
-					growthData.m_MagicDefence = float.Parse(contents[7]);
+					growthData.m_MagicDefence = float.Parse(contents[7], CultureInfo.InvariantCulture);
 					//转化成的物品ID
 					growthData.m_DecomposeItem = int.Parse(contents[8]);
 					//转化成的物品数量
