@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 
@@ -157,23 +158,21 @@ public partial class DataTables
 					}
 
 					E.m_BossPos 				=	int.Parse(contents[14]);
-					// float.Parse uses the current culture's decimal separator, so the file's
-					// number format has to match it.
-					E.m_ExtraRateHP			=	float.Parse(contents[15]);
-					E.m_ExtraRatePA			=	float.Parse(contents[16]);
+					E.m_ExtraRateHP			=	float.Parse(contents[15], CultureInfo.InvariantCulture);
+					E.m_ExtraRatePA			=	float.Parse(contents[16], CultureInfo.InvariantCulture);
 					
-					E.m_ExtraRateMA			=	float.Parse(contents[17]);
-					E.m_ExtraRatePD			=	float.Parse(contents[18]);
-					E.m_ExtraRateMD			=	float.Parse(contents[19]);
+					E.m_ExtraRateMA			=	float.Parse(contents[17], CultureInfo.InvariantCulture);
+					E.m_ExtraRatePD			=	float.Parse(contents[18], CultureInfo.InvariantCulture);
+					E.m_ExtraRateMD			=	float.Parse(contents[19], CultureInfo.InvariantCulture);
 
 					E.m_StartTalkID			=	int.Parse(contents[20]);
 					E.m_EndTalkID			=	int.Parse(contents[21]);
 
-					E.m_HPFix						=	float.Parse(contents[22]);
-					E.m_PAFix						=	float.Parse(contents[23]);
-					E.m_MAFix						=	float.Parse(contents[24]);
-					E.m_PDFix						=	float.Parse(contents[25]);
-					E.m_MDFix						=	float.Parse(contents[26]);
+					E.m_HPFix						=	float.Parse(contents[22], CultureInfo.InvariantCulture);
+					E.m_PAFix						=	float.Parse(contents[23], CultureInfo.InvariantCulture);
+					E.m_MAFix						=	float.Parse(contents[24], CultureInfo.InvariantCulture);
+					E.m_PDFix						=	float.Parse(contents[25], CultureInfo.InvariantCulture);
+					E.m_MDFix						=	float.Parse(contents[26], CultureInfo.InvariantCulture);
 
 					EnemyGroupTable[ikey] = E;
 				}
