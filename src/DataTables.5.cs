@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using static Utility;
 
 public partial class DataTables
@@ -463,8 +464,7 @@ public partial class DataTables
 	}
 
 	/// <summary>
-	/// Loads the per-level cost factors. Column 2 is parsed with float.Parse under the current
-	/// culture, so the decimal separator in the file has to match it.
+	/// Loads the per-level cost factors from column 2.
 	/// </summary>
 	IEnumerator ReadSkillUpgradeCoefficient() {
 		ABLoader textLoader = new ABLoader ();
@@ -490,7 +490,7 @@ public partial class DataTables
 					strLines [i + IndexOffSet] = strLines [i + IndexOffSet].Replace ("\r", string.Empty);
 					string[] contents = strLines [i + IndexOffSet].Split ('\t');				
 					int skillLevel = int.Parse (contents [0]);
-					float skillCost = float.Parse (contents [2]);
+					float skillCost = float.Parse (contents [2], CultureInfo.InvariantCulture);
 					SkillUpgradeCoefficient[skillLevel] = skillCost;
 					
 					i++;
@@ -547,7 +547,7 @@ public partial class DataTables
 					data.m_ID = equipID;
 					
 					for (int j=2; j<8; j++ ) {
-						data.m_PromotionList.Add( float.Parse(contents [j]));
+						data.m_PromotionList.Add( float.Parse(contents [j], CultureInfo.InvariantCulture));
 						data.m_MoneyList.Add( int.Parse(contents [j+6]));
 					}
 
@@ -720,15 +720,15 @@ public partial class DataTables
 					int ID = int.Parse (contents [0]);
 					E.m_ID = ID;
 
-					E.m_PropertyPromotion3 = float.Parse(contents[2]);
-					E.m_PropertyPromotion4 = float.Parse(contents[3]);
-					E.m_PropertyPromotion5 = float.Parse(contents[4]);
+					E.m_PropertyPromotion3 = float.Parse(contents[2], CultureInfo.InvariantCulture);
+					E.m_PropertyPromotion4 = float.Parse(contents[3], CultureInfo.InvariantCulture);
+					E.m_PropertyPromotion5 = float.Parse(contents[4], CultureInfo.InvariantCulture);
 					E.m_ItemID3 = int.Parse(contents[5]);
-					E.m_ItemNum3 = float.Parse(contents[6]);
+					E.m_ItemNum3 = float.Parse(contents[6], CultureInfo.InvariantCulture);
 					E.m_ItemID4 = int.Parse(contents[7]);
-					E.m_ItemNum4 = float.Parse(contents[8]);
+					E.m_ItemNum4 = float.Parse(contents[8], CultureInfo.InvariantCulture);
 					E.m_ItemID5 = int.Parse(contents[9]);
-					E.m_ItemNum5 = float.Parse(contents[10]);
+					E.m_ItemNum5 = float.Parse(contents[10], CultureInfo.InvariantCulture);
 
 					// The lists are cleared before being filled so that each one holds exactly
 					// three entries.
@@ -933,11 +933,11 @@ public partial class DataTables
 					string[] contents = strLines [i + IndexOffSet].Split ('\t');				
 					int Lv = int.Parse (contents [0]);
 					A.m_Level = Lv;
-					A.m_Life = float.Parse (contents [1]);
-					A.m_PhyAttack = float.Parse (contents [2]);
-					A.m_MagicAttack = float.Parse (contents [3]);
-					A.m_PhyDefence = float.Parse (contents [4]);
-					A.m_MagicDefence = float.Parse (contents [5]);
+					A.m_Life = float.Parse (contents [1], CultureInfo.InvariantCulture);
+					A.m_PhyAttack = float.Parse (contents [2], CultureInfo.InvariantCulture);
+					A.m_MagicAttack = float.Parse (contents [3], CultureInfo.InvariantCulture);
+					A.m_PhyDefence = float.Parse (contents [4], CultureInfo.InvariantCulture);
+					A.m_MagicDefence = float.Parse (contents [5], CultureInfo.InvariantCulture);
 					
 					RoleLeverUpRatioTable [Lv] = A;
 					
