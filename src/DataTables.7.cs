@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using static Utility;
 public partial class DataTables
@@ -223,47 +224,45 @@ public partial class DataTables
 				strLines[index + IndexOffSet] = strLines[index + IndexOffSet].Replace("\r", string.Empty);
 			}
 			string[] contents = strLines[0 + IndexOffSet].Split('\t');
-			// float.Parse uses the current culture, so the decimal separator in the file must
-			// match the device locale.
-			ClientDataManager.CurrNewPlayerData.HealCoefficient1 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.HealCoefficient1 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[1 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.HealCoefficient2 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.HealCoefficient2 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[2 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.DamageCoefficient = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.DamageCoefficient = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[3 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.DamageCoefficient2 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.DamageCoefficient2 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[4 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.DamageCoefficient3 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.DamageCoefficient3 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[5 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.DamageCoefficient4 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.DamageCoefficient4 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[6 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.BaseCriticalRate = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.BaseCriticalRate = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[7 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.BaseCriticalCoefficient1 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.BaseCriticalCoefficient1 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[8 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.BaseCriticalCoefficient2 = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.BaseCriticalCoefficient2 = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[9 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.BaseCriticalDamageRatio = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.BaseCriticalDamageRatio = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[10 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.MageDamageAdd = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.MageDamageAdd = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[11 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.WorriorDamageReduce = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.WorriorDamageReduce = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[12 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.ArcherCriticalDamage = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.ArcherCriticalDamage = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[13 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.TwoHandSwordWorriorCritical = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.TwoHandSwordWorriorCritical = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[14 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.LifePecentByDamage = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.LifePecentByDamage = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[15 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.ReduceSkillCDTime = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.ReduceSkillCDTime = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[16 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.CriticalDamageMax = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.CriticalDamageMax = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[17 + IndexOffSet].Split('\t');
-			ClientDataManager.CurrNewPlayerData.GameSpeed = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.GameSpeed = float.Parse(contents[2], CultureInfo.InvariantCulture);
 			contents = strLines[18 + IndexOffSet].Split('\t');
 			// All 19 rows are required. A shorter file throws partway through, leaving the earlier
 			// settings applied and the later ones unchanged.
-			ClientDataManager.CurrNewPlayerData.MainCityUIDelay = float.Parse(contents[2]);
+			ClientDataManager.CurrNewPlayerData.MainCityUIDelay = float.Parse(contents[2], CultureInfo.InvariantCulture);
 		}
 		catch (Exception error)
 		{
