@@ -1116,23 +1116,6 @@ public class Casting : BasePanel
                 }
             }
         }
-        for (int k = 0; k < m_equip.m_equip.m_nGemTableID.Count; ++k)
-        {
-            GemData m_GemData = DataTables.GetGemData(m_equip.m_equip.m_nGemTableID[k]);
-            if (m_GemData != null)
-            {
-                AttrEnumData attr2 = DataTables.GetAttrEnumData(m_GemData.AttIndex1);
-                if (attr2 != null)
-                {
-                    m_EquipFightValue += m_GemData.AttNum1 * attr2.m_FightValueParam;
-                }
-                AttrEnumData attr3 = DataTables.GetAttrEnumData(m_GemData.AttIndex2);
-                if (attr3 != null)
-                {
-                    m_EquipFightValue += m_GemData.AttNum2 * attr3.m_FightValueParam;
-                }
-            }
-        }
         int m_Value = (int)(m_EquipFightValue / 10);
      
 
@@ -1234,23 +1217,6 @@ public class Casting : BasePanel
                 }
                 AttrEnumData attr3 = DataTables.GetAttrEnumData(m_GemData.AttIndex2);
                 if(attr3 != null)
-                {
-                    m_EquipFightValue += m_GemData.AttNum2 * attr3.m_FightValueParam;
-                }
-            }
-        }
-        for (int k = 0; k < m_equip.m_equip.m_nGemTableID.Count; ++k)
-        {
-            GemData m_GemData = DataTables.GetGemData(m_equip.m_equip.m_nGemTableID[k]);
-            if (m_GemData != null)
-            {
-                AttrEnumData attr2 = DataTables.GetAttrEnumData(m_GemData.AttIndex1);
-                if (attr2 != null)
-                {
-                    m_EquipFightValue += m_GemData.AttNum1 * attr2.m_FightValueParam;
-                }
-                AttrEnumData attr3 = DataTables.GetAttrEnumData(m_GemData.AttIndex2);
-                if (attr3 != null)
                 {
                     m_EquipFightValue += m_GemData.AttNum2 * attr3.m_FightValueParam;
                 }
