@@ -472,12 +472,12 @@ public class OtherRoleInfo : BasePanel
                 if (attributeData.m_WeaponType == 3)
                 {
                     m_AttackIcon.spriteName = "MagicAttackIcon";
-                    UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, hd.m_PhyAttack);
+                    UIGlobal.SetValueListColor(m_AttackValueList, magicAttack, hd.m_MagicAttack);
                 }
                 else
                 {
                     m_AttackIcon.spriteName = "PhyAttackIcon";
-                    UIGlobal.SetValueListColor(m_AttackValueList, magicAttack, hd.m_MagicAttack);
+                    UIGlobal.SetValueListColor(m_AttackValueList, phyAttack, hd.m_PhyAttack);
                 }
 
                 UIGlobal.SetValueListColor(m_PhyDefValueList, phyDefence, hd.m_PhyDefence);
