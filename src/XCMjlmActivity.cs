@@ -250,9 +250,7 @@ public class XCMjlmActivity : UnityNetwork.MessageStruct
                 if (UIMainCity.Active.IsActivitiesIcon)
                     break;
                 
-                // This loop trusts m_nTaskNum, while m_aTaskData holds at most the capped number
-                // of tasks.
-                for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[k].m_nTaskNum; j++)
+                for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[k].m_aTaskData.Count; j++)
                 {
                     if (UIMainCity.Active.IsActivitiesIcon)
                         break;
