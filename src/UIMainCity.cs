@@ -1323,7 +1323,7 @@ public class UIMainCity : MonoBehaviour
         {
             if (IsActivitiesIcon)
                 break;
-            for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_nTaskNum; j++)
+            for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_aTaskData.Count; j++)
             {
                 if (IsActivitiesIcon)
                     break;
@@ -1364,7 +1364,7 @@ public class UIMainCity : MonoBehaviour
                 if (ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[m].m_IsSale == 1 || ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[m].m_IsSale == 2 ||
                     ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[m].m_IsSale == 3 || ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[m].m_IsSale == 5)
                 {
-                    for (int n = 0; n < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[m].m_nTaskNum; n++)
+                    for (int n = 0; n < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[m].m_aTaskData.Count; n++)
                     {
                         if (IsActivitiesIcon)
                             break;
