@@ -22,9 +22,9 @@ public class XCMjlmQuest : UnityNetwork.MessageStruct
         ReadInt(bytes, pos, ref m_sQuestData.m_nStatus, out size);
         pos += size;
 
-        bool isadd = false;
-        // At most MAX_MJLM_QUEST_NUM stored entries are scanned, and an empty list never enters
-        // the loop, so the new quest is not added.
+        bool isadd = ClientDataManager.CurrNewPlayerData.m_sQuestData.Count == 0;
+        // At most MAX_MJLM_QUEST_NUM stored entries are scanned; an empty list never enters
+        // the loop, so the new quest is added straight away.
         for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_sQuestData.Count && i < ClientDefine.MAX_MJLM_QUEST_NUM; ++i)
         {
             QuestData NewQuestData = DataTables.GetQuestData(m_sQuestData.m_nQuestID);
