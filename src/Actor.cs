@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using SOLLELIN;
 using static ClientDefine;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -2448,10 +2449,10 @@ public class Actor : MonoBehaviour
         m_creatBySkillParam = new CreatBySkillParam();
         m_creatBySkillParam.HeroID = int.Parse(behaviorParaData.m_Param1);
         m_creatBySkillParam.BornEffect = behaviorParaData.m_Param2;
-        m_creatBySkillParam.BornDelayTime = float.Parse(behaviorParaData.m_Param3);
-        m_creatBySkillParam.FightDelayTime = float.Parse(behaviorParaData.m_Param4);
+        m_creatBySkillParam.BornDelayTime = float.Parse(behaviorParaData.m_Param3, CultureInfo.InvariantCulture);
+        m_creatBySkillParam.FightDelayTime = float.Parse(behaviorParaData.m_Param4, CultureInfo.InvariantCulture);
         m_creatBySkillParam.DestroyEffect = behaviorParaData.m_Param5;
-        m_creatBySkillParam.OwnerAttAddition = float.Parse(behaviorParaData.m_Param6);
+        m_creatBySkillParam.OwnerAttAddition = float.Parse(behaviorParaData.m_Param6, CultureInfo.InvariantCulture);
     }
     void SetMonsterBornTimer()
     {
