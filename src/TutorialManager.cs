@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Singleton driving a chain of tutorial steps. Each step id maps to a display delegate (steps),
@@ -298,8 +299,8 @@ public class TutorialManager : MonoBehaviour
 					strLines[i + offset] = strLines[i + offset].Replace("\r", string.Empty);
 					TutorialDisplayInfo tdi = new TutorialDisplayInfo();  
 					string[] contents = strLines[i + offset].Split(new char[] { '\t' });
-					float xpos = float.Parse(contents[1]);
-					float ypos = float.Parse(contents[2]);
+					float xpos = float.Parse(contents[1], CultureInfo.InvariantCulture);
+					float ypos = float.Parse(contents[2], CultureInfo.InvariantCulture);
 					tdi.charPosition = new Vector2(xpos, ypos);
 					tdi.flipped = int.Parse(contents[3])==1;
 					tdi.shouldShowChar = int.Parse(contents[4])==1;
