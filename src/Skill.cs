@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class Skill {
 	public enum STATE
@@ -847,7 +848,7 @@ public class Skill {
 		// into 0.25 and 0.5.
 		foreach (string str in getSplitedList(skillActionData.m_ActiveTime))
 		{
-			float f = float.Parse(str);
+			float f = float.Parse(str, CultureInfo.InvariantCulture);
             f /= SkillSpeed;
 			activeTimeList.Add(f);
 		}
@@ -871,7 +872,7 @@ public class Skill {
 		startTimeList.Clear();
 		foreach (string str in getSplitedList(skillActionData.m_StartEffectDelayTime))
 		{
-			float i = float.Parse(str);
+			float i = float.Parse(str, CultureInfo.InvariantCulture);
 			i /= SkillSpeed;
 			startTimeList.Add(i);
 		}
@@ -906,7 +907,7 @@ public class Skill {
 		soundTimeList.Clear();
 		foreach (string str in getSplitedList(skillActionData.m_SoundTime))
 		{
-			float f = float.Parse(str);
+			float f = float.Parse(str, CultureInfo.InvariantCulture);
 			f /= SkillSpeed;
 			soundTimeList.Add(f);
 		}
