@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Detail panel for the selected skill: name, damage type, description with values filled in, cost,
@@ -108,7 +109,7 @@ public class SkillInfoDisplay : MonoBehaviour
 			{
 				int split_pos = desc.IndexOf(target) + target.Length + 1;
 				string replaced = desc.Substring(split_pos, desc.IndexOf("}", split_pos) - split_pos);
-				base_dmg[i] = float.Parse(replaced);
+				base_dmg[i] = float.Parse(replaced, CultureInfo.InvariantCulture);
 				string replacedTotal = target + "_" + replaced + "}";
 				desc = desc.Replace(replacedTotal, ((int)(vi[i] * base_dmg[i])).ToString());
 				
