@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using share;
 
@@ -187,7 +188,7 @@ public class PromoteSucces : MonoBehaviour {
 				int from = description.IndexOf(percentSearch) + percentSearch.Length + 1;
 				// The flag ends at the first "}" after this placeholder's flag separator.
 				string flag = description.Substring(from, description.IndexOf("}", from) - from);
-				percentFlags[i] = float.Parse(flag);
+				percentFlags[i] = float.Parse(flag, CultureInfo.InvariantCulture);
 				string percentString = percentSearch + "_" + flag + "}";
 				description = description.Replace(percentString, ((int)(numbers[i] * percentFlags[i])).ToString());
 			}
