@@ -360,7 +360,7 @@ public class Activities : BasePanel
 		for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_nActivityNum; i++)
 		{
 			bool hasStatus1 = false;
-			for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_nTaskNum; j++)
+			for (int j = 0; j < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[i].m_aTaskData.Count; j++)
 			{
 				// An activity is added once, to the first group when any of its tasks has status 1,
 				// and to the second group otherwise.
@@ -720,7 +720,7 @@ public class Activities : BasePanel
 		// Tasks are reordered before the cells are filled, since cells are named by their position
 		// in the sorted list.
 		this.SortTask(index);
-		for (int l = 0; l < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[index].m_nTaskNum; l++)
+		for (int l = 0; l < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[index].m_aTaskData.Count; l++)
 		{
 			// Tasks with status 3 get no cell, yet in the reuse path m_RightCellObj[l] is indexed
 			// by task position.
@@ -986,7 +986,7 @@ public class Activities : BasePanel
 		}
 		else
 		{
-			for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[index].m_nTaskNum; i++)
+			for (int i = 0; i < ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[index].m_aTaskData.Count; i++)
 			{
 				switch (ClientDataManager.CurrNewPlayerData.m_AllActivityData.m_Activity[index].m_aTaskData[i].m_nTaskStatus)
 				{
