@@ -533,12 +533,12 @@ public class RoleInfo : BasePanel
                 if (currRole.m_data.m_WeaponType == 3)
                 {
                     m_AttackIcon.spriteName = "MagicAttackIcon";
-                    UIGlobal.SetValueListColor(m_AttackValueList, curPhyAttack, hd.m_PhyAttack);
+                    UIGlobal.SetValueListColor(m_AttackValueList, curMagicAttack, hd.m_MagicAttack);
                 }
                 else
                 {
                     m_AttackIcon.spriteName = "PhyAttackIcon";
-                    UIGlobal.SetValueListColor(m_AttackValueList, curMagicAttack, hd.m_MagicAttack);
+                    UIGlobal.SetValueListColor(m_AttackValueList, curPhyAttack, hd.m_PhyAttack);
                 }
                 UIGlobal.SetValueListColor(m_PhyDefValueList, curPhyDefence, hd.m_PhyDefence);
                 UIGlobal.SetValueListColor(m_MagicDefValueList, curMagicDefence, hd.m_MagicDefence);
