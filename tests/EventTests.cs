@@ -19,6 +19,9 @@ namespace Tests
             Assert.Contains("m_nTitle [UILabel \"Win 5 arena fights(2/5)\"]", output);
             Assert.Contains("label [UILabel \"Needs VIP 1\"]", output);
             Assert.DoesNotContain("game <- 1696", output);
+            // It counts 11 tasks, past the client's cap of 10: the ten read show, the tenth last, and nothing throws.
+            Assert.Contains("m_nTitle [UILabel \"Arena task 12(2/12)\"]", output);
+            Assert.DoesNotContain("Exception", output);
             // The finished task's reward: event 101, task index 0, task 1; the items pop up and the task shows claimed.
             Assert.Contains("game <- 1581 65 00 00 00 00 00 00 00 01 00 00 00 00 00 00 00", output);
             Assert.Contains("nameAndCount [UILabel \"Gold Pouch x 5\"]", output);
