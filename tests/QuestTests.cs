@@ -25,7 +25,8 @@ namespace Tests
 
         // The achievement panel lists the login rewards, the daily tasks and the all-time achievements; claiming the
         // finished daily task sends its id (940101), shows its reward and drops its row; "Go" on the unfinished one
-        // (GotoUI 1) closes the panel for the hero panel.
+        // (GotoUI 1) closes the panel for the hero panel. A tap on a login reward whose state came several times sends
+        // one claim (the client drops a second while the first waits, so its log counts the sends).
         [Fact]
         public void M9_ClaimAchievementReward()
         {
@@ -40,6 +41,8 @@ namespace Tests
             Assert.DoesNotContain("Win 3 Battles", dumps[2]);
             Assert.Contains("m_Namee [UILabel \"Train a Hero\"]", dumps[2]);
             Assert.Contains("nameAndCount [UILabel \"Gold Pouch x 2\"]", dumps[3]);
+            Assert.Contains("game <- 1541 e1 57 0e 00", dumps[3]);
+            Assert.Equal(2, dumps[3].Split("SendGamePacket : PACKET_CX_ACHIEVEMENT_TABEL").Length);
             Assert.Contains("RoleInfo(Clone) [RoleInfo]", dumps[4]);
             Assert.DoesNotContain("Achievement(Clone)", dumps[4]);
         }
