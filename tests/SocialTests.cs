@@ -27,7 +27,7 @@ namespace Tests
 
         // The chat window lists the world feed pushed at login; send with nothing typed sends nothing; a typed line goes
         // out as world chat (size 7, "Hello!\0", type 0), comes back on the feed, and the input is cleared; the main
-        // city's feed shows it too.
+        // city's feed shows it too. Closed again right after it reopens, the chat window still goes.
         [Fact]
         public void G12_SendWorldChat()
         {
@@ -40,6 +40,7 @@ namespace Tests
             Assert.Matches("Name \\[UILabel \"Tester\"\\]\\s+ChatDes \\[UILabel \"Hello!\"\\]", dumps[2]);
             Assert.Contains("InputLabel [UIInput \"\"]", dumps[3]);
             Assert.Contains("Des [UILabel \"[00FFE4][Tester][-] Hello!\"]", dumps[4]);
+            Assert.DoesNotContain("ChatMenu(Clone)", dumps[5]);
         }
 
         // The friends panel lists the one friend the server holds and his chat (the player's line, then his); a line
