@@ -1,4 +1,4 @@
-// S2 (issue 5): the resource update. DownloadManager as UpdateGameResources.Start drives it (init reads BM.data's
+// S2: the resource update. DownloadManager as UpdateGameResources.Start drives it (init reads BM.data's
 // BuildStates, then checkUpdates), in the engine stand-in's loop, against the file:// download root of the built
 // bundles: a cached bundle whose kept version differs from the build state's is fetched again, one whose version is
 // the same stays as it is.

@@ -1,4 +1,4 @@
-// N1 (issue 8): the game link. The client's NetGameTCPClient, set up as ClientNetworkManager.ConnectGame sets it up
+// N1: the game link. The client's NetGameTCPClient, set up as ClientNetworkManager.ConnectGame sets it up
 // and ticked as ClientNetworkManager.Update ticks it, against the game stand-in on loopback.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// M9 (issue 7): a panel that shows server data waits for it. In the host's MainCity, whose UIMainCity loads the panel
+// M9: a panel that shows server data waits for it. In the host's MainCity, whose UIMainCity loads the panel
 // manager, the achievement panel opened through UIPanelManager is built but not shown; XCAllAchievement, with the body
 // the game stand-in sends, sets BasePanel.msgReceived and the panel shows itself in the next frames.
 using System;

@@ -1,4 +1,4 @@
-// S1 + S4 + S7 (issue 9): from the start to the main city as a player goes, through the host's player loop and
+// S1 + S4 + S7: from the start to the main city as a player goes, through the host's player loop and
 // commands, against the stand-in servers on loopback: version check, account login, enter the selected server, the
 // handshake, MainCity with the account's team on screen. One start a test process: the game keeps its state in
 // statics (SDK.current, the engine's loaded assets), as an app does until it is closed.

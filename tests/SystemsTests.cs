@@ -1,4 +1,4 @@
-// N15, X3, N19, N12, N13 (issue 22), N11: the engine-level systems that have a rule of their own, in the game's classes
+// N15, X3, N19, N12, N13, N11: the engine-level systems that have a rule of their own, in the game's classes
 // as the start and the scenes call them: sound volumes, the graphics quality chosen for the device, values kept encoded,
 // the weapon a hero holds, textures that change over time, the image effect over the city under a menu.
 using System;

@@ -1,4 +1,4 @@
-// S3 (issue 6): the shipped tables load from the Tables bundle through ClientDataManager (as the login scene starts
+// S3: the shipped tables load from the Tables bundle through ClientDataManager (as the login scene starts
 // DataTables.Init), frame by frame in the engine stand-in's loop, and answer the lookups the start path makes. The
 // readers split lines on CR only, so a table with LF-only line ends is one line: no rows.
 using System;
