@@ -23,8 +23,8 @@ public class GameObjectFloat : MonoBehaviour {
         Hashtable args = new Hashtable();
         // With directionModifiers (1,1,1) and an offset of 0.025, targets alternate between
         // base+0.025 and base−0.025.
-        args["scale"] = (this.originalScale + (this.directionModifiers * Random.Range((float)0.02f, (float)0.03f) * (this.posTag ? ((float)(-1)) : ((float)1))));
-        args["time"] = Random.Range((float)1.5f, (float)2.5f);
+        args["scale"] = (this.originalScale + (this.directionModifiers * Random.Range(0.02f, 0.03f) * (this.posTag ? -1f : 1f)));
+        args["time"] = Random.Range(1.5f, 2.5f);
         args["islocal"] = true;
         // iTween calls move again when it finishes, looping until stop.
         args["oncomplete"] = "move";

@@ -54,8 +54,8 @@ public class SearchSocial : MonoBehaviour {
         CXMjlmFindGuild PData = new CXMjlmFindGuild();
 
         // Type 1 searches by name, so the ID is sent as 0.
-        PData.m_Type = (byte)1;
-        PData.m_GuildID = (ulong)0;
+        PData.m_Type = 1;
+        PData.m_GuildID = 0;
         // The name is sent as UTF-8 with a trailing NUL, and the size includes that byte. The size
         // is cast to a byte, so the encoded name must stay under 256 bytes.
         PData.m_GuildName = System.Text.Encoding.UTF8.GetBytes(m_NameSearch.value+"\0");
