@@ -119,15 +119,7 @@ public class ActionManager : BaseManager {
 			for(int i = 0; i < m_meshObjectList.Count; i++)
 			{
 				GameObject meshObject = m_meshObjectList[i];
-				if(meshObject == null)
-				{
-					continue;
-				}
-				Animation animation = meshObject.GetComponent<Animation>();
-				if(animation == null)
-				{
-					animation = meshObject.GetComponentInChildren<Animation>();
-				}
+				Animation animation = MeshAnimation(meshObject);
 				if(animation != null && animation.isPlaying)
 				{
 					hasPlaying = true;
