@@ -37,9 +37,9 @@ public class ArenaProgress : MonoBehaviour
 	
 	public void victoryButtonClicked()
 	{
-		if ( currentVictoryCount >= currentData[(int)0].target ) 
+		if ( currentVictoryCount >= currentData[0].target ) 
 		{
-			ArenaInfo.getRankAwardRequest( currentData[(int)0].id );
+			ArenaInfo.getRankAwardRequest( currentData[0].id );
 		}
 	}
 	
@@ -47,17 +47,17 @@ public class ArenaProgress : MonoBehaviour
 	{
 		// Rank counts upward from 1 as best, so the goal is met when the rank is at or below the
 		// target.
-		if ( currentRank <= currentData[(int)1].target ) 
+		if ( currentRank <= currentData[1].target ) 
 		{
-			ArenaInfo.getRankAwardRequest( currentData[(int)1].id );
+			ArenaInfo.getRankAwardRequest( currentData[1].id );
 		}
 	}
 	
 	public void defButtonClicked()
 	{
-		if ( currentDefCount >= currentData[(int)2].target ) 
+		if ( currentDefCount >= currentData[2].target ) 
 		{
-			ArenaInfo.getRankAwardRequest( currentData[(int)2].id );
+			ArenaInfo.getRankAwardRequest( currentData[2].id );
 		}
 	}
 	
@@ -109,14 +109,14 @@ public class ArenaProgress : MonoBehaviour
 		// display progress
 
 		// victory
-		victoryCount.text = string.Format( "{0}/{1}", vic, currentData[(int)0].target );
-		victoryReward.text = currentData[(int)0].rewardNum.ToString();
+		victoryCount.text = string.Format( "{0}/{1}", vic, currentData[0].target );
+		victoryReward.text = currentData[0].rewardNum.ToString();
 
-		if ( !currentData[(int)0].isTaken ) 
+		if ( !currentData[0].isTaken ) 
 		{
-			victory.gameObject.SetActive( vic >= currentData[(int)0].target );
-			vicSprite.SetActive( vic < currentData[(int)0].target );
-			victoryRedHint.gameObject.SetActive (vic >= currentData[(int)0].target );
+			victory.gameObject.SetActive( vic >= currentData[0].target );
+			vicSprite.SetActive( vic < currentData[0].target );
+			victoryRedHint.gameObject.SetActive (vic >= currentData[0].target );
 		}
 		else
 		{
@@ -126,14 +126,14 @@ public class ArenaProgress : MonoBehaviour
 		}
 
 		// rank
-		rankCount.text = string.Format( "{0}/{1}", ( rank > 0 ) ? Arena.info.m_nMaxRanking.ToString () : Global.GetErrorString( "3000060" ),  currentData[(int)1].target );
-		rankReward.text = currentData[(int)1].rewardNum.ToString();
+		rankCount.text = string.Format( "{0}/{1}", ( rank > 0 ) ? Arena.info.m_nMaxRanking.ToString () : Global.GetErrorString( "3000060" ),  currentData[1].target );
+		rankReward.text = currentData[1].rewardNum.ToString();
 
-		if ( !currentData[(int)1].isTaken ) 
+		if ( !currentData[1].isTaken ) 
 		{
-			this.rank.gameObject.SetActive( rank > 0 && rank <= currentData[(int)1].target );
-			rankSprite.SetActive( rank <= 0 || rank > currentData[(int)1].target );
-			rankRedHint.gameObject.SetActive( rank > 0 && rank <= currentData[(int)1].target );
+			this.rank.gameObject.SetActive( rank > 0 && rank <= currentData[1].target );
+			rankSprite.SetActive( rank <= 0 || rank > currentData[1].target );
+			rankRedHint.gameObject.SetActive( rank > 0 && rank <= currentData[1].target );
 		} 
 		else
 		{
@@ -144,14 +144,14 @@ public class ArenaProgress : MonoBehaviour
 		}
 
 		// def
-		defCount.text = string.Format( "{0}/{1}", def, currentData[(int)2].target );
-		defReward.text = currentData[(int)2].rewardNum.ToString();
+		defCount.text = string.Format( "{0}/{1}", def, currentData[2].target );
+		defReward.text = currentData[2].rewardNum.ToString();
 		
-		if ( !currentData[(int)2].isTaken ) 
+		if ( !currentData[2].isTaken ) 
 		{
-			this.def.gameObject.SetActive( def >= currentData[(int)2].target );
-			defSprite.SetActive( def < currentData[(int)2].target );
-			defRedHint.gameObject.SetActive( def >= currentData[(int)2].target );
+			this.def.gameObject.SetActive( def >= currentData[2].target );
+			defSprite.SetActive( def < currentData[2].target );
+			defRedHint.gameObject.SetActive( def >= currentData[2].target );
 		}
 		else
 		{
