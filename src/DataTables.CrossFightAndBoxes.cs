@@ -13,7 +13,7 @@ public partial class DataTables
 	private IEnumerator ReadCrossFightRankingRewardTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(CrossFightRankingRewardPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(CrossFightRankingRewardPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -105,7 +105,7 @@ public partial class DataTables
 	private IEnumerator ReadServerRewardTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(ServerRewardPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(ServerRewardPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -218,7 +218,7 @@ public partial class DataTables
 	private IEnumerator ReadAnabasisTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(AnabasisPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(AnabasisPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -282,7 +282,7 @@ public partial class DataTables
 	private IEnumerator ReadBlessingBuffTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(BlessingBuffPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(BlessingBuffPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -339,7 +339,7 @@ public partial class DataTables
 	private IEnumerator ReadBoxPreviewTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(BoxPreviewPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(BoxPreviewPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -396,7 +396,7 @@ public partial class DataTables
 	private IEnumerator ReadHeroBoxTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(HeroBoxPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(HeroBoxPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -458,7 +458,7 @@ public partial class DataTables
 	private IEnumerator ReadPraiseTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(PraisePath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(PraisePath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -520,7 +520,7 @@ public partial class DataTables
 	private IEnumerator ReadShareTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(SharePath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(SharePath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
@@ -596,7 +596,7 @@ public partial class DataTables
 	private IEnumerator ReadArtifactFormulaTable()
 	{
 		ABLoader textLoader = new ABLoader();
-		yield return (object)Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(ArtifactFormulaPath));
+		yield return Utility.CoroutineContainer.StartCoroutine(textLoader.loadTable(ArtifactFormulaPath));
 		MyTextAsset txt = textLoader.loadedMyTextAsset;
 		try
 		{
