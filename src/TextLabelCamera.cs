@@ -21,7 +21,6 @@ public class TextLabelCamera : MonoBehaviour
     private GameObject newTextLabelCell;
     private GameObject msgboxCell;
     private GameObject newmsgboxCell;
-    private bool invoking = false;
     private GameObject m_TextLabel;
     
     public static TextLabelCamera Active = null;
@@ -59,7 +58,7 @@ public class TextLabelCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Three queues share one invoking flag, so only one kind runs at a time. A message is dropped
+    /// Three queues each have their own repeating invoke, and only one kind runs at a time. A message is dropped
     /// whenever another kind still has queued messages.
     /// </summary>
     public void getTextLabel(string str)
@@ -76,18 +75,16 @@ public class TextLabelCamera : MonoBehaviour
             CancelInvoke("NewFastShowAnimation");
             CancelInvoke("setShowAnimation");
             InvokeRepeating("ShowAnimation", 0.001f, SHOW_INTERVAL);
-            invoking = true;
         }
     }
 
     private void ShowAnimation()
     {
-        // Runs every SHOW_INTERVAL (0.01 s), one message per tick; the repeat stops and the flag
-        // clears only once the queue is empty.
+        // Runs every SHOW_INTERVAL (0.01 s), one message per tick; the repeat stops only once the
+        // queue is empty.
         if (acquireQueue.Count <= 0)
         {
             CancelInvoke("ShowAnimation");
-            invoking = false;
             return;
         }
 
@@ -165,7 +162,6 @@ public class TextLabelCamera : MonoBehaviour
             CancelInvoke("ShowAnimation");
             CancelInvoke("NewFastShowAnimation");
             InvokeRepeating("setShowAnimation", 0.001f, SHOW_INTERVAL);
-            invoking = true;
         }
     }
 
@@ -174,7 +170,6 @@ public class TextLabelCamera : MonoBehaviour
         if (SetAcquireQueue.Count <= 0)
         {
             CancelInvoke("setShowAnimation");
-            invoking = false;
             return;
         }
 
@@ -219,7 +214,6 @@ public class TextLabelCamera : MonoBehaviour
             CancelInvoke("ShowAnimation");
             CancelInvoke("setShowAnimation");
             InvokeRepeating("NewFastShowAnimation", 0.001f, NEW_SHOW_INTERVAL);
-            invoking = true;
         }
     }
 
@@ -228,7 +222,6 @@ public class TextLabelCamera : MonoBehaviour
         if (NewAcquireQueue.Count <= 0)
         {
             CancelInvoke("NewFastShowAnimation");
-            invoking = false;
             return;
         }
 
