@@ -297,13 +297,11 @@ public class SocialCollege : MonoBehaviour
             string filePath=mGuildData.m_Icon;
         
             var loader=new ABLoader();
-            loader.info.Add("index",i);
             // Skills at level 0 render with the shader's _Enabled set to 0.
             loader.info.Add("can", data.m_nSkillLevel >= 1);
             
             StartCoroutine(loader.loadGuildIcon(mGuildData.m_Icon, delegate(ABLoader asyncLoader, UITexture targetTex)
             {
-                int idx=(int)asyncLoader.info["index"];
                 GameObject myObjInner = myObj;
                 if (myObjInner == null)
                     return;
