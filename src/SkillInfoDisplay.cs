@@ -105,9 +105,10 @@ public class SkillInfoDisplay : MonoBehaviour
 			// Placeholders are {valueN} or {valueN_factor}. The factor form is replaced by value ×
 			// factor, truncated. For example, {value1_0.5} with value 140 gives 70.
 			string target = "{" + string.Format("value{0}", i + 1);
-			if (desc.IndexOf(target) >= 0 && desc.IndexOf(target) + target.Length < desc.Length && desc[desc.IndexOf(target) + target.Length] == '_')
+			int at = desc.IndexOf(target);
+			if (at >= 0 && at + target.Length < desc.Length && desc[at + target.Length] == '_')
 			{
-				int split_pos = desc.IndexOf(target) + target.Length + 1;
+				int split_pos = at + target.Length + 1;
 				string replaced = desc.Substring(split_pos, desc.IndexOf("}", split_pos) - split_pos);
 				base_dmg[i] = float.Parse(replaced, CultureInfo.InvariantCulture);
 				string replacedTotal = target + "_" + replaced + "}";
