@@ -574,7 +574,8 @@ public class ChatEquipMenu : MonoBehaviour
 		}
 	}
 
-	private void RefreshGem()
+	// The number of gems set in the equipment: two of them are laid out in slots 1 and 2.
+	private int GemCount()
 	{
 		int num = 0;
 		for (int i = 0; i < m_chatEquipInfo.m_equip.m_nGemTableID.Count; i++)
@@ -584,6 +585,12 @@ public class ChatEquipMenu : MonoBehaviour
 				num++;
 			}
 		}
+		return num;
+	}
+
+	private void RefreshGem()
+	{
+		int num = GemCount();
 		// With exactly two gems the icons go into slots 1 and 2 in order, leaving slot 0 hidden,
 		// so the pair sits at a fixed spot; otherwise each gem stays in its own index.
 		if (num == 2)
@@ -634,16 +641,8 @@ public class ChatEquipMenu : MonoBehaviour
 		if (IsOver)
 		{
 			// An object that matches no gem slot falls back to index 0.
-			int gemCount = 0;
 			int gemIndex = num;
-			for (int j = 0; j < m_chatEquipInfo.m_equip.m_nGemTableID.Count; j++)
-			{
-				if (m_chatEquipInfo.m_equip.m_nGemTableID[j] > 0)
-				{
-					gemCount++;
-				}
-			}
-			if (gemCount == 2)
+			if (GemCount() == 2)
 			{
 				// Two gems are shown in slots 1 and 2, so map the slot back to its gem.
 				int slot = 1;
