@@ -1763,7 +1763,6 @@ public class UIDiscovery : MonoBehaviour
     {
         // The item being faded is put in a single field just before DeleteOneShowItemOver reads it
         // when its own fade ends.
-        m_autoDelShowItem = showItem;
         TweenAlpha tweenAlpha = showItem.panel.GetComponent<TweenAlpha>();
         tweenAlpha.enabled = true;
         tweenAlpha.PlayForward();
