@@ -99,8 +99,8 @@ public class SearchSocial : MonoBehaviour {
        // 显示信息
         if (m_searchGuildInfo.m_ApplyStatus == 0)
         {
-            //直接加入
-            if (m_searchGuildInfo.m_JoinType == 1)
+            //直接加入; join type 3 sends the same request, which waits for approval
+            if (m_searchGuildInfo.m_JoinType == 1 || m_searchGuildInfo.m_JoinType == 3)
             {
                 CXMjlmApplyForJoin PData = new CXMjlmApplyForJoin();
                 PData.m_ApplyType = 2; 
@@ -113,8 +113,7 @@ public class SearchSocial : MonoBehaviour {
             else if (m_searchGuildInfo.m_JoinType == 2)
             {
                 // For a level-limited guild the request is sent only when the team level meets the
-                // limit; otherwise the click does nothing. Join type 3 sends nothing from this
-                // button.
+                // limit; otherwise the click does nothing.
                 if (player.m_teamLevel >= m_searchGuildInfo.m_LimitLevel)
                 {
                     CXMjlmApplyForJoin PData = new CXMjlmApplyForJoin();

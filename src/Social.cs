@@ -323,13 +323,13 @@ public class Social : BasePanel
     }
 
     /// <summary>
-    /// Sends a join request only for JoinType 1, or for JoinType 2 when the player's team level
-    /// meets the limit; other types send nothing.
+    /// Sends a join request for JoinType 1 and 3 (3 waits for the guild's approval), or for JoinType
+    /// 2 when the player's team level meets the limit; other types send nothing.
     /// </summary>
     void SendJoinMessage(int index)
     {
         ClientDefine.S_Player data = ClientDataManager.CurrNewPlayerData.PlayerInfo;
-        if (ClientDataManager.CurrNewPlayerData.m_AllGuild.m_Single[index].m_JoinType == 1)
+        if (ClientDataManager.CurrNewPlayerData.m_AllGuild.m_Single[index].m_JoinType == 1 || ClientDataManager.CurrNewPlayerData.m_AllGuild.m_Single[index].m_JoinType == 3)
         {
             CXMjlmApplyForJoin msg = new CXMjlmApplyForJoin();
             msg.m_ApplyType = 1;

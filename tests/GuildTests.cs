@@ -6,9 +6,11 @@ namespace Tests
 {
     public class GuildTests
     {
-        // The guild button opens the join page, which asks for the guilds (1654) and lists both; applying to the one
-        // that asks level 20 shows the level message and sends nothing; applying to the other sends its id (7002) from
-        // the list (type 1), shows the notice and turns its button into a cancel.
+        // The guild button opens the join page, which asks for the guilds (1654) and lists them; applying to the one
+        // that asks level 20 shows the level message and sends nothing; applying to the one asking level 3 sends its
+        // id (7002) from the list (type 1), shows the notice and turns its button into a cancel. A guild that needs
+        // approval (join type 3) is applied to alike, from the list (7003, type 1) and when found by its name (7004,
+        // type 2 from the search), each button turning into a cancel.
         [Fact]
         public void G1_BrowseAndApplyToGuild()
         {
@@ -17,11 +19,16 @@ namespace Tests
             Assert.Contains("game <- 1654", output);
             Assert.Contains("m_GuildName [UILabel \"Iron Wolves\"]", dumps[1]);
             Assert.Contains("m_GuildName [UILabel \"Dawn Riders\"]", dumps[1]);
+            Assert.Contains("m_GuildName [UILabel \"Night Owls\"]", dumps[1]);
             Assert.Contains("label [UILabel \"Your team level is too low for this guild.\"]", dumps[2]);
-            Assert.Equal(1, output.Split("game <- 1655").Length - 1);
+            Assert.Equal(3, output.Split("game <- 1655").Length - 1);
             Assert.Contains("game <- 1655 01 00 5a 1b 00 00 00 00 00 00", output);
             Assert.Contains("m_SendButtonName [UILabel \"Cancel\"]", dumps[3]);
             Assert.Contains("label [UILabel \"Application sent.\"]", dumps[4]);
+            Assert.Contains("game <- 1655 01 00 5b 1b 00 00 00 00 00 00", output);
+            Assert.Contains("m_SendButtonName [UILabel \"Cancel\"]", dumps[5]);
+            Assert.Contains("game <- 1655 02 00 5c 1b 00 00 00 00 00 00", output);
+            Assert.Contains("m_SendBtnName [UILabel \"Cancel\"]", dumps[6]);
         }
 
         // The create page shows a starting emblem (the first emblem and frame); naming the guild "Owls" and creating it
