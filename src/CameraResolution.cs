@@ -9,14 +9,13 @@ public class CameraResolution : MonoBehaviour
         Resolution currentReolution = Screen.currentResolution;
         int width = currentReolution.width;
         int height = currentReolution.height;
-        // Integer division: the ratio is 0 for portrait and at least 1 for landscape, so a square
-        // screen (ratio exactly 1) keeps its size. For 1920x1080, height 1080/9*16 gives width
-        // 1920.
-        if(width / height < 1)
+        // Fit the window to 16:9: a screen narrower than 16:9 keeps its width, a wider one keeps its
+        // height, and a 16:9 screen (1920x1080) keeps its size.
+        if(width * 9 < height * 16)
         {
             height = width / 16 * 9;
         }
-        else if(width / height > 1)
+        else if(width * 9 > height * 16)
         {
             width = height / 9 * 16;
         }
