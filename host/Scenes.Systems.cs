@@ -34,7 +34,7 @@ namespace Host
             // The city's art and its scripts (which art carries which, and the water's speed, are guessed; the art is
             // missing): the houses, one material, combined into one mesh when the city starts; the gate's banner, whose
             // cloth is joined into its own mesh; the fountain's water, its texture flowing; the city's light maps,
-            // blended from night to day.
+            // set to turn to day (ToDay), blended from night to day.
             Make(null, "MaincityElements/MainCity/Houses: CombineChildren", "MaincityElements/MainCity/Houses/House0: MeshFilter, MeshRenderer",
                 "MaincityElements/MainCity/Houses/House1: MeshFilter, MeshRenderer", "MaincityElements/MainCity/Banner: MeshFilter, CombineMeshes",
                 "MaincityElements/MainCity/Banner/Cloth: MeshFilter", "MaincityElements/MainCity/Water: MeshRenderer, UVAnimation",
@@ -48,6 +48,7 @@ namespace Host
             Path(null, "MaincityElements/MainCity/Banner/Cloth", false).GetComponent<MeshFilter>().sharedMesh = Resources.Load<Mesh>("Models/Cloth");
             Path(null, "MaincityElements/MainCity/Water", false).GetComponent<UVAnimation>().OffsetPerSec = new Vector2(0.1f, 0f);
             DayNight_LightMap lightMaps = Path(null, "MaincityElements/MainCity", false).GetComponent<DayNight_LightMap>();
+            lightMaps.ToDay = true;
             lightMaps.LightMapList_Day.Add(Resources.Load<Texture2D>("LightMaps/Day"));
             lightMaps.LightMapList_Night.Add(Resources.Load<Texture2D>("LightMaps/Night"));
             // The book's map camera draws into a part of the page's texture, which the open book reads back from its

@@ -55,11 +55,11 @@ public class DayNight_LightMap : MonoBehaviour
 	{
 		if(ToDay)
 		{
-			ChangeToNight();
+			ChangeToDay();
 		}
 		else
 		{
-			ChangeToDay();
+			ChangeToNight();
 		}
 	}
 

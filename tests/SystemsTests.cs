@@ -105,8 +105,8 @@ namespace Tests
             Assert.DoesNotContain("Weapon [MeshRenderer]", output);
         }
 
-        // N13: a texture flows at its speed (UVAnimation: offset per second), and the light maps blend from night to day
-        // over their time (DayNight_LightMap: a second here), ending on the day's.
+        // N13: a texture flows at its speed (UVAnimation: offset per second), and the light maps set to turn to day
+        // (ToDay) blend from night to day over their time (DayNight_LightMap: a second here), ending on the day's.
         [Fact]
         public void N13_TextureEffectsOverTime()
         {
@@ -120,6 +120,7 @@ namespace Tests
             GameObject city = new GameObject("city");
             city.SetActive(false);
             DayNight_LightMap lightMaps = city.AddComponent<DayNight_LightMap>();
+            lightMaps.ToDay = true;
             lightMaps.LightMapList_Day.Add(day);
             lightMaps.LightMapList_Night.Add(night);
             city.SetActive(true);
