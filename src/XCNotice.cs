@@ -68,7 +68,7 @@ public class XCNotice : MessageStruct
 				// first.
 				if(m_SingleNotice.m_sNotice.Contains("[itemid0]"))
 				{
-					string m_TempNotice = string.Empty;
+					string m_TempNotice = m_SingleNotice.m_sNotice;
 					for(int m_NumLoop = 0; m_NumLoop < m_SingleNotice.m_ItemTabID.Count; m_NumLoop++)
 					{
 						if(m_SingleNotice.m_ItemTabID[m_NumLoop] != 0)
@@ -81,8 +81,7 @@ public class XCNotice : MessageStruct
 							}
 						}
 					}
-					// If no slot resolves to a known item, m_TempNotice is still empty and the
-					// notice text becomes empty.
+					// A slot whose item is unknown keeps its placeholder.
 					m_SingleNotice.m_sNotice = m_TempNotice;
 				}
 				else if(m_SingleNotice.m_sNotice.Contains("[heroid]"))

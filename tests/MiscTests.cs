@@ -37,11 +37,13 @@ namespace Tests
             // The server's announcement answers the profile's stamina timer request and scrolls on the banner.
             Assert.Contains("game <- 1620 01 00 00 00", output);
             Assert.Contains("MainObj\n    NoticeLabel [UILabel \"The server restarts at midnight.\"]", dumps[1]);
-            // Once it has passed, the banner hides; with notices switched off, the next one is not shown.
-            Assert.DoesNotContain("\n  MainObj", dumps[2]);
-            Assert.Contains("Switch3 [UISlider 0]\n  Label [UILabel \"Off\"]", dumps[3]);
-            Assert.Equal(2, output.Split("game -> 2728").Length - 1);
-            Assert.DoesNotContain("\n  MainObj", dumps[4]);
+            // The second plays after it; its item is not in the Item table, so its placeholder stays and the text is kept.
+            Assert.Contains("MainObj\n    NoticeLabel [UILabel \"A hero found [itemid0] in the ruins.\"]", dumps[2]);
+            // Once they have passed, the banner hides; with notices switched off, the next ones are not shown.
+            Assert.DoesNotContain("\n  MainObj", dumps[3]);
+            Assert.Contains("Switch3 [UISlider 0]\n  Label [UILabel \"Off\"]", dumps[4]);
+            Assert.Equal(4, output.Split("game -> 2728").Length - 1);
+            Assert.DoesNotContain("\n  MainObj", dumps[5]);
         }
     }
 }
