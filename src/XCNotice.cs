@@ -117,7 +117,7 @@ public class XCNotice : MessageStruct
                 else if(m_SingleNotice.m_sNotice.Contains("[typeid]"))
                 {
                     string strHeroOrFeixing = string.Empty;
-                    string strItemName = string.Empty;
+                    string strItemName = m_SingleNotice.m_sNotice;
 
                     if (m_SingleNotice.m_ItemTabID[1] == 1)
                         strHeroOrFeixing = Global.GetErrorString("3000079");
@@ -128,8 +128,7 @@ public class XCNotice : MessageStruct
                     if (m_ItemData != null)
                      strItemName = m_SingleNotice.m_sNotice.Replace("[itemid]", Global.colorQuality(m_ItemData.m_Quality) + Global.GetString(m_ItemData.m_Name) + "[-]");
 
-                    // When the item is unknown, strItemName stays empty and the whole notice
-                    // becomes empty.
+                    // When the item is unknown, its placeholder stays.
                     m_SingleNotice.m_sNotice = strItemName.Replace("[typeid]", strHeroOrFeixing);
                 }
                 else if (m_SingleNotice.m_sNotice.Contains("[attrid]"))
