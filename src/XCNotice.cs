@@ -133,7 +133,7 @@ public class XCNotice : MessageStruct
                 }
                 else if (m_SingleNotice.m_sNotice.Contains("[attrid]"))
                 {
-                    string strItemName = string.Empty;
+                    string strItemName = m_SingleNotice.m_sNotice;
                     ItemData m_ItemData = DataTables.GetItemData(m_SingleNotice.m_ItemTabID[0]);
                     AttrEnumData m_AttrEnumData = DataTables.GetAttrEnumData(m_SingleNotice.m_ItemTabID[1]);
 
