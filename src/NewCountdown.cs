@@ -61,15 +61,15 @@ public class Notice : MonoBehaviour
 	public void ShowNotice()
 	{
 		MainObj.SetActive(true);
-		// Only the first call starts playback; later calls while a message scrolls leave the queue
-		// to the completion chain, so messages never overlap.
+		// The first call that finds a message queued starts playback; later calls while a message
+		// scrolls leave the queue to the completion chain, so messages never overlap.
 		if (IsFirstShow)
 		{
 			if (m_NoticeIndex < my_SingleNotice.Count)
 			{
 				SetNoticeText(my_SingleNotice.Dequeue());
+				IsFirstShow = false;
 			}
-			IsFirstShow = false;
 		}
 	}
 
