@@ -287,14 +287,14 @@ public class SingleAIManager : BaseManager
 			list = null;
 			if (m_actor.CompareTag("Myself"))
 			{
-				list = BattleScene.Active.m_enemyActorList;
+				list = ShowScene.Active.m_currSceneInfo.enemyList;
 			}
 			else if (m_actor.CompareTag("Enemy"))
 			{
-				list = BattleScene.Active.m_myselfActorList;
+				list = ShowScene.Active.m_currSceneInfo.myselfList;
 			}
-			// The list is null when the actor is tagged neither "Myself" nor "Enemy". This branch
-			// also reads BattleScene.Active, even inside the show-scene path.
+			// The list is null when the actor is tagged neither "Myself" nor "Enemy". The show
+			// scene's own lists are read, as there is no BattleScene here.
 			for (int i = 0; i < list.Count; i++)
 			{
 				Actor actor3 = list[i];
@@ -324,11 +324,11 @@ public class SingleAIManager : BaseManager
 			list = null;
 			if (m_actor.CompareTag("Myself"))
 			{
-				list = BattleScene.Active.m_myselfActorList;
+				list = ShowScene.Active.m_currSceneInfo.myselfList;
 			}
 			else if (m_actor.CompareTag("Enemy"))
 			{
-				list = BattleScene.Active.m_enemyActorList;
+				list = ShowScene.Active.m_currSceneInfo.enemyList;
 			}
 			for (int j = 0; j < list.Count; j++)
 			{
