@@ -130,8 +130,7 @@ public class SingleAIManager : BaseManager
 			if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 			{
 				// A pre-skill is marked by setting m_preSkill on the SkillData returned by the
-				// table. That flag is never cleared in this class, so the same entry stays marked
-				// as a pre-skill on later frames.
+				// table. The row is shared, so each other choice below clears the mark again.
 				skillData = DataTables.GetSkillData(skillID);
 				skillData.m_preSkill = true;
 			}
@@ -149,6 +148,7 @@ public class SingleAIManager : BaseManager
 					if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 					{
 						skillData = DataTables.GetSkillData(skillID2);
+						skillData.m_preSkill = false;
 					}
 				}
 			}
@@ -160,6 +160,7 @@ public class SingleAIManager : BaseManager
 				skillData = m_actor.m_roleData.m_mainSkillData.m_data;
 				if (skillData != null)
 				{
+					skillData.m_preSkill = false;
 					useSkillResult = m_actor.m_skillManager.CanUseSkill((int)skillData.m_ID);
 					if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 					{
@@ -394,6 +395,7 @@ public class SingleAIManager : BaseManager
 				if (useSkillResult == SkillManager.UseSkillResult.SKILL_CAN_USE)
 				{
 					skillData = DataTables.GetSkillData(skillID2);
+					skillData.m_preSkill = false;
 				}
 			}
 			else
