@@ -205,7 +205,8 @@ public class SkillManager : BaseManager
     }
 
     /// <summary>
-    /// Passive skills are not destroyed or cleared here, so they survive a rebuild.
+    /// Clears all three lists, the passive one too, so a rebuild holds each passive skill once
+    /// instead of adding it again beside the old one.
     /// </summary>
     public void ClearSkillManager()
     {
@@ -221,6 +222,7 @@ public class SkillManager : BaseManager
             m_ManualSkillList[i].SkillDestroy();
         }
         m_ManualSkillList.Clear();
+        m_PassiveSkillList.Clear();
     }
 
     /// <summary>
