@@ -273,8 +273,8 @@ public class UIRecruit : MonoBehaviour {
             }
             else
             {
-                // A hero that is not owned and has no team level limit goes into none of the four
-                // groups, so it never appears in the list.
+                // A hero that is not owned and has no team level limit (an instance limit or none)
+                // goes with the other heroes that are not owned and not highlighted.
                 if (roleIcon.heroData.m_TeamLvLimited > 0)
                 {
                     //未开启
@@ -291,6 +291,10 @@ public class UIRecruit : MonoBehaviour {
                         IsRedPrompt = false;
                         this.m_NoRecruitNoBringUpRole.Add(roleIcon);
                     }
+                }
+                else
+                {
+                    this.m_NoRecruitNoBringUpRole.Add(roleIcon);
                 }
             }
         }
@@ -426,6 +430,11 @@ public class UIRecruit : MonoBehaviour {
                         IsRedPrompt = false;
                         m_NoRecruitNoBringUpRole.Add(roleIcon);
                     }
+                }
+                else
+                {
+                    IsRedPrompt = false;
+                    m_NoRecruitNoBringUpRole.Add(roleIcon);
                 }
             }
 
