@@ -33,9 +33,9 @@ public class XCMjlmGetQuest : MessageStruct
             // quests.
             checkTutorialSteps(_S_QuestData.m_nQuestID, _S_QuestData.m_nStatus);
 
-            bool isAddQuest = false;
+            bool isAddQuest = ClientDataManager.CurrNewPlayerData.m_sQuestData.Count == 0;
             // The scan is capped both by list length and by the maximum quest count; an empty list
-            // never enters the loop, so nothing is appended.
+            // never enters the loop, so the quest is appended straight away.
             for (int index = 0; index < ClientDataManager.CurrNewPlayerData.m_sQuestData.Count && index < ClientDefine.MAX_MJLM_QUEST_NUM; index++)
             {
                 QuestData _QuestTempData = DataTables.GetQuestData(_S_QuestData.m_nQuestID);

@@ -7,7 +7,7 @@ namespace Tests
     public class QuestTests
     {
         // The quest panel lists the main quest and both side quests; claiming the done one sends its id (930101) and
-        // shows its reward; the list keeps the side quest still open.
+        // shows its reward; the list keeps the side quest still open. A quest given while the list is empty is listed.
         [Fact]
         public void M8_ClaimQuestReward()
         {
@@ -21,6 +21,9 @@ namespace Tests
             Assert.DoesNotContain("Potions for the Healer", dumps[2]);
             Assert.Contains("MissionName [UILabel \"Gold for the Smith\"]", dumps[2]);
             Assert.Contains("nameAndCount [UILabel \"Gold Pouch x 2\"]", dumps[3]);
+
+            string given = HostRun.Job("M8.empty");
+            Assert.Contains("Label [UILabel \"The Crypt Gate\"]", given.Substring(given.LastIndexOf("> dump ")));
         }
 
         // The achievement panel lists the login rewards, the daily tasks and the all-time achievements; claiming the
