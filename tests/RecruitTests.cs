@@ -8,8 +8,9 @@ namespace Tests
     {
         // The task's "go" loads the recruit scene. Brena needs ten soul stones and the player has three: recruiting her
         // is refused and no stage drops her stones. The warriors' tab lists Aldric (ten stones: recruitable) and Gareth
-        // (locked); recruiting Aldric (1000001) brings him, recruited, onto the stand and into the 3D show. Back in the
-        // city the new-hero prompt leads to the heroes, where Aldric now stands beside Corvin.
+        // (locked: a stage, not a team level, unlocks him); recruiting Aldric (1000001) brings him, recruited, onto the
+        // stand and into the 3D show. Back in the city the new-hero prompt leads to the heroes, where Aldric now stands
+        // beside Corvin.
         [Fact]
         public void H2_RecruitHero()
         {
