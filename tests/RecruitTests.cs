@@ -9,13 +9,14 @@ namespace Tests
         // The task's "go" loads the recruit scene. Brena needs ten soul stones and the player has three: recruiting her
         // is refused and no stage drops her stones. The warriors' tab lists Aldric (ten stones: recruitable) and Gareth
         // (locked: a stage, not a team level, unlocks him); recruiting Aldric (1000001) brings him, recruited, onto the
-        // stand and into the 3D show. Back in the city the new-hero prompt leads to the heroes, where Aldric now stands
-        // beside Corvin.
+        // stand and into the 3D show, where he fights his show enemy and his main skill waits for an enemy near. Back in
+        // the city the new-hero prompt leads to the heroes, where Aldric now stands beside Corvin.
         [Fact]
         public void H2_RecruitHero()
         {
             string output = HostRun.Job("H2");
             string[] dumps = output.Split("> dump ");
+            Assert.DoesNotContain("Exception", output);
             Assert.Contains("> scene\nRecruitScene", output);
             Assert.Contains("m_RoleName [UILabel \"[5994FF]Brena\"]", dumps[2]);
             Assert.Contains("m_NeedPoint [UILabel \"[FF0000]3[-] / 10\"]", dumps[2]);
@@ -28,6 +29,7 @@ namespace Tests
             Assert.Contains("label [UILabel \"Aldric joins your team!\"]", dumps[5]);
             Assert.Contains("qualityBox [UISprite QualityBox_Blue]\n      Recruited [UILabel \"Recruited\"]", dumps[6]);
             Assert.Contains("ActorPos\n      Actor101(Clone)_Show [Actor]", dumps[7]);
+            Assert.Contains("EnemyPos0\n      Skeleton01(Clone)_Show [Actor]", dumps[7]);
             Assert.Contains("label [UILabel \"[312320]A new hero has joined your team![-]\"]", dumps[8]);
             Assert.Contains("HeadIcon 1 [UITexture Head_1000001]", dumps[9]);
         }
